@@ -1,0 +1,5 @@
+public class ADConst {
+	public ADConst ()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Click handler with no action.
+/// </summary>
+public class AniformPrestige : MonoBehaviour
+{
+	public void OnClick()
+	{
+	}
+}

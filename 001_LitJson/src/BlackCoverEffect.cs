@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class BlackCoverEffect : MonoBehaviour {
+
+    public UISprite backSprite;
+    public float duration;
+    System.Action mCallBack;
+
+    /// <summary>
+    /// Fades the cover in, then out, and runs the callback only after it is fully hidden again, so
+    /// the action happens behind a dark screen before it clears.
+    /// </summary>
+    public void StartEffect(System.Action callBack)
+    {
+        mCallBack = callBack;
+        NGUITools.SetActive(backSprite.gameObject, true);
+        backSprite.alpha = 0;
+
+        TweenAlpha backAppear = TweenAlpha.Begin(backSprite.gameObject, duration, 1);
+        backAppear.delay = 0;
+        EventDelegate backAppearDele = new EventDelegate(this, "OnBackAppearFinished");
+        // One-shot delegates keep repeated calls from piling up finish handlers on the reused
+        // tween.
+        backAppearDele.oneShot = true;
+        backAppear.AddOnFinished(backAppearDele);
+      
+    }
+    public void OnBackAppearFinished()
+    {
+        TweenAlpha backAppear = TweenAlpha.Begin(backSprite.gameObject, duration, 0);
+
+        EventDelegate backAppearDele = new EventDelegate(this, "OnBackDisappearFinished");
+        backAppearDele.oneShot = true;
+        backAppear.AddOnFinished(backAppearDele);
+    }
+    public void OnBackDisappearFinished()
+    {
+        NGUITools.SetActive(backSprite.gameObject, false);
+        if (mCallBack != null)
+        {
+            mCallBack();
+        }
+    }
+	
+}

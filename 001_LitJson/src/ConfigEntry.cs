@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+using FileHelpers;
+using ProtoBuf;
+
+[Serializable]
+public class ConfigEntry
+{
+    public string key;
+    public string val;
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds the live drone specials. A special removes itself from this list when it ends.
+/// </summary>
+public class DroneSpecialMgr {
+
+	private List<DroneSpecial> m_droneSpecials = new List<DroneSpecial>();
+
+	public void Add(DroneSpecial droneSpecial)
+	{
+		this.m_droneSpecials.Add(droneSpecial);
+		// Add sets the back reference that ActiveOver uses to unregister the special.
+		droneSpecial.Mgr = this;
+	}
+
+	public void Remove(DroneSpecial droneSpecial)
+	{
+		this.m_droneSpecials.Remove(droneSpecial);
+	}
+
+	public int Count
+	{
+		get
+		{
+			return this.m_droneSpecials.Count;
+		}
+	}
+
+	/// <summary>
+	/// Returns the first match, or null. With duplicate ids only the oldest is found.
+	/// </summary>
+	public DroneSpecial GetById(int specialId)
+	{
+		foreach (DroneSpecial current in this.m_droneSpecials)
+		{
+			if (current.SpecialId == specialId)
+			{
+				return current;
+			}
+		}
+		return null;
+	}
+
+	public DroneSpecial GetByPosition(int aniformSpecialIndex)
+	{
+		AniformSpecialMgr specialMgr = AniformSpecialModule.Instance.SpecialMgr;
+		AniformSpecial byIndex = specialMgr.GetByIndex(aniformSpecialIndex);
+		if (byIndex == null)
+		{
+			return null;
+		}
+		int specialId = byIndex.SpecialId;
+		DroneSpecial byId = this.GetById(specialId);
+		return byId;
+	}
+
+	public DroneSpecial Spawn(int aniformSpecialIndex, int activeTimePercent)
+	{
+		AniformSpecialMgr specialMgr = AniformSpecialModule.Instance.SpecialMgr;
+		AniformSpecial byIndex = specialMgr.GetByIndex(aniformSpecialIndex);
+		if (byIndex == null)
+		{
+			return null;
+		}
+		DroneSpecial droneSpecial = new DroneSpecial(byIndex);
+		// The scaled length is turned into seconds and rounded by Formular, which returns
+		// milliseconds. The run length is the base duration scaled by the percent.
+		double num = byIndex.ActiveDuration * Formular.IntPercentToFloat(activeTimePercent);
+		num /= 1000.0;
+		num = Formular.RoundSecondsToMilliSeconds(num);
+		droneSpecial.ActiveDuration = num;
+		// The special is registered but not started; the caller must call Active().
+		this.Add(droneSpecial);
+		return droneSpecial;
+	}
+
+	public void Update()
+	{
+		int count = this.m_droneSpecials.Count;
+		// The loop runs backward because Update may end a special, which removes it from this list
+		// during the loop.
+		for (int i = count - 1; i >= 0; i--)
+		{
+			this.m_droneSpecials[i].Update();
+		}
+	}
+
+	public void ActiveOverImmediately()
+	{
+		// Runs backward for the same reason: each ended special drops out of the list.
+		for (int i = this.Count - 1; i >= 0; i--)
+		{
+			this.m_droneSpecials[i].ActiveOverImmediately();
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UIObjects;
+
+public class NavigableBarAdditionalSettings : MonoBehaviour {
+
+    public TUIItem item;
+
+    /// <summary>
+    /// Hook for per-bar settings; it currently does nothing.
+    /// </summary>
+    public void Set(NavigationMenuMgr menuMgr)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No members are defined.
+/// </summary>
+public class PlayerInfo {
+}

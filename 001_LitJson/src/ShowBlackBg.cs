@@ -1,0 +1,99 @@
+using UnityEngine;
+using System;
+
+public class ShowBlackBg : MonoBehaviour
+{
+    bool m_isLotteryBlack = false;
+    public UISprite flashSprite;
+
+    float m_showAlpha = 1;		//显示的Alpha
+    float m_showSpeed = 1.5f;	//显示的速度
+    float m_showDelay = 0.2f;	//显示前延迟
+    public static Action onMoveIntoFightScene;
+
+    void Awake ()
+    {
+        flashSprite.gameObject.SetActive (true);
+
+        // When the lottery loads for the first time the screen starts fully black; otherwise the
+        // sprite is hidden right after start.
+        if (UILottery.isLotteryFirstLoad) {
+            flashSprite.alpha = 1;
+        } else {
+            flashSprite.alpha = 0;
+            Invoke ("HideBlack", 0.005f);
+        }
+
+        // These handlers are never removed in this class, so the events keep a reference to this
+        // object.
+        EvolveStageMgr.onEvloveFinish += HandleonEvloveFinish;
+        LotteryMgr.onShowLotteryBlack += HandleonMoveIntoFightScene;
+    }
+
+    void OnEnable ()
+    {
+		
+    }
+
+    void HideBlack ()
+    {
+        flashSprite.gameObject.SetActive (false);
+    }
+
+    void CloseflashSprite ()
+    {
+        flashSprite.gameObject.SetActive (false);
+    }
+
+    void HandleonEvloveFinish (int obj)
+    {
+        flashSprite.gameObject.SetActive (true);
+        m_isLotteryBlack = false;
+        ShowBlack ();
+    }
+
+    void HandleonMoveIntoFightScene ()
+    {
+        flashSprite.gameObject.SetActive (true);
+        m_isLotteryBlack = true;
+        ShowBlack ();
+    }
+
+    /// <summary>
+    /// Fades from m_showAlpha to transparent after m_showDelay, then Reset runs once.
+    /// </summary>
+    void ShowBlack ()
+    {
+        flashSprite.alpha = m_showAlpha;
+
+        TweenAlpha t = TweenAlpha.Begin (flashSprite.gameObject, m_showSpeed, 0f);
+        t.delay = m_showDelay;
+        EventDelegate updateEvent = new EventDelegate (this, "Reset");
+        updateEvent.oneShot = true;
+        t.AddOnFinished (updateEvent);
+    }
+
+
+    public void Reset ()
+    {
+        // In the lottery path the sprite stays up for 0.8 seconds longer while the fight scene is
+        // entered, then the player is shown.
+        if (m_isLotteryBlack) {
+            
+            Invoke ("ShowPlay", 0.8f);
+
+            if (onMoveIntoFightScene != null) {
+                onMoveIntoFightScene ();
+            }
+
+        } else {
+            flashSprite.gameObject.SetActive (false);
+        }
+    }
+
+    void ShowPlay ()
+    {
+        flashSprite.gameObject.SetActive (false);
+        FightStageModule.Instance.playerStageMgr.ShowPlayer ();
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class UIFightBackground : MonoBehaviour {
+
+	private string m_currentBgName;
+    public static System.Action OnSceneLoaded;
+    public AsyncOperation UpdateArena(bool forceUpdate)
+	{
+		if(transform.childCount > 0)
+		{	
+			NGUITools.DestroyChildren(transform);
+		}
+
+		int stage = PlayerDataMgr.Instance.currentStage;
+		// Old children are already destroyed by this point. Returns null when the arena is
+		// unchanged and not forced, so callers must handle null.
+		if(!forceUpdate && m_currentBgName == ChaosModule.GetArenaName(stage))
+			return null;
+
+		m_currentBgName = ChaosModule.GetArenaName(stage);
+        var ret = Application.LoadLevelAsync(m_currentBgName);
+        // Fires as soon as the async load starts, before the scene has finished loading.
+        NotifySceneLoaded();
+        return ret;
+	}
+
+    void NotifySceneLoaded()
+    {
+        CLog.Log("NotifySceneLoaded");
+        if (OnSceneLoaded != null)
+        {
+            OnSceneLoaded();
+        }
+    }
+}
