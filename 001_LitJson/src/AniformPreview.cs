@@ -1,5 +1,5 @@
 using UnityEngine;
-using AniformCfg;
+using static AniformCfg;
 
 /// <summary>
 /// Turning 3D preview stage; each Show clears the old model and restarts the turn from a half-turn

@@ -1,4 +1,4 @@
-using AniformCfg;
+using static AniformCfg;
 using UnityEngine;
 
 public class AniformTag : MonoBehaviour

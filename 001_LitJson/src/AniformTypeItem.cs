@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using AniformCfg;
+using static AniformCfg;
 
 /// <summary>
 /// One class row: its prototypes grouped by skin, with skin groups ordered by ascending rarity.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 public class ButtonShowDialog : MonoBehaviour
 {

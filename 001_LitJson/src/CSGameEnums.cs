@@ -5,6 +5,7 @@
 public enum ScriptMark
 {
 	None = 0,
+	INVALID = None,
 	
 	/// <summary>
 	/// Fight_Block through Fight_Special take 1 to 10.
@@ -173,6 +174,7 @@ public enum Tab
 public enum TutorialEventFlag
 {
 	None = 0,
+	INVALID = None,
 	
 	Practice_Fight_Over,
 	

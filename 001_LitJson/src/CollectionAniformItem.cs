@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using AniformCfg;
+using static AniformCfg;
 
 /// <summary>
 /// One grid cell for a skin group; it shows the highest-id variant the player owns, or a darkened

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// A tab on the navigation bar; its NewSwitchScreen component names the screen it opens.

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 [System.Serializable]
 public class NavigationMenuItemEffectCfg

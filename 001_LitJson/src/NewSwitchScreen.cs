@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// leftX and rightX are the off-screen x positions the screens slide from and to.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// Shows reminder effects on a target object while its screen is current, and keeps the set of

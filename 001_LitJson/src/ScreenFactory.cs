@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// Singleton-style UI screen factory: one instance per screen is kept in its config entry and

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// Main-screen controller: keeps the bottom-tab "new" badges, pickup effects and timed notices in

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Parses config strings into enum values. Every method ignores case, logs and returns a fixed
 /// fallback on empty or unknown input, and never throws.
 /// </summary>
-public class StringToEnum 
+public static class StringToEnum 
 {
 	const string STR_EQUAL = "=";
 	const string STR_GREATER_THAN = ">";
@@ -62,7 +62,7 @@ public class StringToEnum
         }
     }
 
-    public static EffectTimePoint StringToEffectTimePoint(string typeStr)
+    public static EffectTimePoint StringToEffectTimePoint(this string typeStr)
     {
         // Fallback when the text is empty or does not parse.
         EffectTimePoint type = EffectTimePoint.OnAttackFinishingBegin;

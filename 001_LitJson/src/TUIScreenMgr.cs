@@ -3,10 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using UIObjects;
+using static UIObjects;
 using GameUtils;
 
-using Devices;
+using static Devices;
 
 /// <summary>
 /// Keeps the stack of open screens; the last entry of m_screenList is the top screen, and only its

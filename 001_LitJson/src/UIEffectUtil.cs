@@ -87,7 +87,7 @@ public class UIEffectUtil : MonoBehaviour
 	/// <summary>
 	/// This overload tweens to param1 and ignores param2.
 	/// </summary>
-	public static void DoScaleTo(GameObject obj, CommonEffectCfg cfg, EventDelegate ed)
+	public static void DoScaleTo(GameObject obj, CommonEffectCfg cfg, EventDelegate ed = null)
 	{
 		Vector3 sv = Vector3.one * cfg.param1;
 		

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using UIObjects;
+using static UIObjects;
 
 /// <summary>
 /// Keeps ScreenFactory's reference count for id in step with this object's lifetime.

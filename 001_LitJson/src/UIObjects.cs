@@ -26,6 +26,7 @@ public class UIObjects : MonoBehaviour {
     /// </summary>
     public enum UIScreen {
         None = 0,
+        NULL = None,
 
         Root = 1,
         BackgroundInitializing = 2,

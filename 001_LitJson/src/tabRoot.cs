@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UIObjects;
+using static UIObjects;
 
 public class TabRoot : MonoBehaviour {
 	public CommonEffectCfg tabPopUpCfg;

@@ -17,7 +17,7 @@ public sealed class EldaNor : TypeModel
   /// </summary>
   private static void Write(com.belnera.proto.ErrorCode value, ProtoWriter writer)
   {
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     com.belnera.proto.ErrorCode valueLocal = value;
     if (valueLocal == com.belnera.proto.ErrorCode.SocialPeeding)
     {
@@ -95,7 +95,7 @@ public sealed class EldaNor : TypeModel
     // socialType has no Specified flag, so field 3 is always written. Any member but Facebook
     // (wire 1) throws. That includes the enum's default value if it is not Facebook.
     com.belnera.proto.SocialType socialTypeLocal = (com.belnera.proto.SocialType)value.socialType;
-    ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     if (socialTypeLocal == com.belnera.proto.SocialType.Facebook)
     {
       ProtoWriter.WriteInt32((int) 1, writer);
@@ -106,13 +106,13 @@ public sealed class EldaNor : TypeModel
     if(value.stageSpecified) 
     {
       int intTypeLocal4 = (int)value.stage;
-      ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal4, writer);
     }
     if(value.leftActiveTimeSpecified) 
     {
       int intTypeLocal5 = (int)value.leftActiveTime;
-      ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal5, writer);
     }
     // Field 6 needs both the flag and a non-null string. A specified but null aniformId is
@@ -810,7 +810,7 @@ public sealed class EldaNor : TypeModel
   {
     if(value.GetType() != typeof(com.belnera.proto.MessageHead)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.MessageHead), value.GetType());
     com.belnera.proto.MessageId messageIdLocal = (com.belnera.proto.MessageId)value.messageId;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     if (messageIdLocal == com.belnera.proto.MessageId.LOGIN_REQ)
     {
       ProtoWriter.WriteInt32((int) 0, writer);
@@ -872,7 +872,7 @@ public sealed class EldaNor : TypeModel
     if(value.errorCodeSpecified) 
     {
       com.belnera.proto.ErrorCode errorCodeLocal3 = (com.belnera.proto.ErrorCode)value.errorCode;
-      ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
       if (errorCodeLocal3 == com.belnera.proto.ErrorCode.SocialPeeding)
       {
         ProtoWriter.WriteInt32((int) 0, writer);
@@ -904,7 +904,7 @@ public sealed class EldaNor : TypeModel
     if(value.encryptionSpecified) 
     {
       int intTypeLocal5 = (int)value.encryption;
-      ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal5, writer);
     }
     ProtoWriter.AppendExtensionData(value, writer);
@@ -1035,7 +1035,7 @@ public sealed class EldaNor : TypeModel
   /// </summary>
   private static void Write(com.belnera.proto.MessageId value, ProtoWriter writer)
   {
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     com.belnera.proto.MessageId valueLocal = value;
     if (valueLocal == com.belnera.proto.MessageId.LOGIN_REQ)
     {
@@ -1199,7 +1199,7 @@ public sealed class EldaNor : TypeModel
     if(value.stageSpecified) 
     {
       int intTypeLocal1 = (int)value.stage;
-      ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal1, writer);
     }
     if(value.aniformIdSpecified) 
@@ -1252,7 +1252,7 @@ public sealed class EldaNor : TypeModel
     if(value.forceUploadSpecified) 
     {
       bool boolTypeLocal7 = (bool)value.forceUpload;
-      ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+      ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
       ProtoWriter.WriteBoolean(boolTypeLocal7, writer);
     }
     ProtoWriter.AppendExtensionData(value, writer);
@@ -1390,7 +1390,7 @@ public sealed class EldaNor : TypeModel
       ProtoWriter.WriteString(valueLocal, writer);
     }
     com.belnera.proto.SocialType socialTypeLocal = (com.belnera.proto.SocialType)value.socialType;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     if (socialTypeLocal == com.belnera.proto.SocialType.Facebook)
     {
       ProtoWriter.WriteInt32((int) 1, writer);
@@ -1403,7 +1403,7 @@ public sealed class EldaNor : TypeModel
       ProtoWriter.WriteString(valueLocal, writer);
     }
     int intTypeLocal3 = (int)value.stage;
-    ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
     ProtoWriter.WriteInt32(intTypeLocal3, writer);
     if(value.aniformIdSpecified) 
     {
@@ -1517,7 +1517,7 @@ public sealed class EldaNor : TypeModel
   /// </summary>
   private static void Write(com.belnera.proto.SocialType value, ProtoWriter writer)
   {
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     com.belnera.proto.SocialType valueLocal = value;
     if (valueLocal == com.belnera.proto.SocialType.Facebook)
     {
