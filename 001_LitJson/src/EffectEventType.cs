@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of a queued effect event.
+/// </summary>
+public enum EffectEventType
+{
+    CREATE_FX,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// How an effect definition plays (EffectData.playType); the code names no member.
+/// </summary>
+public enum EffectPlayType
+{
+}

@@ -1,0 +1,115 @@
+// Stand-in for HOTween (Holoville): To() tweens a float/Vector2/Vector3/Color property or field of an object over a duration, run by one hidden component.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Holoville.HOTween
+{
+    public class HOTween
+    {
+        private static HOTweenRunner s_runner;
+
+        /// <summary>
+        /// A new tween of the same property of the same object replaces the running one.
+        /// </summary>
+        public static Tweener To(object target, float duration, string propertyName, object endValue)
+        {
+            Tweener tweener = new Tweener(target, duration, propertyName, endValue);
+            if (s_runner == null)
+            {
+                GameObject go = new GameObject("HOTween");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                s_runner = go.AddComponent<HOTweenRunner>();
+            }
+            s_runner.tweens.RemoveAll(t => t.Target == target && t.Property == propertyName);
+            s_runner.tweens.Add(tweener);
+            return tweener;
+        }
+    }
+
+    public class Tweener
+    {
+        internal object Target { get; private set; }
+        internal string Property { get; private set; }
+
+        private readonly PropertyInfo m_property;
+        private readonly FieldInfo m_field;
+        private readonly object m_from;
+        private readonly object m_to;
+        private readonly float m_duration;
+        private float m_elapsed;
+
+        internal Tweener(object target, float duration, string propertyName, object endValue)
+        {
+            Target = target;
+            Property = propertyName;
+            m_duration = duration;
+            m_to = endValue;
+            Type type = target.GetType();
+            m_property = type.GetProperty(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            if (m_property == null)
+            {
+                m_field = type.GetField(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            }
+            m_from = m_property != null ? m_property.GetValue(target) : m_field != null ? m_field.GetValue(target) : null;
+        }
+
+        /// <summary>
+        /// Advances the tween (ease out quad); false once it is over or its target is gone.
+        /// </summary>
+        internal bool Step(float deltaTime)
+        {
+            UnityEngine.Object unityTarget = Target as UnityEngine.Object;
+            if ((m_property == null && m_field == null) || (unityTarget is object && unityTarget == null))
+            {
+                return false;
+            }
+            m_elapsed += deltaTime;
+            float t = m_duration > 0f ? Mathf.Clamp01(m_elapsed / m_duration) : 1f;
+            float e = t * (2f - t);
+            object value;
+            if (m_to is Vector3)
+            {
+                value = Vector3.Lerp((Vector3)m_from, (Vector3)m_to, e);
+            }
+            else if (m_to is Vector2)
+            {
+                value = Vector2.Lerp((Vector2)m_from, (Vector2)m_to, e);
+            }
+            else if (m_to is Color)
+            {
+                value = Color.Lerp((Color)m_from, (Color)m_to, e);
+            }
+            else
+            {
+                value = Mathf.Lerp(Convert.ToSingle(m_from), Convert.ToSingle(m_to), e);
+            }
+            if (m_property != null)
+            {
+                m_property.SetValue(Target, value);
+            }
+            else
+            {
+                m_field.SetValue(Target, value);
+            }
+            return t < 1f;
+        }
+    }
+
+    internal class HOTweenRunner : MonoBehaviour
+    {
+        internal readonly List<Tweener> tweens = new List<Tweener>();
+
+        void Update()
+        {
+            foreach (Tweener tweener in tweens.ToArray())
+            {
+                if (!tweener.Step(Time.deltaTime))
+                {
+                    tweens.Remove(tweener);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,95 @@
+// Stand-in for iTween Visual Editor's iTweenEvent: a named tween (a move along a path, or a position shake) whose Values are set in the inspector or in code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class iTweenEvent : MonoBehaviour
+{
+    public enum TweenType
+    {
+        MoveTo,
+        ShakePosition
+    }
+
+    public string tweenName = "";
+    public TweenType type = TweenType.MoveTo;
+
+    private Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+    private iTween m_tween;
+
+    /// <summary>
+    /// MoveTo: "path" (an iTweenPath name, Vector3[] or Transform[]), "time" or "speed", "easetype", "delay",
+    /// "oncomplete"/"oncompletetarget"/"oncompleteparams". ShakePosition: "amount" (Vector3), "time", "delay".
+    /// </summary>
+    public Dictionary<string, object> Values
+    {
+        get { return m_values; }
+        set { m_values = new Dictionary<string, object>(value, StringComparer.OrdinalIgnoreCase); }
+    }
+
+    public static iTweenEvent GetEvent(GameObject obj, string name)
+    {
+        foreach (iTweenEvent e in obj.GetComponents<iTweenEvent>())
+        {
+            if (e.tweenName == name)
+            {
+                return e;
+            }
+        }
+        throw new ArgumentException("No iTweenEvent named '" + name + "' on " + obj.name);
+    }
+
+    public void Play()
+    {
+        Stop();
+        Hashtable args = new Hashtable(StringComparer.OrdinalIgnoreCase);
+        foreach (KeyValuePair<string, object> pair in m_values)
+        {
+            args[pair.Key] = pair.Value;
+        }
+        if (type == TweenType.ShakePosition)
+        {
+            m_tween = iTween.ShakePosition(gameObject, args);
+            return;
+        }
+        Vector3[] nodes = PathNodes(args["path"]);
+        if (nodes == null)
+        {
+            Debug.LogError("iTweenEvent " + tweenName + ": no path " + args["path"]);
+            return;
+        }
+        float speed = args.ContainsKey("speed") ? Convert.ToSingle(args["speed"]) : 0f;
+        args.Remove("speed");
+        m_tween = iTween.MoveAlong(gameObject, args, nodes, speed);
+    }
+
+    public void Stop()
+    {
+        if (m_tween != null)
+        {
+            m_tween.Kill();
+        }
+        m_tween = null;
+    }
+
+    private static Vector3[] PathNodes(object path)
+    {
+        if (path is Vector3[])
+        {
+            return (Vector3[])path;
+        }
+        Transform[] transforms = path as Transform[];
+        if (transforms != null)
+        {
+            Vector3[] points = new Vector3[transforms.Length];
+            for (int i = 0; i < transforms.Length; i++)
+            {
+                points[i] = transforms[i].position;
+            }
+            return points;
+        }
+        iTweenPath named = iTweenPath.Find(path as string);
+        return named != null ? named.nodes.ToArray() : null;
+    }
+}

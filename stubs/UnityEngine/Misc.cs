@@ -1,0 +1,42 @@
+// Stand-in for Unity's attributes and the Android bridge (calls logged, default answers).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute { }
+
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min, max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        protected readonly string m_className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            m_className = className;
+            Debug.Log("AndroidJavaObject new " + className);
+        }
+
+        void Log(string what, string method) { Debug.Log("AndroidJava " + what + " " + m_className + "." + method + " (no device)"); }
+
+        public void Call(string methodName, params object[] args) { Log("Call", methodName); }
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) { Log("Call", methodName); return default(ReturnType); }
+        public void CallStatic(string methodName, params object[] args) { Log("CallStatic", methodName); }
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Log("CallStatic", methodName); return default(ReturnType); }
+        public FieldType GetStatic<FieldType>(string fieldName) { Log("GetStatic", fieldName); return default(FieldType); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
