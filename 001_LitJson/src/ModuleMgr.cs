@@ -1,12 +1,71 @@
-// Placeholder until issue 3: registers the game modules and loads and releases them in order.
+using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Keeps the game modules, which register themselves in their Awake. LoadModules calls OnLoad on
+/// each, the highest GetOnUpdateOrder first (ChaosModule, whose tables the others read in their own
+/// OnLoad), then in the order they registered; ReleaseModules calls OnRelease in the reverse order.
+/// </summary>
 public class ModuleMgr : MonoBehaviour
 {
     public static ModuleMgr Instance { get; private set; }
 
+    private List<GameModule> m_modules = new List<GameModule>();
+
+    public bool IsLoaded { get; private set; }
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
     public void Register(GameModule module)
     {
-        throw new System.NotImplementedException();
+        if (module == null || m_modules.Contains(module))
+            return;
+
+        m_modules.Add(module);
+    }
+
+    public List<GameModule> GetLoadOrder()
+    {
+        List<GameModule> ordered = new List<GameModule>(m_modules);
+        // List.Sort is not stable: the registration index breaks ties.
+        ordered.Sort((a, b) =>
+        {
+            int c = b.GetOnUpdateOrder().CompareTo(a.GetOnUpdateOrder());
+            return c != 0 ? c : m_modules.IndexOf(a).CompareTo(m_modules.IndexOf(b));
+        });
+        return ordered;
+    }
+
+    public void LoadModules()
+    {
+        foreach (GameModule module in GetLoadOrder())
+        {
+            CLog.Log("ModuleMgr: loading " + module.GetType().Name);
+            module.OnLoad();
+        }
+        IsLoaded = true;
+    }
+
+    public void ReleaseModules()
+    {
+        if (!IsLoaded)
+            return;
+
+        List<GameModule> ordered = GetLoadOrder();
+        for (int i = ordered.Count - 1; i >= 0; --i)
+        {
+            ordered[i].OnRelease();
+        }
+        IsLoaded = false;
+    }
+
+    void OnDestroy()
+    {
+        ReleaseModules();
+        if (Instance == this)
+            Instance = null;
     }
 }

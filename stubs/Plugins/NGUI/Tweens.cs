@@ -34,23 +34,16 @@ public abstract class UITweener : MonoBehaviour
     private bool m_forward = true;
     private float m_startTime = 0f;
     private float m_factor = 0f;
-    private float m_lastRealTime = 0f;
 
     private float AmountPerDelta
     {
         get { return (duration > 0f ? 1f / duration : 1000f) * (m_forward ? 1f : -1f); }
     }
 
-    protected void OnEnable()
-    {
-        m_lastRealTime = Time.realtimeSinceStartup;
-    }
-
     protected void Update()
     {
-        float now = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
-        float delta = ignoreTimeScale ? now - m_lastRealTime : Time.deltaTime;
-        m_lastRealTime = Time.realtimeSinceStartup;
+        float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 
         if (!m_started)
         {
