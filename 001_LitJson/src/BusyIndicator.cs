@@ -1,4 +1,6 @@
-// Placeholder until issue 10: the busy indicator shown while a server request runs.
+/// <summary>
+/// The busy indicator a server request may show while it runs; the game's requests show none.
+/// </summary>
 public class BusyIndicator
 {
     public enum Mode

@@ -4,4 +4,5 @@
 public enum EffectEventType
 {
     CREATE_FX,
+    DEL_FX,
 }

@@ -1,26 +1,34 @@
-// Placeholder until issue 12: the FX-editor mode's module (its camera, fighters and stages).
-using System;
 using UnityEngine;
 
+/// <summary>
+/// The FX-editor mode's module (GameAdapter.isFXEditorMode): its camera, its FXDNS, and the two
+/// aniforms and models the editor plays effects on, set by the editor's screen.
+/// </summary>
 public class FXEditorModule : GameModule
 {
     public static FXEditorModule Instance { get; private set; }
 
     public Camera camera;
     public FXDNS fxDNS;
-    public FXEditorStage playerStage;
-    public FXEditorStage enemyStage;
+    public FXEditorStage playerStage = new FXEditorStage();
+    public FXEditorStage enemyStage = new FXEditorStage();
 
     public AniformInfo Player { get; set; }
     public AniformInfo Enemy { get; set; }
 
+    private void Awake()
+    {
+        Instance = this;
+        ModuleMgr.Instance.Register(this);
+    }
+
     public override void OnLoad()
     {
-        throw new NotImplementedException();
+        fxDNS = new FXDNS();
     }
 
     public override void OnRelease()
     {
-        throw new NotImplementedException();
+        fxDNS = null;
     }
 }

@@ -1,6 +1,10 @@
-// Placeholder until issue 12: one side's stage in FX-editor mode (the code never names this type).
+using System;
 using UnityEngine;
 
+/// <summary>
+/// One side's stage in FX-editor mode: the aniform model shown there (the code never names this type).
+/// </summary>
+[Serializable]
 public class FXEditorStage
 {
     public GameObject aniformObj;

@@ -15,12 +15,9 @@ public class IOSController : AbstractController
     Hashtable m_buttonMapping = new Hashtable();
 
 
-    /// <summary>
-    /// This controller removes itself as soon as it wakes, so ControllerMgr never collects it.
-    /// </summary>
     void Awake()
     {
-        DestroyImmediate(gameObject);
+        InitButtonState();
     }
 
     void Update()

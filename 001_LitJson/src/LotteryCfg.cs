@@ -1,10 +1,29 @@
-// Placeholder until issue 8: the lottery_cfg table and the draw of a player group.
+// Placeholder until issue 8: the draw of a player group (Load is written: the start loads the table).
+using System.Collections.Generic;
+using FileHelpers;
+using UnityEngine;
 
 public class LotteryCfg : IAsset
 {
+    private List<LotteryPrototype> m_cfgs = new List<LotteryPrototype>();
+
+    /// <summary>
+    /// Like the other tables: false when the asset is missing, a bad row throws from FileHelpers.
+    /// </summary>
     public bool Load(string bundleName, string assetName)
     {
-        throw new System.NotImplementedException();
+        m_cfgs.Clear();
+
+        TextAsset text = ResourceMgr.Load(bundleName, assetName, typeof(TextAsset)) as TextAsset;
+        if (text == null)
+            return false;
+
+        FileHelperEngine engine = new FileHelperEngine(typeof(LotteryEntry));
+        foreach (LotteryEntry entry in engine.ReadString(text.text) as LotteryEntry[])
+        {
+            m_cfgs.Add(new LotteryPrototype(entry));
+        }
+        return true;
     }
 
     public LotteryPrototype GetByGroupId(int groupId)

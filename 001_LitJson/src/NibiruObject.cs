@@ -1,9 +1,44 @@
-// Placeholder until issue 13: the Nibiru controller device wrapper that reports controller type changes.
 using System;
+using UnityEngine;
 
-public class NibiruObject
+/// <summary>
+/// Reports controller type changes (Devices.ControllerType) when a joystick is plugged in or
+/// removed; the type is worked out again only when the list of joystick names changes.
+/// </summary>
+public class NibiruObject : MonoBehaviour
 {
-    public static NibiruObject Instance { get; private set; }
+    private static NibiruObject s_instance;
+
+    public static NibiruObject Instance
+    {
+        get { return s_instance; }
+    }
 
     public event Action<Devices.ControllerTypes> onControllerTypeChange;
+
+    private Devices.ControllerTypes m_type;
+    private int m_joystickCount;
+
+    void Awake()
+    {
+        s_instance = this;
+        m_joystickCount = Input.GetJoystickNames().Length;
+        m_type = Devices.ControllerType;
+    }
+
+    void Update()
+    {
+        int count = Input.GetJoystickNames().Length;
+        if (count == m_joystickCount)
+            return;
+
+        m_joystickCount = count;
+        Devices.ControllerTypes type = Devices.ControllerType;
+        if (type == m_type)
+            return;
+
+        m_type = type;
+        if (onControllerTypeChange != null)
+            onControllerTypeChange(type);
+    }
 }

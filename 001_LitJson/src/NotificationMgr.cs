@@ -113,9 +113,8 @@ public class NotificationMgr : MonoBehaviour {
 			if(effect ==null)
 				return;
 
-			// The clone is renamed, so the child lookup by source name above and in UnRegist does
-			// not find it.
-			effect.name = "NotificationEffect";
+			// Named after its source, as the child lookups above and in UnRegist expect.
+			effect.name = item.effectSource.name;
 
 			Transform effectTF = effect.transform;
 

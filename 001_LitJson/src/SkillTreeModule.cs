@@ -59,6 +59,14 @@ public class SkillTreeModule : GameModule
             var skillTree = new SkillTree(skillTreeType, skillCfg, requirementCfg);
             m_skillTreeMgr.Add(skillTree);
         }
+        m_skillTreeMgr.UpdateAllSkillStatus();
+        AniformSpecial.onSpecialMgrInit += HandleOnSpecialMgrInit;
+    }
+
+    // The specials are made again for each aniform: their skill-tree effects go on again.
+    void HandleOnSpecialMgrInit()
+    {
+        m_skillTreeMgr.AddSkillEffects(true);
     }
 
     /// <summary>
@@ -66,6 +74,7 @@ public class SkillTreeModule : GameModule
     /// </summary>
     public override void OnRelease()
     {
+        AniformSpecial.onSpecialMgrInit -= HandleOnSpecialMgrInit;
         m_skillTreeMgr = null;
     }
 

@@ -1,9 +1,28 @@
-// Placeholder until issue 13: a button that plays its click sound only when the click is useful, and is disabled with the UI operation.
+using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A button that does nothing while the UI operation is disabled, plays the click sound when the
+/// click is useful (the disabled-button sound when not), and runs its onClick delegates.
+/// </summary>
 public class UIButtonImprove : MonoBehaviour
 {
     public static bool GlobalDisabled { get; set; }
 
-    public bool usefulClickSound;
+    public bool usefulClickSound = true;
+
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnClick()
+    {
+        if (GlobalDisabled)
+            return;
+
+        if (usefulClickSound)
+            PlaySound.PlaySFX_ButtonClick();
+        else
+            PlaySound.PlaySFX_DisableButton();
+
+        EventDelegate.Execute(onClick);
+    }
 }

@@ -1,10 +1,27 @@
-// Placeholder until issue 13: the grid that lays out the buff items.
-using System;
+using System.Collections.Generic;
+using UnityEngine;
 
+/// <summary>
+/// The grid of buff icons: the active children in one row centred on the grid, so a changing
+/// number of buffs stays centred.
+/// </summary>
 public class UIGridForBuff : UIGrid
 {
     public override void Reposition()
     {
-        throw new NotImplementedException();
+        List<Transform> children = new List<Transform>();
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform child = transform.GetChild(i);
+            if (child.gameObject.activeSelf)
+                children.Add(child);
+        }
+
+        float left = -cellWidth * (children.Count - 1) * 0.5f;
+        for (int i = 0; i < children.Count; i++)
+        {
+            Transform child = children[i];
+            child.localPosition = new Vector3(left + cellWidth * i, 0f, child.localPosition.z);
+        }
     }
 }

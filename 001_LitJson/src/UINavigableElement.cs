@@ -1,18 +1,32 @@
-// Placeholder until issue 13: one element of a UINavigableSection that takes the focus and the confirm.
-using System;
 using UnityEngine;
 
+/// <summary>
+/// One element of a UINavigableSection. Focus and confirm reach the element's own object as the
+/// messages OnFocus(bool) and OnClick, so a TUIItem on it is focused and clicked as by a touch.
+/// </summary>
 public class UINavigableElement : MonoBehaviour
 {
+    /// <summary>
+    /// Shown while the element has the focus.
+    /// </summary>
+    public GameObject focusMark;
+
     public UINavigableSection Section { get; set; }
 
     public virtual void SetFocus(bool focus, bool playSound)
     {
-        throw new NotImplementedException();
+        if (focusMark != null)
+            NGUITools.SetActive(focusMark, focus);
+
+        if (focus && playSound && SoundEffectsSettingState.soundEffectsOn && ControllerMgr.Instance != null)
+            NGUITools.PlaySound(ControllerMgr.Instance.moveButtonClip);
+
+        SendMessage("OnFocus", focus, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual bool Confirm()
     {
-        throw new NotImplementedException();
+        SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return true;
     }
 }

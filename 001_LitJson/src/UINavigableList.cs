@@ -1,16 +1,28 @@
-// Placeholder until issue 13: a popup list whose rows are navigable elements.
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A popup list whose rows are UIPopupListItems: the focused row is highlighted, a confirmed row
+/// becomes the popup list's value (the row's label text).
+/// </summary>
 public class UINavigableList : MonoBehaviour
 {
+    public UIPopupList popupList;
+
+    public Transform highlight;
+
     public void Highlight(UIPopupListItem item, bool playSound)
     {
-        throw new NotImplementedException();
+        if (highlight != null)
+            highlight.position = item.transform.position;
+
+        if (playSound && SoundEffectsSettingState.soundEffectsOn && ControllerMgr.Instance != null)
+            NGUITools.PlaySound(ControllerMgr.Instance.moveButtonClip);
     }
 
     public void Select(UIPopupListItem item)
     {
-        throw new NotImplementedException();
+        UILabel label = item.GetComponentInChildren<UILabel>();
+        if (popupList != null && label != null)
+            popupList.value = label.text;
     }
 }

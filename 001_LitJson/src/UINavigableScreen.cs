@@ -1,31 +1,110 @@
-// Placeholder until issue 13: the section groups of one screen and the group that has the focus.
-using System;
 using UnityEngine;
 
+/// <summary>
+/// The section groups of one screen and the group that has the focus; the group that has the
+/// focus is ControllerMgr's target.
+/// </summary>
 public class UINavigableScreen : MonoBehaviour
 {
+    public UINavigableSectionGroup[] groups;
+
+    /// <summary>
+    /// The group entered when the screen shows; -1 enters none.
+    /// </summary>
+    public int initGroupIndex = 0;
+
+    private int m_currentGroupIndex = -1;
+
     public UINavigableSectionGroup currentGroup
     {
-        get { throw new NotImplementedException(); }
+        get
+        {
+            if (!IsValidGroupIndex(m_currentGroupIndex))
+                return null;
+            return groups[m_currentGroupIndex];
+        }
+    }
+
+    void Awake()
+    {
+        if (groups == null)
+            return;
+
+        foreach (UINavigableSectionGroup group in groups)
+        {
+            if (group == null)
+                continue;
+            group.NaviScreen = this;
+            group.Init();
+        }
+    }
+
+    void OnEnable()
+    {
+        if (IsValidGroupIndex(initGroupIndex))
+            EnterGroup(initGroupIndex);
+    }
+
+    void OnDisable()
+    {
+        ExitGroup();
     }
 
     public void EnterGroup(int groupIndex)
     {
-        throw new NotImplementedException();
+        if (!IsValidGroupIndex(groupIndex))
+            return;
+
+        ExitGroup();
+        m_currentGroupIndex = groupIndex;
+        UINavigableSectionGroup group = groups[groupIndex];
+        group.SetFocus(true);
+        if (ControllerMgr.Instance != null)
+            ControllerMgr.Instance.currentTarget = group;
     }
 
+    /// <summary>
+    /// False when no group has the focus; otherwise the group loses it and the controller goes back
+    /// to its previous target.
+    /// </summary>
     public bool ExitGroup()
     {
-        throw new NotImplementedException();
+        UINavigableSectionGroup group = currentGroup;
+        if (group == null)
+            return false;
+
+        group.SetFocus(false);
+        m_currentGroupIndex = -1;
+        if (ControllerMgr.Instance != null)
+            ControllerMgr.Instance.ReturnToPreviousTarget();
+        return true;
     }
 
     public int FindGroup(UINavigableSectionGroup group)
     {
-        throw new NotImplementedException();
+        if (groups == null)
+            return -1;
+        return System.Array.IndexOf(groups, group);
     }
 
+    /// <summary>
+    /// A touch on an element of another group: that group takes the focus, at the touched element.
+    /// </summary>
     public void TouchLocateAt(int groupIndex, int sectionIndex, int elementIndex)
     {
-        throw new NotImplementedException();
+        if (!IsValidGroupIndex(groupIndex))
+            return;
+
+        ExitGroup();
+        m_currentGroupIndex = groupIndex;
+        UINavigableSectionGroup group = groups[groupIndex];
+        if (ControllerMgr.Instance != null)
+            ControllerMgr.Instance.currentTarget = group;
+        group.TouchToSection(sectionIndex, elementIndex);
+    }
+
+    private bool IsValidGroupIndex(int groupIndex)
+    {
+        return groups != null && groupIndex >= 0 && groupIndex < groups.Length && groups[groupIndex] != null;
     }
 }

@@ -142,9 +142,8 @@ public class UISkillNodeSet : MonoBehaviour
   }
   public bool RequestUpgradeNode()
   {
-    // Always returns true whatever LevelUp does, and needs a selected node.
-    m_skillTree.LevelUp(m_curItem.Node);
-    return true;
+    // Needs a selected node.
+    return m_skillTree.LevelUp(m_curItem.Node);
   }
 
   public UISkillNode FindUINodeById(int nodeId)

@@ -1,11 +1,14 @@
-// Placeholder until issue 13: a row of the stats dialog showing one stat.
-using System;
 using UnityEngine;
 
+/// <summary>
+/// A row of the stats dialog showing one stat: its description and current value.
+/// </summary>
 public class UIStatItem : MonoBehaviour
 {
+    public UIStatsInfo info;
+
     public void Init(Stats stats)
     {
-        throw new NotImplementedException();
+        info.SetUI(stats);
     }
 }

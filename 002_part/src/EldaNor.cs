@@ -43,12 +43,16 @@ public sealed class EldaNor : TypeModel
     {
       ProtoWriter.WriteInt32((int) 20, writer);
     }
+    else if (valueLocal == com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat)
+    {
+      ProtoWriter.WriteInt32((int) 5, writer);
+    }
     else {
       ProtoWriter.ThrowEnumException(writer, value);
     }
   }
   /// <summary>
-  /// The incoming value is ignored. Any wire number outside 0–4 and 20 throws, so a peer that adds
+  /// The incoming value is ignored. Any wire number outside 0–5 and 20 throws, so a peer that adds
   /// a new code breaks this reader until a case is added here.
   /// </summary>
   private static com.belnera.proto.ErrorCode Read(com.belnera.proto.ErrorCode value, ProtoReader reader)
@@ -66,6 +70,8 @@ public sealed class EldaNor : TypeModel
       case 3: newValue = com.belnera.proto.ErrorCode.PermissionDenied;
         break;
       case 4: newValue = com.belnera.proto.ErrorCode.UserNotExist;
+        break;
+      case 5: newValue = com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat;
         break;
       case 20: newValue = com.belnera.proto.ErrorCode.UnknownError;
         break;
@@ -839,6 +845,14 @@ public sealed class EldaNor : TypeModel
     {
       ProtoWriter.WriteInt32((int) 6, writer);
     }
+    else if (messageIdLocal == com.belnera.proto.MessageId.MSG_FEEDBACK_REQ)
+    {
+      ProtoWriter.WriteInt32((int) 7, writer);
+    }
+    else if (messageIdLocal == com.belnera.proto.MessageId.Req_PlayerInfo_Download)
+    {
+      ProtoWriter.WriteInt32((int) 8, writer);
+    }
     else if (messageIdLocal == com.belnera.proto.MessageId.SOCIAL_BIND_REQ)
     {
       ProtoWriter.WriteInt32((int) 101, writer);
@@ -897,6 +911,10 @@ public sealed class EldaNor : TypeModel
       {
         ProtoWriter.WriteInt32((int) 20, writer);
       }
+      else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat)
+      {
+        ProtoWriter.WriteInt32((int) 5, writer);
+      }
       else {
         ProtoWriter.ThrowEnumException(writer, errorCodeLocal3);
       }
@@ -942,6 +960,10 @@ public sealed class EldaNor : TypeModel
             case 5: valueLocal5 = com.belnera.proto.MessageId.SAVE_RSP;
               break;
             case 6: valueLocal5 = com.belnera.proto.MessageId.FEEDBACK_RSP;
+              break;
+            case 7: valueLocal5 = com.belnera.proto.MessageId.MSG_FEEDBACK_REQ;
+              break;
+            case 8: valueLocal5 = com.belnera.proto.MessageId.Req_PlayerInfo_Download;
               break;
             case 101: valueLocal5 = com.belnera.proto.MessageId.SOCIAL_BIND_REQ;
               break;
@@ -991,6 +1013,8 @@ public sealed class EldaNor : TypeModel
             case 3: valueLocal8 = com.belnera.proto.ErrorCode.PermissionDenied;
               break;
             case 4: valueLocal8 = com.belnera.proto.ErrorCode.UserNotExist;
+              break;
+            case 5: valueLocal8 = com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat;
               break;
             case 20: valueLocal8 = com.belnera.proto.ErrorCode.UnknownError;
               break;
@@ -1065,6 +1089,14 @@ public sealed class EldaNor : TypeModel
     {
       ProtoWriter.WriteInt32((int) 6, writer);
     }
+    else if (valueLocal == com.belnera.proto.MessageId.MSG_FEEDBACK_REQ)
+    {
+      ProtoWriter.WriteInt32((int) 7, writer);
+    }
+    else if (valueLocal == com.belnera.proto.MessageId.Req_PlayerInfo_Download)
+    {
+      ProtoWriter.WriteInt32((int) 8, writer);
+    }
     else if (valueLocal == com.belnera.proto.MessageId.SOCIAL_BIND_REQ)
     {
       ProtoWriter.WriteInt32((int) 101, writer);
@@ -1104,6 +1136,10 @@ public sealed class EldaNor : TypeModel
       case 5: newValue = com.belnera.proto.MessageId.SAVE_RSP;
         break;
       case 6: newValue = com.belnera.proto.MessageId.FEEDBACK_RSP;
+        break;
+      case 7: newValue = com.belnera.proto.MessageId.MSG_FEEDBACK_REQ;
+        break;
+      case 8: newValue = com.belnera.proto.MessageId.Req_PlayerInfo_Download;
         break;
       case 101: newValue = com.belnera.proto.MessageId.SOCIAL_BIND_REQ;
         break;

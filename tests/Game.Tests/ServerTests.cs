@@ -1,0 +1,308 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using com.belnera.proto;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game against the server stand-in, which each test starts on a free loopback port.
+/// </summary>
+public class ServerTests
+{
+    static GameServer StartServer()
+    {
+        GameServer server = new GameServer(0);
+        server.Start();
+        return server;
+    }
+
+    static void PointAt(int port)
+    {
+        NetworkClient.Instance.serverAddress = "127.0.0.1:" + port;
+    }
+
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); ++i)
+        {
+            GameRun.Frames(1);
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+        GameRun.Frames(2);
+    }
+
+    static GameServer.Player Stored(GameServer server)
+    {
+        lock (server.Players)
+        {
+            GameServer.Player player;
+            server.Players.TryGetValue(PlayerDataMgr.Instance.UserId, out player);
+            return player;
+        }
+    }
+
+    // DataToServer's cloudSaveLock / cloudLoadLock: set while a request waits for its answer.
+    static bool Locked(string name)
+    {
+        return (bool)typeof(DataToServer).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+    }
+
+    // What the prompt's OK button does.
+    static void PressOk(string callback)
+    {
+        typeof(DataToServer).GetMethod(callback, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+    }
+
+    static byte[] SaveFileBytes()
+    {
+        return File.ReadAllBytes(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName));
+    }
+
+    static GameServer.Player Summary(int stage, byte[] save)
+    {
+        GameServer.Player player = new GameServer.Player();
+        player.save = save;
+        player.info = new MsgPlayerInfo();
+        player.info.stage = stage;
+        player.info.saveTime = "2020-01-01 00:00:00";
+        return player;
+    }
+
+    [Fact]
+    public void CloudSaveUploadsTheSaveAndASecondGameDownloadsIt()
+    {
+        GameServer server = StartServer();
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            LoadSaveModule.Instance.Save();
+            byte[] uploaded = LoadSaveModule.LSMgr.EncDatas;
+            DataToServer.CloudSave();
+            Until(() => !Locked("cloudSaveLock"));
+            GameServer.Player stored = Stored(server);
+            Assert.Equal(uploaded, stored.save);
+            Assert.Equal(PlayerDataMgr.Instance.currentStage, stored.info.stage);
+            Assert.Equal(PlayerDataMgr.Instance.MonsterId, stored.info.aniformId);
+            Assert.Equal(GameParse.UnitStringFromDouble(GameEconomic.SoftCurrency), stored.info.softCurrency);
+
+            // A second game on this device (a new install) takes the save and restarts.
+            GameRun.Start();
+            PointAt(server.Port);
+            byte[] before = SaveFileBytes();
+            DataToServer.CloudLoad();
+            Until(() => !Locked("cloudLoadLock"));
+            Assert.Equal(before, SaveFileBytes());
+            PressOk("DownloadCallback");
+            Assert.True(Engine.QuitRequested);
+            byte[] file = SaveFileBytes();
+            Assert.Equal(CRC32.Crc32.GetCRC32(uploaded), BitConverter.ToUInt32(file, 0));
+            Assert.Equal(uploaded, file[4..]);
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ACheatReplyKeepsTheServerCopyUntilThePlayerForcesTheUpload()
+    {
+        GameServer server = StartServer();
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            lock (server.Players)
+            {
+                server.Players[PlayerDataMgr.Instance.UserId] = Summary(PlayerDataMgr.Instance.currentStage + 10, new byte[] { 1 });
+            }
+            LoadSaveModule.Instance.Save();
+            DataToServer.CloudSave();
+            Until(() => server.Answered == 1);
+            // The prompt is open: the lock holds until the player decides.
+            Assert.True(Locked("cloudSaveLock"));
+            Assert.Equal(new byte[] { 1 }, Stored(server).save);
+
+            PressOk("CloudSavePromptCallback");
+            Until(() => !Locked("cloudSaveLock"));
+            Assert.Equal(LoadSaveModule.LSMgr.EncDatas, Stored(server).save);
+            Assert.True(Stored(server).info.forceUpload);
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ADownloadOfANewerFormatOrAWrongCrcIsNotWritten()
+    {
+        GameServer server = StartServer();
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            LoadSaveModule.Instance.Save();
+            byte[] before = SaveFileBytes();
+            byte[] newer = EncDec.Encrypt(BitConverter.GetBytes(LoadSaveModule.Instance.dataFormat + 1), PlayerDataMgr.Instance.EncKey);
+            lock (server.Players)
+            {
+                server.Players[PlayerDataMgr.Instance.UserId] = Summary(1, newer);
+            }
+            DataToServer.CloudLoad();
+            Until(() => !Locked("cloudLoadLock"));
+            Assert.Equal(before, SaveFileBytes());
+
+            LoadSaveModule.LSMgr.UpdateSavedData(CRC32.Crc32.GetCRC32(newer) + 1, newer);
+            Assert.Equal(before, SaveFileBytes());
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void WithNoServerTheRequestsFailAndCanBeMadeAgain()
+    {
+        GameRun.Start();
+        // The setting ships empty.
+        DataToServer.CloudLoad();
+        Until(() => !Locked("cloudLoadLock"));
+
+        // A server that is not running.
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        PointAt(port);
+        DataToServer.CloudSave();
+        Until(() => !Locked("cloudSaveLock"));
+
+        // The next requests reach a server once there is one.
+        GameServer server = StartServer();
+        try
+        {
+            PointAt(server.Port);
+            DataToServer.CloudSave();
+            DataToServer.CloudLoad();
+            Until(() => server.Answered == 2);
+            Assert.NotNull(Stored(server));
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void FeedbackArrivesAtTheServer()
+    {
+        GameServer server = StartServer();
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            GameObject screen = new GameObject("ScreenFeedBack");
+            UIFeedBack feedback = screen.AddComponent<UIFeedBack>();
+            feedback.inputMessage = screen.AddComponent<UIInput>();
+            feedback.inputEmail = new GameObject("Email").AddComponent<UIInput>();
+            feedback.inputMessage.value = "the boss is too strong";
+            feedback.inputEmail.value = "player@example.com";
+            feedback.SendEmail();
+            Until(() => server.Feedbacks.Count > 0);
+
+            GpFeedbackReq sent = server.Feedbacks[0];
+            Assert.Equal("the boss is too strong", sent.content);
+            Assert.Equal("player@example.com", sent.email);
+            Assert.Equal(PlayerDataMgr.Instance.UserId, sent.userName);
+            Assert.Equal(GameCore.Version, sent.version);
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    static FriendInfo Friend(string name, int stage, string aniformId, int activeSeconds)
+    {
+        FriendInfo friend = new FriendInfo();
+        friend.name = name;
+        friend.socialId = "fb-" + name;
+        friend.socialType = SocialType.Facebook;
+        friend.stage = stage;
+        friend.aniformId = aniformId;
+        friend.leftActiveTime = activeSeconds;
+        return friend;
+    }
+
+    [Fact]
+    public void FriendsArriveAndTheActiveOneAssistsInTheFight()
+    {
+        GameServer server = StartServer();
+        server.Friends.Add(Friend("idle", 40, "120", 0));
+        server.Friends.Add(Friend("active", 20, "110", 300));
+        server.Friends.Add(Friend("active2", 10, "120", 300));
+        int received = -1;
+        Action<int> onReceived = count => received = count;
+        UIFriendTab.OnFriendReceived += onReceived;
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            // UIFriendTrigger asks 3 s after the start.
+            Until(() => received >= 0);
+
+            Assert.Equal(3, received);
+            Assert.Equal(3, UIFriendTab.AllFriendCount);
+            Assert.Equal(2, PlayerDataMgr.Instance.activeFriendCount);
+            Assert.Equal("110", UIFriendTab.FriendAniformId);
+            // Facebook never signs in.
+            Assert.False(UIFriendTab.s_friendConnected);
+            UIGrid grid = GameObject.Find("GameCore/FriendTab/Grid").GetComponent<UIGrid>();
+            Assert.NotNull(grid.transform.Find("A_9980_fb-active"));
+            Assert.NotNull(grid.transform.Find("I_9960_fb-idle"));
+            Assert.Equal("110", FightStageModule.Instance.friendStageMgr.friend.name);
+
+            GameObject buttonGo = new GameObject("FriendBtn");
+            buttonGo.SetActive(false);
+            UIFriendBtn button = buttonGo.AddComponent<UIFriendBtn>();
+            button.friendBtn = new GameObject("Sprite").AddComponent<UISprite>();
+            button.clock = new GameObject("Clock").AddComponent<UILabel>();
+            buttonGo.SetActive(true);
+            buttonGo.SendMessage("FriendAssist");
+            Assert.True(FightMgr.IsFriendAssisting());
+            // The assist uses up the friend kept on this device, not the one in play.
+            Assert.False(PlayerPrefs.HasKey(UIFriendTab.KEY_LOCAL_FRIEND_ASSIST_ID));
+            Assert.Equal("110", UIFriendTab.FriendAniformId);
+
+            // The jump-out clips' events end the assist.
+            FightMgr.Instance.SendMessage("HandleOnJumpOutComplete", false);
+            FightMgr.Instance.SendMessage("HandleOnJumpOutComplete", true);
+            GameRun.Frames(40);
+            Assert.False(FightMgr.IsFriendAssisting());
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            UIFriendTab.OnFriendReceived -= onReceived;
+            // No friend for the next test's start.
+            Message none = new Message();
+            none.body = new MessageBody();
+            none.body.friendRsp = new FriendRsp();
+            UIFriendTab.HandleFriendRsp(none);
+            server.Stop();
+        }
+    }
+}

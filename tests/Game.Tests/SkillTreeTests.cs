@@ -1,0 +1,228 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class SkillTreeTests
+{
+    // BuffVars and the wallet are static: a game started in this process starts them at zero.
+    static void Start()
+    {
+        BuffVars.Reset();
+        GameEconomic.LoadEconomic(new Dictionary<string, object>());
+        Start();
+    }
+
+    static SkillTree Tree(Skill.Category category)
+    {
+        return SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(category);
+    }
+
+    static T Make<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The skill tree screen is a prefab (not written): the widgets its scripts bind, with one node
+    /// widget a node of the Progression tree. Left inactive, as the closed screen is.
+    /// </summary>
+    static SkillTreeModifation MakeScreen()
+    {
+        GameObject go = new GameObject("SkillTreeModifation");
+        go.SetActive(false);
+        SkillTreeModifation screen = go.AddComponent<SkillTreeModifation>();
+        screen.DNA = Make<UILabel>("DNA");
+        screen.crystal = Make<UILabel>("Crystal");
+        screen.ResetCost = Make<UILabel>("ResetCost");
+        screen.skillObj = new GameObject[4];
+        screen.uiNodeSet = new UISkillNodeSet[4];
+        for (int i = 0; i < 4; i++)
+        {
+            screen.skillObj[i] = new GameObject("Tree" + i);
+            UISkillNodeSet set = screen.skillObj[i].AddComponent<UISkillNodeSet>();
+            set.uiNodes = new List<UISkillNode>();
+            set.uiSkillName = Make<UILabel>("Name");
+            set.uiSkillLevel = Make<UILabel>("Level");
+            set.requirePoint = Make<UILabel>("Cost");
+            set.skillIcon = Make<UISprite>("Icon");
+            set.skillEffect = Make<UILabel>("Effect");
+            set.addPoint = Make<UILabel>("Next");
+            set.addedBonus = Make<UILabel>("Bonus");
+            set.equipButtonBg = Make<UISprite>("EquipBg");
+            set.gameObj = new GameObject("Equip");
+            set.gameObj.AddComponent<BoxCollider>();
+            set.gameObj.AddComponent<UISprite>();
+            screen.uiNodeSet[i] = set;
+        }
+        UISkillNodeSet progression = screen.uiNodeSet[0];
+        for (int i = 0; i < Tree(Skill.Category.Progression).Count; i++)
+        {
+            UISkillNode node = Make<UISkillNode>("Node" + i);
+            node.uiBg = Make<UISprite>("Bg");
+            node.uiIcon = Make<UISprite>("Icon");
+            node.uiSelected = Make<UISprite>("Selected");
+            node.skillLevel = Make<UILabel>("Level");
+            node.LevelCost = Make<UILabel>("Cost");
+            node.nodeParents = new SkillNodeParent[0];
+            progression.uiNodes.Add(node);
+        }
+        return screen;
+    }
+
+    static SkillTreeModifationTab Tab(SkillTreeModifation screen, Skill.Category step)
+    {
+        GameObject go = new GameObject("Tab");
+        go.SetActive(false);
+        SkillTreeModifationTab tab = go.AddComponent<SkillTreeModifationTab>();
+        tab.genetic = screen;
+        tab.step = step;
+        return tab;
+    }
+
+    [Fact]
+    public void ChipsLevelANodeOnTheScreenTheTapDamageGrowsAndAResetRefundsThem()
+    {
+        Start();
+        SkillTreeModifation screen = MakeScreen();
+        screen.SelectedTab = Tab(screen, Skill.Category.Progression);
+        Skill node = Tree(Skill.Category.Progression).GetById(1);
+        Assert.True(node.IsUnlocked());
+
+        double damage = FightMgr.Instance.player.ActiveDamage;
+        GameEconomic.AddDNA(9999);
+        double cost = node.GetLevelUpCost();
+        var events = new List<string>();
+        System.Action<Skill.Category, int, int, int> onLevelUp = (c, id, from, to) => events.Add(c + " " + id + " " + from + "->" + to);
+        Skill.onSkillLevelUp += onLevelUp;
+        try
+        {
+            screen.EquipSkillNode();
+        }
+        finally
+        {
+            Skill.onSkillLevelUp -= onLevelUp;
+        }
+
+        Assert.Equal(new[] { "Progression 1 0->1" }, events);
+        Assert.Equal(1, cost);
+        Assert.Equal(9999 - cost, GameEconomic.DNA);
+        Assert.Equal(1, node.Level);
+        Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
+        Assert.Equal(damage * 1.1, FightMgr.Instance.player.ActiveDamage, 6);
+        Assert.Equal("1", screen.uiNodeSet[0].uiNodes[0].skillLevel.text);
+
+        // A second level costs 2 chips and adds 10% more.
+        screen.EquipSkillNode();
+        Assert.Equal(9999 - 3, GameEconomic.DNA);
+        Assert.Equal(20, BuffVars.SkillTree_AddTapDamage);
+
+        // The reset prompt's OK: crystals paid, chips back, node and damage as before.
+        GameEconomic.AddHardCurrency(100);
+        typeof(SkillTreeModifation).GetMethod("ResetCallBack", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { true });
+        Assert.Equal(0, GameEconomic.HardCurrency);
+        Assert.Equal(9999, GameEconomic.DNA);
+        Assert.Equal(0, node.Level);
+        Assert.True(node.IsUnlocked());
+        Assert.Equal(0, BuffVars.SkillTree_AddTapDamage);
+        Assert.Equal(damage, FightMgr.Instance.player.ActiveDamage, 6);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ANodeNeedsAnActivePrerequisiteChipsAndALevelBelowItsMax()
+    {
+        Start();
+        SkillTree tree = Tree(Skill.Category.Progression);
+        Skill root = tree.GetById(1);
+        Skill child = tree.GetById(2);
+        Skill twoParents = tree.GetById(6);
+        GameEconomic.AddDNA(1000);
+
+        Assert.True(child.IsLocked());
+        Assert.False(tree.LevelUp(child));
+
+        GameEconomic.CostDNA(1000);
+        Assert.False(tree.LevelUp(root));
+        Assert.Equal(0, root.Level);
+
+        GameEconomic.AddDNA(1);
+        Assert.True(tree.LevelUp(root));
+        Assert.Equal(0, GameEconomic.DNA);
+        Assert.True(child.IsUnlocked());
+        Assert.True(tree.GetById(3).IsUnlocked());
+        Assert.True(tree.GetById(4).IsLocked());
+
+        // Either parent of node 6 (4 or 5) unlocks it.
+        GameEconomic.AddDNA(100000);
+        Assert.True(tree.LevelUp(tree.GetById(3)));
+        Assert.True(tree.LevelUp(tree.GetById(5)));
+        Assert.True(twoParents.IsUnlocked());
+
+        while (tree.LevelUp(root)) { }
+        Assert.Equal(root.Prototype.maxLevel, root.Level);
+        Assert.True(root.IsReachMaxLevel());
+        double chips = GameEconomic.DNA;
+        Assert.False(tree.LevelUp(root));
+        Assert.Equal(chips, GameEconomic.DNA);
+        Assert.Equal(10 * root.Prototype.maxLevel, BuffVars.SkillTree_AddTapDamage);
+    }
+
+    [Fact]
+    public void AResetWithoutCrystalsRefundsNothing()
+    {
+        Start();
+        SkillTreeModifation screen = MakeScreen();
+        screen.SelectedTab = Tab(screen, Skill.Category.Progression);
+        GameEconomic.AddDNA(1);
+        screen.EquipSkillNode();
+        GameEconomic.ResetHardCurrency(0);
+
+        screen.ResetSkills();
+
+        Assert.Equal(1, Tree(Skill.Category.Progression).GetById(1).Level);
+        Assert.Equal(0, GameEconomic.DNA);
+        Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
+    }
+
+    [Fact]
+    public void ASpecialsNodeStaysOnTheSpecialsMadeForTheNextAniform()
+    {
+        Start();
+        SkillTree tree = Tree(Skill.Category.Specials);
+        GameEconomic.AddDNA(1000);
+        Assert.True(tree.LevelUp(tree.GetById(1)));
+        double cooldown = AniformSpecialModule.Instance.SpecialMgr.GetById(1).CooldownDuration;
+
+        Assert.True(tree.LevelUp(tree.GetById(2)));
+        Assert.Equal(5, AniformSpecialModule.Instance.SpecialMgr.GetById(1).Buff_SkillTree_ReduceSpCD);
+        Assert.Equal(cooldown * 0.95, AniformSpecialModule.Instance.SpecialMgr.GetById(1).CooldownDuration, 3);
+
+        AniformSpecialModule.Instance.CreateSpecialMgr(PlayerDataMgr.Instance.PlayerMonster.monsterCfg.monsterIndex, false);
+        Assert.Equal(5, AniformSpecialModule.Instance.SpecialMgr.GetById(1).Buff_SkillTree_ReduceSpCD);
+
+        tree.Reset();
+        Assert.Equal(0, AniformSpecialModule.Instance.SpecialMgr.GetById(1).Buff_SkillTree_ReduceSpCD);
+        Assert.Equal(0, BuffVars.SkillTree_AddCritChance);
+    }
+
+    [Fact]
+    public void TheSavedTreeGivesBackTheLevelsUnderTheirCategoryNumbers()
+    {
+        Start();
+        SkillTree tree = Tree(Skill.Category.Genetics);
+        GameEconomic.AddDNA(1000);
+        tree.LevelUp(tree.GetById(1));
+        tree.LevelUp(tree.GetById(1));
+        Dictionary<string, object> saved = SkillTreeModule.Instance.SaveTo();
+        Assert.True(saved.ContainsKey("4"));
+
+        Start();
+        SkillTreeModule.Instance.LoadFrom(saved);
+        SkillTreeModule.Instance.SkillTreeMgr.SetData(SkillTreeModule.Instance.LoadedData);
+        Skill node = Tree(Skill.Category.Genetics).GetById(1);
+        Assert.Equal(2, node.Level);
+        Assert.Equal(1 + 2, node.TotalCost);
+        Assert.True(Tree(Skill.Category.Genetics).GetById(2).IsUnlocked());
+    }
+}
