@@ -1,4 +1,14 @@
-// Placeholder until issue 6: one evolve step of the player's aniform.
+/// <summary>
+/// One evolve step of the player's aniform, made from its row of the evolve table.
+/// </summary>
 public class Evlove
 {
+    private EvlovePrototype m_prototype;
+
+    public Evlove(EvlovePrototype prototype)
+    {
+        m_prototype = prototype;
+    }
+
+    public int SpecialIndex{ get{ return m_prototype.specialIndex; } }
 }

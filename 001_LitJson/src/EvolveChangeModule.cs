@@ -1,19 +1,25 @@
-// Placeholder until issue 6: the module of the evolve stage.
-using System;
-
+/// <summary>
+/// The module of the evolve stage: where EvloveStatus and the effects find EvolveStageMgr.
+/// </summary>
 public class EvolveChangeModule : GameModule
 {
-    public static EvolveChangeModule Instance { get; private set; }
+    private static EvolveChangeModule m_instance;
+    public static EvolveChangeModule Instance{ get{ return m_instance; } }
 
     public EvolveStageMgr evolveStageMgr;
 
+    private void Awake()
+    {
+        m_instance = this;
+        ModuleMgr.Instance.Register(m_instance);
+    }
+
+    // The stage holds nothing to load: its model is loaded for each evolve.
     public override void OnLoad()
     {
-        throw new NotImplementedException();
     }
 
     public override void OnRelease()
     {
-        throw new NotImplementedException();
     }
 }

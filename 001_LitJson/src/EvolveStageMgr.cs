@@ -1,7 +1,11 @@
-// Placeholder until issue 6: the evolve stage that shows the aniform evolving and raises the evolve events.
 using System;
+using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// The evolve stage: the fight is hidden while the aniform plays its evolve animation here, then it
+/// is changed into its next evolve, the special of the evolve is unlocked and the fight comes back.
+/// </summary>
 public class EvolveStageMgr : MonoBehaviour
 {
     public static Action onEvlovePrepare;
@@ -12,9 +16,82 @@ public class EvolveStageMgr : MonoBehaviour
     public static bool isEvolveing;
 
     public GameObject player;
+    public Transform playerRoot;
+    public GameObject stageCamera;
 
+    /// <summary>
+    /// Length of the "evolve" animation, in seconds.
+    /// </summary>
+    public float evolveTime = 3f;
+
+    /// <summary>
+    /// The model's mesh: the object of its first renderer, or the model itself when it has none.
+    /// </summary>
     public static Transform GetMeshChild(Transform root)
     {
-        throw new NotImplementedException();
+        Renderer renderer = root.GetComponentInChildren<Renderer>();
+        return renderer != null ? renderer.transform : root;
+    }
+
+    public void Evolve(int specialIndex)
+    {
+        isEvolveing = true;
+        StartCoroutine(DoEvolve(specialIndex));
+    }
+
+    IEnumerator DoEvolve(int specialIndex)
+    {
+        if (onEvlovePrepare != null)
+        {
+            onEvlovePrepare();
+        }
+        yield return null;
+
+        FightMgr.Instance.HideStage();
+        TUIScreenMgr.Instance.SwitchScreen(UIObjects.UIScreen.ScreenEvolve);
+        stageCamera.SetActive(true);
+        LoadPlayer();
+        if (onEvloveStart != null)
+        {
+            onEvloveStart();
+        }
+
+        if (OnEvolveEffectStart != null)
+        {
+            OnEvolveEffectStart();
+        }
+        player.GetComponent<AnimationController>().TriggerEvolve();
+        yield return new WaitForSeconds(evolveTime);
+
+        AniformSpecial special = AniformSpecialModule.Instance.SpecialMgr.GetByIndex(specialIndex);
+        PlayerDataMgr.Instance.EvolveMonster();
+        special.Unlock();
+        CLog.Log("EvolveStageMgr: evolved to " + PlayerDataMgr.Instance.MonsterId + ", special " + special.SpecialId + " unlocked");
+
+        FightMgr.Instance.ShowStage();
+        TUIScreenMgr.ReturnToMainMenu();
+        isEvolveing = false;
+        if (onEvloveFinish != null)
+        {
+            onEvloveFinish(special.SpecialId);
+        }
+        KillPlayer();
+        stageCamera.SetActive(false);
+
+        MonsterLevelUp.UpdateState();
+    }
+
+    void LoadPlayer()
+    {
+        AniformInfo playerInfo = PlayerDataMgr.Instance.PlayerMonster;
+        player = ResourceLoader.Load(playerRoot, "MonsterModels/" + playerInfo.monsterCfg.GetMonsterModelPath());
+        // Not Init: the fight's player stays AnimationController.s_player.
+        player.AddComponent<AnimationController>().isPlayer = true;
+    }
+
+    void KillPlayer()
+    {
+        player = null;
+        NGUITools.DestroyChildren(playerRoot);
     }
 }

@@ -633,7 +633,7 @@ public class Formular
         double dnaBaseFromStage1 = Power(baseFromStage1, dividerPower);
 
         // The drop is never below 1 before the skill tree chip bonus is added.
-        int totalDND = Mathf.Max(1, (int)dnaBaseFromStage1 - (int)dnaBaseFromStage);
+        int totalDND = Mathf.Max(1, (int)dnaBaseFromStage - (int)dnaBaseFromStage1);
         totalDND += (int)BuffVars.SkillTree_AddBossChips;
         return totalDND;
     }

@@ -115,6 +115,7 @@ public class GameCore : MonoBehaviour
         modules.AddComponent<StatsModule>();
         modules.AddComponent<MissionModule>();
         modules.AddComponent<AniformSpecialModule>();
+        modules.AddComponent<EvloveModule>();
         modules.AddComponent<SkillTreeModule>();
         modules.AddComponent<GameEffectModule>();
         modules.AddComponent<AchievementModule>();
@@ -122,6 +123,13 @@ public class GameCore : MonoBehaviour
         modules.AddComponent<ADModule>();
         modules.AddComponent<FlurryModule>();
         modules.AddComponent<SocialModule>();
+        modules.AddComponent<ShopModule>();
+        modules.AddComponent<IAPModule>();
+        // Last: its OnLoad hands the saved game to the managers that the modules above build.
+        LoadSaveModule loadSave = modules.AddComponent<LoadSaveModule>();
+        loadSave.fileName = "cyrerio_tc.dat";
+        loadSave.bakFileName = "cyrerio_tc_bak.dat";
+        loadSave.dataFormat = 1;
 
         // ---- fight ----
         GameObject fight = NewObject("Fight", root);
@@ -289,6 +297,30 @@ public class GameCore : MonoBehaviour
         effects.AddComponent<FXOuter>();
         effects.SetActive(true);
         friendTab.SetActive(true);
+
+        // ---- the evolve stage: the aniform evolves there while the fight is hidden ----
+        GameObject evolveGo = NewObject("EvolveStage", root);
+        evolveGo.SetActive(false);
+        EvolveStageMgr evolveStage = evolveGo.AddComponent<EvolveStageMgr>();
+        evolveStage.playerRoot = NewObject("PlayerRoot", evolveGo.transform).transform;
+        evolveStage.stageCamera = NewObject("EvolveCamera", evolveGo.transform);
+        evolveStage.stageCamera.transform.localPosition = new Vector3(0f, 1.5f, -4f);
+        evolveStage.stageCamera.AddComponent<Camera>();
+        evolveStage.stageCamera.SetActive(false);
+        evolveGo.AddComponent<EvolveChangeModule>().evolveStageMgr = evolveStage;
+        evolveGo.SetActive(true);
+
+        // ---- the lottery scene: the prestige window opens it, the rolled aniforms come in there ----
+        GameObject lotteryGo = NewObject("LotteryStage", root);
+        lotteryGo.SetActive(false);
+        LotteryMgr lotteryMgr = lotteryGo.AddComponent<LotteryMgr>();
+        lotteryMgr.playerRoot = NewObject("PlayerRoot", lotteryGo.transform).transform;
+        lotteryMgr.stageCamera = NewObject("LotteryCamera", lotteryGo.transform);
+        lotteryMgr.stageCamera.transform.localPosition = new Vector3(0f, 1.5f, -4f);
+        lotteryMgr.stageCamera.AddComponent<Camera>();
+        lotteryMgr.stageCamera.SetActive(false);
+        lotteryGo.AddComponent<LotteryModule>().lotteryMgr = lotteryMgr;
+        lotteryGo.SetActive(true);
 
         // Shown by the Load_Stage step; FightDropController and the credit drops start with it.
         stage.HideStage();
@@ -476,9 +508,26 @@ public class GameCore : MonoBehaviour
         task.Next();
         yield return null;
 
-        // Load_UpdateResource
+        // Load_UpdateResource: the bundles from the asset server that common_params AssetAddress
+        // names (read before the tables may change); with none, from StreamingAssets. The updater
+        // itself skips the first-run initialization once ResourceInitialized is stored.
         LogStep(task);
-        CLog.Log("GameCore: resource update skipped (issue 11): the tables come from Resources");
+        CommonParamCfg settings = new CommonParamCfg();
+        settings.Load("chaos", "common_params");
+        string assetAddress = settings.GetString("AssetAddress") ?? string.Empty;
+        ResourceUpdater updater = ResourceUpdater.Create();
+        GameObject updating = NewScreenUpdating(transform);
+        bool updateFailed = false;
+        yield return StartCoroutine(updater.DoResourceUpdate(assetAddress, string.Empty, true, () => updateFailed = true));
+        Destroy(updating);
+        if (updateFailed)
+        {
+            CLog.LogError("GameCore: the resource update failed");
+            Exit();
+            yield break;
+        }
+        CLog.Log("GameCore: resources updated from " + (assetAddress.Length == 0 ? "StreamingAssets" : assetAddress)
+            + ", manifest " + (updater.CurrentVersion ?? "built in"));
         task.Next();
         yield return null;
 
@@ -510,6 +559,8 @@ public class GameCore : MonoBehaviour
         LogStep(task);
         PlayerStageMgr.loadType = LoadType.ByGame;
         FightMgr.Instance.LoadAndInitPlayer();
+        // Only this load applies the saved specials; a later one (the evolve) keeps the running ones.
+        PlayerStageMgr.loadType = LoadType.RELIVE;
         CLog.Log("GameCore: player aniform " + PlayerDataMgr.Instance.MonsterId + ", stage " + PlayerDataMgr.Instance.currentStage);
         task.Next();
         yield return null;
@@ -536,15 +587,55 @@ public class GameCore : MonoBehaviour
             + m_fightStage.CurrentEnemy.monsterCfg.monsterId + " HP " + enemy.CurrentHP);
 
         TUIScreenMgr.ReturnToMainMenu();
+        // A game left in the lottery goes back to it (UILottery.isLotteryFirstLoad).
+        if (PlayerDataMgr.Instance.isLottering)
+        {
+            UILottery.isLotteryFirstLoad = true;
+            LotteryModule.Instance.lotteryMgr.OpenLotteryModule();
+        }
         if (onGameStart != null)
         {
             onGameStart();
         }
+
+        // The fight's HUD is a screen prefab (not written): the log shows what the taps reach.
+        FightMgr.OnEnemyHpModified += LogEnemyHp;
+        GameEconomic.onEconomicUpdate += LogEconomic;
+    }
+
+    void OnDestroy()
+    {
+        FightMgr.OnEnemyHpModified -= LogEnemyHp;
+        GameEconomic.onEconomicUpdate -= LogEconomic;
+    }
+
+    static void LogEnemyHp(double from, double to, double damage)
+    {
+        CLog.Log("GameCore: opponent HP " + to + " (damage " + damage + ")");
+    }
+
+    static void LogEconomic(EconomicType type, double from, double to)
+    {
+        CLog.Log("GameCore: " + type + " " + to);
     }
 
     static void LogStep(StartFightTask task)
     {
         CLog.Log("GameCore: " + task.Description);
+    }
+
+    /// <summary>
+    /// The update's progress (its screen is a prefab, not written): the message and the slider.
+    /// </summary>
+    static GameObject NewScreenUpdating(Transform parent)
+    {
+        GameObject go = NewObject("ScreenUpdating", parent);
+        go.SetActive(false);
+        ScreenUpdating screen = go.AddComponent<ScreenUpdating>();
+        screen.labelMessage = NewObject("Message", go.transform).AddComponent<UILabel>();
+        screen.sliderProgress = NewObject("Progress", go.transform).AddComponent<UISlider>();
+        go.SetActive(true);
+        return go;
     }
 
     #endregion

@@ -1,16 +1,25 @@
-// Placeholder until issue 9: the module that loads the IAP items table into purchaseItemsCfg.
-
+/// <summary>
+/// Loads the IAP items (the crystal packs and the Facebook share) into purchaseItemsCfg and hands
+/// the store's products to IAPMgr.
+/// </summary>
 public class IAPModule : GameModule
 {
     public static IAPItemsCfg purchaseItemsCfg { get; private set; }
 
+    void Awake()
+    {
+        ModuleMgr.Instance.Register(this);
+    }
+
     public override void OnLoad()
     {
-        throw new System.NotImplementedException();
+        purchaseItemsCfg = new IAPItemsCfg();
+        purchaseItemsCfg.Load("chaos", "iap_items_cfg");
+        IAPMgr.Init();
     }
 
     public override void OnRelease()
     {
-        throw new System.NotImplementedException();
+        purchaseItemsCfg = null;
     }
 }

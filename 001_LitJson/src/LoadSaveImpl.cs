@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The save dictionary: one key per owner, each holding that owner's own payload. A module that is
-/// not in the scene saves nothing, and a key that is missing loads nothing.
+/// The save dictionary: one key per owner, each holding that owner's own payload; a key that is
+/// missing (a save from before its module joined) loads nothing.
 /// </summary>
 public static class LoadSaveImpl
 {
@@ -11,30 +11,23 @@ public static class LoadSaveImpl
         Dictionary<string, object> dict = new Dictionary<string, object>();
         dict["PlayerDataMgr"] = PlayerDataMgr.Instance.Save();
         dict["GameEconomic"] = GameEconomic.SaveEconomic();
-        if (AchievementModule.Instance != null)
-            dict["AchievementData"] = AchievementModule.Instance.achievementData.SaveData();
-        if (ADModule.Instance != null)
-            dict["ADModule"] = ADModule.Instance.SaveTo();
-        if (AniformSpecialModule.Instance != null)
-            dict["AniformSpecialModule"] = AniformSpecialModule.Instance.SaveTo();
-        if (HeroModule.Instance != null)
-            dict["HeroModule"] = HeroModule.Instance.SaveTo();
-        if (MissionModule.Instance != null)
-            dict["MissionModule"] = MissionModule.Instance.SaveTo();
-        if (SkillTreeModule.Instance != null)
-            dict["SkillTreeModule"] = SkillTreeModule.Instance.SaveTo();
-        if (StatsModule.Instance != null)
-            dict["StatsModule"] = StatsModule.Instance.SaveTo();
-        if (ShopModule.Instance != null && ShopModule.Instance.Shop != null)
-            dict["ShopModule"] = SaveGoods(ShopModule.Instance.Shop);
+        dict["AchievementData"] = AchievementModule.Instance.achievementData.SaveData();
+        dict["ADModule"] = ADModule.Instance.SaveTo();
+        dict["AniformSpecialModule"] = AniformSpecialModule.Instance.SaveTo();
+        dict["HeroModule"] = HeroModule.Instance.SaveTo();
+        dict["MissionModule"] = MissionModule.Instance.SaveTo();
+        dict["SkillTreeModule"] = SkillTreeModule.Instance.SaveTo();
+        dict["StatsModule"] = StatsModule.Instance.SaveTo();
+        dict["ShopModule"] = SaveGoods(ShopModule.Instance.Shop);
         ScriptMarkMgr.Save();
         return dict;
     }
 
     /// <summary>
-    /// Runs after every other module's OnLoad: the modules only stage what they read, so the staged
-    /// data is handed to their managers here (the specials take theirs when the player loads).
-    /// The player's data comes last, so onUserDataLoaded sees the whole game loaded.
+    /// Runs after the OnLoad of the modules it fills (LoadSaveModule registers after them): they only
+    /// stage what they read, so the staged data is handed to their managers here (the specials take
+    /// theirs when the player loads). The player's data comes last, so onUserDataLoaded sees the
+    /// whole game loaded.
     /// </summary>
     public static void LoadFrom(Dictionary<string, object> dict)
     {
@@ -43,67 +36,66 @@ public static class LoadSaveImpl
             GameEconomic.LoadEconomic(data);
 
         data = JSONUtil.GetDictFromDict(dict, "AchievementData");
-        if (data != null && AchievementModule.Instance != null)
+        if (data != null)
             AchievementModule.Instance.achievementData.LoadData(data);
 
         data = JSONUtil.GetDictFromDict(dict, "ADModule");
-        if (data != null && ADModule.Instance != null)
+        if (data != null)
         {
             ADModule.Instance.LoadFrom(data);
             ADModule.Instance.SetWithLoadedData();
         }
 
         data = JSONUtil.GetDictFromDict(dict, "AniformSpecialModule");
-        if (data != null && AniformSpecialModule.Instance != null)
+        if (data != null)
             AniformSpecialModule.Instance.LoadFrom(data);
 
         data = JSONUtil.GetDictFromDict(dict, "StatsModule");
-        if (data != null && StatsModule.Instance != null)
+        if (data != null)
         {
             StatsModule.Instance.LoadFrom(data);
             StatsModule.Instance.StatsMgr.SetData(StatsModule.Instance.LoadedData);
         }
 
         data = JSONUtil.GetDictFromDict(dict, "ShopModule");
-        if (data != null && ShopModule.Instance != null && ShopModule.Instance.Shop != null)
+        if (data != null)
             LoadGoods(ShopModule.Instance.Shop, data);
 
         // The bonuses of skill nodes, mission stages and hero bonuses go back into BuffVars before
         // the heroes' DPS is worked out.
         data = JSONUtil.GetDictFromDict(dict, "SkillTreeModule");
-        if (data != null && SkillTreeModule.Instance != null && SkillTreeModule.Instance.SkillTreeMgr != null)
+        if (data != null)
         {
             SkillTreeModule.Instance.LoadFrom(data);
             SkillTreeMgr skillTreeMgr = SkillTreeModule.Instance.SkillTreeMgr;
             skillTreeMgr.SetData(SkillTreeModule.Instance.LoadedData);
+            // The specials' own nodes go on when the specials are made (SkillTreeModule).
             skillTreeMgr.AddSkillEffects(false);
-            skillTreeMgr.AddSkillEffects(true);
         }
 
         data = JSONUtil.GetDictFromDict(dict, "MissionModule");
-        if (data != null && MissionModule.Instance != null)
+        if (data != null)
         {
             MissionModule.Instance.LoadFrom(data);
             MissionModule.Instance.MissionMgr.SetData(MissionModule.Instance.LoadedData);
             MissionModule.Instance.MissionMgr.AddEffects();
         }
 
-        HeroMgr heroMgr = null;
+        HeroMgr heroMgr = HeroModule.Instance.HeroMgr;
         data = JSONUtil.GetDictFromDict(dict, "HeroModule");
-        if (data != null && HeroModule.Instance != null)
+        if (data != null)
         {
             HeroModule.Instance.LoadFrom(data);
-            heroMgr = HeroModule.Instance.HeroMgr;
             heroMgr.SetData(HeroModule.Instance.LoadedData);
             heroMgr.AddSkillEffects();
         }
 
+        // Without its key, Load would give the player an empty monsterId instead of the first run's.
         data = JSONUtil.GetDictFromDict(dict, "PlayerDataMgr");
         if (data != null)
             PlayerDataMgr.Instance.Load(data);
 
-        if (heroMgr != null)
-            heroMgr.UpdateAllHeroStatus();
+        heroMgr.UpdateAllHeroStatus();
 
         CLog.Log(string.Format("LoadSaveImpl: loaded stage {0}, credits {1}", PlayerDataMgr.Instance.currentStage, GameEconomic.SoftCurrency));
     }

@@ -44,6 +44,8 @@ public class LoadSaveModule : GameModule
 	}
 	public void Save()
 	{
+		// A quit before OnLoad (during the resource update) has nothing to save.
+		if(!m_isInited) return;
 		m_loadSaveMgr.Save();
 		// Every save restarts the interval, so a pause save also postpones the next auto save.
 		m_startSaveTime = Time.realtimeSinceStartup;

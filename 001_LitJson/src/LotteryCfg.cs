@@ -1,4 +1,3 @@
-// Placeholder until issue 8: the draw of a player group (Load is written: the start loads the table).
 using System.Collections.Generic;
 using FileHelpers;
 using UnityEngine;
@@ -28,11 +27,37 @@ public class LotteryCfg : IAsset
 
     public LotteryPrototype GetByGroupId(int groupId)
     {
-        throw new System.NotImplementedException();
+        foreach (LotteryPrototype cfg in m_cfgs)
+        {
+            if (cfg.groupId == groupId)
+                return cfg;
+        }
+        return null;
     }
 
+    /// <summary>
+    /// Weighted pick of the next player group (of player_aniform_select) from the chances of the
+    /// player's group row: the position of the chance picked is the group, e.g. chances "30;70"
+    /// give group 1 seven times in ten. With no chance above 0 the player keeps the group.
+    /// </summary>
     public int LotteryAniforms(int playerGroup, bool useBetterGroup)
     {
-        throw new System.NotImplementedException();
+        int[] chances = GetByGroupId(playerGroup).GetGroupChances(useBetterGroup);
+
+        int seed = 0;
+        foreach (int chance in chances)
+        {
+            seed += chance;
+        }
+
+        int r = RandomUtil.GetRandomInt(0, seed);
+        int total = 0;
+        for (int group = 0; group < chances.Length; group++)
+        {
+            total += chances[group];
+            if (total > r)
+                return group;
+        }
+        return playerGroup;
     }
 }

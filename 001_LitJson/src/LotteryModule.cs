@@ -1,18 +1,25 @@
-// Placeholder until issue 8: the module that owns the lottery scene.
-
+/// <summary>
+/// The module of the lottery scene: where the prestige window, UILottery and the effects find
+/// LotteryMgr.
+/// </summary>
 public class LotteryModule : GameModule
 {
     public static LotteryModule Instance { get; private set; }
 
     public LotteryMgr lotteryMgr;
 
+    void Awake()
+    {
+        Instance = this;
+        ModuleMgr.Instance.Register(this);
+    }
+
+    // The scene holds nothing to load: its model is loaded for each roll.
     public override void OnLoad()
     {
-        throw new System.NotImplementedException();
     }
 
     public override void OnRelease()
     {
-        throw new System.NotImplementedException();
     }
 }

@@ -134,6 +134,11 @@ public class NetworkClient : MonoBehaviour
     void HandleReply(RequestInfo info, Message reply)
     {
         CLog.Log("NetworkClient: " + info.msgId + " answered " + reply.head.messageId + " " + reply.head.errorCode);
+        // EldaNor reads an empty body (a download with no data) as none.
+        if (reply.body == null)
+        {
+            reply.body = new MessageBody();
+        }
         switch (info.msgId)
         {
         case MessageId.Req_PlayerInfo_Upload:

@@ -175,6 +175,11 @@ public class ResourceUpdater : MonoBehaviour
     {
         m_currentManifestCRC = null;
         m_assetBaseURL = null;
+        // With no dialog to answer, the update ends as when the prompt is refused.
+        if (!MessageBox.Prompt(Localization.Localize("DIALOG_UPDATE_ERROR_TITLE"), Localization.Localize("PROMPT_UPDATE_ERROR_MSG"), OnErrorPrompt))
+        {
+            Invoke("OnErrorDetailConfirmed", 0);
+        }
     }
 
     void OnErrorPrompt(bool confirm)
@@ -939,6 +944,7 @@ public class ResourceUpdater : MonoBehaviour
                     www = null;
                     m_downloadingWWW = null;
                     yield return null;
+                    continue;
                 }
 
                 m_downloadingWWW = null;

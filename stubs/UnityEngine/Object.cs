@@ -98,7 +98,11 @@ namespace UnityEngine
             GameObject root = CopyTree(srcGo, map);
             foreach (KeyValuePair<Object, Object> kv in map)
                 if (kv.Value is Component && !(kv.Value is Transform))
+                {
+                    (kv.Key as ISerializationCallbackReceiver)?.OnBeforeSerialize();
                     RemapFields(kv.Value, kv.Key, map);
+                    (kv.Value as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+                }
             root.name = srcGo.name + "(Clone)";
             if (parent != null)
                 root.transform.SetParent(parent, false);

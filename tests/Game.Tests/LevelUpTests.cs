@@ -79,6 +79,8 @@ public class LevelUpTests
     public void TheAniformButtonLevelsUpByTheStepThenUnlocksTheNextSpecial()
     {
         GameRun.Start();
+        // A new player's level (PlayerDataMgr outlives a test run).
+        PlayerDataMgr.Instance.monsterLevel = 1;
         GiveCredits(1e6);
         SelectStep(HeroLevelUpType.Add_10);
         FightRuntime player = FightMgr.Instance.player;
@@ -124,10 +126,10 @@ public class LevelUpTests
         GameRun.Start();
         HeroMgr heroMgr = HeroModule.Instance.HeroMgr;
         Hero hero = heroMgr.GetByIndex(0);
-        GiveCredits(100);
-        Assert.True(hero.IsAppeared());
-        Assert.True(heroMgr.GetByIndex(1).IsAppeared());
-        Assert.False(heroMgr.GetByIndex(2).IsAppeared());
+        // Costs 50, 175, 700, 3K: every affordable hero and the first one beyond appear.
+        GiveCredits(200);
+        Assert.True(heroMgr.GetByIndex(2).IsAppeared());
+        Assert.False(heroMgr.GetByIndex(3).IsAppeared());
 
         heroMgr.LevelUpType = HeroLevelUpType.Add_1;
         ButtonHeroLevelUp row = HeroRow(hero);
@@ -147,7 +149,7 @@ public class LevelUpTests
         }
         Assert.Equal(hero.HeroId, unlocked);
         Assert.Equal(1, hero.Level);
-        Assert.Equal(100 - cost, GameEconomic.SoftCurrency);
+        Assert.Equal(200 - cost, GameEconomic.SoftCurrency);
         Assert.True(hero.DPS > 0);
         Assert.Equal(hero.DPS, heroMgr.TotalDPS);
 
@@ -216,6 +218,8 @@ public class LevelUpTests
         Assert.False(hero.LevelUpOrUnlockSkill());
         Assert.Equal(credits, GameEconomic.SoftCurrency);
         Assert.Empty(Engine.Exceptions);
+        // The bonuses' shared buffs are static: gone with the next game's heroes.
+        BuffVars.ResetBuffsOfHeroSkills();
     }
 
     [Fact]
@@ -254,6 +258,13 @@ public class LevelUpTests
         float discount = ChaosModule.commonParamCfg.GetFloat("GeneticRestoreCrystalDiscount");
         Assert.Equal(Mathf.RoundToInt(int.Parse(dialog.initRestoreCredit.text) * discount), cost);
         Assert.True(cost > 0);
+
+        // Too few crystals open the crystal purchase and the hero stays knocked out.
+        GameEconomic.ResetHardCurrency(cost - 1);
+        dialog.RestoreHero();
+        Assert.False(hero.IsAlive());
+        Assert.Equal(cost - 1, GameEconomic.HardCurrency);
+        Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
 
         GameEconomic.ResetHardCurrency(cost + 3);
         dialog.RestoreHero();

@@ -94,10 +94,10 @@ public class ServerTests
             // A second game on this device (a new install) takes the save and restarts.
             GameRun.Start();
             PointAt(server.Port);
-            byte[] before = SaveFileBytes();
             DataToServer.CloudLoad();
             Until(() => !Locked("cloudLoadLock"));
-            Assert.Equal(before, SaveFileBytes());
+            // Written only once the player accepts.
+            Assert.False(File.Exists(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName)));
             PressOk("DownloadCallback");
             Assert.True(Engine.QuitRequested);
             byte[] file = SaveFileBytes();
@@ -115,6 +115,9 @@ public class ServerTests
     public void ACheatReplyKeepsTheServerCopyUntilThePlayerForcesTheUpload()
     {
         GameServer server = StartServer();
+        int dialogs = 0;
+        Action<UIObjects.UIScreen> onPopUp = screen => dialogs += screen == UIObjects.UIScreen.DialogMessage ? 1 : 0;
+        TUIScreenMgr.onPopUpScreen += onPopUp;
         try
         {
             GameRun.Start();
@@ -125,8 +128,8 @@ public class ServerTests
             }
             LoadSaveModule.Instance.Save();
             DataToServer.CloudSave();
-            Until(() => server.Answered == 1);
-            // The prompt is open: the lock holds until the player decides.
+            Until(() => dialogs == 1);
+            // A prompt, not a result: the lock holds until the player decides.
             Assert.True(Locked("cloudSaveLock"));
             Assert.Equal(new byte[] { 1 }, Stored(server).save);
 
@@ -138,6 +141,7 @@ public class ServerTests
         }
         finally
         {
+            TUIScreenMgr.onPopUpScreen -= onPopUp;
             server.Stop();
         }
     }
@@ -193,10 +197,11 @@ public class ServerTests
         try
         {
             PointAt(server.Port);
-            DataToServer.CloudSave();
+            // Nothing uploaded yet: the answer has no data.
             DataToServer.CloudLoad();
-            Until(() => server.Answered == 2);
-            Assert.NotNull(Stored(server));
+            Until(() => server.Answered == 1 && !Locked("cloudLoadLock"));
+            DataToServer.CloudSave();
+            Until(() => Stored(server) != null);
             Assert.Empty(Engine.Exceptions);
         }
         finally

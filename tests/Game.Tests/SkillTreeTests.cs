@@ -3,14 +3,14 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class SkillTreeTests
+public class SkillTreeTests : System.IDisposable
 {
     // BuffVars and the wallet are static: a game started in this process starts them at zero.
     static void Start()
     {
         BuffVars.Reset();
         GameEconomic.LoadEconomic(new Dictionary<string, object>());
-        Start();
+        GameRun.Start();
     }
 
     static SkillTree Tree(Skill.Category category)
@@ -50,6 +50,7 @@ public class SkillTreeTests
             set.addPoint = Make<UILabel>("Next");
             set.addedBonus = Make<UILabel>("Bonus");
             set.equipButtonBg = Make<UISprite>("EquipBg");
+            set.equipButtonBg.atlas = Make<UIAtlas>("Atlas");
             set.gameObj = new GameObject("Equip");
             set.gameObj.AddComponent<BoxCollider>();
             set.gameObj.AddComponent<UISprite>();
@@ -70,14 +71,16 @@ public class SkillTreeTests
         return screen;
     }
 
-    static SkillTreeModifationTab Tab(SkillTreeModifation screen, Skill.Category step)
+    // Taps the tab of the tree, as the player picks it.
+    static void ClickTab(SkillTreeModifation screen, Skill.Category step)
     {
         GameObject go = new GameObject("Tab");
         go.SetActive(false);
         SkillTreeModifationTab tab = go.AddComponent<SkillTreeModifationTab>();
         tab.genetic = screen;
         tab.step = step;
-        return tab;
+        go.SetActive(true);
+        go.SendMessage("OnClick");
     }
 
     [Fact]
@@ -85,7 +88,7 @@ public class SkillTreeTests
     {
         Start();
         SkillTreeModifation screen = MakeScreen();
-        screen.SelectedTab = Tab(screen, Skill.Category.Progression);
+        ClickTab(screen, Skill.Category.Progression);
         Skill node = Tree(Skill.Category.Progression).GetById(1);
         Assert.True(node.IsUnlocked());
 
@@ -110,7 +113,7 @@ public class SkillTreeTests
         Assert.Equal(1, node.Level);
         Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
         Assert.Equal(damage * 1.1, FightMgr.Instance.player.ActiveDamage, 6);
-        Assert.Equal("1", screen.uiNodeSet[0].uiNodes[0].skillLevel.text);
+        Assert.Equal(GameParse.UnitStringFromDouble(9998), screen.DNA.text);
 
         // A second level costs 2 chips and adds 10% more.
         screen.EquipSkillNode();
@@ -169,17 +172,30 @@ public class SkillTreeTests
     }
 
     [Fact]
-    public void AResetWithoutCrystalsRefundsNothing()
+    public void WithoutChipsTheScreenSaysNoAndWithoutCrystalsAResetOpensThePurchase()
     {
         Start();
         SkillTreeModifation screen = MakeScreen();
-        screen.SelectedTab = Tab(screen, Skill.Category.Progression);
-        GameEconomic.AddDNA(1);
-        screen.EquipSkillNode();
-        GameEconomic.ResetHardCurrency(0);
+        ClickTab(screen, Skill.Category.Progression);
+        var popped = new List<UIObjects.UIScreen>();
+        System.Action<UIObjects.UIScreen> onPopUp = s => popped.Add(s);
+        TUIScreenMgr.onPopUpScreen += onPopUp;
+        try
+        {
+            screen.EquipSkillNode();
+            Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, popped);
+            Assert.Equal(0, Tree(Skill.Category.Progression).GetById(1).Level);
 
-        screen.ResetSkills();
-
+            GameEconomic.AddDNA(1);
+            screen.EquipSkillNode();
+            GameEconomic.ResetHardCurrency(0);
+            screen.ResetSkills();
+            Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, popped[popped.Count - 1]);
+        }
+        finally
+        {
+            TUIScreenMgr.onPopUpScreen -= onPopUp;
+        }
         Assert.Equal(1, Tree(Skill.Category.Progression).GetById(1).Level);
         Assert.Equal(0, GameEconomic.DNA);
         Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
@@ -207,7 +223,7 @@ public class SkillTreeTests
     }
 
     [Fact]
-    public void TheSavedTreeGivesBackTheLevelsUnderTheirCategoryNumbers()
+    public void ALoadedSaveGivesBackTheLevelsAndTheirBonusUnderTheCategoryNumber()
     {
         Start();
         SkillTree tree = Tree(Skill.Category.Genetics);
@@ -215,14 +231,20 @@ public class SkillTreeTests
         tree.LevelUp(tree.GetById(1));
         tree.LevelUp(tree.GetById(1));
         Dictionary<string, object> saved = SkillTreeModule.Instance.SaveTo();
-        Assert.True(saved.ContainsKey("4"));
+        Assert.Equal(4, JSONUtil.GetIntFromDict(JSONUtil.GetDictFromDict(saved, "4"), "category"));
 
         Start();
-        SkillTreeModule.Instance.LoadFrom(saved);
-        SkillTreeModule.Instance.SkillTreeMgr.SetData(SkillTreeModule.Instance.LoadedData);
+        LoadSaveImpl.LoadFrom(new Dictionary<string, object> { { "SkillTreeModule", saved } });
         Skill node = Tree(Skill.Category.Genetics).GetById(1);
         Assert.Equal(2, node.Level);
         Assert.Equal(1 + 2, node.TotalCost);
         Assert.True(Tree(Skill.Category.Genetics).GetById(2).IsUnlocked());
+        Assert.Equal(20, BuffVars.SkillTree_AddAllGMDPS);
+    }
+
+    // Leaves no skill-tree bonus to the next test.
+    public void Dispose()
+    {
+        BuffVars.Reset();
     }
 }

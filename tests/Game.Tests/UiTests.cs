@@ -32,14 +32,20 @@ public class UiTests
     }
 
     [Fact]
-    public void APoppedUpScreenGoesOnTopOneDepthStepUpAndClosingItShowsTheOneBelow()
+    public void APoppedUpScreenIsMadeOnceGoesOnTopOneDepthStepUpAndClosingItShowsTheOneBelow()
     {
         GameRun.Start();
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
         GameObject main = ScreenObject(UIScreen.Main);
-        GameObject dialog = ScreenObject(UIScreen.DialogHeroInfo);
+        GameObject prefab = new GameObject("DialogHeroInfo");
+        prefab.SetActive(false);
+        prefab.AddComponent<UIPanel>();
+        ScreenFactory.UIElement element = System.Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIScreen.DialogHeroInfo);
+        element.loadedPrefab = prefab;
 
         Screens.PopUpScreen(UIScreen.DialogHeroInfo);
+        GameObject dialog = Screens.FindScreenCfg(UIScreen.DialogHeroInfo, false).mainElement;
+        Assert.NotSame(prefab, dialog);
         Assert.Equal(UIScreen.DialogHeroInfo, Screens.GetCurrentScreen());
         Assert.True(main.activeSelf);
         Assert.True(dialog.activeSelf);
@@ -52,6 +58,11 @@ public class UiTests
         Assert.False(dialog.activeSelf);
         Assert.True(main.activeSelf);
         Assert.Equal(1, Screens.Count);
+
+        Screens.PopUpScreen(UIScreen.DialogHeroInfo);
+        GameRun.Frames(1);
+        Assert.Same(dialog, Screens.FindScreenCfg(UIScreen.DialogHeroInfo, false).mainElement);
+        Assert.Equal(1, element.refCount);
     }
 
     [Fact]
@@ -81,7 +92,11 @@ public class UiTests
         TUIScreenMgr.DisableOperation();
         try
         {
-            Assert.True(UIButtonImprove.GlobalDisabled);
+            bool clicked = false;
+            UIButtonImprove button = new GameObject("Button").AddComponent<UIButtonImprove>();
+            button.onClick.Add(new EventDelegate(() => clicked = true));
+            button.SendMessage("OnClick");
+            Assert.False(clicked);
             Engine.PressKey(KeyCode.JoystickButton14);   // A
             GameRun.Frames(1);
             Assert.False(ControllerMgr.GetButton(UIButtons.BUTTON_A));
@@ -161,6 +176,34 @@ public class UiTests
         Screens.CloseCurrentScreen();
         Assert.Null(ControllerMgr.Instance.currentTarget);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AnItemSetMovesToTheNextItemStopsAtTheEndsUnlessLoopingAndCoolsDownClicks()
+    {
+        GameRun.Start();
+        TUIItemSet set = new GameObject("Items").AddComponent<TUIItemSet>();
+        for (int i = 0; i < 3; i++)
+            Child(set.gameObject, "Item" + i).AddComponent<TUIItem>();
+        set.InitItems(false);
+
+        set.ToNextItem(false, false, false);
+        Assert.Equal(0, set.GetCurrentItemIndex());
+        set.ToPrevItem(false, false, false);
+        Assert.Equal(0, set.GetCurrentItemIndex());
+        set.ToPrevItem(true, false, false);
+        Assert.Equal(2, set.GetCurrentItemIndex());
+        set.ToNextItem(false, false, false);
+        Assert.Equal(2, set.GetCurrentItemIndex());
+        set.ToNextItem(true, false, false);
+        Assert.Equal(0, set.GetCurrentItemIndex());
+        Assert.True(set.GetItem(0).IsSelected());
+        Assert.False(set.GetItem(2).IsSelected());
+
+        Assert.True(set.CheckCoolDownTime());
+        Assert.False(set.CheckCoolDownTime());
+        GameRun.Frames(10);
+        Assert.True(set.CheckCoolDownTime());
     }
 
     [Fact]

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class iTweenEvent : MonoBehaviour
+public class iTweenEvent : MonoBehaviour, ISerializationCallbackReceiver
 {
     public enum TweenType
     {
@@ -18,6 +18,10 @@ public class iTweenEvent : MonoBehaviour
     private Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
     private iTween m_tween;
 
+    // The values as the plug-in serializes them, so that a copy (Instantiate) keeps them.
+    [SerializeField] private List<string> m_keys = new List<string>();
+    [SerializeField] private List<object> m_objects = new List<object>();
+
     /// <summary>
     /// MoveTo: "path" (an iTweenPath name, Vector3[] or Transform[]), "time" or "speed", "easetype", "delay",
     /// "oncomplete"/"oncompletetarget"/"oncompleteparams". ShakePosition: "amount" (Vector3), "time", "delay".
@@ -26,6 +30,20 @@ public class iTweenEvent : MonoBehaviour
     {
         get { return m_values; }
         set { m_values = new Dictionary<string, object>(value, StringComparer.OrdinalIgnoreCase); }
+    }
+
+    public void OnBeforeSerialize()
+    {
+        m_keys = new List<string>(m_values.Keys);
+        m_objects = new List<object>(m_values.Values);
+    }
+
+    public void OnAfterDeserialize()
+    {
+        for (int i = 0; i < m_keys.Count; i++)
+        {
+            m_values[m_keys[i]] = m_objects[i];
+        }
     }
 
     public static iTweenEvent GetEvent(GameObject obj, string name)

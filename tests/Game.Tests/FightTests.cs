@@ -1,0 +1,457 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The fight from the start. No animation clip plays here, so where the fight waits for a clip's
+/// event (the hit point, the death's end) the test sends it as the engine would.
+/// </summary>
+public class FightTests : IDisposable
+{
+    // The bonuses are static: the next test starts with none.
+    public void Dispose()
+    {
+        BuffVars.Reset();
+    }
+
+    static FightMgr Fight { get { return FightMgr.Instance; } }
+
+    /// <summary>A new game: the player's data, the wallet and the bonuses are static.</summary>
+    static void Start()
+    {
+        typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameEconomic.ClearAll();
+        BuffVars.Reset();
+        GameRun.Start();
+        // The main screen that the start switches to, then the Starts of what the start showed.
+        Screen<ScreenMainMgr>().gameObject.AddComponent<Camera>();
+        GameRun.Frames(1);
+    }
+
+    /// <summary>A screen's script (its prefab is not written) with its widgets bound.</summary>
+    static T Screen<T>() where T : MonoBehaviour
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T screen = go.AddComponent<T>();
+        Bind(screen, go.transform);
+        go.SetActive(true);
+        return screen;
+    }
+
+    static void Bind(object target, Transform parent)
+    {
+        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.GetValue(target) != null)
+                continue;
+            GameObject child = new GameObject(f.Name);
+            child.transform.parent = parent;
+            if (f.FieldType == typeof(GameObject))
+                f.SetValue(target, child);
+            else if (f.FieldType == typeof(Transform))
+                f.SetValue(target, child.transform);
+            else if (typeof(Component).IsAssignableFrom(f.FieldType))
+                f.SetValue(target, child.AddComponent(f.FieldType));
+            else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false))
+            {
+                object value = Activator.CreateInstance(f.FieldType);
+                Bind(value, child.transform);
+                f.SetValue(target, value);
+            }
+        }
+    }
+
+    /// <summary>Taps on the screen, as the host's tap, until the opponent's HP is gone.</summary>
+    static void TapToZero()
+    {
+        while (Fight.enemy.CurrentHP > 0)
+            Tap();
+    }
+
+    static void Tap()
+    {
+        Engine.Tap(new Vector2(640, 360));
+        // TouchNotifier takes one touch each 40 ms.
+        GameRun.Frames(2);
+    }
+
+    /// <summary>A tap kills at once (as a large skill tree bonus would).</summary>
+    static void Strong()
+    {
+        BuffVars.SkillTree_AddTapDamage = 1e9;
+        Fight.UpdatePlayerDamage();
+    }
+
+    // The events the clips call: the player's hit point, the end of the opponent's death.
+    static void HitPoint()
+    {
+        AnimationController.s_player.SendMessage("OnHitPoint", "E");
+    }
+
+    static void Kill()
+    {
+        TapToZero();
+        HitPoint();
+        AnimationController.s_enemy.SendMessage("OnDeathComplete");
+    }
+
+    static void KillUntil(FightMgr.State state)
+    {
+        for (int i = 0; i < 20 && Fight.GetState() != state; i++)
+            Kill();
+        Assert.Equal(state, Fight.GetState());
+    }
+
+    /// <summary>Plays through the stages (each boss killed) up to the given one.</summary>
+    static void ToStage(int stage)
+    {
+        while (PlayerDataMgr.Instance.currentStage < stage)
+        {
+            KillUntil(FightMgr.State.BossFight);
+            Kill();
+        }
+    }
+
+    static FightHpController Hud()
+    {
+        FightHpController hud = Screen<FightHpController>();
+        hud.buttonKill.AddComponent<BoxCollider>();
+        hud.buttonKill.AddComponent<UISprite>();
+        return hud;
+    }
+
+    static Stats Stat(StatsType type)
+    {
+        return StatsModule.Instance.StatsMgr.GetAllStats().Find(s => s.StatsType == type);
+    }
+
+    static void Collect()
+    {
+        Engine.Frame(ChaosModule.commonParamCfg.GetFloat("DropItemAppearTime"));
+        GameRun.Frames(40);
+    }
+
+    [Fact]
+    public void ATapDealsTheActiveDamageAndACriticalItsRate()
+    {
+        Start();
+        Assert.Equal(Formular.CalculateActiveDamage(PlayerDataMgr.Instance.monsterLevel), Fight.player.ActiveDamage);
+        var hits = new List<bool>();
+        Action<double, bool, bool> onTap = (damage, crit, special) => hits.Add(crit);
+        FightMgr.OnEnemyTapDamaged += onTap;
+        // A touch on the screen, through FingerGestures and TouchNotifier.
+        double hp = Fight.enemy.CurrentHP;
+        Tap();
+        Assert.Single(hits);
+        double damage = Fight.player.ActiveDamage * (hits[0] ? Fight.player.CriticalHitDamageRate : 1);
+        Assert.Equal(hp - damage, Fight.enemy.CurrentHP, 6);
+
+        BuffVars.SkillTree_AddCritChance = 10000;
+        double crits = Stat(StatsType.NumberOfCriticalHits).GetCurValue();
+        hp = Fight.enemy.CurrentHP;
+        Tap();
+        Assert.True(hits[1]);
+        Assert.Equal(hp - Fight.player.ActiveDamage * Fight.player.CriticalHitDamageRate, Fight.enemy.CurrentHP, 6);
+        Assert.Equal(crits + 1, Stat(StatsType.NumberOfCriticalHits).GetCurValue());
+
+        // TouchMachine's taps play no effect and never crit.
+        hp = Fight.enemy.CurrentHP;
+        TouchMachine.Work(0.1f, TouchMachine.TriggerType.GMTool);
+        Engine.Frame(0.15f);
+        TouchMachine.Stop();
+        Assert.Equal(new[] { false, false }, hits.GetRange(2, hits.Count - 2));
+        Assert.Equal(hp - 2 * Fight.player.ActiveDamage, Fight.enemy.CurrentHP, 6);
+        Assert.Empty(Engine.Exceptions);
+        FightMgr.OnEnemyTapDamaged -= onTap;
+    }
+
+    [Fact]
+    public void AnOpponentDiesOnTheHitPointItsCreditsReachTheWalletAndTheNextOneComes()
+    {
+        Start();
+        FightRuntime first = Fight.enemy;
+        TapToZero();
+        // Taps alone take the HP below zero; the death waits for the clip's hit point.
+        Assert.False(first.isDead);
+        double drop = Formular.SoftCurrencyDrop(1, first.aniformType);
+        var dead = new List<AniformType>();
+        Action<AniformType> onDead = dead.Add;
+        FightMgr.OnEnemyDead += onDead;
+        HitPoint();
+        FightMgr.OnEnemyDead -= onDead;
+        Assert.True(first.isDead);
+        Assert.Equal(new[] { AniformType.EnemyCommon }, dead);
+        Assert.Equal(0, GameEconomic.SoftCurrency);
+
+        // The credits fly to the counter after DropItemAppearTime.
+        Collect();
+        Assert.Equal(drop, GameEconomic.SoftCurrency, 6);
+        Assert.Equal(drop, Stat(StatsType.NumberOfCreditsCollected).GetCurValue(), 6);
+
+        AnimationController.s_enemy.SendMessage("OnDeathComplete");
+        Assert.Equal(1, PlayerDataMgr.Instance.currentStageMonsterIndex);
+        Assert.Equal(Fight.enemy.TotalHP, Fight.enemy.CurrentHP);
+        Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheBossComesLastAndItsTimerRunningOutEndsInFinishMove()
+    {
+        Start();
+        Strong();
+        KillUntil(FightMgr.State.BossFight);
+        Assert.Equal(PlayerDataMgr.Instance.StageMonsterCount - 1, PlayerDataMgr.Instance.currentStageMonsterIndex);
+        Assert.Equal(AniformType.EnemyBoss, Fight.enemy.aniformType);
+
+        float fury = -1;
+        Action<float> onFury = f => fury = f;
+        FightMgr.OnUpdateBossFury += onFury;
+        var defeated = new List<AniformType>();
+        Action<AniformType> onDefeated = defeated.Add;
+        FightMgr.OnPlayerDefeated += onDefeated;
+        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2);
+        Assert.Equal(0.5f, fury, 1);
+        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2 + 1);
+        Assert.Equal(FightMgr.State.FinishMove, Fight.GetState());
+
+        // No tap damage in FinishMove; the boss's hit defeats the player.
+        double hp = Fight.enemy.CurrentHP;
+        Tap();
+        Assert.Equal(hp, Fight.enemy.CurrentHP);
+        AnimationController.s_enemy.SendMessage("OnHitPoint", "E");
+        Assert.True(Fight.player.isDead);
+        Assert.Equal(new[] { AniformType.EnemyBoss }, defeated);
+        FightMgr.OnUpdateBossFury -= onFury;
+        FightMgr.OnPlayerDefeated -= onDefeated;
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ABossKilledMovesToTheNextStageWhichSubmitsItsScoreAndStartsTheDrones()
+    {
+        Start();
+        Strong();
+        KillUntil(FightMgr.State.BossFight);
+        var scores = new List<int>();
+        Action<LeaderBoardInfo> onScore = info => scores.Add(info.GetData());
+        LeaderBoardModule.onLeaderBoardDataUpdate += onScore;
+        Kill();
+        LeaderBoardModule.onLeaderBoardDataUpdate -= onScore;
+        Assert.Equal(2, PlayerDataMgr.Instance.currentStage);
+        Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
+        Assert.Equal(Formular.CalculateOpponentHp(2, AniformType.EnemyCommon), Fight.enemy.TotalHP);
+        // (one report per game started in this process: the modules never leave the static event)
+        Assert.NotEmpty(scores);
+        Assert.All(scores, score => Assert.Equal(2, score));
+        Assert.Equal(2, Stat(StatsType.HighestStageEver).GetCurValue());
+        // Stage 2 is DroneAppearStartStage: the drone timer runs.
+        Assert.True(FightDropController.Instance.IsInvoking("InvertAppearDrone"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void LeavingTheBossFarmsWithTheChestFromItsStageUntilTheBossIsCalledBack()
+    {
+        Start();
+        Strong();
+        ToStage(3);
+        KillUntil(FightMgr.State.BossFight);
+        FightHpController hud = Hud();
+        hud.LeaveBoss();
+        Assert.Equal(FightMgr.State.Farming, Fight.GetState());
+        Assert.Equal(AniformType.EnemyCommon, Fight.enemy.aniformType);
+
+        // From HVTStartStage the chest comes by BaseHVTAppearChance + SkillTree_AddHighValueChance.
+        BuffVars.SkillTree_AddHighValueChance = 100;
+        Kill();
+        Assert.Equal(FightMgr.State.Farming, Fight.GetState());
+        Assert.Equal(3, PlayerDataMgr.Instance.currentStage);
+        Assert.Equal(AniformType.EnemyChest, Fight.enemy.aniformType);
+        Assert.Equal(Formular.CalculateOpponentHp(3, AniformType.EnemyChest), Fight.enemy.TotalHP);
+
+        hud.StartFightBoss();
+        Assert.Equal(FightMgr.State.BossFight, Fight.GetState());
+        Assert.Equal(AniformType.EnemyBoss, Fight.enemy.aniformType);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AChampionBeatenWithinThreeSecondsCountsItsAchievement()
+    {
+        Start();
+        Strong();
+        ToStage(5);
+        KillUntil(FightMgr.State.BossFight);
+        Assert.Equal(AniformType.EnemyChampion, Fight.enemy.aniformType);
+
+        var progress = new List<AchievementInfo>();
+        AchievementModule.onAchievementsProgressHandler onProgress = progress.Add;
+        AchievementModule.onAchievementsProgress += onProgress;
+        TapToZero();
+        HitPoint();
+        AchievementModule.onAchievementsProgress -= onProgress;
+        // (as the leaderboard: one report per game started in this process)
+        Assert.NotEmpty(progress);
+        Assert.All(progress, a => Assert.Equal("ach_beat_champion", a.GetId));
+        Assert.Equal(1, Stat(StatsType.NumberOfChampionsDefeated).GetCurValue());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheInstantKillOpensThePurchaseWithoutCrystalsElseKillsForThem()
+    {
+        Start();
+        FightHpController hud = Hud();
+        hud.OnOpponentLoaded(Fight.enemy.aniformType);
+        // max(MinInstantKill, MaxInstantKill - MaxInstantKill*m1/(m2*stage+m1)) at stage 1: max(5, 50 - 45)
+        Assert.Equal("5", hud.killPrice.text);
+
+        hud.KillOpponent();
+        Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
+        Assert.False(Fight.enemy.isDead);
+
+        GameEconomic.AddHardCurrency(7);
+        hud.KillOpponent();
+        Assert.Equal(2, GameEconomic.HardCurrency);
+        Engine.Frame(ChaosModule.commonParamCfg.GetFloat("FastKillVFXTime"));
+        Assert.True(Fight.enemy.isDead);
+        Assert.True(Fight.enemy.CurrentHP <= 0);
+        Collect();
+        Assert.Equal(Formular.SoftCurrencyDrop(1, AniformType.EnemyCommon), GameEconomic.SoftCurrency, 6);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AClickedDroneGivesItsRewardWithNoAdReady()
+    {
+        Start();
+        Assert.False(ADModule.Instance.InterstitialADMgr.IsADReady());
+        Assert.False(ADModule.Instance.VideoADMgr.IsADReady());
+        int booms = 0;
+        FightDropController.OnDronBoomHandler onBoom = () => booms++;
+        FightDropController.onDronBoom += onBoom;
+        FightDropController.Instance.DroneAppear();
+        GameRun.Frames(2);
+        DroneClick drone = FightDropController.Instance.dropEventRoot.GetComponentInChildren<DroneClick>();
+        Assert.NotNull(drone);
+        drone.OnClick();
+        FightDropController.onDronBoom -= onBoom;
+        Assert.Equal(1, booms);
+        Assert.Equal(1, Stat(StatsType.NumberOfDronesExploded).GetCurValue());
+
+        // At stage 1 the one drop without a video: 10 times the stage's credits, after no interstitial.
+        Collect();
+        Assert.Equal(Formular.CalculateStageBaseSoftCurrency(1) * 10, GameEconomic.SoftCurrency, 6);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AMissionGoalReachedPaysItsCrystalsAndItsDamageBonus()
+    {
+        Start();
+        // RecordTaps, 100 taps for 1 crystal and 1% damage.
+        Mission taps = MissionModule.Instance.MissionMgr.GetById(3);
+        MissionItem row = Screen<MissionItem>();
+        row.missionInfo.icon = null;
+        row.Init(taps);
+        row.AcquireCrystal();
+        Assert.Equal(0, GameEconomic.HardCurrency);
+
+        double damage = Fight.player.ActiveDamage;
+        for (int i = 0; i < taps.GetCurGoal(); i++)
+            Tap();
+        Assert.True(taps.HasAchievedCurGoal());
+        Assert.True(row.acquireButton.activeSelf);
+
+        row.AcquireCrystal();
+        Assert.Equal(1, GameEconomic.HardCurrency);
+        Assert.Equal(1, taps.GetCurStage());
+        Assert.Equal(damage * 1.01, Fight.player.ActiveDamage, 6);
+        Assert.Equal(1, Stat(StatsType.NumberOfMissionsCompleted).GetCurValue());
+        row.AcquireCrystal();
+        Assert.Equal(1, GameEconomic.HardCurrency);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TimePlayedCountsWithoutThePause()
+    {
+        Start();
+        double start = Stat(StatsType.TimePlayed).GetCurValue();
+        Engine.Frame(10f);
+        Engine.Pause(true);
+        Engine.Frame(100f);
+        Engine.Pause(false);
+        Engine.Frame(1f);
+        Assert.Equal(start + 11, Stat(StatsType.TimePlayed).GetCurValue(), 0);
+    }
+
+    [Fact]
+    public void TheFormulasGiveTheTablesValuesWithTheBuffVars()
+    {
+        Start();
+        AniformCfg.AniformPrototype me = PlayerDataMgr.Instance.PlayerMonster.monsterCfg;
+        // HP: HPBase1^stage * AniformHPMultiplier times the enemy_hp_cfg (or chest) factor.
+        Assert.Equal(6, Formular.CalculateOpponentHp(1, AniformType.EnemyCommon));
+        Assert.Equal(241, Formular.CalculateOpponentHp(7, AniformType.EnemyBoss));
+        Assert.Equal(208, Formular.CalculateOpponentHp(5, AniformType.EnemyChampion));
+        Assert.Equal(33, Formular.CalculateOpponentHp(3, AniformType.EnemyChest));
+        Assert.Equal(1828643311, Formular.CalculateOpponentHp(60, AniformType.EnemyCommon));
+
+        // Credits: the stage base times the type's factor, rounded up.
+        Assert.Equal(3, Formular.SoftCurrencyDrop(1, AniformType.EnemyCommon));
+        Assert.Equal(76, Formular.SoftCurrencyDrop(7, AniformType.EnemyBoss));
+        Assert.Equal(75, Formular.SoftCurrencyDrop(5, AniformType.EnemyChampion));
+        Assert.Equal(Math.Ceiling(46.19265 * me.creditDropFromHighValueOpponent / 100), Formular.SoftCurrencyDrop(3, AniformType.EnemyChest));
+        BuffVars.SkillTree_AddBossCredits = 100;
+        Assert.Equal(151, Formular.SoftCurrencyDrop(7, AniformType.EnemyBoss));
+
+        // Chips: the curve's gain over the last five stages, at least 1.
+        int[] stages = { 10, 15, 30, 50 }, chips = { 1, 1, 3, 5 };
+        for (int i = 0; i < stages.Length; i++)
+        {
+            PlayerDataMgr.Instance.currentStage = stages[i];
+            Assert.Equal(chips[i], Formular.CalculateChampionDroppedDNA());
+        }
+
+        // Tap damage: level * TapDamageMultiplier^level with the aniform's bonuses, then the BuffVars.
+        double level10 = 16.288939 * me.tapDamageBonus / 100 * me.allDamageBonus / 100;
+        Assert.Equal(level10, Formular.CalculateActiveDamage(10), 4);
+        BuffVars.SkillTree_AddTapDamage = 30;
+        BuffVars.Mission_BonusDPSPercent = 10;
+        BuffVars.Mission_BonusDPS = 7;
+        Assert.Equal(level10 * 1.3 * 1.1 + 7, Formular.CalculateActiveDamage(10), 4);
+
+        // Criticals: the chances add up; the damage bonuses scale the aniform's critical part.
+        BuffVars.Genetic_CritChance = 3;
+        BuffVars.Special_CriticalChanceBoost = 4;
+        BuffVars.SkillTree_AddCritChance = 5;
+        Assert.Equal((me.criticalHitChance + 12) / 100f, Fight.player.CriticalHitChance, 5);
+        BuffVars.Genetic_CritDamage = 20;
+        BuffVars.SkillTree_AddCritDamage = 30;
+        Assert.Equal(1 + me.criticalHitDamage / 100f * 1.5f, Fight.player.CriticalHitDamageRate, 5);
+        // A bonus never goes below zero.
+        BuffVars.Special_TapGold -= 10;
+        Assert.Equal(0, BuffVars.Special_TapGold);
+    }
+
+    [Fact]
+    public void UnitStringsShowThreeDigitsAndReadBack()
+    {
+        Assert.Equal("1000", GameParse.UnitStringFromDouble(999.6));
+        Assert.Equal("1K", GameParse.UnitStringFromDouble(1000));
+        Assert.Equal("12.34K", GameParse.UnitStringFromDouble(12345));
+        Assert.Equal("1.23M", GameParse.UnitStringFromDouble(1234567));
+        Assert.Equal("150AA", GameParse.UnitStringFromDouble(1.5e20));
+        Assert.Equal("5K", GameParse.UnitStringFromAbsDouble(-5000));
+
+        Assert.Equal(1230000, GameParse.DoubleFromUnitString("1.23M"), 6);
+        Assert.Equal(1.5e20, GameParse.DoubleFromUnitString("150AA"), 6);
+        Assert.Equal(42, GameParse.DoubleFromUnitString(" 42 "));
+        Assert.Equal(0, GameParse.DoubleFromUnitString("abc"));
+    }
+}

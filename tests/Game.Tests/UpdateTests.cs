@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.IO.Hashing;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The resource update of the start (J02) against an asset server that the test serves on
+/// 127.0.0.1, and the forced APK download (J03). The game here ships no bundle: a test deploys
+/// the game's data with two built-in bundles, chaos and abilities, both preloaded.
+/// </summary>
+public class UpdateTests : IDisposable
+{
+    /// <summary>A folder served over HTTP, with Range; every request is recorded.</summary>
+    sealed class AssetServer : IDisposable
+    {
+        readonly HttpListener m_listener = new HttpListener();
+        public readonly string folder = GameRun.NewFolder();
+        public readonly List<string> requests = new List<string>();
+        public readonly string url;
+
+        public AssetServer()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            m_listener.Prefixes.Add(url);
+            m_listener.Start();
+            Task.Run(Serve);
+        }
+
+        void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext c;
+                try { c = m_listener.GetContext(); }
+                catch (Exception) { return; }
+                string range = c.Request.Headers["Range"];
+                lock (requests)
+                    requests.Add(c.Request.Url.AbsolutePath + (range == null ? "" : " " + range));
+                string file = Path.Combine(folder, c.Request.Url.AbsolutePath.TrimStart('/'));
+                byte[] data = File.Exists(file) ? File.ReadAllBytes(file) : null;
+                int from = range == null ? 0 : int.Parse(range.Substring("bytes=".Length).TrimEnd('-'));
+                c.Response.StatusCode = data == null ? 404 : from > 0 ? 206 : 200;
+                if (data != null)
+                    c.Response.OutputStream.Write(data, from, data.Length - from);
+                c.Response.Close();
+            }
+        }
+
+        public void Put(string path, byte[] data)
+        {
+            string file = Path.Combine(folder, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, data);
+        }
+
+        public void Dispose()
+        {
+            m_listener.Close();
+        }
+    }
+
+    // The preloaded bundles would answer the next test's tables.
+    public void Dispose()
+    {
+        ResourceMgr.UnloadAssetBundle("chaos", "ResPreload");
+        ResourceMgr.UnloadAssetBundle("abilities", "ResPreload");
+    }
+
+    /// <summary>A bundle as the engine stand-in reads it: a zip archive of (file, text) pairs.</summary>
+    static byte[] Bundle(params string[] filesAndTexts)
+    {
+        MemoryStream ms = new MemoryStream();
+        using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            for (int i = 0; i < filesAndTexts.Length; i += 2)
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry(filesAndTexts[i]).Open()))
+                    w.Write(filesAndTexts[i + 1]);
+        return ms.ToArray();
+    }
+
+    static readonly byte[] BuiltInChaos = Bundle("version.txt", "built in");
+    static readonly byte[] Abilities = Bundle("version.txt", "abilities");
+
+    static string Row(string asset, byte[] bundle, int version)
+    {
+        return asset + "," + Crc32.HashToUInt32(bundle) + "," + version + "," + bundle.Length + "\n";
+    }
+
+    static void CopyFolder(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string f in Directory.GetFiles(from))
+            File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+        foreach (string d in Directory.GetDirectories(from))
+            CopyFolder(d, Path.Combine(to, Path.GetFileName(d)));
+    }
+
+    /// <summary>The game's data with the asset address set and the built-in bundles.</summary>
+    static string Deploy(string assetAddress)
+    {
+        string data = GameRun.NewFolder();
+        string res = Path.Combine(data, "Resources");
+        CopyFolder(Path.Combine(GameRun.DataPath, "Resources"), res);
+        string paramsFile = Path.Combine(res, "chaos", "common_params.csv");
+        File.WriteAllText(paramsFile, File.ReadAllText(paramsFile).Replace("\nAssetAddress,,", "\nAssetAddress," + assetAddress + ","));
+        File.WriteAllText(Path.Combine(res, "init_assets.txt"), "chaos\n");
+        File.WriteAllText(Path.Combine(res, "preload_assets.txt"), "chaos\nabilities\n");
+        File.WriteAllText(Path.Combine(res, "buildin_manifest.csv"), "asset,crc,version,size\n" + Row("chaos", BuiltInChaos, 1) + Row("abilities", Abilities, 1));
+        string streaming = Path.Combine(data, "StreamingAssets");
+        Directory.CreateDirectory(streaming);
+        File.WriteAllText(Path.Combine(streaming, "manifest_crc.txt"), "1");
+        File.WriteAllBytes(Path.Combine(streaming, "chaos.ab"), BuiltInChaos);
+        File.WriteAllBytes(Path.Combine(streaming, "abilities.ab"), Abilities);
+        return data;
+    }
+
+    /// <summary>Publishes a manifest (TextAsset android_manifest in manifest.ab) and its bundles.</summary>
+    static uint Publish(AssetServer server, string manifest, params (string asset, byte[] bundle)[] bundles)
+    {
+        byte[] manifestAb = Bundle("android_manifest.txt", "asset,crc,version,size\n" + manifest);
+        uint crc = Crc32.HashToUInt32(manifestAb);
+        server.Put("manifest_crc.txt", Encoding.ASCII.GetBytes(crc.ToString()));
+        server.Put(crc + "/manifest.ab", manifestAb);
+        foreach (var b in bundles)
+            server.Put(crc + "/" + b.asset + ".ab", b.bundle);
+        return crc;
+    }
+
+    static List<UIObjects.UIScreen> s_popped = new List<UIObjects.UIScreen>();
+
+    /// <summary>Runs the start on the data (real time passes for the downloads); true once onGameStart fired.</summary>
+    static bool StartIn(string data)
+    {
+        GameRun.NewEngine(data);
+        bool started = false;
+        Action onStart = () => started = true;
+        Action<UIObjects.UIScreen> onPopUp = s => s_popped.Add(s);
+        s_popped.Clear();
+        GameCore.onGameStart += onStart;
+        TUIScreenMgr.onPopUpScreen += onPopUp;
+        try
+        {
+            new GameObject("GameCore").AddComponent<GameCore>();
+            for (int i = 0; i < 1000 && !started && !Engine.QuitRequested; ++i)
+            {
+                Engine.Frame(GameRun.FrameSeconds);
+                Thread.Sleep(2);
+            }
+        }
+        finally
+        {
+            GameCore.onGameStart -= onStart;
+            TUIScreenMgr.onPopUpScreen -= onPopUp;
+        }
+        Assert.Empty(Engine.Exceptions);
+        return started;
+    }
+
+    static string Text(string bundle, string asset)
+    {
+        return ((TextAsset)ResourceMgr.Load(bundle, asset, typeof(TextAsset))).text;
+    }
+
+    [Fact]
+    public void TheUpdateDownloadsTheChangedBundleWhoseTablesTheGameThenReads()
+    {
+        using (AssetServer server = new AssetServer())
+        {
+            string tables = File.ReadAllText(Path.Combine(GameRun.DataPath, "Resources", "chaos", "common_params.csv"));
+            Assert.Contains("\nHPBase1,1.39,", tables);
+            byte[] chaos = Bundle("version.txt", "from the server", "common_params.csv", tables.Replace("\nHPBase1,1.39,", "\nHPBase1,1.5,"));
+            uint crc = Publish(server, Row("chaos", chaos, 2) + Row("abilities", Abilities, 1), ("chaos", chaos));
+
+            Assert.True(StartIn(Deploy(server.url)));
+
+            Assert.Contains("/" + crc + "/chaos.ab", server.requests);
+            Assert.DoesNotContain("/" + crc + "/abilities.ab", server.requests);
+            Assert.Equal("from the server", Text("chaos", "version"));
+            Assert.Equal("abilities", Text("abilities", "version"));
+            Assert.Equal("1.5", ChaosModule.commonParamCfg.GetString("HPBase1"));
+            Assert.Equal(crc.ToString(), PlayerPrefs.GetString("ManifestCRC"));
+            Assert.Equal(1, PlayerPrefs.GetInt("ManifestVersion"));
+            Assert.Equal("True", PlayerPrefs.GetString("ResourceInitialized"));
+
+            // One asset on demand, from the same place.
+            UnityEngine.Object loaded = null;
+            AssetBundleLoader.BeginLoad("chaos", "version", typeof(TextAsset), o => loaded = o);
+            for (int i = 0; i < 500 && loaded == null; ++i)
+            {
+                GameRun.Frames(1);
+                Thread.Sleep(2);
+            }
+            Assert.Equal("from the server", ((TextAsset)loaded).text);
+        }
+    }
+
+    [Fact]
+    public void WithTheServerUnreachableTheRetryIsOfferedAndTheBuiltInBundlesAreUsed()
+    {
+        string address;
+        using (AssetServer server = new AssetServer())
+            address = server.url;
+
+        Assert.True(StartIn(Deploy(address)));
+
+        Assert.Contains(UIObjects.UIScreen.DialogMessage, s_popped);
+        Assert.True(ResourceUpdater.IsBuildin("chaos"));
+        Assert.Equal("built in", Text("chaos", "version"));
+        Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
+    }
+
+    [Theory]
+    [InlineData(false, 1)]
+    [InlineData(true, 2)]
+    public void ABadManifestOrABundleFailingItsCrcEndsTheUpdateAndTheGame(bool badCrc, int prompts)
+    {
+        using (AssetServer server = new AssetServer())
+        {
+            byte[] chaos = Bundle("version.txt", "from the server");
+            if (badCrc)
+                Publish(server, Row("chaos", chaos, 2), ("chaos", Bundle("version.txt", "damaged")));
+            else
+                Publish(server, "chaos,not-a-crc,2,10\n", ("chaos", chaos));
+
+            // A bad manifest is final; a failed download offers a retry first.
+            Assert.False(StartIn(Deploy(server.url)));
+
+            Assert.True(Engine.QuitRequested);
+            Assert.Equal(ResourceUpdater.State.Fini, ResourceUpdater.Instance.CurrentState);
+            Assert.Equal(prompts, s_popped.FindAll(s => s == UIObjects.UIScreen.DialogMessage).Count);
+            Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
+        }
+    }
+
+    static DialogMessage s_dialog;
+
+    /// <summary>The message dialog's prefab is not written: the test gives the objects DialogMessage binds.</summary>
+    static void GiveMessageDialog()
+    {
+        GameObject prefab = new GameObject("DialogMessage");
+        prefab.SetActive(false);
+        prefab.AddComponent<UIPanel>();
+        DialogMessage dialog = prefab.AddComponent<DialogMessage>();
+        dialog.labelMessage = Child(prefab, "Message").AddComponent<UILabel>();
+        dialog.labelTitle = Child(prefab, "Title").AddComponent<UILabel>();
+        dialog.buttonNo = Child(prefab, "No");
+        dialog.grid = Child(prefab, "Buttons").AddComponent<UIGrid>();
+        Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).loadedPrefab = prefab;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static string Shown()
+    {
+        s_dialog = Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).createdInstance.GetComponent<DialogMessage>();
+        return s_dialog.labelTitle.text + s_dialog.labelMessage.text;
+    }
+
+    static void Confirm()
+    {
+        s_dialog.SendMessage("OnClickOK");
+        GameRun.Frames(15);
+    }
+
+    static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); ++i)
+        {
+            GameRun.Frames(1);
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void AForcedApkDownloadResumesIsDeletedOnACrcMismatchAndAskedAgainThenInstalls()
+    {
+        GameRun.Start();
+        GiveMessageDialog();
+        using (AssetServer server = new AssetServer())
+        {
+            byte[] apk = Encoding.ASCII.GetBytes(new string('a', 3000) + new string('b', 3000));
+            server.Put("game.apk", apk);
+            string crc = Crc32.HashToUInt32(apk).ToString();
+            string path = (string)typeof(ApkDownloader).GetField("destinationPath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) + "game.apk";
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            // An earlier download, stopped after 2000 damaged bytes.
+            File.WriteAllBytes(path, new byte[2000]);
+
+            ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
+            Assert.Contains(string.Format(Localization.Localize("Download_APKContinueMsg"), "2.0"), Shown());
+            Confirm();
+            WaitFor(() => ApkDownloader.updateApkState == ApkDownloader.state.cancelInstall);
+            Assert.Contains("/game.apk bytes=2000-", server.requests);
+            Assert.False(File.Exists(path));
+
+            ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
+            Assert.Contains(Localization.Localize("Download_CrcFail"), Shown());
+            Confirm();
+            WaitFor(() => ApkDownloader.updateApkState == ApkDownloader.state.installing);
+            Assert.Equal(apk, File.ReadAllBytes(path));
+
+            // Back in the game while the installer runs: a forced update cannot go on.
+            Engine.Pause(true);
+            Engine.Pause(false);
+            Assert.Equal(ApkDownloader.state.cancelInstall, ApkDownloader.updateApkState);
+            Assert.True(Engine.QuitRequested);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
