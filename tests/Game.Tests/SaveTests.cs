@@ -45,7 +45,7 @@ public class SaveTests : IDisposable
     static string BakFile(string persist) { return Path.Combine(persist, "cyrerio_tc_bak.dat"); }
 
     [Fact]
-    public void ARestartFindsTheSavedWalletStageAniformHeroesAndSkills()
+    public void ARestartFindsTheSavedWalletStageAniformHeroesSkillsAndGoods()
     {
         string persist = GameRun.NewFolder();
         StartIn(persist);
@@ -62,12 +62,19 @@ public class SaveTests : IDisposable
         Assert.True(hero.LevelUpOrUnlockSkill());
         SkillTree tree = SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(Skill.Category.Progression);
         Assert.True(tree.LevelUp(tree.GetByIndex(0)));
+        GameEconomic.AddHardCurrency(100);
+        Goods removeAds = ShopModule.Instance.Shop.GetByIndex(3);
+        Assert.True(removeAds.Buy());
+        Assert.True(removeAds.IsSoldOut());
+        Assert.False(ADModule.Instance.BannerADMgr.enable);
         string monsterId = player.MonsterId;
         double credits = GameEconomic.SoftCurrency;
         double chips = GameEconomic.DNA;
         double dps = heroMgr.TotalDPS;
         double tapBonus = BuffVars.SkillTree_AddTapDamage;
-        Assert.True(dps > 0 && tapBonus > 0);
+        double nodesLeveled = StatsModule.Instance.StatsMgr.GetById(21).GetCurValue();
+        double creditsMission = MissionModule.Instance.MissionMgr.GetById(4).GetCurValue();
+        Assert.True(dps > 0 && tapBonus > 0 && nodesLeveled > 0 && creditsMission > 0);
         Engine.Quit();
 
         StartIn(persist);
@@ -84,6 +91,11 @@ public class SaveTests : IDisposable
         tree = SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(Skill.Category.Progression);
         Assert.Equal(1, tree.GetByIndex(0).Level);
         Assert.Equal(tapBonus, BuffVars.SkillTree_AddTapDamage);
+        Assert.Equal(nodesLeveled, StatsModule.Instance.StatsMgr.GetById(21).GetCurValue());
+        Assert.Equal(creditsMission, MissionModule.Instance.MissionMgr.GetById(4).GetCurValue());
+        Assert.True(ShopModule.Instance.Shop.GetByIndex(3).IsSoldOut());
+        Assert.False(ADModule.Instance.BannerADMgr.enable);
+        Assert.False(ADModule.Instance.InterstitialADMgr.enable);
     }
 
     [Fact]
