@@ -68,11 +68,12 @@ public class NetworkClient : MonoBehaviour
 
     IEnumerator Request(RequestInfo info)
     {
-        if (serverAddress == null)
+        // Before the tables load (a request during the resource update) no server is known yet.
+        if (serverAddress == null && ChaosModule.commonParamCfg != null)
         {
             serverAddress = ChaosModule.commonParamCfg.GetString("GameServerAddress") ?? string.Empty;
         }
-        if (serverAddress == string.Empty)
+        if (string.IsNullOrEmpty(serverAddress))
         {
             CLog.LogWarning("NetworkClient: no game server is set (common_params GameServerAddress), " + info.msgId + " fails");
             OnRequestFailed(info);

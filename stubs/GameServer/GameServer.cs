@@ -66,7 +66,7 @@ public class GameServer
             {
                 client = m_listener.AcceptTcpClient();
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
                 return;   // stopped
             }

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -10,33 +9,14 @@ using Xunit;
 /// </summary>
 public class EvolveTests
 {
-    static T Widget<T>(GameObject parent) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.parent = parent.transform;
-        T widget = go.AddComponent<T>();
-        UISprite sprite = widget as UISprite;
-        if (sprite != null)
-            sprite.atlas = go.AddComponent<UIAtlas>();
-        return widget;
-    }
-
-    /// <summary>The player's data is static: a fresh player for each test and for the tests after.</summary>
-    static void NewPlayer()
-    {
-        typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        BuffVars.Reset();
-    }
-
     /// <summary>
     /// After the start of a new player: the specials before the evolve's unlocked, the aniform one
     /// level below the evolve's, credits for the level-up and the evolve but the missing ones, then
-    /// the button's level-up to that level. Then the handlers that the button's OnEnable adds and
-    /// the boost are removed.
+    /// the button's level-up to that level. Then the handlers that the button's OnEnable adds are
+    /// removed.
     /// </summary>
     static void AtTheEvolve(double missing, Action<ButtonAniformLevelUp, AniformSpecial> run)
     {
-        NewPlayer();
         GameRun.Start();
         AniformSpecialMgr specials = AniformSpecialModule.Instance.SpecialMgr;
         EvlovePrototype row = EvloveModule.Instance.EvloveCfg.GetByItemId(PlayerDataMgr.Instance.EvolveLevel);
@@ -48,12 +28,12 @@ public class EvolveTests
         GameObject go = new GameObject("ButtonAniformLevelUp");
         go.SetActive(false);
         ButtonAniformLevelUp button = go.AddComponent<ButtonAniformLevelUp>();
-        button.bg = Widget<UISprite>(go);
-        button.labelDPS = Widget<UILabel>(go);
-        button.costSoftCurrency = Widget<UILabel>(go);
-        button.function = Widget<UILabel>(go);
-        button.labelUnlockNewSpecial = Widget<UILabel>(go);
-        button.labelEvolve = Widget<UILabel>(go);
+        button.bg = GameRun.Widget<UISprite>(go);
+        button.labelDPS = GameRun.Widget<UILabel>(go);
+        button.costSoftCurrency = GameRun.Widget<UILabel>(go);
+        button.function = GameRun.Widget<UILabel>(go);
+        button.labelUnlockNewSpecial = GameRun.Widget<UILabel>(go);
+        button.labelEvolve = GameRun.Widget<UILabel>(go);
         go.SetActive(true);
         try
         {
@@ -70,7 +50,6 @@ public class EvolveTests
             MonsterLevelUp.onSelectTypeChange -= button.OnLevelUpStepChanged;
             MonsterLevelUp.onMonsterStatusChanged -= button.OnMonsterStatusChanged;
             EvloveStatus.onEvloveStart -= button.OnEvloveStart;
-            NewPlayer();
         }
         Assert.Empty(Engine.Exceptions);
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,60 +7,16 @@ using Xunit;
 /// The fight from the start. No animation clip plays here, so where the fight waits for a clip's
 /// event (the hit point, the death's end) the test sends it as the engine would.
 /// </summary>
-public class FightTests : IDisposable
+public class FightTests
 {
-    // The bonuses are static: the next test starts with none.
-    public void Dispose()
-    {
-        BuffVars.Reset();
-    }
-
     static FightMgr Fight { get { return FightMgr.Instance; } }
 
-    /// <summary>A new game: the player's data, the wallet and the bonuses are static.</summary>
     static void Start()
     {
-        typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameEconomic.ClearAll();
-        BuffVars.Reset();
         GameRun.Start();
         // The main screen that the start switches to, then the Starts of what the start showed.
-        Screen<ScreenMainMgr>().gameObject.AddComponent<Camera>();
+        GameRun.Screen<ScreenMainMgr>(true).gameObject.AddComponent<Camera>();
         GameRun.Frames(1);
-    }
-
-    /// <summary>A screen's script (its prefab is not written) with its widgets bound.</summary>
-    static T Screen<T>() where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T screen = go.AddComponent<T>();
-        Bind(screen, go.transform);
-        go.SetActive(true);
-        return screen;
-    }
-
-    static void Bind(object target, Transform parent)
-    {
-        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(target) != null)
-                continue;
-            GameObject child = new GameObject(f.Name);
-            child.transform.parent = parent;
-            if (f.FieldType == typeof(GameObject))
-                f.SetValue(target, child);
-            else if (f.FieldType == typeof(Transform))
-                f.SetValue(target, child.transform);
-            else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                f.SetValue(target, child.AddComponent(f.FieldType));
-            else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false))
-            {
-                object value = Activator.CreateInstance(f.FieldType);
-                Bind(value, child.transform);
-                f.SetValue(target, value);
-            }
-        }
     }
 
     /// <summary>Taps on the screen, as the host's tap, until the opponent's HP is gone.</summary>
@@ -117,7 +72,7 @@ public class FightTests : IDisposable
 
     static FightHpController Hud()
     {
-        FightHpController hud = Screen<FightHpController>();
+        FightHpController hud = GameRun.Screen<FightHpController>(true);
         hud.buttonKill.AddComponent<BoxCollider>();
         hud.buttonKill.AddComponent<UISprite>();
         return hud;
@@ -355,7 +310,7 @@ public class FightTests : IDisposable
         Start();
         // RecordTaps, 100 taps for 1 crystal and 1% damage.
         Mission taps = MissionModule.Instance.MissionMgr.GetById(3);
-        MissionItem row = Screen<MissionItem>();
+        MissionItem row = GameRun.Screen<MissionItem>(true);
         row.missionInfo.icon = null;
         row.Init(taps);
         row.AcquireCrystal();

@@ -8,17 +8,6 @@ using Xunit;
 /// </summary>
 public class LevelUpTests
 {
-    static T Widget<T>(GameObject parent) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.parent = parent.transform;
-        T widget = go.AddComponent<T>();
-        UISprite sprite = widget as UISprite;
-        if (sprite != null)
-            sprite.atlas = go.AddComponent<UIAtlas>();
-        return widget;
-    }
-
     /// <summary>A wallet of exactly this many credits, filled as the GM tool AddSoftCurrency does.</summary>
     static void GiveCredits(double credits)
     {
@@ -47,16 +36,16 @@ public class LevelUpTests
         GameObject row = new GameObject("ButtonHeroLevelUp");
         row.SetActive(false);
         ButtonHeroLevelUp button = row.AddComponent<ButtonHeroLevelUp>();
-        button.bg = Widget<UISprite>(row);
-        button.labelDPS = Widget<UILabel>(row);
-        button.costSoftCurrency = Widget<UILabel>(row);
-        button.function = Widget<UILabel>(row);
-        button.unlockSkill = Widget<UILabel>(row);
-        button.evolve = Widget<UILabel>(row);
-        button.buttonImprove = Widget<UIButtonImprove>(row);
-        button.restoreInfo = Widget<GeneticRestore>(row);
-        button.restoreInfo.timeRevive = Widget<UILabel>(row);
-        button.restoreInfo.reviveCrystal = Widget<UILabel>(row);
+        button.bg = GameRun.Widget<UISprite>(row);
+        button.labelDPS = GameRun.Widget<UILabel>(row);
+        button.costSoftCurrency = GameRun.Widget<UILabel>(row);
+        button.function = GameRun.Widget<UILabel>(row);
+        button.unlockSkill = GameRun.Widget<UILabel>(row);
+        button.evolve = GameRun.Widget<UILabel>(row);
+        button.buttonImprove = GameRun.Widget<UIButtonImprove>(row);
+        button.restoreInfo = GameRun.Widget<GeneticRestore>(row);
+        button.restoreInfo.timeRevive = GameRun.Widget<UILabel>(row);
+        button.restoreInfo.reviveCrystal = GameRun.Widget<UILabel>(row);
         button.normalState = new GameObject("normal");
         button.reviveState = new GameObject("revive");
         button.Init(hero);
@@ -79,8 +68,6 @@ public class LevelUpTests
     public void TheAniformButtonLevelsUpByTheStepThenUnlocksTheNextSpecial()
     {
         GameRun.Start();
-        // A new player's level (PlayerDataMgr outlives a test run).
-        PlayerDataMgr.Instance.monsterLevel = 1;
         GiveCredits(1e6);
         SelectStep(HeroLevelUpType.Add_10);
         FightRuntime player = FightMgr.Instance.player;
@@ -218,8 +205,6 @@ public class LevelUpTests
         Assert.False(hero.LevelUpOrUnlockSkill());
         Assert.Equal(credits, GameEconomic.SoftCurrency);
         Assert.Empty(Engine.Exceptions);
-        // The bonuses' shared buffs are static: gone with the next game's heroes.
-        BuffVars.ResetBuffsOfHeroSkills();
     }
 
     [Fact]
@@ -249,10 +234,10 @@ public class LevelUpTests
         dialogObject.SetActive(false);
         DialogGeneticKnockedOut dialog = dialogObject.AddComponent<DialogGeneticKnockedOut>();
         dialog.heroInfo = new UIHeroInfo();
-        dialog.knockedOutMessage = Widget<UILabel>(dialogObject);
-        dialog.restoreCredit = Widget<UILabel>(dialogObject);
-        dialog.initRestoreCredit = Widget<UILabel>(dialogObject);
-        dialog.restoreTimeLabel = Widget<UILabel>(dialogObject);
+        dialog.knockedOutMessage = GameRun.Widget<UILabel>(dialogObject);
+        dialog.restoreCredit = GameRun.Widget<UILabel>(dialogObject);
+        dialog.initRestoreCredit = GameRun.Widget<UILabel>(dialogObject);
+        dialog.restoreTimeLabel = GameRun.Widget<UILabel>(dialogObject);
         dialog.Init(hero);
         int cost = int.Parse(dialog.restoreCredit.text);
         float discount = ChaosModule.commonParamCfg.GetFloat("GeneticRestoreCrystalDiscount");
@@ -283,8 +268,8 @@ public class LevelUpTests
 
         GameObject timerObject = new GameObject("GeneticRestore");
         GeneticRestore timer = timerObject.AddComponent<GeneticRestore>();
-        timer.timeRevive = Widget<UILabel>(timerObject);
-        timer.reviveCrystal = Widget<UILabel>(timerObject);
+        timer.timeRevive = GameRun.Widget<UILabel>(timerObject);
+        timer.reviveCrystal = GameRun.Widget<UILabel>(timerObject);
         timer.Init(hero);
         GameRun.Frames(3);
         Assert.False(hero.IsAlive());
@@ -313,10 +298,10 @@ public class LevelUpTests
         GameObject icon = new GameObject("FightGeneticItem_00");
         icon.SetActive(false);
         FightHero fightHero = icon.AddComponent<FightHero>();
-        fightHero.icon = Widget<UISprite>(icon);
-        fightHero.ring = Widget<UISprite>(icon);
-        fightHero.releaseSprite = Widget<UISprite>(icon);
-        fightHero.collider = Widget<BoxCollider>(icon);
+        fightHero.icon = GameRun.Widget<UISprite>(icon);
+        fightHero.ring = GameRun.Widget<UISprite>(icon);
+        fightHero.releaseSprite = GameRun.Widget<UISprite>(icon);
+        fightHero.collider = GameRun.Widget<BoxCollider>(icon);
         fightHero.releaseSpriteCfg = new CommonEffectCfg();
         fightHero.SetUI(hero);
         icon.SetActive(true);

@@ -4,69 +4,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class LotteryTests : IDisposable
+public class LotteryTests
 {
-    // The static state (the player, the wallet, the bonuses, the lottery's first-load flag) new, as
-    // in a new process; also left so for the next test.
-    public void Dispose()
-    {
-        typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameEconomic.ClearAll();
-        BuffVars.Reset();
-        UILottery.isLotteryFirstLoad = false;
-    }
-
-    /// <summary>
-    /// The game started as the host does, on a persistent-data folder, with the static state new.
-    /// </summary>
-    void StartIn(string persist)
-    {
-        Engine.Reset();
-        Dispose();
-        Engine.Init(GameRun.DataPath, persist);
-
-        bool started = false;
-        Action onStart = () => started = true;
-        GameCore.onGameStart += onStart;
-        new GameObject("GameCore").AddComponent<GameCore>();
-        for (int i = 0; i < 600 && !started; ++i)
-            Engine.Frame(GameRun.FrameSeconds);
-        GameCore.onGameStart -= onStart;
-        Assert.Empty(Engine.Exceptions);
-        Assert.True(started);
-    }
-
-    /// <summary>
-    /// A screen's script with blank widgets for every GameObject and component it binds (the
-    /// screens are prefabs, not written); left inactive, as a closed screen is.
-    /// </summary>
-    static T Screen<T>() where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T script = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            bool isObject = f.FieldType == typeof(GameObject);
-            if (!isObject && !typeof(Component).IsAssignableFrom(f.FieldType))
-                continue;
-            GameObject widget = new GameObject(f.Name);
-            widget.transform.parent = go.transform;
-            Component c = isObject ? null : widget.AddComponent(f.FieldType);
-            if (c is UISprite)
-                ((UISprite)c).atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-            f.SetValue(script, isObject ? (object)widget : c);
-        }
-        return script;
-    }
-
-    static UILottery OpenScreenLottery()
-    {
-        UILottery lottery = Screen<UILottery>();
-        lottery.gameObject.SetActive(true);
-        return lottery;
-    }
-
     static LotteryMgr Stage { get { return LotteryModule.Instance.lotteryMgr; } }
 
     /// <summary>
@@ -85,7 +24,7 @@ public class LotteryTests : IDisposable
     public void PrestigeTurnsTheChipsInAndARollBringsANewAniformAtTheSkillTreeStageThatTheSaveKeeps()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         pdm.firstPlayStage = 2;
         SkillTree tree = SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(Skill.Category.Progression);
@@ -107,7 +46,7 @@ public class LotteryTests : IDisposable
         heros.scrollBar = new GameObject("Scroll").AddComponent<UIScrollBar>();
         heros.heroRoot = new GameObject("Heros");
         heros.heroRoot.AddComponent<UIGrid>();
-        UIPrestige window = Screen<UIPrestige>();
+        UIPrestige window = GameRun.Screen<UIPrestige>();
         heros.prestageWindow = window.gameObject;
         int prestigeLevel = ChaosModule.commonParamCfg.GetInt("PrestigeLevel");
         heros.SetPrestigeObjActive(prestigeLevel - 1);
@@ -129,7 +68,7 @@ public class LotteryTests : IDisposable
         Assert.True(Stage.stageCamera.activeSelf);
 
         // ScreenLottery: the credits go, the free roll is offered, then the choice.
-        UILottery lottery = OpenScreenLottery();
+        UILottery lottery = GameRun.Screen<UILottery>(true);
         Assert.Equal(0, GameEconomic.SoftCurrency);
         Assert.True(lottery.buttonFreeLottery.activeSelf);
         lottery.ClickFreeLottery();
@@ -154,7 +93,7 @@ public class LotteryTests : IDisposable
         Assert.False(pdm.isLottering);
 
         Engine.Quit();
-        StartIn(persist);
+        GameRun.Start(persist);
         Assert.Equal(rolled, PlayerDataMgr.Instance.MonsterId);
         Assert.Equal(5, PlayerDataMgr.Instance.currentStage);
         Assert.Contains(rolled, UIPrestige.GetPresiegeMonsterId());
@@ -164,7 +103,7 @@ public class LotteryTests : IDisposable
     [Fact]
     public void TheFirstRunWelcomesThenRollsFreeAndChoosesWithoutAPrestige()
     {
-        StartIn(GameRun.NewFolder());
+        GameRun.Start();
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         Assert.Equal(0, pdm.firstPlayStage);
         Stage.OpenLotteryModule();
@@ -174,7 +113,7 @@ public class LotteryTests : IDisposable
         UILottery lottery;
         try
         {
-            lottery = OpenScreenLottery();
+            lottery = GameRun.Screen<UILottery>(true);
         }
         finally
         {
@@ -204,11 +143,11 @@ public class LotteryTests : IDisposable
     public void PaidRollsCostCrystalsUpToMaxLotteryNumberAndAnOwnedAniformPaysCreditsAndARestartReturnsToTheLottery()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         pdm.firstPlayStage = 2;
         Stage.OpenLotteryModule();
-        UILottery lottery = OpenScreenLottery();
+        UILottery lottery = GameRun.Screen<UILottery>(true);
         lottery.ClickFreeLottery();
         RollEnds();
         Assert.True(lottery.buttonNomal.activeSelf && lottery.buttonBetter.activeSelf);
@@ -252,10 +191,10 @@ public class LotteryTests : IDisposable
         // Quit in the lottery: the start goes back to it, with the rolls kept.
         string rolled = pdm.MonsterId;
         Engine.Quit();
-        StartIn(persist);
+        GameRun.Start(persist);
         Assert.True(Stage.stageCamera.activeSelf);
         Assert.False(FightStageModule.Instance.stageCamera.activeSelf);
-        lottery = OpenScreenLottery();
+        lottery = GameRun.Screen<UILottery>(true);
         Assert.Equal(rolled, PlayerDataMgr.Instance.MonsterId);
         Assert.Equal(max, PlayerDataMgr.Instance.lotteryCount);
         Assert.False(lottery.buttonFreeLottery.activeSelf);
@@ -265,19 +204,19 @@ public class LotteryTests : IDisposable
     [Fact]
     public void TheCollectionShowsTheOwnedAniformsAndTheirBestStage()
     {
-        StartIn(GameRun.NewFolder());
+        GameRun.Start();
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         pdm.currentStage = 6;
         foreach (string id in new[] { "110", "120", "310" })
             pdm.AddPrestigeMonserID(id);
 
         // DialogAniformCollection with its row and cell templates.
-        AniformCollection collection = Screen<AniformCollection>();
+        AniformCollection collection = GameRun.Screen<AniformCollection>();
         collection.gameObject.AddComponent<UIPanel>();
         collection.aniformsRoot.AddComponent<UIGrid>();
-        AniformTypeItem row = Screen<AniformTypeItem>();
+        AniformTypeItem row = GameRun.Screen<AniformTypeItem>();
         row.aniformsRoot.AddComponent<UIGrid>();
-        row.prefab = Screen<CollectionAniformItem>().gameObject;
+        row.prefab = GameRun.Screen<CollectionAniformItem>().gameObject;
         collection.prefab = row.gameObject;
         collection.gameObject.SetActive(true);
         GameRun.Frames(1);
@@ -293,11 +232,11 @@ public class LotteryTests : IDisposable
         Assert.Equal(1, bruno.black.alpha);
 
         // The info dialog: its preview stage is a prefab too, made here.
-        CollectionAniformInfo info = Screen<CollectionAniformInfo>();
+        CollectionAniformInfo info = GameRun.Screen<CollectionAniformInfo>();
         info.root.AddComponent<UIGrid>();
         info.aniformTag.AddComponent<AniformTag>().tag = info.aniformTag.AddComponent<UISprite>();
         info.elementColor = new Color[4];
-        AniformPreview preview = Screen<AniformPreview>();
+        AniformPreview preview = GameRun.Screen<AniformPreview>();
         typeof(CollectionAniformInfo).GetField("m_aniformPreview", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(info, preview);
         AniformCfg.AniformPrototype cleo = ChaosModule.monstersCfg.GetMonsterCfg("310");
         info.Init(cleo, new List<AniformCfg.AniformPrototype> { cleo });

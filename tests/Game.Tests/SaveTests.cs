@@ -1,46 +1,10 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class SaveTests : IDisposable
+public class SaveTests
 {
-    /// <summary>
-    /// The game's static state (the player, the wallet, the bonuses) as a new process has it.
-    /// </summary>
-    static void NewProcess()
-    {
-        Engine.Reset();
-        typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameEconomic.ClearAll();
-        BuffVars.Reset();
-    }
-
-    public void Dispose()
-    {
-        NewProcess();
-    }
-
-    /// <summary>
-    /// A restart as the host does it, on one persistent-data folder.
-    /// </summary>
-    static void StartIn(string persist)
-    {
-        NewProcess();
-        Engine.Init(GameRun.DataPath, persist);
-
-        bool started = false;
-        Action onStart = () => started = true;
-        GameCore.onGameStart += onStart;
-        new GameObject("GameCore").AddComponent<GameCore>();
-        for (int i = 0; i < 600 && !started; ++i)
-            Engine.Frame(GameRun.FrameSeconds);
-        GameCore.onGameStart -= onStart;
-        Assert.Empty(Engine.Exceptions);
-        Assert.True(started);
-    }
-
     static string MainFile(string persist) { return Path.Combine(persist, "cyrerio_tc.dat"); }
     static string BakFile(string persist) { return Path.Combine(persist, "cyrerio_tc_bak.dat"); }
 
@@ -48,7 +12,7 @@ public class SaveTests : IDisposable
     public void ARestartFindsTheSavedWalletStageAniformHeroesSkillsAndGoods()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
 
         PlayerDataMgr player = PlayerDataMgr.Instance;
         GameEconomic.AddSoftCurrency(5000);
@@ -77,7 +41,7 @@ public class SaveTests : IDisposable
         Assert.True(dps > 0 && tapBonus > 0 && nodesLeveled > 0 && creditsMission > 0);
         Engine.Quit();
 
-        StartIn(persist);
+        GameRun.Start(persist);
 
         player = PlayerDataMgr.Instance;
         Assert.Equal(monsterId, player.MonsterId);
@@ -102,7 +66,7 @@ public class SaveTests : IDisposable
     public void TheIntervalPauseAndQuitSaveButNotAfterClearData()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
         Assert.False(File.Exists(MainFile(persist)));
 
         Engine.Frame(ChaosModule.commonParamCfg.GetFloat("AutoSaveInterval"));
@@ -118,7 +82,7 @@ public class SaveTests : IDisposable
         Engine.Quit();
         Assert.True(File.Exists(MainFile(persist)));
 
-        StartIn(persist);
+        GameRun.Start(persist);
         try
         {
             new GameObject("GM").AddComponent<UIGMTools>().ClearData();
@@ -136,19 +100,19 @@ public class SaveTests : IDisposable
     public void ADamagedSaveLoadsTheBackupAndTwoStartANewGame()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
         PlayerDataMgr.Instance.currentStage = 3;
         Engine.Quit();
 
         byte[] bytes = File.ReadAllBytes(MainFile(persist));
         bytes[bytes.Length - 1] ^= 0xFF;
         File.WriteAllBytes(MainFile(persist), bytes);
-        StartIn(persist);
+        GameRun.Start(persist);
         Assert.Equal(3, PlayerDataMgr.Instance.currentStage);
 
         File.WriteAllBytes(MainFile(persist), bytes);
         File.WriteAllBytes(BakFile(persist), new byte[] { 1, 2 });
-        StartIn(persist);
+        GameRun.Start(persist);
         // The first run's path: an aniform of group 0 at level 1 on stage 1.
         Assert.Equal(1, PlayerDataMgr.Instance.currentStage);
         Assert.Equal(1, PlayerDataMgr.Instance.monsterLevel);
@@ -159,7 +123,7 @@ public class SaveTests : IDisposable
     public void ADownloadedSaveIsWrittenOnlyWithItsCrcAndLoadsAtTheNextStart()
     {
         string persist = GameRun.NewFolder();
-        StartIn(persist);
+        GameRun.Start(persist);
         PlayerDataMgr.Instance.currentStage = 5;
         LoadSaveModule.Instance.Save();
         byte[] download = LoadSaveModule.LSMgr.EncDatas;
@@ -175,7 +139,7 @@ public class SaveTests : IDisposable
         LoadSaveModule.LSMgr.UpdateSavedData(crc, download);
         // The game exits after the download: the quit save must not overwrite it.
         Engine.Quit();
-        StartIn(persist);
+        GameRun.Start(persist);
         Assert.Equal(5, PlayerDataMgr.Instance.currentStage);
     }
 }

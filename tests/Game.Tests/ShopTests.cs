@@ -11,13 +11,6 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     static Goods Find(Goods.EffectType effectType)
     {
         Shop shop = ShopModule.Instance.Shop;
@@ -35,8 +28,8 @@ public class ShopTests
         prefab.SetActive(false);
         StoreGoodsItem row = prefab.AddComponent<StoreGoodsItem>();
         row.goodInfo = new UIStoreGoodInfo();
-        row.goodInfo.goodName = Child(prefab, "Name").AddComponent<UILabel>();
-        row.goodInfo.cost = Child(prefab, "Cost").AddComponent<UILabel>();
+        row.goodInfo.goodName = GameRun.Child(prefab, "Name").AddComponent<UILabel>();
+        row.goodInfo.cost = GameRun.Child(prefab, "Cost").AddComponent<UILabel>();
         return prefab;
     }
 
@@ -178,26 +171,11 @@ public class ShopTests
         Assert.False(paid.IsUsing());
     }
 
-    static void StartWith(string persistentDataPath)
-    {
-        Engine.Reset();
-        Engine.Init(GameRun.DataPath, persistentDataPath);
-        bool started = false;
-        Action onStart = () => started = true;
-        GameCore.onGameStart += onStart;
-        new GameObject("GameCore").AddComponent<GameCore>();
-        for (int i = 0; i < 600 && !started; ++i)
-            Engine.Frame(GameRun.FrameSeconds);
-        GameCore.onGameStart -= onStart;
-        Assert.True(started);
-        Assert.Empty(Engine.Exceptions);
-    }
-
     [Fact]
     public void RemoveAdsClosesTheAdsSellsOutAndStaysAfterARestart()
     {
         string persist = GameRun.NewFolder();
-        StartWith(persist);
+        GameRun.Start(persist);
         Goods removeAds = Find(Goods.EffectType.RemoveAds);
         StoreGoodsItem row = Row(removeAds);
         Assert.True(ADModule.Instance.BannerADMgr.enable);
@@ -211,7 +189,7 @@ public class ShopTests
         Assert.Equal(150, GameEconomic.HardCurrency);
 
         Engine.Quit();
-        StartWith(persist);
+        GameRun.Start(persist);
         Assert.False(ADModule.Instance.BannerADMgr.enable);
         Assert.False(ADModule.Instance.InterstitialADMgr.enable);
         Assert.True(Find(Goods.EffectType.RemoveAds).IsSoldOut());
@@ -224,20 +202,20 @@ public class ShopTests
         GameObject prefab = new GameObject("PurchaseItem");
         prefab.SetActive(false);
         CrystalPurchaseItem item = prefab.AddComponent<CrystalPurchaseItem>();
-        item.functioLabel = Child(prefab, "Function").AddComponent<UILabel>();
+        item.functioLabel = GameRun.Child(prefab, "Function").AddComponent<UILabel>();
         item.itemInfo = new UIPurchaseItemInfo();
-        item.itemInfo.price = Child(prefab, "Price").AddComponent<UILabel>();
-        item.itemInfo.crystalCount = Child(prefab, "Crystals").AddComponent<UILabel>();
-        item.itemInfo.desc = Child(prefab, "Desc").AddComponent<UILabel>();
-        item.itemInfo.icon = Child(prefab, "Icon").AddComponent<UISprite>();
+        item.itemInfo.price = GameRun.Child(prefab, "Price").AddComponent<UILabel>();
+        item.itemInfo.crystalCount = GameRun.Child(prefab, "Crystals").AddComponent<UILabel>();
+        item.itemInfo.desc = GameRun.Child(prefab, "Desc").AddComponent<UILabel>();
+        item.itemInfo.icon = GameRun.Child(prefab, "Icon").AddComponent<UISprite>();
         item.itemInfo.icon.atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
 
         GameObject go = new GameObject("DialogCrystalPurchase");
         go.SetActive(false);
         DialogCrystalPurchase dialog = go.AddComponent<DialogCrystalPurchase>();
-        dialog.crystal = Child(go, "Crystal").AddComponent<UILabel>();
-        dialog.updateObj = Child(go, "Purchasing");
-        dialog.root = Child(go, "Items");
+        dialog.crystal = GameRun.Child(go, "Crystal").AddComponent<UILabel>();
+        dialog.updateObj = GameRun.Child(go, "Purchasing");
+        dialog.root = GameRun.Child(go, "Items");
         dialog.root.AddComponent<UITable>();
         dialog.itemPrefab = prefab;
         go.SetActive(true);

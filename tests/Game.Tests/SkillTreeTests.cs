@@ -3,16 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class SkillTreeTests : System.IDisposable
+public class SkillTreeTests
 {
-    // BuffVars and the wallet are static: a game started in this process starts them at zero.
-    static void Start()
-    {
-        BuffVars.Reset();
-        GameEconomic.LoadEconomic(new Dictionary<string, object>());
-        GameRun.Start();
-    }
-
     static SkillTree Tree(Skill.Category category)
     {
         return SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(category);
@@ -86,7 +78,7 @@ public class SkillTreeTests : System.IDisposable
     [Fact]
     public void ChipsLevelANodeOnTheScreenTheTapDamageGrowsAndAResetRefundsThem()
     {
-        Start();
+        GameRun.Start();
         SkillTreeModifation screen = MakeScreen();
         ClickTab(screen, Skill.Category.Progression);
         Skill node = Tree(Skill.Category.Progression).GetById(1);
@@ -135,7 +127,7 @@ public class SkillTreeTests : System.IDisposable
     [Fact]
     public void ANodeNeedsAnActivePrerequisiteChipsAndALevelBelowItsMax()
     {
-        Start();
+        GameRun.Start();
         SkillTree tree = Tree(Skill.Category.Progression);
         Skill root = tree.GetById(1);
         Skill child = tree.GetById(2);
@@ -174,7 +166,7 @@ public class SkillTreeTests : System.IDisposable
     [Fact]
     public void WithoutChipsTheScreenSaysNoAndWithoutCrystalsAResetOpensThePurchase()
     {
-        Start();
+        GameRun.Start();
         SkillTreeModifation screen = MakeScreen();
         ClickTab(screen, Skill.Category.Progression);
         var popped = new List<UIObjects.UIScreen>();
@@ -204,7 +196,7 @@ public class SkillTreeTests : System.IDisposable
     [Fact]
     public void ASpecialsNodeStaysOnTheSpecialsMadeForTheNextAniform()
     {
-        Start();
+        GameRun.Start();
         SkillTree tree = Tree(Skill.Category.Specials);
         GameEconomic.AddDNA(1000);
         Assert.True(tree.LevelUp(tree.GetById(1)));
@@ -225,7 +217,7 @@ public class SkillTreeTests : System.IDisposable
     [Fact]
     public void ALoadedSaveGivesBackTheLevelsAndTheirBonusUnderTheCategoryNumber()
     {
-        Start();
+        GameRun.Start();
         SkillTree tree = Tree(Skill.Category.Genetics);
         GameEconomic.AddDNA(1000);
         tree.LevelUp(tree.GetById(1));
@@ -233,18 +225,12 @@ public class SkillTreeTests : System.IDisposable
         Dictionary<string, object> saved = SkillTreeModule.Instance.SaveTo();
         Assert.Equal(4, JSONUtil.GetIntFromDict(JSONUtil.GetDictFromDict(saved, "4"), "category"));
 
-        Start();
+        GameRun.Start();
         LoadSaveImpl.LoadFrom(new Dictionary<string, object> { { "SkillTreeModule", saved } });
         Skill node = Tree(Skill.Category.Genetics).GetById(1);
         Assert.Equal(2, node.Level);
         Assert.Equal(1 + 2, node.TotalCost);
         Assert.True(Tree(Skill.Category.Genetics).GetById(2).IsUnlocked());
         Assert.Equal(20, BuffVars.SkillTree_AddAllGMDPS);
-    }
-
-    // Leaves no skill-tree bonus to the next test.
-    public void Dispose()
-    {
-        BuffVars.Reset();
     }
 }

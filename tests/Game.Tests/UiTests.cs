@@ -12,13 +12,6 @@ public class UiTests
 {
     static TUIScreenMgr Screens { get { return TUIScreenMgr.Instance; } }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     /// <summary>The screen's object, hidden until the screen shows.</summary>
     static GameObject ScreenObject(UIScreen screen)
     {
@@ -144,14 +137,14 @@ public class UiTests
         GameRun.Start();
         GameObject dialog = ScreenObject(UIScreen.DialogHeroInfo);
         UINavigableScreen navi = dialog.AddComponent<UINavigableScreen>();
-        UINavigableSectionGroup group = Child(dialog, "Group").AddComponent<UINavigableSectionGroup>();
-        UINavigableSection section = Child(group.gameObject, "Section").AddComponent<UINavigableSection>();
+        UINavigableSectionGroup group = GameRun.Child(dialog, "Group").AddComponent<UINavigableSectionGroup>();
+        UINavigableSection section = GameRun.Child(group.gameObject, "Section").AddComponent<UINavigableSection>();
         TUIItemSet set = section.gameObject.AddComponent<TUIItemSet>();
         TUIItem[] items = new TUIItem[2];
         section.elements = new UINavigableElement[2];
         for (int i = 0; i < 2; i++)
         {
-            GameObject row = Child(section.gameObject, "Item" + i);
+            GameObject row = GameRun.Child(section.gameObject, "Item" + i);
             items[i] = row.AddComponent<TUIItem>();
             section.elements[i] = row.AddComponent<UINavigableElement>();
         }
@@ -184,7 +177,7 @@ public class UiTests
         GameRun.Start();
         TUIItemSet set = new GameObject("Items").AddComponent<TUIItemSet>();
         for (int i = 0; i < 3; i++)
-            Child(set.gameObject, "Item" + i).AddComponent<TUIItem>();
+            GameRun.Child(set.gameObject, "Item" + i).AddComponent<TUIItem>();
         set.InitItems(false);
 
         set.ToNextItem(false, false, false);
@@ -277,7 +270,7 @@ public class UiTests
         GameRun.Start();
         GameObject prefab = new GameObject("StatsItem");
         UIStatItem template = prefab.AddComponent<UIStatItem>();
-        template.info = new UIStatsInfo { desc = Child(prefab, "Desc").AddComponent<UILabel>(), currentValue = Child(prefab, "Value").AddComponent<UILabel>() };
+        template.info = new UIStatsInfo { desc = GameRun.Child(prefab, "Desc").AddComponent<UILabel>(), currentValue = GameRun.Child(prefab, "Value").AddComponent<UILabel>() };
         GameObject grid = new GameObject("Grid");
         grid.AddComponent<UIGrid>();
 

@@ -252,18 +252,11 @@ public class UpdateTests : IDisposable
         prefab.SetActive(false);
         prefab.AddComponent<UIPanel>();
         DialogMessage dialog = prefab.AddComponent<DialogMessage>();
-        dialog.labelMessage = Child(prefab, "Message").AddComponent<UILabel>();
-        dialog.labelTitle = Child(prefab, "Title").AddComponent<UILabel>();
-        dialog.buttonNo = Child(prefab, "No");
-        dialog.grid = Child(prefab, "Buttons").AddComponent<UIGrid>();
+        dialog.labelMessage = GameRun.Child(prefab, "Message").AddComponent<UILabel>();
+        dialog.labelTitle = GameRun.Child(prefab, "Title").AddComponent<UILabel>();
+        dialog.buttonNo = GameRun.Child(prefab, "No");
+        dialog.grid = GameRun.Child(prefab, "Buttons").AddComponent<UIGrid>();
         Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).loadedPrefab = prefab;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 
     static string Shown()
