@@ -107,7 +107,7 @@ public class GameCore : MonoBehaviour
 
         BuildUI(root);
 
-        // ---- modules (ChaosModule loads first; a module needing the managers would come last) ----
+        // ---- modules (ChaosModule loads first by its order; LoadSaveModule last) ----
         GameObject modules = NewObject("Modules", root);
         modules.SetActive(false);
         modules.AddComponent<ChaosModule>();
