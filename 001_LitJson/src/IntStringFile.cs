@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An asset holding strings keyed by int (ChaosModule.faceCfg): ids[i] maps to strings[i].
+/// An asset holding strings keyed by int (ChaosModule.faceCfg, never loaded or read).
 /// </summary>
 public class IntStringFile : ScriptableObject
 {
-    public int[] ids;
-    public string[] strings;
 }

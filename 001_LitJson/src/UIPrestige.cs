@@ -78,9 +78,4 @@ public class UIPrestige : MonoBehaviour
         }
         LotteryModule.Instance.lotteryMgr.OpenLotteryModule();
     }
-
-    public void CloseDialog()
-    {
-        NGUITools.SetActive(gameObject, false);
-    }
 }

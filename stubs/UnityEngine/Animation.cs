@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default, Once, Loop }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
     public class AnimationClip : Object
@@ -31,8 +31,6 @@ namespace UnityEngine
     {
         readonly List<AnimationState> m_states = new List<AnimationState>();
 
-        public bool isPlaying { get { return false; } }
-
         public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -54,12 +52,8 @@ namespace UnityEngine
         }
 
         public bool Play(string animation) { return Told(animation) != null; }
-        public void CrossFade(string animation) { Told(animation); }
-        public void CrossFade(string animation, float fadeLength) { Told(animation); }
         public AnimationState CrossFadeQueued(string animation) { return Told(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { return Told(animation); }
         public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return Told(animation); }
-        public bool IsPlaying(string name) { return false; }
         public void Stop() { foreach (AnimationState s in m_states) s.enabled = false; }
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
     }
@@ -73,7 +67,6 @@ namespace UnityEngine
 
         public bool IsName(string name) { return m_name != null && (m_name == name || name.EndsWith("." + m_name)); }
         public bool IsTag(string tag) { return false; }
-        public float normalizedTime { get { return 0f; } }
     }
 
     public struct AnimatorClipInfo
@@ -91,8 +84,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public void Play(string stateName) { m_state = stateName; }
-        public void Play(string stateName, int layer) { m_state = stateName; }
-        public void CrossFade(string stateName, float transitionDuration) { m_state = stateName; }
         public void CrossFadeInFixedTime(string stateName, float transitionDuration) { m_state = stateName; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_name = m_state }; }

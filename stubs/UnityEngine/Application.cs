@@ -16,7 +16,6 @@ namespace UnityEngine
         public static string dataPath { get { return s_dataPath; } }
         public static string persistentDataPath { get { return s_persistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(s_dataPath, "StreamingAssets"); } }
-        public static bool isPlaying { get { return true; } }
         // settable by the stand-in (tests of the offline paths)
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject == null ? null : m_gameObject.transform; } }
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
         internal override string GetName() { return m_gameObject == null ? base.GetName() : m_gameObject.name; }
         internal override void SetName(string value)
@@ -23,35 +22,19 @@ namespace UnityEngine
                 m_gameObject.name = value;
         }
 
-        public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
-
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return m_gameObject.GetComponentInParent(type); }
 
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component
@@ -104,18 +87,14 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message) { Debug.Log(message); }
-
         // ---- invoke ----
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         // ---- coroutines ----
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
@@ -126,13 +105,8 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started! (" + name + ")");
                 return null;
             }
-            return Engine.StartCoroutine(this, e, methodName);
+            return Engine.StartCoroutine(this, e);
         }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_methodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
     }
 
     // Finds methods by name the way Unity does (any visibility, declared in the class or a base class).
@@ -171,7 +145,7 @@ namespace UnityEngine
                     continue;
                 object r = Run(m, target, null);
                 if (r is IEnumerator && target is MonoBehaviour)
-                    Engine.StartCoroutine((MonoBehaviour)target, (IEnumerator)r, name);
+                    Engine.StartCoroutine((MonoBehaviour)target, (IEnumerator)r);
                 return;
             }
         }
@@ -210,7 +184,7 @@ namespace UnityEngine
             if (args != null && args[0] != null && !bp[0].ParameterType.IsInstanceOfType(args[0]))
             {
                 try { args[0] = Convert.ChangeType(args[0], bp[0].ParameterType); }
-                catch (Exception) { Debug.LogError("Failed to call function " + name + " of class " + target.GetType().Name + ": wrong parameter type"); return null; }
+                catch (Exception) { Debug.LogError("message " + name + " to " + target.GetType().Name + ": the argument does not fit"); return null; }
             }
             return Run(best, target, args);
         }
@@ -251,8 +225,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
-        internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done;
         internal object m_wait;

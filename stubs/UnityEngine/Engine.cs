@@ -151,7 +151,7 @@ namespace UnityEngine
         {
             s_enabled.Remove(b);
             if (!b.m_gameObject.activeInHierarchy)
-                StopCoroutines(b as MonoBehaviour, c => true);
+                StopCoroutines(b as MonoBehaviour);
         }
 
         internal static void ReportException(Exception e)
@@ -170,7 +170,7 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             foreach (InvokeEntry e in s_invokes)
-                if (e.owner == owner && (method == null || e.method == method))
+                if (e.owner == owner && e.method == method)
                     e.cancelled = true;
             s_invokes.RemoveAll(e => e.cancelled);
         }
@@ -178,7 +178,7 @@ namespace UnityEngine
         internal static bool IsInvoking(MonoBehaviour owner, string method)
         {
             foreach (InvokeEntry e in s_invokes)
-                if (!e.cancelled && e.owner == owner && (method == null || e.method == method))
+                if (!e.cancelled && e.owner == owner && e.method == method)
                     return true;
             return false;
         }
@@ -200,7 +200,7 @@ namespace UnityEngine
                     e.cancelled = true;
                 if (!Messages.Has(e.owner, e.method))
                 {
-                    Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
+                    Debug.LogError("Invoke: no method " + e.owner.GetType().Name + "." + e.method);
                     e.cancelled = true;
                     continue;
                 }
@@ -210,9 +210,9 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { m_owner = owner, m_root = routine, m_methodName = methodName };
+            Coroutine c = new Coroutine { m_owner = owner };
             if (routine == null)
             {
                 c.m_done = true;
@@ -220,7 +220,7 @@ namespace UnityEngine
             }
             if (owner.m_destroyed || !owner.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine on inactive object " + owner.name + ": not started");
                 c.m_done = true;
                 return c;
             }
@@ -230,12 +230,12 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             if (ReferenceEquals(owner, null))
                 return;
             foreach (Coroutine c in s_coroutines.ToArray())
-                if (ReferenceEquals(c.m_owner, owner) && !c.m_done && match(c))
+                if (ReferenceEquals(c.m_owner, owner) && !c.m_done)
                     c.Finish();
         }
 
@@ -318,7 +318,7 @@ namespace UnityEngine
             {
                 if (comp is Transform)
                 {
-                    Debug.LogError("Destroying the transform component is not allowed.");
+                    Debug.LogError("Destroy: a Transform goes only with its GameObject");
                     return;
                 }
                 Disable(comp);

@@ -16,7 +16,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, true) { }
         public GameObject(string name, params Type[] components) : this(name, false, true)
         {
@@ -56,17 +55,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool IsTemplate
-        {
-            get
-            {
-                for (Transform t = m_transform; t != null; t = t.m_parent)
-                    if (t.m_gameObject.m_template)
-                        return true;
-                return false;
-            }
-        }
-
         public void SetActive(bool value)
         {
             if (m_activeSelf == value)
@@ -86,8 +74,6 @@ namespace UnityEngine
             foreach (Transform t in m_transform.m_children.ToArray())
                 t.m_gameObject.RefreshTree();
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         // ---- components ----
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -137,7 +123,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component[] all = GetComponentsInChildren(type, includeInactive);
@@ -146,7 +131,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> list = new List<Component>();
@@ -193,11 +177,10 @@ namespace UnityEngine
         {
             bool got = Deliver(methodName, value);
             if (!got && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+                Debug.LogError("SendMessage: nothing on " + name + " takes " + methodName);
         }
 
         public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
@@ -205,25 +188,7 @@ namespace UnityEngine
             for (Transform t = m_transform; t != null; t = t.m_parent)
                 got |= t.m_gameObject.Deliver(methodName, value);
             if (!got && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool got = Broadcast(methodName, parameter);
-            if (!got && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
-        }
-
-        bool Broadcast(string methodName, object parameter)
-        {
-            bool got = Deliver(methodName, parameter);
-            foreach (Transform t in m_transform.m_children.ToArray())
-                got |= t.m_gameObject.Broadcast(methodName, parameter);
-            return got;
+                Debug.LogError("SendMessage: nothing on " + name + " takes " + methodName);
         }
 
         internal bool Deliver(string methodName, object value)
@@ -260,7 +225,5 @@ namespace UnityEngine
             }
             return null;
         }
-
     }
-
 }

@@ -13,8 +13,7 @@ namespace UnityEngine
 
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     public class AndroidJavaObject : IDisposable
@@ -29,11 +28,8 @@ namespace UnityEngine
 
         void Log(string what, string method) { Debug.Log("AndroidJava " + what + " " + m_className + "." + method + " (no device)"); }
 
-        public void Call(string methodName, params object[] args) { Log("Call", methodName); }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { Log("Call", methodName); return default(ReturnType); }
         public void CallStatic(string methodName, params object[] args) { Log("CallStatic", methodName); }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Log("CallStatic", methodName); return default(ReturnType); }
-        public FieldType GetStatic<FieldType>(string fieldName) { Log("GetStatic", fieldName); return default(FieldType); }
         public void Dispose() { }
     }
 

@@ -22,8 +22,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_name; }
         internal virtual void SetName(string value) { m_name = value ?? ""; }
 
-        public int GetInstanceID() { return m_id; }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 
         public static bool operator ==(Object a, Object b)
@@ -58,7 +56,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
@@ -70,19 +67,15 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { Engine.s_dontDestroy.Add(target); }
 
         // ---- instantiate ----
-        public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, null, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null, null); }
+        public static Object Instantiate(Object original) { return Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original)
         {
             if (IsNull(original))
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: original is null");
             GameObject srcGo = original as GameObject;
             if (srcGo == null && original is Component)
                 srcGo = ((Component)original).gameObject;
@@ -104,12 +97,6 @@ namespace UnityEngine
                     (kv.Value as ISerializationCallbackReceiver)?.OnAfterDeserialize();
                 }
             root.name = srcGo.name + "(Clone)";
-            if (parent != null)
-                root.transform.SetParent(parent, false);
-            if (position.HasValue)
-                root.transform.position = position.Value;
-            if (rotation.HasValue)
-                root.transform.rotation = rotation.Value;
             root.RefreshTree();
             return original is GameObject ? root : map[original];
         }
@@ -215,15 +202,9 @@ namespace UnityEngine
         public static bool operator !=(TrackedReference x, TrackedReference y) { return !ReferenceEquals(x, y); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public static implicit operator bool(TrackedReference r) { return !ReferenceEquals(r, null); }
     }
 
-    public class UnityException : Exception
-    {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception inner) : base(message, inner) { }
-    }
+    public class UnityException : Exception { }
 
     public class ScriptableObject : Object
     {

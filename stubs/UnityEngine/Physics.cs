@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
 
@@ -29,31 +28,22 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
 
     public class Collision
     {
         public Collider collider { get; set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public sealed class Physics
     {
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
     }
 }

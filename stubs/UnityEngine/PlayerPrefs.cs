@@ -30,8 +30,6 @@ namespace UnityEngine
                             string key = Unescape(p[1]), val = Unescape(p[2]);
                             if (p[0] == "i")
                                 s_values[key] = int.Parse(val, CultureInfo.InvariantCulture);
-                            else if (p[0] == "f")
-                                s_values[key] = float.Parse(val, CultureInfo.InvariantCulture);
                             else
                                 s_values[key] = val;
                         }
@@ -64,8 +62,8 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in Values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string val = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string val = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(val)).Append('\n');
             }
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -81,13 +79,10 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
@@ -104,7 +99,5 @@ namespace UnityEngine
             Values.Clear();
             Write();
         }
-
-        public static void Save() { Write(); }
     }
 }

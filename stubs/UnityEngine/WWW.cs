@@ -59,7 +59,7 @@ namespace UnityEngine
                     data = File.ReadAllBytes(path);
                 }
                 if (m_error == null && m_crc != 0 && Crc32(data) != m_crc)
-                    m_error = "CRC Mismatch. Provided " + m_crc + ", calculated " + Crc32(data) + " from data.";
+                    m_error = "crc " + Crc32(data) + " is not the expected " + m_crc;
                 m_bytes = data;
             }
             catch (Exception e)
@@ -70,14 +70,12 @@ namespace UnityEngine
             m_done = true;
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, 0u); }
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, crc); }
 
         public string url { get { return m_url; } }
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_done ? 1f : 0f; } }
         public string error { get { return m_done ? m_error : null; } }
-        public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
 
         public string text
         {
@@ -164,7 +162,7 @@ namespace UnityEngine
             }
             catch (InvalidDataException)
             {
-                Debug.LogError("The asset bundle '" + name + "' can't be loaded because it is not a valid bundle.");
+                Debug.LogError("asset bundle " + name + ": not a zip archive");
                 return null;
             }
         }
@@ -181,9 +179,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-
         public Object LoadAsset(string name, Type type)
         {
             byte[] data = Find(name);
@@ -192,7 +187,6 @@ namespace UnityEngine
             return Resources.Placeholder(name, type ?? typeof(Object));
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_asset = LoadAsset(name, type) }; }
 
         public void Unload(bool unloadAllLoadedObjects) { m_entries.Clear(); }
@@ -200,9 +194,6 @@ namespace UnityEngine
 
     public sealed class Caching
     {
-        public static bool ready { get { return true; } }
-        public static bool enabled { get; set; } = true;
         public static bool CleanCache() { return true; }
-        
     }
 }

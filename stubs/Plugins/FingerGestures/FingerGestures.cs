@@ -17,7 +17,6 @@ public class FingerGestures : MonoBehaviour
 
     public class Finger
     {
-        public int Index { get; internal set; }
         public Vector2 Position { get; internal set; }
     }
 
@@ -84,7 +83,7 @@ public class FingerGestures : MonoBehaviour
         }
         if (m_fingers[index] == null)
         {
-            m_fingers[index] = new Finger { Index = index };
+            m_fingers[index] = new Finger();
         }
         Finger finger = m_fingers[index];
         finger.Position = position;

@@ -141,16 +141,6 @@ public abstract class UITweener : MonoBehaviour
         Update();
     }
 
-    public void PlayForward()
-    {
-        Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
     public void ResetToBeginning()
     {
         m_started = false;

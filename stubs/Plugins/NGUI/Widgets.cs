@@ -3,32 +3,16 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-    /// <summary>An anchor side: the target and the relative and absolute offsets it was set to.</summary>
+    /// <summary>An anchor side; the stand-in has no layout, so what it is set to is not kept.</summary>
     public class AnchorPoint
     {
-        public Transform target;
-        public float relative;
-        public float absolute;
-
-        public AnchorPoint()
-        {
-        }
-
-        public AnchorPoint(float relative)
-        {
-            this.relative = relative;
-        }
-
         public void Set(Transform target, float relative, float absolute)
         {
-            this.target = target;
-            this.relative = relative;
-            this.absolute = absolute;
         }
     }
 
-    public AnchorPoint topAnchor = new AnchorPoint(1f);
-    public AnchorPoint bottomAnchor = new AnchorPoint(0f);
+    public AnchorPoint topAnchor = new AnchorPoint();
+    public AnchorPoint bottomAnchor = new AnchorPoint();
 
     public abstract float alpha { get; set; }
 
@@ -106,7 +90,6 @@ public class UIPanel : UIRect
 
 public class UISpriteData
 {
-    public string name;
     public int width;
     public int height;
 }
@@ -121,7 +104,6 @@ public class UIAtlas : MonoBehaviour
     {
         if (string.IsNullOrEmpty(name)) return null;
         UISpriteData data = new UISpriteData();
-        data.name = name;
         data.width = spriteWidth;
         data.height = spriteHeight;
         return data;
@@ -130,13 +112,9 @@ public class UIAtlas : MonoBehaviour
 
 public class UISpriteAnimation : MonoBehaviour
 {
-    public int frameIndex = 0;
-    public bool isPlaying = true;
-
+    /// <summary>No frames are shown in the stand-in.</summary>
     public void ResetToBeginning()
     {
-        frameIndex = 0;
-        isPlaying = true;
     }
 }
 
