@@ -64,8 +64,7 @@ public static class Program
             if (left > 0)
                 Thread.Sleep(TimeSpan.FromSeconds(left));
         }
-        if (!Engine.QuitRequested)
-            Engine.Quit();
+        Engine.Quit();
         Console.WriteLine("host: quit");
         return 0;
     }

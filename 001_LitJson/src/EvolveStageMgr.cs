@@ -33,6 +33,18 @@ public class EvolveStageMgr : MonoBehaviour
         return renderer != null ? renderer.transform : root;
     }
 
+    /// <summary>
+    /// The player's aniform on a stage beside the fight (evolve, lottery). Not Init: the fight's
+    /// player stays AnimationController.s_player.
+    /// </summary>
+    public static GameObject LoadPlayerModel(Transform root)
+    {
+        AniformInfo playerInfo = PlayerDataMgr.Instance.PlayerMonster;
+        GameObject go = ResourceLoader.Load(root, "MonsterModels/" + playerInfo.monsterCfg.GetMonsterModelPath());
+        go.AddComponent<AnimationController>().isPlayer = true;
+        return go;
+    }
+
     public void Evolve(int specialIndex)
     {
         isEvolveing = true;
@@ -50,7 +62,7 @@ public class EvolveStageMgr : MonoBehaviour
         FightMgr.Instance.HideStage();
         TUIScreenMgr.Instance.SwitchScreen(UIObjects.UIScreen.ScreenEvolve);
         stageCamera.SetActive(true);
-        LoadPlayer();
+        player = LoadPlayerModel(playerRoot);
         if (onEvloveStart != null)
         {
             onEvloveStart();
@@ -75,23 +87,10 @@ public class EvolveStageMgr : MonoBehaviour
         {
             onEvloveFinish(special.SpecialId);
         }
-        KillPlayer();
+        player = null;
+        NGUITools.DestroyChildren(playerRoot);
         stageCamera.SetActive(false);
 
         MonsterLevelUp.UpdateState();
-    }
-
-    void LoadPlayer()
-    {
-        AniformInfo playerInfo = PlayerDataMgr.Instance.PlayerMonster;
-        player = ResourceLoader.Load(playerRoot, "MonsterModels/" + playerInfo.monsterCfg.GetMonsterModelPath());
-        // Not Init: the fight's player stays AnimationController.s_player.
-        player.AddComponent<AnimationController>().isPlayer = true;
-    }
-
-    void KillPlayer()
-    {
-        player = null;
-        NGUITools.DestroyChildren(playerRoot);
     }
 }

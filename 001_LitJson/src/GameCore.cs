@@ -102,14 +102,12 @@ public class GameCore : MonoBehaviour
         Transform root = transform;
 
         // Templates that the code copies (NGUITools.AddChild, Instantiate): never active.
-        GameObject prefabs = NewObject("Prefabs", root);
-        prefabs.SetActive(false);
+        GameObject prefabs = NewInactive("Prefabs", root);
 
         BuildUI(root);
 
         // ---- modules (ChaosModule loads first by its order; LoadSaveModule last) ----
-        GameObject modules = NewObject("Modules", root);
-        modules.SetActive(false);
+        GameObject modules = NewInactive("Modules", root);
         modules.AddComponent<ChaosModule>();
         modules.AddComponent<HeroModule>();
         modules.AddComponent<StatsModule>();
@@ -132,12 +130,10 @@ public class GameCore : MonoBehaviour
         loadSave.dataFormat = 1;
 
         // ---- fight ----
-        GameObject fight = NewObject("Fight", root);
-        fight.SetActive(false);
+        GameObject fight = NewInactive("Fight", root);
         FightMgr fightMgr = fight.AddComponent<FightMgr>();
 
-        GameObject stageGo = NewObject("FightStage", root);
-        stageGo.SetActive(false);
+        GameObject stageGo = NewInactive("FightStage", root);
         FightStageModule stage = stageGo.AddComponent<FightStageModule>();
         FightDropController dropController = stageGo.AddComponent<FightDropController>();
         fightMgr.fightStage = stage;
@@ -226,26 +222,21 @@ public class GameCore : MonoBehaviour
         dropController.droneControllerObj = NewDroneController(prefabs.transform, dropCredit, dropCrystal, dropChips);
 
         // ---- input ----
-        GameObject touch = NewObject("TouchNotifier", root);
-        touch.SetActive(false);
+        GameObject touch = NewInactive("TouchNotifier", root);
         touch.AddComponent<TouchNotifier>();
         touch.AddComponent<FingerDownDetector>();
 
-        GameObject touchMachine = NewObject("TouchMachine", root);
-        touchMachine.SetActive(false);
+        GameObject touchMachine = NewInactive("TouchMachine", root);
         touchMachine.AddComponent<TouchMachine>();
 
-        GameObject cameraPath = NewObject("CameraPath", root);
-        cameraPath.SetActive(false);
+        GameObject cameraPath = NewInactive("CameraPath", root);
         cameraPath.AddComponent<CameraPathModule>().stageCamera = cameraGo;
 
-        GameObject dps = NewObject("DPSCalculator", root);
-        dps.SetActive(false);
+        GameObject dps = NewInactive("DPSCalculator", root);
         dps.AddComponent<DPSCalculator>();
 
         // ---- listeners and tickers ----
-        GameObject listeners = NewObject("Listeners", root);
-        listeners.SetActive(false);
+        GameObject listeners = NewInactive("Listeners", root);
         listeners.AddComponent<ADOuter>();
         listeners.AddComponent<GameEffectOuter>();
         listeners.AddComponent<AchievementEventTrigger>();
@@ -270,8 +261,7 @@ public class GameCore : MonoBehaviour
         row.background = NewObject("Background", friendRow.transform).AddComponent<UISprite>();
         row.monsterIcon = NewObject("AniformIcon", friendRow.transform).AddComponent<UISprite>();
 
-        GameObject friendTab = NewObject("FriendTab", root);
-        friendTab.SetActive(false);
+        GameObject friendTab = NewInactive("FriendTab", root);
         UIFriendTab friendList = friendTab.AddComponent<UIFriendTab>();
         friendList.grid = NewObject("Grid", friendTab.transform).AddComponent<UIGrid>();
         friendList.friendItem = friendRow;
@@ -289,8 +279,7 @@ public class GameCore : MonoBehaviour
         listeners.SetActive(true);
 
         // ---- effects: FXOuter plays them through EffectMgr; FXEditorModule serves the FX-editor mode ----
-        GameObject effects = NewObject("Effects", root);
-        effects.SetActive(false);
+        GameObject effects = NewInactive("Effects", root);
         effects.AddComponent<EffectModule>();
         effects.AddComponent<EffectMgr>();
         effects.AddComponent<FXEditorModule>().camera = stageCamera;
@@ -299,26 +288,18 @@ public class GameCore : MonoBehaviour
         friendTab.SetActive(true);
 
         // ---- the evolve stage: the aniform evolves there while the fight is hidden ----
-        GameObject evolveGo = NewObject("EvolveStage", root);
-        evolveGo.SetActive(false);
+        GameObject evolveGo = NewInactive("EvolveStage", root);
         EvolveStageMgr evolveStage = evolveGo.AddComponent<EvolveStageMgr>();
         evolveStage.playerRoot = NewObject("PlayerRoot", evolveGo.transform).transform;
-        evolveStage.stageCamera = NewObject("EvolveCamera", evolveGo.transform);
-        evolveStage.stageCamera.transform.localPosition = new Vector3(0f, 1.5f, -4f);
-        evolveStage.stageCamera.AddComponent<Camera>();
-        evolveStage.stageCamera.SetActive(false);
+        evolveStage.stageCamera = NewSideCamera("EvolveCamera", evolveGo.transform);
         evolveGo.AddComponent<EvolveChangeModule>().evolveStageMgr = evolveStage;
         evolveGo.SetActive(true);
 
         // ---- the lottery scene: the prestige window opens it, the rolled aniforms come in there ----
-        GameObject lotteryGo = NewObject("LotteryStage", root);
-        lotteryGo.SetActive(false);
+        GameObject lotteryGo = NewInactive("LotteryStage", root);
         LotteryMgr lotteryMgr = lotteryGo.AddComponent<LotteryMgr>();
         lotteryMgr.playerRoot = NewObject("PlayerRoot", lotteryGo.transform).transform;
-        lotteryMgr.stageCamera = NewObject("LotteryCamera", lotteryGo.transform);
-        lotteryMgr.stageCamera.transform.localPosition = new Vector3(0f, 1.5f, -4f);
-        lotteryMgr.stageCamera.AddComponent<Camera>();
-        lotteryMgr.stageCamera.SetActive(false);
+        lotteryMgr.stageCamera = NewSideCamera("LotteryCamera", lotteryGo.transform);
         lotteryGo.AddComponent<LotteryModule>().lotteryMgr = lotteryMgr;
         lotteryGo.SetActive(true);
 
@@ -334,8 +315,7 @@ public class GameCore : MonoBehaviour
     /// </summary>
     void BuildUI(Transform root)
     {
-        GameObject ui = NewObject("UI", root);
-        ui.SetActive(false);
+        GameObject ui = NewInactive("UI", root);
         ui.AddComponent<ScreenFactory>().uiRoots = new GameObject[] { NewObject("UI Root", ui.transform) };
         ui.AddComponent<NibiruObject>();
         TUIScreenMgr screenMgr = ui.AddComponent<TUIScreenMgr>();
@@ -361,8 +341,7 @@ public class GameCore : MonoBehaviour
         ui.SetActive(true);
 
         // ControllerMgr gathers its controllers in Awake and keeps its own object over scene loads.
-        GameObject controllers = new GameObject("ControllerMgr");
-        controllers.SetActive(false);
+        GameObject controllers = NewInactive("ControllerMgr", null);
         controllers.AddComponent<ControllerMgr>();
         NewObject("IOSController", controllers.transform).AddComponent<IOSController>();
         NewObject("TouchScreenController", controllers.transform).AddComponent<TouchScreenController>();
@@ -375,6 +354,27 @@ public class GameCore : MonoBehaviour
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
+        return go;
+    }
+
+    /// <summary>
+    /// Inactive until its components and their values are set (see BuildScene).
+    /// </summary>
+    static GameObject NewInactive(string name, Transform parent)
+    {
+        GameObject go = NewObject(name, parent);
+        go.SetActive(false);
+        return go;
+    }
+
+    /// <summary>
+    /// The camera of a stage beside the fight (evolve, lottery): off until that stage shows.
+    /// </summary>
+    static GameObject NewSideCamera(string name, Transform parent)
+    {
+        GameObject go = NewInactive(name, parent);
+        go.transform.localPosition = new Vector3(0f, 1.5f, -4f);
+        go.AddComponent<Camera>();
         return go;
     }
 
@@ -629,8 +629,7 @@ public class GameCore : MonoBehaviour
     /// </summary>
     static GameObject NewScreenUpdating(Transform parent)
     {
-        GameObject go = NewObject("ScreenUpdating", parent);
-        go.SetActive(false);
+        GameObject go = NewInactive("ScreenUpdating", parent);
         ScreenUpdating screen = go.AddComponent<ScreenUpdating>();
         screen.labelMessage = NewObject("Message", go.transform).AddComponent<UILabel>();
         screen.sliderProgress = NewObject("Progress", go.transform).AddComponent<UISlider>();

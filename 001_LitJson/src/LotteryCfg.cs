@@ -42,22 +42,7 @@ public class LotteryCfg : IAsset
     /// </summary>
     public int LotteryAniforms(int playerGroup, bool useBetterGroup)
     {
-        int[] chances = GetByGroupId(playerGroup).GetGroupChances(useBetterGroup);
-
-        int seed = 0;
-        foreach (int chance in chances)
-        {
-            seed += chance;
-        }
-
-        int r = RandomUtil.GetRandomInt(0, seed);
-        int total = 0;
-        for (int group = 0; group < chances.Length; group++)
-        {
-            total += chances[group];
-            if (total > r)
-                return group;
-        }
-        return playerGroup;
+        int group = RandomUtil.RandomByWeight(new List<int>(GetByGroupId(playerGroup).GetGroupChances(useBetterGroup)));
+        return group < 0 ? playerGroup : group;
     }
 }

@@ -34,7 +34,7 @@ public class LotteryMgr : MonoBehaviour
     {
         FightMgr.Instance.HideStage();
         stageCamera.SetActive(true);
-        LoadModel();
+        player = EvolveStageMgr.LoadPlayerModel(playerRoot);
         TUIScreenMgr.Instance.SwitchScreen(UIObjects.UIScreen.ScreenLottery);
         CLog.Log("LotteryMgr: into the lottery scene with " + PlayerDataMgr.Instance.MonsterId);
 
@@ -49,7 +49,7 @@ public class LotteryMgr : MonoBehaviour
     /// </summary>
     public void LoadPlayer()
     {
-        LoadModel();
+        player = EvolveStageMgr.LoadPlayerModel(playerRoot);
         player.GetComponent<AnimationController>().TriggerPrestige();
     }
 
@@ -79,14 +79,6 @@ public class LotteryMgr : MonoBehaviour
         AniformSpecialModule.Instance.CreateSpecialMgr(PlayerDataMgr.Instance.PlayerMonster.monsterCfg.monsterIndex, false);
         TUIScreenMgr.ReturnToMainMenu();
         CLog.Log("LotteryMgr: back to the fight with " + PlayerDataMgr.Instance.MonsterId + " at stage " + PlayerDataMgr.Instance.currentStage);
-    }
-
-    void LoadModel()
-    {
-        AniformInfo playerInfo = PlayerDataMgr.Instance.PlayerMonster;
-        player = ResourceLoader.Load(playerRoot, "MonsterModels/" + playerInfo.monsterCfg.GetMonsterModelPath());
-        // Not Init: the fight's player stays AnimationController.s_player.
-        player.AddComponent<AnimationController>().isPlayer = true;
     }
 
     void HandleOnLotteryAnimFinish()

@@ -1,26 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Instantiates a model under the root it is given, at the root's origin.
+/// Instantiates a model under the root it is given, at the root's origin, named as its prefab.
 /// </summary>
 public static class ResourceLoader
 {
     public static GameObject Load(Transform root, string path)
     {
-        GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
-        if (prefab == null)
+        GameObject go = LoadUtil.LoadPrefab(path, root);
+        if (go != null)
         {
-            CLog.LogError("ResourceLoader: model not found: " + path);
-            return null;
+            go.name = path.Substring(path.LastIndexOf('/') + 1);
         }
-
-        GameObject go = Object.Instantiate(prefab) as GameObject;
-        go.name = prefab.name;
-        Transform t = go.transform;
-        t.parent = root;
-        t.localPosition = Vector3.zero;
-        t.localRotation = Quaternion.identity;
-        t.localScale = Vector3.one;
         return go;
     }
 }

@@ -9,13 +9,7 @@ public class UIGridForBuff : UIGrid
 {
     public override void Reposition()
     {
-        List<Transform> children = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform child = transform.GetChild(i);
-            if (child.gameObject.activeSelf)
-                children.Add(child);
-        }
+        List<Transform> children = ActiveChildren(transform);
 
         float left = -cellWidth * (children.Count - 1) * 0.5f;
         for (int i = 0; i < children.Count; i++)

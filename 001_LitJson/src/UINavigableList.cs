@@ -12,11 +12,9 @@ public class UINavigableList : MonoBehaviour
 
     public void Highlight(UIPopupListItem item, bool playSound)
     {
+        // Its one caller (UIPopupListItem) plays no sound.
         if (highlight != null)
             highlight.position = item.transform.position;
-
-        if (playSound && SoundEffectsSettingState.soundEffectsOn && ControllerMgr.Instance != null)
-            NGUITools.PlaySound(ControllerMgr.Instance.moveButtonClip);
     }
 
     public void Select(UIPopupListItem item)

@@ -12,11 +12,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static void Initialize(string appId) { Initialize(appId, false); }
-        public static void Initialize(string appId, bool testMode)
-        {
-            Debug.Log("Advertisement.Initialize " + appId);
-        }
+        public static void Initialize(string appId) { Debug.Log("Advertisement.Initialize " + appId); }
 
         public static bool IsReady(string placementId) { return false; }
 

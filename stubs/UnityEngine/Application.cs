@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
     public sealed class Application
     {
@@ -16,8 +16,7 @@ namespace UnityEngine
         public static string dataPath { get { return s_dataPath; } }
         public static string persistentDataPath { get { return s_persistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(s_dataPath, "StreamingAssets"); } }
-        // settable by the stand-in (tests of the offline paths)
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void Quit() { Engine.Quit(); }
 

@@ -33,8 +33,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, options); }
+        public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, null, options); }
     }
 
     public class Behaviour : Component
@@ -95,10 +95,9 @@ namespace UnityEngine
 
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            object r = Messages.Invoke(this, methodName, value);
+            object r = Messages.Invoke(this, methodName, null);
             IEnumerator e = r as IEnumerator;
             if (e == null)
             {
@@ -187,16 +186,6 @@ namespace UnityEngine
                 catch (Exception) { Debug.LogError("message " + name + " to " + target.GetType().Name + ": the argument does not fit"); return null; }
             }
             return Run(best, target, args);
-        }
-
-        public static void CallWith(object target, string name, object arg)
-        {
-            foreach (MethodInfo m in Find(target.GetType(), name))
-                if (m.GetParameters().Length == 1)
-                {
-                    Run(m, target, new object[] { arg });
-                    return;
-                }
         }
 
         static object Run(MethodInfo m, object target, object[] args)

@@ -15,8 +15,7 @@ namespace UnityEngine
         static readonly List<Behaviour> s_pendingStart = new List<Behaviour>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
-        static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
-        static bool s_quitSent;
+        static readonly List<Object> s_destroyQueue = new List<Object>();
 
         class InvokeEntry
         {
@@ -82,24 +81,17 @@ namespace UnityEngine
         public static void Pause(bool paused)
         {
             foreach (GameObject go in s_objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_components.ToArray())
-                        if (c is MonoBehaviour && !c.m_destroyed)
-                            Messages.CallWith(c, "OnApplicationPause", paused);
+                go.Deliver("OnApplicationPause", paused);
         }
 
         public static void Quit()
         {
-            QuitRequested = true;
-            if (s_quitSent)
+            if (QuitRequested)
                 return;
-            s_quitSent = true;
+            QuitRequested = true;
             Debug.Log("Application.Quit");
             foreach (GameObject go in s_objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_components.ToArray())
-                        if (c is MonoBehaviour && !c.m_destroyed)
-                            Messages.Call(c, "OnApplicationQuit");
+                go.Deliver("OnApplicationQuit", null);
         }
 
         public static void Reset()
@@ -116,26 +108,18 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             Exceptions.Clear();
             QuitRequested = false;
-            s_quitSent = false;
             PlayerPrefs.s_values = null;
             Resources.s_cache.Clear();
             Time.Reset();
             Input.Reset();
-            Screen.width = 1280;
-            Screen.height = 720;
         }
 
         // ---- input the host sets ----
         /// <summary>The key is down for the next frame, up the frame after.</summary>
         public static void PressKey(KeyCode key) { Input.s_pendingKeys.Add(key); }
 
-        /// <summary>The named button (Input.GetButton) is down for the next frame.</summary>
-        public static void PressButton(string name) { Input.s_pendingButtons.Add(name); }
-
         /// <summary>A touch / mouse button 0 press at the screen position for the next frame, released the frame after.</summary>
         public static void Tap(Vector2 screenPosition) { Input.s_pendingTaps.Add(screenPosition); }
-
-        public static void SetAxis(string name, float value) { Input.s_axes[name] = value; }
 
         // ---- behaviours ----
         internal static void OnEnabled(Behaviour b)
@@ -267,20 +251,14 @@ namespace UnityEngine
         }
 
         // ---- destroy ----
-        internal static void QueueDestroy(Object obj, float t)
-        {
-            s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-        }
+        internal static void QueueDestroy(Object obj) { s_destroyQueue.Add(obj); }
 
         static void RunDestroys()
         {
-            if (s_destroyQueue.Count == 0)
-                return;
-            List<KeyValuePair<Object, float>> due = s_destroyQueue.FindAll(p => p.Value <= Time.time);
-            s_destroyQueue.RemoveAll(p => p.Value <= Time.time);
-            foreach (KeyValuePair<Object, float> p in due)
-                if (!p.Key.m_destroyed)
-                    DestroyNow(p.Key);
+            Object[] due = s_destroyQueue.ToArray();
+            s_destroyQueue.Clear();
+            foreach (Object obj in due)
+                DestroyNow(obj);
         }
 
         internal static void DestroyNow(Object obj)

@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.Input and Screen: state the host sets through Engine (PressKey, Tap, SetAxis).
+// Stand-in for UnityEngine.Input and Screen: state the host sets through Engine (PressKey, Tap); no button or axis moves.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Ended = 3 }
 
     public struct Touch
     {
@@ -15,11 +15,8 @@ namespace UnityEngine
     public sealed class Input
     {
         internal static readonly List<KeyCode> s_pendingKeys = new List<KeyCode>();
-        internal static readonly List<string> s_pendingButtons = new List<string>();
         internal static readonly List<Vector2> s_pendingTaps = new List<Vector2>();
-        internal static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
-        static readonly HashSet<string> s_buttons = new HashSet<string>();
         static readonly List<Touch> s_touches = new List<Touch>();
         static Vector3 s_mousePosition;
 
@@ -30,18 +27,12 @@ namespace UnityEngine
         {
             s_held.Clear();
             s_down.Clear();
-            s_buttons.Clear();
             foreach (KeyCode k in s_pendingKeys)
             {
                 s_held.Add(k);
                 s_down.Add(k);
             }
             s_pendingKeys.Clear();
-            foreach (string b in s_pendingButtons)
-            {
-                s_buttons.Add(b);
-            }
-            s_pendingButtons.Clear();
 
             List<Touch> ended = new List<Touch>();
             foreach (Touch t in s_touches)
@@ -68,12 +59,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_pendingKeys.Clear();
-            s_pendingButtons.Clear();
             s_pendingTaps.Clear();
-            s_axes.Clear();
             s_held.Clear();
             s_down.Clear();
-            s_buttons.Clear();
             s_touches.Clear();
             s_mousePosition = Vector3.zero;
         }
@@ -87,14 +75,15 @@ namespace UnityEngine
             return System.Enum.TryParse(name.Replace(" ", ""), true, out key);
         }
 
-        public static bool GetButton(string buttonName) { return s_buttons.Contains(buttonName); }
+        public static bool GetButton(string buttonName) { return false; }
 
-        public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
+        public static float GetAxis(string axisName) { return 0f; }
 
         public static string[] GetJoystickNames() { return new string[0]; }
 
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        // a tap presses the left button (0) only
+        public static bool GetMouseButton(int button) { return button == 0 && GetKey(KeyCode.Mouse0); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && GetKeyDown(KeyCode.Mouse0); }
 
         public static int touchCount { get { return s_touches.Count; } }
         public static Touch GetTouch(int index) { return s_touches[index]; }
@@ -102,15 +91,15 @@ namespace UnityEngine
 
     public sealed class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
     }
 
     // The keys the game and the host use; values are the stand-in's own.
     public enum KeyCode
     {
         None, Escape, Return, Space, Backspace, Tab, UpArrow, DownArrow, LeftArrow, RightArrow,
-        Mouse0, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
+        Mouse0,
         JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
         JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
         JoystickButton10, JoystickButton11, JoystickButton12, JoystickButton13, JoystickButton14,

@@ -13,18 +13,8 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
-        public float sqrMagnitude { get { return x * x + y * y; } }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return Mathf.Near(a.x, b.x) && Mathf.Near(a.y, b.y); }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-        public override bool Equals(object o) { return o is Vector2 && x.Equals(((Vector2)o).x) && y.Equals(((Vector2)o).y); }
-        public override int GetHashCode() { return HashCode.Combine(x, y); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x, y); }
     }
 
@@ -46,8 +36,7 @@ namespace UnityEngine
 
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -67,14 +56,9 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-        public float sqrMagnitude { get { return x * x + y * y + z * z + w * w; } }
 
         public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-        public static bool operator ==(Vector4 a, Vector4 b) { return Mathf.Near(a.x, b.x) && Mathf.Near(a.y, b.y) && Mathf.Near(a.z, b.z) && Mathf.Near(a.w, b.w); }
-        public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
 
-        public override bool Equals(object o) { return o is Vector4 && this == (Vector4)o; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})", x, y, z, w); }
     }
 
@@ -102,9 +86,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Mathf.Near(Math.Abs(Dot(a, b)), 1f); }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
@@ -160,13 +141,13 @@ namespace UnityEngine
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        // with the world's up
+        public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
             if (f.sqrMagnitude < 1e-10f)
                 return identity;
-            Vector3 r = Vector3.Cross(up, f).normalized;
+            Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
             if (r.sqrMagnitude < 1e-10f)
                 r = Vector3.Cross(Vector3.forward, f).sqrMagnitude > 1e-10f ? Vector3.Cross(Vector3.forward, f).normalized : Vector3.right;
             Vector3 u = Vector3.Cross(f, r);
@@ -199,8 +180,6 @@ namespace UnityEngine
 
         public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
 
-        public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})", x, y, z, w); }
     }
 
@@ -234,17 +213,13 @@ namespace UnityEngine
     {
         float m_x, m_y, m_w, m_h;
 
-        public float width { get { return m_w; } set { m_w = value; } }
-        public float height { get { return m_h; } set { m_h = value; } }
+        public float width { get { return m_w; } }
+        public float height { get { return m_h; } }
         public float xMin { get { return m_x; } set { float xm = xMax; m_x = value; m_w = xm - m_x; } }
         public float yMin { get { return m_y; } set { float ym = yMax; m_y = value; m_h = ym - m_y; } }
         public float xMax { get { return m_x + m_w; } set { m_w = value - m_x; } }
         public float yMax { get { return m_y + m_h; } set { m_h = value - m_y; } }
 
-        public static bool operator ==(Rect a, Rect b) { return a.m_x == b.m_x && a.m_y == b.m_y && a.m_w == b.m_w && a.m_h == b.m_h; }
-        public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Rect && this == (Rect)o; }
-        public override int GetHashCode() { return HashCode.Combine(m_x, m_y, m_w, m_h); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "rect {0} {1} {2}x{3}", m_x, m_y, m_w, m_h); }
     }
 
@@ -266,14 +241,6 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 
-        public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
-
-        public static bool operator ==(Color x, Color y) { return (Vector4)x == (Vector4)y; }
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
-        public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-
-        public override bool Equals(object o) { return o is Color && this == (Color)o; }
-        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "color ({0}, {1}, {2}, {3})", r, g, b, a); }
     }
 
@@ -281,8 +248,8 @@ namespace UnityEngine
     {
         Vector3 m_origin, m_direction;
         public Ray(Vector3 origin, Vector3 direction) { m_origin = origin; m_direction = direction.normalized; }
-        public Vector3 origin { get { return m_origin; } set { m_origin = value; } }
-        public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
+        public Vector3 origin { get { return m_origin; } }
+        public Vector3 direction { get { return m_direction; } }
         public Vector3 GetPoint(float distance) { return m_origin + m_direction * distance; }
         public override string ToString() { return "ray " + m_origin + " -> " + m_direction; }
     }

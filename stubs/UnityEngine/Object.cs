@@ -48,20 +48,17 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // ---- destroy ----
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        // at the end of the frame
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj))
-                return;
-            Engine.QueueDestroy(obj, t);
+            if (!IsNull(obj))
+                Engine.QueueDestroy(obj);
         }
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyObject(Object obj) { Destroy(obj); }
+        public static void DestroyImmediate(Object obj)
         {
-            if (IsNull(obj))
-                return;
-            Engine.DestroyNow(obj);
+            if (!IsNull(obj))
+                Engine.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target) { Engine.s_dontDestroy.Add(target); }
@@ -106,7 +103,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name, false, false);
             go.m_activeSelf = src.m_activeSelf;
             go.layer = src.layer;
-            go.tag = src.tag;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
             map[st] = t;
@@ -208,14 +204,12 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
+            T so = (T)Activator.CreateInstance(typeof(T), true);
             Messages.Call(so, "Awake");
             Messages.Call(so, "OnEnable");
             return so;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 }

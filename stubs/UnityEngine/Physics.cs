@@ -1,22 +1,14 @@
 // Stand-in for Unity's physics: plain holders; nothing is simulated and no ray hits anything.
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0 }
 
     public class Rigidbody : Component
     {
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (mode == ForceMode.Impulse)
-                velocity += force / (mass <= 0f ? 1f : mass);
-            else if (mode == ForceMode.VelocityChange)
-                velocity += force;
-        }
+        public void AddForce(Vector3 force) { }
+        public void AddForce(Vector3 force, ForceMode mode) { }
     }
 
     public class Collider : Component
@@ -30,16 +22,16 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
     }
 
+    // Nothing collides: no Collision is ever made.
     public class Collision
     {
-        public Collider collider { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Transform transform { get { return null; } }
     }
 
     public struct RaycastHit
     {
-        public Collider collider { get; set; }
-        public Vector3 point { get; set; }
+        public Collider collider { get; }
+        public Vector3 point { get; }
     }
 
     public sealed class Physics

@@ -40,21 +40,20 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material[] m_materials = new Material[0];
+        readonly Material[] m_materials = new Material[0];
 
-        public Material[] materials { get { return m_materials; } set { m_materials = value ?? new Material[0]; } }
-        public Material[] sharedMaterials { get { return m_materials; } set { materials = value; } }
+        public Material[] materials { get { return m_materials; } }
+        public Material[] sharedMaterials { get { return m_materials; } }
         public Transform probeAnchor { get; set; }
         public bool useLightProbes { get; set; }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
 
-    // Screen mapping is a plain orthographic one around the camera position.
+    // Screen mapping is a plain orthographic one around the camera position, the screen 10 units high.
     public class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
+        static float Scale { get { return Screen.height / 10f; } }
 
         public static Camera[] allCameras
         {
@@ -66,12 +65,9 @@ namespace UnityEngine
                         foreach (Component c in go.m_components)
                             if (c is Camera && ((Camera)c).enabled && !c.m_destroyed)
                                 list.Add((Camera)c);
-                list.Sort((a, b) => a.depth.CompareTo(b.depth));
                 return list.ToArray();
             }
         }
-
-        float Scale { get { return Screen.height / (2f * (orthographicSize <= 0f ? 1f : orthographicSize)); } }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -79,13 +75,11 @@ namespace UnityEngine
             return new Vector3(Screen.width * 0.5f + p.x * Scale, Screen.height * 0.5f + p.y * Scale, p.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
+        public Ray ScreenPointToRay(Vector3 position)
         {
-            Vector3 p = new Vector3((position.x - Screen.width * 0.5f) / Scale, (position.y - Screen.height * 0.5f) / Scale, position.z);
-            return transform.TransformPoint(p);
+            Vector3 p = new Vector3((position.x - Screen.width * 0.5f) / Scale, (position.y - Screen.height * 0.5f) / Scale, 0f);
+            return new Ray(transform.TransformPoint(p), transform.rotation * Vector3.forward);
         }
-
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.rotation * Vector3.forward); }
     }
 
     public class AudioClip : Object { }

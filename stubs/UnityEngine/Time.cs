@@ -8,12 +8,12 @@ namespace UnityEngine
         static Stopwatch s_clock = Stopwatch.StartNew();
         static double s_simulated;     // seconds added by Engine.Frame(deltaTime)
         static double s_lastFrameReal;
+        const float MaximumDeltaTime = 0.3333333f;   // Unity's default: a longer real frame counts as this
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -29,8 +29,8 @@ namespace UnityEngine
             double now = Real;
             float dt = simulated >= 0f ? simulated : (float)(now - s_lastFrameReal);
             s_lastFrameReal = now;
-            if (dt > maximumDeltaTime && simulated < 0f)
-                dt = maximumDeltaTime;
+            if (dt > MaximumDeltaTime && simulated < 0f)
+                dt = MaximumDeltaTime;
             if (dt < 0f)
                 dt = 0f;
             unscaledDeltaTime = dt;

@@ -1,12 +1,11 @@
 // Stand-in for UnityEngine.Transform: hierarchy and local/world position, rotation, scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World = 0, Self = 1 }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -15,39 +14,35 @@ namespace UnityEngine
         internal Vector3 m_localScale = Vector3.one;
 
         // ---- hierarchy ----
+        // Setting it keeps the world position, rotation and scale.
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
+            set
+            {
+                if (value == m_parent)
+                    return;
+                for (Transform t = value; t != null; t = t.m_parent)
+                    if (t == this)
+                        return;
+                Vector3 pos = position;
+                Quaternion rot = rotation;
+                Vector3 scale = lossyScale;
+                if (m_parent != null)
+                    m_parent.m_children.Remove(this);
+                m_parent = value;
+                if (value != null)
+                    value.m_children.Add(this);
+                rotation = rot;
+                position = pos;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
+                m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                if (gameObject != null)
+                    gameObject.RefreshTree();
+            }
         }
 
         public int childCount { get { return m_children.Count; } }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            if (p == m_parent)
-                return;
-            for (Transform t = p; t != null; t = t.m_parent)
-                if (t == this)
-                    return;
-            Vector3 pos = position;
-            Quaternion rot = rotation;
-            Vector3 scale = lossyScale;
-            if (m_parent != null)
-                m_parent.m_children.Remove(this);
-            m_parent = p;
-            if (p != null)
-                p.m_children.Add(this);
-            if (worldPositionStays)
-            {
-                rotation = rot;
-                position = pos;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
-            if (gameObject != null)
-                gameObject.RefreshTree();
-        }
 
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
@@ -73,8 +68,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         // ---- local ----
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
@@ -108,15 +101,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
 
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-                m_localRotation = m_localRotation * q;
-            else
-                rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulerAngles) { m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles); }
         public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
@@ -126,12 +111,11 @@ namespace UnityEngine
                 rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
 
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 1e-10f)
-                rotation = Quaternion.LookRotation(d, worldUp);
+                rotation = Quaternion.LookRotation(d);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -58,8 +57,9 @@ namespace UnityEngine
                         path = path.Substring(1);   // file:///C:/...
                     data = File.ReadAllBytes(path);
                 }
-                if (m_error == null && m_crc != 0 && Crc32(data) != m_crc)
-                    m_error = "crc " + Crc32(data) + " is not the expected " + m_crc;
+                uint crc = m_crc == 0 ? 0 : System.IO.Hashing.Crc32.HashToUInt32(data);
+                if (m_error == null && crc != m_crc)
+                    m_error = "crc " + crc + " is not the expected " + m_crc;
                 m_bytes = data;
             }
             catch (Exception e)
@@ -84,10 +84,7 @@ namespace UnityEngine
                 if (!m_done)
                     return "";
                 if (m_text == null)
-                {
-                    int skip = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
-                    m_text = Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
-                }
+                    m_text = TextAsset.Decode(m_bytes);
                 return m_text;
             }
         }
@@ -105,29 +102,6 @@ namespace UnityEngine
         }
 
         public void Dispose() { }
-
-        static uint[] s_table;
-
-        // plain CRC-32 (IEEE), as System.IO.Hashing.Crc32 computes it
-        internal static uint Crc32(byte[] data)
-        {
-            if (s_table == null)
-            {
-                uint[] t = new uint[256];
-                for (uint i = 0; i < 256; i++)
-                {
-                    uint c = i;
-                    for (int k = 0; k < 8; k++)
-                        c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                    t[i] = c;
-                }
-                s_table = t;
-            }
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in data)
-                crc = s_table[(crc ^ b) & 0xFF] ^ (crc >> 8);
-            return crc ^ 0xFFFFFFFFu;
-        }
     }
 
     public class AssetBundleRequest : AsyncOperation

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -59,25 +62,77 @@ public static class GameRun
             Engine.Frame(FrameSeconds);
     }
 
+    /// <summary>Frames, with real time between them (for the engine's file and network reads), until done.</summary>
+    public static void Until(Func<bool> done)
+    {
+        Assert.True(FramesUntil(done));
+    }
+
+    static bool FramesUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); ++i)
+        {
+            Engine.Frame(FrameSeconds);
+            Thread.Sleep(2);
+        }
+        return done();
+    }
+
     /// <summary>Starts the game and returns once onGameStart fired; fails on any exception the game threw.</summary>
     public static void Start(string persistentDataPath = null)
     {
-        NewEngine(null, persistentDataPath);
+        Assert.True(StartIn(null, persistentDataPath), "onGameStart did not fire");
+    }
+
+    /// <summary>
+    /// Starts the game on the data folder (the game's by default): true once onGameStart fired, false
+    /// once the game quit instead; fails on any exception the game threw.
+    /// </summary>
+    public static bool StartIn(string dataPath, string persistentDataPath = null)
+    {
+        NewEngine(dataPath, persistentDataPath);
         bool started = false;
         Action onStart = () => started = true;
         GameCore.onGameStart += onStart;
         try
         {
             new GameObject("GameCore").AddComponent<GameCore>();
-            for (int i = 0; i < 600 && !started; ++i)
-                Engine.Frame(FrameSeconds);
+            FramesUntil(() => started || Engine.QuitRequested);
         }
         finally
         {
             GameCore.onGameStart -= onStart;
         }
         Assert.Empty(Engine.Exceptions);
-        Assert.True(started, "onGameStart did not fire");
+        return started;
+    }
+
+    /// <summary>The screens popped up while the action ran.</summary>
+    public static List<UIObjects.UIScreen> PoppedUp(Action action)
+    {
+        List<UIObjects.UIScreen> popped = new List<UIObjects.UIScreen>();
+        Action<UIObjects.UIScreen> onPopUp = popped.Add;
+        TUIScreenMgr.onPopUpScreen += onPopUp;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            TUIScreenMgr.onPopUpScreen -= onPopUp;
+        }
+        return popped;
+    }
+
+    /// <summary>An asset bundle as the engine stand-in reads it: a zip archive of (file, text) pairs.</summary>
+    public static byte[] Bundle(params string[] filesAndTexts)
+    {
+        MemoryStream ms = new MemoryStream();
+        using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            for (int i = 0; i < filesAndTexts.Length; i += 2)
+                using (StreamWriter w = new StreamWriter(zip.CreateEntry(filesAndTexts[i]).Open()))
+                    w.Write(filesAndTexts[i + 1]);
+        return ms.ToArray();
     }
 
     public static GameObject Child(GameObject parent, string name)
@@ -89,10 +144,15 @@ public static class GameRun
 
     public static T Widget<T>(GameObject parent) where T : Component
     {
-        T widget = Child(parent, typeof(T).Name).AddComponent<T>();
-        UISprite sprite = widget as UISprite;
-        if (sprite != null)
-            sprite.atlas = widget.gameObject.AddComponent<UIAtlas>();
+        return (T)Widget(Child(parent, typeof(T).Name), typeof(T));
+    }
+
+    // The component on go; a sprite with an atlas.
+    static Component Widget(GameObject go, Type type)
+    {
+        Component widget = go.AddComponent(type);
+        if (widget is UISprite)
+            ((UISprite)widget).atlas = go.AddComponent<UIAtlas>();
         return widget;
     }
 
@@ -122,12 +182,7 @@ public static class GameRun
             else if (f.FieldType == typeof(Transform))
                 f.SetValue(target, child.transform);
             else if (typeof(Component).IsAssignableFrom(f.FieldType))
-            {
-                Component c = child.AddComponent(f.FieldType);
-                if (c is UISprite)
-                    ((UISprite)c).atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-                f.SetValue(target, c);
-            }
+                f.SetValue(target, Widget(child, f.FieldType));
             else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false))
             {
                 object value = Activator.CreateInstance(f.FieldType);

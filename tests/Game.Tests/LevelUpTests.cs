@@ -33,21 +33,9 @@ public class LevelUpTests
     /// <summary>A hero row's button (kept inactive: its handler is called as its collider would).</summary>
     static ButtonHeroLevelUp HeroRow(Hero hero)
     {
-        GameObject row = new GameObject("ButtonHeroLevelUp");
-        row.SetActive(false);
-        ButtonHeroLevelUp button = row.AddComponent<ButtonHeroLevelUp>();
-        button.bg = GameRun.Widget<UISprite>(row);
-        button.labelDPS = GameRun.Widget<UILabel>(row);
-        button.costSoftCurrency = GameRun.Widget<UILabel>(row);
-        button.function = GameRun.Widget<UILabel>(row);
-        button.unlockSkill = GameRun.Widget<UILabel>(row);
-        button.evolve = GameRun.Widget<UILabel>(row);
-        button.buttonImprove = GameRun.Widget<UIButtonImprove>(row);
-        button.restoreInfo = GameRun.Widget<GeneticRestore>(row);
-        button.restoreInfo.timeRevive = GameRun.Widget<UILabel>(row);
-        button.restoreInfo.reviveCrystal = GameRun.Widget<UILabel>(row);
-        button.normalState = new GameObject("normal");
-        button.reviveState = new GameObject("revive");
+        ButtonHeroLevelUp button = GameRun.Screen<ButtonHeroLevelUp>();
+        button.restoreInfo.timeRevive = GameRun.Widget<UILabel>(button.gameObject);
+        button.restoreInfo.reviveCrystal = GameRun.Widget<UILabel>(button.gameObject);
         button.Init(hero);
         return button;
     }
@@ -230,14 +218,7 @@ public class LevelUpTests
         int reviveTime = Formular.CalculateHeroReviveTime(5, PlayerDataMgr.Instance.currentStage);
         Assert.InRange(hero.TimeToRevive - TimeUtil.CurrentTimestamp, reviveTime - 1, reviveTime);
 
-        GameObject dialogObject = new GameObject("DialogGeneticKnockedOut");
-        dialogObject.SetActive(false);
-        DialogGeneticKnockedOut dialog = dialogObject.AddComponent<DialogGeneticKnockedOut>();
-        dialog.heroInfo = new UIHeroInfo();
-        dialog.knockedOutMessage = GameRun.Widget<UILabel>(dialogObject);
-        dialog.restoreCredit = GameRun.Widget<UILabel>(dialogObject);
-        dialog.initRestoreCredit = GameRun.Widget<UILabel>(dialogObject);
-        dialog.restoreTimeLabel = GameRun.Widget<UILabel>(dialogObject);
+        DialogGeneticKnockedOut dialog = GameRun.Screen<DialogGeneticKnockedOut>();
         dialog.Init(hero);
         int cost = int.Parse(dialog.restoreCredit.text);
         float discount = ChaosModule.commonParamCfg.GetFloat("GeneticRestoreCrystalDiscount");
@@ -266,10 +247,7 @@ public class LevelUpTests
         Hero hero = FirstHeroAt(5);
         hero.Die();
 
-        GameObject timerObject = new GameObject("GeneticRestore");
-        GeneticRestore timer = timerObject.AddComponent<GeneticRestore>();
-        timer.timeRevive = GameRun.Widget<UILabel>(timerObject);
-        timer.reviveCrystal = GameRun.Widget<UILabel>(timerObject);
+        GeneticRestore timer = GameRun.Screen<GeneticRestore>(true);
         timer.Init(hero);
         GameRun.Frames(3);
         Assert.False(hero.IsAlive());
@@ -295,16 +273,9 @@ public class LevelUpTests
         Hero hero = FirstHeroAt(1);
         FightRuntime player = FightMgr.Instance.player;
 
-        GameObject icon = new GameObject("FightGeneticItem_00");
-        icon.SetActive(false);
-        FightHero fightHero = icon.AddComponent<FightHero>();
-        fightHero.icon = GameRun.Widget<UISprite>(icon);
-        fightHero.ring = GameRun.Widget<UISprite>(icon);
-        fightHero.releaseSprite = GameRun.Widget<UISprite>(icon);
-        fightHero.collider = GameRun.Widget<BoxCollider>(icon);
-        fightHero.releaseSpriteCfg = new CommonEffectCfg();
+        FightHero fightHero = GameRun.Screen<FightHero>();
         fightHero.SetUI(hero);
-        icon.SetActive(true);
+        fightHero.gameObject.SetActive(true);
 
         double drained = player.PassiveDamage;
         int frames = (int)Math.Ceiling(hero.CooldownTime / GameRun.FrameSeconds) + 2;

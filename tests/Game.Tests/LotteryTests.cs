@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -39,12 +38,7 @@ public class LotteryTests
         int prestiges = AchievementModule.Instance.achievementData.PrestigeCount;
 
         // The prestige button shows from PrestigeLevel on and opens the window.
-        GameObject modelGo = new GameObject("ModelHeros");
-        modelGo.SetActive(false);
-        ModelHeros heros = modelGo.AddComponent<ModelHeros>();
-        heros.prestigeObj = new GameObject("Prestige");
-        heros.scrollBar = new GameObject("Scroll").AddComponent<UIScrollBar>();
-        heros.heroRoot = new GameObject("Heros");
+        ModelHeros heros = GameRun.Screen<ModelHeros>();
         heros.heroRoot.AddComponent<UIGrid>();
         UIPrestige window = GameRun.Screen<UIPrestige>();
         heros.prestageWindow = window.gameObject;
@@ -107,18 +101,8 @@ public class LotteryTests
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         Assert.Equal(0, pdm.firstPlayStage);
         Stage.OpenLotteryModule();
-        var popped = new List<UIObjects.UIScreen>();
-        Action<UIObjects.UIScreen> onPopUp = s => popped.Add(s);
-        TUIScreenMgr.onPopUpScreen += onPopUp;
-        UILottery lottery;
-        try
-        {
-            lottery = GameRun.Screen<UILottery>(true);
-        }
-        finally
-        {
-            TUIScreenMgr.onPopUpScreen -= onPopUp;
-        }
+        UILottery lottery = null;
+        List<UIObjects.UIScreen> popped = GameRun.PoppedUp(() => lottery = GameRun.Screen<UILottery>(true));
         Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, popped);
         Assert.False(lottery.buttonFreeLottery.activeSelf);
 
@@ -153,18 +137,11 @@ public class LotteryTests
         Assert.True(lottery.buttonNomal.activeSelf && lottery.buttonBetter.activeSelf);
 
         // Without crystals both paid rolls open the crystal purchase instead.
-        var popped = new List<UIObjects.UIScreen>();
-        Action<UIObjects.UIScreen> onPopUp = s => popped.Add(s);
-        TUIScreenMgr.onPopUpScreen += onPopUp;
-        try
+        List<UIObjects.UIScreen> popped = GameRun.PoppedUp(() =>
         {
             lottery.ClickNomalCost();
             lottery.ClickBetterCost();
-        }
-        finally
-        {
-            TUIScreenMgr.onPopUpScreen -= onPopUp;
-        }
+        });
         Assert.Equal(new[] { UIObjects.UIScreen.DialogCrystalPurchase, UIObjects.UIScreen.DialogCrystalPurchase }, popped);
         Assert.Equal(1, pdm.lotteryCount);
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using com.belnera.proto;
 using UnityEngine;
 using Xunit;
@@ -27,12 +26,7 @@ public class ServerTests
 
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); ++i)
-        {
-            GameRun.Frames(1);
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
+        GameRun.Until(done);
         GameRun.Frames(2);
     }
 
@@ -218,10 +212,7 @@ public class ServerTests
         {
             GameRun.Start();
             PointAt(server.Port);
-            GameObject screen = new GameObject("ScreenFeedBack");
-            UIFeedBack feedback = screen.AddComponent<UIFeedBack>();
-            feedback.inputMessage = screen.AddComponent<UIInput>();
-            feedback.inputEmail = new GameObject("Email").AddComponent<UIInput>();
+            UIFeedBack feedback = GameRun.Screen<UIFeedBack>(true);
             feedback.inputMessage.value = "the boss is too strong";
             feedback.inputEmail.value = "player@example.com";
             feedback.SendEmail();
@@ -280,13 +271,7 @@ public class ServerTests
             Assert.NotNull(grid.transform.Find("I_9960_fb-idle"));
             Assert.Equal("110", FightStageModule.Instance.friendStageMgr.friend.name);
 
-            GameObject buttonGo = new GameObject("FriendBtn");
-            buttonGo.SetActive(false);
-            UIFriendBtn button = buttonGo.AddComponent<UIFriendBtn>();
-            button.friendBtn = new GameObject("Sprite").AddComponent<UISprite>();
-            button.clock = new GameObject("Clock").AddComponent<UILabel>();
-            buttonGo.SetActive(true);
-            buttonGo.SendMessage("FriendAssist");
+            GameRun.Screen<UIFriendBtn>(true).SendMessage("FriendAssist");
             Assert.True(FightMgr.IsFriendAssisting());
             // The assist uses up the friend kept on this device, not the one in play.
             Assert.False(PlayerPrefs.HasKey(UIFriendTab.KEY_LOCAL_FRIEND_ASSIST_ID));

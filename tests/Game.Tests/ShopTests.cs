@@ -22,22 +22,9 @@ public class ShopTests
         return null;
     }
 
-    static GameObject RowPrefab()
-    {
-        GameObject prefab = new GameObject("GoodItem");
-        prefab.SetActive(false);
-        StoreGoodsItem row = prefab.AddComponent<StoreGoodsItem>();
-        row.goodInfo = new UIStoreGoodInfo();
-        row.goodInfo.goodName = GameRun.Child(prefab, "Name").AddComponent<UILabel>();
-        row.goodInfo.cost = GameRun.Child(prefab, "Cost").AddComponent<UILabel>();
-        return prefab;
-    }
-
     static StoreGoodsItem Row(Goods goods)
     {
-        GameObject go = RowPrefab();
-        go.SetActive(true);
-        StoreGoodsItem row = go.GetComponent<StoreGoodsItem>();
+        StoreGoodsItem row = GameRun.Screen<StoreGoodsItem>(true);
         row.InitUI(goods);
         return row;
     }
@@ -69,7 +56,7 @@ public class ShopTests
         GameObject root = new GameObject("Goods");
         root.AddComponent<UITable>();
 
-        UIStoreGoodInfo.CreatGoodsItem(root, RowPrefab());
+        UIStoreGoodInfo.CreatGoodsItem(root, GameRun.Screen<StoreGoodsItem>().gameObject);
         Assert.Equal(7, shop.Count);
         Assert.Equal(shop.Count, root.transform.childCount);
         StoreGoodsItem row = root.transform.FindChild("GoodItem_007").GetComponent<StoreGoodsItem>();
@@ -199,26 +186,10 @@ public class ShopTests
     /// <summary>The crystal dialog with its rows, as its prefab would make it.</summary>
     static DialogCrystalPurchase CrystalDialog()
     {
-        GameObject prefab = new GameObject("PurchaseItem");
-        prefab.SetActive(false);
-        CrystalPurchaseItem item = prefab.AddComponent<CrystalPurchaseItem>();
-        item.functioLabel = GameRun.Child(prefab, "Function").AddComponent<UILabel>();
-        item.itemInfo = new UIPurchaseItemInfo();
-        item.itemInfo.price = GameRun.Child(prefab, "Price").AddComponent<UILabel>();
-        item.itemInfo.crystalCount = GameRun.Child(prefab, "Crystals").AddComponent<UILabel>();
-        item.itemInfo.desc = GameRun.Child(prefab, "Desc").AddComponent<UILabel>();
-        item.itemInfo.icon = GameRun.Child(prefab, "Icon").AddComponent<UISprite>();
-        item.itemInfo.icon.atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-
-        GameObject go = new GameObject("DialogCrystalPurchase");
-        go.SetActive(false);
-        DialogCrystalPurchase dialog = go.AddComponent<DialogCrystalPurchase>();
-        dialog.crystal = GameRun.Child(go, "Crystal").AddComponent<UILabel>();
-        dialog.updateObj = GameRun.Child(go, "Purchasing");
-        dialog.root = GameRun.Child(go, "Items");
+        DialogCrystalPurchase dialog = GameRun.Screen<DialogCrystalPurchase>();
         dialog.root.AddComponent<UITable>();
-        dialog.itemPrefab = prefab;
-        go.SetActive(true);
+        dialog.itemPrefab = GameRun.Screen<CrystalPurchaseItem>().gameObject;
+        dialog.gameObject.SetActive(true);
         return dialog;
     }
 

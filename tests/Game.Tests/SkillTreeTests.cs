@@ -10,53 +10,27 @@ public class SkillTreeTests
         return SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(category);
     }
 
-    static T Make<T>(string name) where T : Component
-    {
-        return new GameObject(name).AddComponent<T>();
-    }
-
     /// <summary>
     /// The skill tree screen is a prefab (not written): the widgets its scripts bind, with one node
     /// widget a node of the Progression tree. Left inactive, as the closed screen is.
     /// </summary>
     static SkillTreeModifation MakeScreen()
     {
-        GameObject go = new GameObject("SkillTreeModifation");
-        go.SetActive(false);
-        SkillTreeModifation screen = go.AddComponent<SkillTreeModifation>();
-        screen.DNA = Make<UILabel>("DNA");
-        screen.crystal = Make<UILabel>("Crystal");
-        screen.ResetCost = Make<UILabel>("ResetCost");
+        SkillTreeModifation screen = GameRun.Screen<SkillTreeModifation>();
         screen.skillObj = new GameObject[4];
         screen.uiNodeSet = new UISkillNodeSet[4];
         for (int i = 0; i < 4; i++)
         {
-            screen.skillObj[i] = new GameObject("Tree" + i);
-            UISkillNodeSet set = screen.skillObj[i].AddComponent<UISkillNodeSet>();
-            set.uiNodes = new List<UISkillNode>();
-            set.uiSkillName = Make<UILabel>("Name");
-            set.uiSkillLevel = Make<UILabel>("Level");
-            set.requirePoint = Make<UILabel>("Cost");
-            set.skillIcon = Make<UISprite>("Icon");
-            set.skillEffect = Make<UILabel>("Effect");
-            set.addPoint = Make<UILabel>("Next");
-            set.addedBonus = Make<UILabel>("Bonus");
-            set.equipButtonBg = Make<UISprite>("EquipBg");
-            set.equipButtonBg.atlas = Make<UIAtlas>("Atlas");
-            set.gameObj = new GameObject("Equip");
+            UISkillNodeSet set = GameRun.Screen<UISkillNodeSet>(true);
             set.gameObj.AddComponent<BoxCollider>();
             set.gameObj.AddComponent<UISprite>();
+            screen.skillObj[i] = set.gameObject;
             screen.uiNodeSet[i] = set;
         }
         UISkillNodeSet progression = screen.uiNodeSet[0];
         for (int i = 0; i < Tree(Skill.Category.Progression).Count; i++)
         {
-            UISkillNode node = Make<UISkillNode>("Node" + i);
-            node.uiBg = Make<UISprite>("Bg");
-            node.uiIcon = Make<UISprite>("Icon");
-            node.uiSelected = Make<UISprite>("Selected");
-            node.skillLevel = Make<UILabel>("Level");
-            node.LevelCost = Make<UILabel>("Cost");
+            UISkillNode node = GameRun.Screen<UISkillNode>(true);
             node.nodeParents = new SkillNodeParent[0];
             progression.uiNodes.Add(node);
         }

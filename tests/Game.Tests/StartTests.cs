@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using UnityEngine;
 using Xunit;
 
@@ -89,11 +88,7 @@ public class StartTests
         File.WriteAllText(Path.Combine(data, "Resources", "chaos", "a.txt"), "from resources a");
         File.WriteAllText(Path.Combine(data, "Resources", "chaos", "b.txt"), "from resources b");
         GameRun.NewEngine(data);
-        using (ZipArchive zip = ZipFile.Open(Path.Combine(Application.streamingAssetsPath, "chaos.ab"), ZipArchiveMode.Create))
-        {
-            using (StreamWriter w = new StreamWriter(zip.CreateEntry("a.txt").Open()))
-                w.Write("from bundle a");
-        }
+        File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "chaos.ab"), GameRun.Bundle("a.txt", "from bundle a"));
 
         Assert.Equal("from resources a", ((TextAsset)ResourceMgr.Load("chaos", "a", typeof(TextAsset))).text);
 
@@ -101,11 +96,7 @@ public class StartTests
         CoroutineHost host = new GameObject("host").AddComponent<CoroutineHost>();
         host.StartCoroutine(host.Run(ResourceMgr.LoadAssetBundle("chaos", "test")));
         // The engine stand-in reads the file on a background task.
-        for (int i = 0; i < 500 && !host.done; ++i)
-        {
-            GameRun.Frames(1);
-            System.Threading.Thread.Sleep(2);
-        }
+        GameRun.Until(() => host.done);
         Assert.True(host.done);
         Assert.Empty(Engine.Exceptions);
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.IO.Hashing;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -78,19 +76,8 @@ public class UpdateTests : IDisposable
         ResourceMgr.UnloadAssetBundle("abilities", "ResPreload");
     }
 
-    /// <summary>A bundle as the engine stand-in reads it: a zip archive of (file, text) pairs.</summary>
-    static byte[] Bundle(params string[] filesAndTexts)
-    {
-        MemoryStream ms = new MemoryStream();
-        using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
-            for (int i = 0; i < filesAndTexts.Length; i += 2)
-                using (StreamWriter w = new StreamWriter(zip.CreateEntry(filesAndTexts[i]).Open()))
-                    w.Write(filesAndTexts[i + 1]);
-        return ms.ToArray();
-    }
-
-    static readonly byte[] BuiltInChaos = Bundle("version.txt", "built in");
-    static readonly byte[] Abilities = Bundle("version.txt", "abilities");
+    static readonly byte[] BuiltInChaos = GameRun.Bundle("version.txt", "built in");
+    static readonly byte[] Abilities = GameRun.Bundle("version.txt", "abilities");
 
     static string Row(string asset, byte[] bundle, int version)
     {
@@ -128,7 +115,7 @@ public class UpdateTests : IDisposable
     /// <summary>Publishes a manifest (TextAsset android_manifest in manifest.ab) and its bundles.</summary>
     static uint Publish(AssetServer server, string manifest, params (string asset, byte[] bundle)[] bundles)
     {
-        byte[] manifestAb = Bundle("android_manifest.txt", "asset,crc,version,size\n" + manifest);
+        byte[] manifestAb = GameRun.Bundle("android_manifest.txt", "asset,crc,version,size\n" + manifest);
         uint crc = Crc32.HashToUInt32(manifestAb);
         server.Put("manifest_crc.txt", Encoding.ASCII.GetBytes(crc.ToString()));
         server.Put(crc + "/manifest.ab", manifestAb);
@@ -137,33 +124,13 @@ public class UpdateTests : IDisposable
         return crc;
     }
 
-    static List<UIObjects.UIScreen> s_popped = new List<UIObjects.UIScreen>();
+    static List<UIObjects.UIScreen> s_popped;
 
-    /// <summary>Runs the start on the data (real time passes for the downloads); true once onGameStart fired.</summary>
+    /// <summary>Runs the start on the data, keeping the screens it popped up; true once onGameStart fired.</summary>
     static bool StartIn(string data)
     {
-        GameRun.NewEngine(data);
         bool started = false;
-        Action onStart = () => started = true;
-        Action<UIObjects.UIScreen> onPopUp = s => s_popped.Add(s);
-        s_popped.Clear();
-        GameCore.onGameStart += onStart;
-        TUIScreenMgr.onPopUpScreen += onPopUp;
-        try
-        {
-            new GameObject("GameCore").AddComponent<GameCore>();
-            for (int i = 0; i < 1000 && !started && !Engine.QuitRequested; ++i)
-            {
-                Engine.Frame(GameRun.FrameSeconds);
-                Thread.Sleep(2);
-            }
-        }
-        finally
-        {
-            GameCore.onGameStart -= onStart;
-            TUIScreenMgr.onPopUpScreen -= onPopUp;
-        }
-        Assert.Empty(Engine.Exceptions);
+        s_popped = GameRun.PoppedUp(() => started = GameRun.StartIn(data));
         return started;
     }
 
@@ -179,7 +146,7 @@ public class UpdateTests : IDisposable
         {
             string tables = File.ReadAllText(Path.Combine(GameRun.DataPath, "Resources", "chaos", "common_params.csv"));
             Assert.Contains("\nHPBase1,1.39,", tables);
-            byte[] chaos = Bundle("version.txt", "from the server", "common_params.csv", tables.Replace("\nHPBase1,1.39,", "\nHPBase1,1.5,"));
+            byte[] chaos = GameRun.Bundle("version.txt", "from the server", "common_params.csv", tables.Replace("\nHPBase1,1.39,", "\nHPBase1,1.5,"));
             uint crc = Publish(server, Row("chaos", chaos, 2) + Row("abilities", Abilities, 1), ("chaos", chaos));
 
             Assert.True(StartIn(Deploy(server.url)));
@@ -196,11 +163,7 @@ public class UpdateTests : IDisposable
             // One asset on demand, from the same place.
             UnityEngine.Object loaded = null;
             AssetBundleLoader.BeginLoad("chaos", "version", typeof(TextAsset), o => loaded = o);
-            for (int i = 0; i < 500 && loaded == null; ++i)
-            {
-                GameRun.Frames(1);
-                Thread.Sleep(2);
-            }
+            GameRun.Until(() => loaded != null);
             Assert.Equal("from the server", ((TextAsset)loaded).text);
         }
     }
@@ -227,9 +190,9 @@ public class UpdateTests : IDisposable
     {
         using (AssetServer server = new AssetServer())
         {
-            byte[] chaos = Bundle("version.txt", "from the server");
+            byte[] chaos = GameRun.Bundle("version.txt", "from the server");
             if (badCrc)
-                Publish(server, Row("chaos", chaos, 2), ("chaos", Bundle("version.txt", "damaged")));
+                Publish(server, Row("chaos", chaos, 2), ("chaos", GameRun.Bundle("version.txt", "damaged")));
             else
                 Publish(server, "chaos,not-a-crc,2,10\n", ("chaos", chaos));
 
@@ -248,14 +211,8 @@ public class UpdateTests : IDisposable
     /// <summary>The message dialog's prefab is not written: the test gives the objects DialogMessage binds.</summary>
     static void GiveMessageDialog()
     {
-        GameObject prefab = new GameObject("DialogMessage");
-        prefab.SetActive(false);
+        GameObject prefab = GameRun.Screen<DialogMessage>().gameObject;
         prefab.AddComponent<UIPanel>();
-        DialogMessage dialog = prefab.AddComponent<DialogMessage>();
-        dialog.labelMessage = GameRun.Child(prefab, "Message").AddComponent<UILabel>();
-        dialog.labelTitle = GameRun.Child(prefab, "Title").AddComponent<UILabel>();
-        dialog.buttonNo = GameRun.Child(prefab, "No");
-        dialog.grid = GameRun.Child(prefab, "Buttons").AddComponent<UIGrid>();
         Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).loadedPrefab = prefab;
     }
 
@@ -269,16 +226,6 @@ public class UpdateTests : IDisposable
     {
         s_dialog.SendMessage("OnClickOK");
         GameRun.Frames(15);
-    }
-
-    static void WaitFor(Func<bool> done)
-    {
-        for (int i = 0; i < 500 && !done(); ++i)
-        {
-            GameRun.Frames(1);
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
     }
 
     [Fact]
@@ -299,14 +246,14 @@ public class UpdateTests : IDisposable
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(string.Format(Localization.Localize("Download_APKContinueMsg"), "2.0"), Shown());
             Confirm();
-            WaitFor(() => ApkDownloader.updateApkState == ApkDownloader.state.cancelInstall);
+            GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.cancelInstall);
             Assert.Contains("/game.apk bytes=2000-", server.requests);
             Assert.False(File.Exists(path));
 
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(Localization.Localize("Download_CrcFail"), Shown());
             Confirm();
-            WaitFor(() => ApkDownloader.updateApkState == ApkDownloader.state.installing);
+            GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.installing);
             Assert.Equal(apk, File.ReadAllBytes(path));
 
             // Back in the game while the installer runs: a forced update cannot go on.

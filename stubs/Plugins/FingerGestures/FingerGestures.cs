@@ -56,22 +56,16 @@ public class FingerGestures : MonoBehaviour
         }
     }
 
+    // The engine stand-in gives every press as a touch.
     void Update()
     {
-        if (Input.touchCount > 0)
+        for (int i = 0; i < Input.touchCount; i++)
         {
-            for (int i = 0; i < Input.touchCount; i++)
+            Touch touch = Input.GetTouch(i);
+            if (touch.phase == TouchPhase.Began)
             {
-                Touch touch = Input.GetTouch(i);
-                if (touch.phase == TouchPhase.Began)
-                {
-                    FingerDown(touch.fingerId, touch.position);
-                }
+                FingerDown(touch.fingerId, touch.position);
             }
-        }
-        else if (Input.GetMouseButtonDown(0))
-        {
-            FingerDown(0, Input.mousePosition);
         }
     }
 

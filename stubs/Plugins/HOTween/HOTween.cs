@@ -1,5 +1,4 @@
-// Stand-in for HOTween (Holoville): To() tweens a float/Vector2/Vector3/Color property or field of an object over a duration, run by one hidden component.
-using System;
+// Stand-in for HOTween (Holoville): To() tweens a Vector3 property of an object (the code's: a transform's position) over a duration, run by one hidden component.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -34,9 +33,8 @@ namespace Holoville.HOTween
         internal string Property { get; private set; }
 
         private readonly PropertyInfo m_property;
-        private readonly FieldInfo m_field;
-        private readonly object m_from;
-        private readonly object m_to;
+        private readonly Vector3 m_from;
+        private readonly Vector3 m_to;
         private readonly float m_duration;
         private float m_elapsed;
 
@@ -45,14 +43,12 @@ namespace Holoville.HOTween
             Target = target;
             Property = propertyName;
             m_duration = duration;
-            m_to = endValue;
-            Type type = target.GetType();
-            m_property = type.GetProperty(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            if (m_property == null)
+            m_to = (Vector3)endValue;
+            m_property = target.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);
+            if (m_property != null)
             {
-                m_field = type.GetField(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                m_from = (Vector3)m_property.GetValue(target);
             }
-            m_from = m_property != null ? m_property.GetValue(target) : m_field != null ? m_field.GetValue(target) : null;
         }
 
         /// <summary>
@@ -61,38 +57,13 @@ namespace Holoville.HOTween
         internal bool Step(float deltaTime)
         {
             UnityEngine.Object unityTarget = Target as UnityEngine.Object;
-            if ((m_property == null && m_field == null) || (unityTarget is object && unityTarget == null))
+            if (m_property == null || (unityTarget is object && unityTarget == null))
             {
                 return false;
             }
             m_elapsed += deltaTime;
             float t = m_duration > 0f ? Mathf.Clamp01(m_elapsed / m_duration) : 1f;
-            float e = t * (2f - t);
-            object value;
-            if (m_to is Vector3)
-            {
-                value = Vector3.Lerp((Vector3)m_from, (Vector3)m_to, e);
-            }
-            else if (m_to is Vector2)
-            {
-                value = Vector2.Lerp((Vector2)m_from, (Vector2)m_to, e);
-            }
-            else if (m_to is Color)
-            {
-                value = Color.Lerp((Color)m_from, (Color)m_to, e);
-            }
-            else
-            {
-                value = Mathf.Lerp(Convert.ToSingle(m_from), Convert.ToSingle(m_to), e);
-            }
-            if (m_property != null)
-            {
-                m_property.SetValue(Target, value);
-            }
-            else
-            {
-                m_field.SetValue(Target, value);
-            }
+            m_property.SetValue(Target, Vector3.Lerp(m_from, m_to, t * (2f - t)));
             return t < 1f;
         }
     }

@@ -1,11 +1,21 @@
 // Stand-in for NGUI: Localization, the key to text table read from the CSV Resources/Localization.
-using System;
 using System.Collections.Generic;
-using System.Text;
+using FileHelpers;
 using UnityEngine;
 
 public static class Localization
 {
+    /// <summary>A row of Resources/Localization (KEY,English; the text may be quoted).</summary>
+    [DelimitedRecord(",")]
+    [IgnoreFirst]
+    [IgnoreEmptyLines]
+    private class Row
+    {
+        public string key;
+        [FieldQuoted('"', QuoteMode.OptionalForRead, MultilineMode.AllowForRead)]
+        public string text;
+    }
+
     private static Dictionary<string, string> s_table;
 
     public static string language
@@ -36,73 +46,9 @@ public static class Localization
             Debug.LogWarning("Localization: no Resources/Localization, keys are shown as they are");
             return;
         }
-        List<List<string>> rows = ReadCsv(asset.text);
-        if (rows.Count == 0) return;
-
-        // First row: KEY,English[,...]
-        int column = rows[0].FindIndex(h => string.Equals(h.Trim(), language, StringComparison.OrdinalIgnoreCase));
-        if (column < 1) column = 1;
-        for (int i = 1; i < rows.Count; i++)
+        foreach (Row row in new FileHelperEngine<Row>().ReadString(asset.text))
         {
-            List<string> row = rows[i];
-            if (row.Count <= column || string.IsNullOrEmpty(row[0])) continue;
-            s_table[row[0]] = row[column];
+            if (!string.IsNullOrEmpty(row.key)) s_table[row.key] = row.text;
         }
-    }
-
-    /// <summary>CSV rows: comma separated fields, fields in quotes may hold commas, line breaks and "" for a quote.</summary>
-    private static List<List<string>> ReadCsv(string text)
-    {
-        List<List<string>> rows = new List<List<string>>();
-        List<string> row = new List<string>();
-        StringBuilder field = new StringBuilder();
-        bool inQuotes = false;
-        int start = (text.Length > 0 && text[0] == '\uFEFF') ? 1 : 0;
-
-        for (int i = start; i <= text.Length; i++)
-        {
-            char c = i < text.Length ? text[i] : '\n';
-            if (inQuotes)
-            {
-                if (c == '"')
-                {
-                    if (i + 1 < text.Length && text[i + 1] == '"')
-                    {
-                        field.Append('"');
-                        i++;
-                    }
-                    else
-                    {
-                        inQuotes = false;
-                    }
-                }
-                else if (i < text.Length)
-                {
-                    field.Append(c);
-                }
-            }
-            else if (c == '"')
-            {
-                inQuotes = true;
-            }
-            else if (c == ',')
-            {
-                row.Add(field.ToString());
-                field.Length = 0;
-            }
-            else if (c == '\n' || c == '\r')
-            {
-                row.Add(field.ToString());
-                field.Length = 0;
-                if (row.Count > 1 || row[0].Length > 0) rows.Add(row);
-                row = new List<string>();
-                if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n') i++;
-            }
-            else
-            {
-                field.Append(c);
-            }
-        }
-        return rows;
     }
 }

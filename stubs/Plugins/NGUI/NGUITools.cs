@@ -80,7 +80,6 @@ public static class NGUIText
         Left,
         Center,
         Right,
-        Justified,
     }
 }
 

@@ -9,15 +9,12 @@ public abstract class UITweener : MonoBehaviour
     {
         Linear,
         EaseIn,
-        EaseOut,
-        EaseInOut,
     }
 
     public enum Style
     {
         Once,
         Loop,
-        PingPong,
     }
 
     public Method method = Method.Linear;
@@ -31,14 +28,8 @@ public abstract class UITweener : MonoBehaviour
     public string callWhenFinished;
 
     private bool m_started = false;
-    private bool m_forward = true;
     private float m_startTime = 0f;
     private float m_factor = 0f;
-
-    private float AmountPerDelta
-    {
-        get { return (duration > 0f ? 1f / duration : 1000f) * (m_forward ? 1f : -1f); }
-    }
 
     protected void Update()
     {
@@ -52,28 +43,13 @@ public abstract class UITweener : MonoBehaviour
         }
         if (now < m_startTime) return;
 
-        m_factor += AmountPerDelta * delta;
-        if (style == Style.Loop)
+        m_factor += (duration > 0f ? 1f / duration : 1000f) * delta;
+        if (style == Style.Loop && m_factor > 1f)
         {
-            if (m_factor > 1f) m_factor -= MathF.Floor(m_factor);
-            else if (m_factor < 0f) m_factor -= MathF.Floor(m_factor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (m_factor > 1f)
-            {
-                m_factor = 1f - (m_factor - MathF.Floor(m_factor));
-                m_forward = !m_forward;
-            }
-            else if (m_factor < 0f)
-            {
-                m_factor = -m_factor;
-                m_factor -= MathF.Floor(m_factor);
-                m_forward = !m_forward;
-            }
+            m_factor -= MathF.Floor(m_factor);
         }
 
-        if (style == Style.Once && (duration == 0f || m_factor > 1f || m_factor < 0f))
+        if (style == Style.Once && (duration == 0f || m_factor > 1f))
         {
             Finish();
         }
@@ -112,17 +88,9 @@ public abstract class UITweener : MonoBehaviour
     public void Sample(float factor, bool isFinished)
     {
         float val = Math.Clamp(factor, 0f, 1f);
-        switch (method)
+        if (method == Method.EaseIn)
         {
-            case Method.EaseIn:
-                val = 1f - MathF.Sin(0.5f * MathF.PI * (1f - val));
-                break;
-            case Method.EaseOut:
-                val = MathF.Sin(0.5f * MathF.PI * val);
-                break;
-            case Method.EaseInOut:
-                val = val - MathF.Sin(val * 2f * MathF.PI) / (2f * MathF.PI);
-                break;
+            val = 1f - MathF.Sin(0.5f * MathF.PI * (1f - val));
         }
         OnUpdate(val, isFinished);
     }
@@ -134,9 +102,9 @@ public abstract class UITweener : MonoBehaviour
         if (del != null && !onFinished.Contains(del)) onFinished.Add(del);
     }
 
+    /// <summary>Plays forward (the code never plays a tween backward).</summary>
     public void Play(bool forward)
     {
-        m_forward = forward;
         enabled = true;
         Update();
     }
@@ -144,17 +112,16 @@ public abstract class UITweener : MonoBehaviour
     public void ResetToBeginning()
     {
         m_started = false;
-        m_factor = m_forward ? 0f : 1f;
+        m_factor = 0f;
         Sample(m_factor, false);
     }
 
-    /// <summary>Gets or adds the tween on go and restarts it as a one-time forward tween.</summary>
+    /// <summary>Gets or adds the tween on go and restarts it as a one-time tween.</summary>
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
         UITweener comp = go.GetComponent<T>();
         if (comp == null) comp = go.AddComponent<T>();
         comp.m_started = false;
-        comp.m_forward = true;
         comp.m_factor = 0f;
         comp.duration = duration;
         comp.style = Style.Once;
@@ -162,6 +129,16 @@ public abstract class UITweener : MonoBehaviour
         comp.callWhenFinished = null;
         comp.enabled = true;
         return (T)comp;
+    }
+
+    /// <summary>A zero duration sets the end value at once, as NGUI's Begin does.</summary>
+    protected void SampleIfInstant()
+    {
+        if (duration <= 0f)
+        {
+            Sample(1f, true);
+            enabled = false;
+        }
     }
 
     protected static Vector3 Lerp(Vector3 from, Vector3 to, float factor)
@@ -203,11 +180,7 @@ public class TweenAlpha : UITweener
         TweenAlpha comp = Begin<TweenAlpha>(go, duration);
         comp.from = comp.value;
         comp.to = alpha;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.SampleIfInstant();
         return comp;
     }
 }
@@ -217,27 +190,17 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value
-    {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Lerp(from, to, factor);
+        transform.localPosition = Lerp(from, to, factor);
     }
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
         TweenPosition comp = Begin<TweenPosition>(go, duration);
-        comp.from = comp.value;
+        comp.from = go.transform.localPosition;
         comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.SampleIfInstant();
         return comp;
     }
 }
@@ -247,27 +210,17 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Lerp(from, to, factor);
+        transform.localScale = Lerp(from, to, factor);
     }
 
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
         TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
+        comp.from = go.transform.localScale;
         comp.to = scale;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.SampleIfInstant();
         return comp;
     }
 }

@@ -44,15 +44,8 @@ public class UILabel : UIWidget
 
 public class UIBasicSprite : UIWidget
 {
-    private float m_fillAmount = 1f;
-
     public bool invert = false;
-
-    public float fillAmount
-    {
-        get { return m_fillAmount; }
-        set { m_fillAmount = Mathf.Clamp(value, 0f, 1f); }
-    }
+    public float fillAmount = 1f;
 }
 
 public class UISprite : UIBasicSprite
@@ -94,18 +87,15 @@ public class UISpriteData
     public int height;
 }
 
-/// <summary>The atlas has no sprite list here: every named sprite exists with a default size.</summary>
+/// <summary>The atlas has no sprite list here: every named sprite exists, 100 by 100.</summary>
 public class UIAtlas : MonoBehaviour
 {
-    public int spriteWidth = 100;
-    public int spriteHeight = 100;
-
     public UISpriteData GetSprite(string name)
     {
         if (string.IsNullOrEmpty(name)) return null;
         UISpriteData data = new UISpriteData();
-        data.width = spriteWidth;
-        data.height = spriteHeight;
+        data.width = 100;
+        data.height = 100;
         return data;
     }
 }
@@ -125,10 +115,8 @@ public class UIAnchor : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
-    public int manualHeight = 720;
-
     public int activeHeight
     {
-        get { return manualHeight; }
+        get { return 720; }
     }
 }

@@ -8,7 +8,6 @@ public class iTween : MonoBehaviour
     public enum EaseType
     {
         linear,
-        easeInQuad,
         easeOutQuad,
         easeInOutQuad
     }
@@ -48,7 +47,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Tweens "from" to "to" (a number, Vector2, Vector3 or Color) and sends each value to "onupdate".
+    /// Tweens the number "from" to "to" and sends each value to "onupdate".
     /// </summary>
     public static void ValueTo(GameObject target, Hashtable args)
     {
@@ -166,15 +165,15 @@ public class iTween : MonoBehaviour
         switch (m_kind)
         {
             case Kind.Value:
-                object value = Lerp(m_from, m_to, e);
                 string method = m_args["onupdate"] as string;
                 if (method != null)
                 {
-                    Target("onupdatetarget").SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+                    float value = Mathf.Lerp(Convert.ToSingle(m_from), Convert.ToSingle(m_to), e);
+                    SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
                 }
                 break;
             case Kind.Scale:
-                transform.localScale = (Vector3)Lerp(m_from, m_to, e);
+                transform.localScale = Vector3.Lerp((Vector3)m_from, (Vector3)m_to, e);
                 break;
             case Kind.Path:
                 transform.position = PointOnPath(m_path, e);
@@ -190,12 +189,7 @@ public class iTween : MonoBehaviour
         }
     }
 
-    private GameObject Target(string key)
-    {
-        GameObject target = m_args[key] as GameObject;
-        return target != null ? target : gameObject;
-    }
-
+    /// <summary>Sends the method named by "onstart"/"oncomplete" to its "...target" (this object by default).</summary>
     private void Callback(string key)
     {
         string method = m_args[key] as string;
@@ -203,19 +197,14 @@ public class iTween : MonoBehaviour
         {
             return;
         }
-        GameObject target = Target(key + "target");
-        if (target != null)
-        {
-            target.SendMessage(method, m_args[key + "params"], SendMessageOptions.DontRequireReceiver);
-        }
+        GameObject target = m_args[key + "target"] as GameObject;
+        (target != null ? target : gameObject).SendMessage(method, SendMessageOptions.DontRequireReceiver);
     }
 
     private static float Ease(EaseType ease, float t)
     {
         switch (ease)
         {
-            case EaseType.easeInQuad:
-                return t * t;
             case EaseType.easeOutQuad:
                 return t * (2f - t);
             case EaseType.easeInOutQuad:
@@ -223,23 +212,6 @@ public class iTween : MonoBehaviour
             default:
                 return t;
         }
-    }
-
-    private static object Lerp(object from, object to, float e)
-    {
-        if (from is Vector3)
-        {
-            return Vector3.Lerp((Vector3)from, (Vector3)to, e);
-        }
-        if (from is Vector2)
-        {
-            return Vector2.Lerp((Vector2)from, (Vector2)to, e);
-        }
-        if (from is Color)
-        {
-            return Color.Lerp((Color)from, (Color)to, e);
-        }
-        return Mathf.Lerp(Convert.ToSingle(from), Convert.ToSingle(to), e);
     }
 
     /// <summary>

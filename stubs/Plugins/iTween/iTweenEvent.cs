@@ -23,13 +23,12 @@ public class iTweenEvent : MonoBehaviour, ISerializationCallbackReceiver
     [SerializeField] private List<object> m_objects = new List<object>();
 
     /// <summary>
-    /// MoveTo: "path" (an iTweenPath name, Vector3[] or Transform[]), "time" or "speed", "easetype", "delay",
-    /// "oncomplete"/"oncompletetarget"/"oncompleteparams". ShakePosition: "amount" (Vector3), "time", "delay".
+    /// MoveTo: "path" (an iTweenPath name), "time" or "speed", "easetype", "delay", "oncomplete"/"oncompletetarget".
+    /// ShakePosition: "amount" (Vector3), "time", "delay".
     /// </summary>
     public Dictionary<string, object> Values
     {
         get { return m_values; }
-        set { m_values = new Dictionary<string, object>(value, StringComparer.OrdinalIgnoreCase); }
     }
 
     public void OnBeforeSerialize()
@@ -71,15 +70,15 @@ public class iTweenEvent : MonoBehaviour, ISerializationCallbackReceiver
             m_tween = iTween.ShakePosition(gameObject, args);
             return;
         }
-        Vector3[] nodes = PathNodes(args["path"]);
-        if (nodes == null)
+        iTweenPath path = iTweenPath.Find(args["path"] as string);
+        if (path == null)
         {
             Debug.LogError("iTweenEvent " + tweenName + ": no path " + args["path"]);
             return;
         }
         float speed = args.ContainsKey("speed") ? Convert.ToSingle(args["speed"]) : 0f;
         args.Remove("speed");
-        m_tween = iTween.MoveAlong(gameObject, args, nodes, speed);
+        m_tween = iTween.MoveAlong(gameObject, args, path.nodes.ToArray(), speed);
     }
 
     public void Stop()
@@ -89,25 +88,5 @@ public class iTweenEvent : MonoBehaviour, ISerializationCallbackReceiver
             m_tween.Kill();
         }
         m_tween = null;
-    }
-
-    private static Vector3[] PathNodes(object path)
-    {
-        if (path is Vector3[])
-        {
-            return (Vector3[])path;
-        }
-        Transform[] transforms = path as Transform[];
-        if (transforms != null)
-        {
-            Vector3[] points = new Vector3[transforms.Length];
-            for (int i = 0; i < transforms.Length; i++)
-            {
-                points[i] = transforms[i].position;
-            }
-            return points;
-        }
-        iTweenPath named = iTweenPath.Find(path as string);
-        return named != null ? named.nodes.ToArray() : null;
     }
 }

@@ -25,26 +25,16 @@ public class iTweenPath : MonoBehaviour
         return null;
     }
 
-    void Awake()
-    {
-        Register();
-    }
-
     void OnEnable()
-    {
-        Register();
-    }
-
-    void OnDestroy()
-    {
-        s_paths.Remove(this);
-    }
-
-    private void Register()
     {
         if (!s_paths.Contains(this))
         {
             s_paths.Add(this);
         }
+    }
+
+    void OnDestroy()
+    {
+        s_paths.Remove(this);
     }
 }
