@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly HashSet<Object> s_dontDestroy = new HashSet<Object>();
         static readonly List<Behaviour> s_enabled = new List<Behaviour>();
         static readonly List<Behaviour> s_pendingStart = new List<Behaviour>();
+        static readonly List<Animator> s_animators = new List<Animator>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         static readonly List<Object> s_destroyQueue = new List<Object>();
@@ -71,6 +72,12 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
 
+            // the animators, after the behaviours' Update as in Unity: their clips' events
+            s_animators.RemoveAll(a => !a.m_on || a.m_destroyed);
+            foreach (Animator a in s_animators.ToArray())
+                if (a.m_on && !a.m_destroyed)
+                    a.Tick(Time.deltaTime);
+
             foreach (Behaviour b in s_enabled.ToArray())
                 if (b.m_on && b.m_started && !b.m_destroyed)
                     Messages.Call(b, "LateUpdate");
@@ -103,6 +110,8 @@ namespace UnityEngine
             s_dontDestroy.Clear();
             s_enabled.Clear();
             s_pendingStart.Clear();
+            s_animators.Clear();
+            Animator.Forget();
             s_coroutines.Clear();
             s_invokes.Clear();
             s_destroyQueue.Clear();
@@ -124,6 +133,8 @@ namespace UnityEngine
         // ---- behaviours ----
         internal static void OnEnabled(Behaviour b)
         {
+            if (b is Animator && !s_animators.Contains((Animator)b))
+                s_animators.Add((Animator)b);
             if (!(b is MonoBehaviour))
                 return;
             s_enabled.Add(b);

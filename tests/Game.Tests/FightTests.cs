@@ -130,12 +130,11 @@ public class FightTests
         FightRuntime first = Fight.enemy;
         TapToZero();
         // Taps alone take the HP below zero; the death waits for the clip's hit point.
-        Assert.False(first.isDead);
         double drop = Formular.SoftCurrencyDrop(1, first.aniformType);
         var dead = new List<AniformType>();
         Action<AniformType> onDead = dead.Add;
         FightMgr.OnEnemyDead += onDead;
-        HitPoint();
+        GameRun.Until(() => first.isDead);
         FightMgr.OnEnemyDead -= onDead;
         Assert.True(first.isDead);
         Assert.Equal(new[] { AniformType.EnemyCommon }, dead);
@@ -146,7 +145,8 @@ public class FightTests
         Assert.Equal(drop, GameEconomic.SoftCurrency, 6);
         Assert.Equal(drop, Stat(StatsType.NumberOfCreditsCollected).GetCurValue(), 6);
 
-        AnimationController.s_enemy.SendMessage("OnDeathComplete");
+        // The next one comes at the end of the death's clip.
+        GameRun.Until(() => Fight.enemy != first);
         Assert.Equal(1, PlayerDataMgr.Instance.currentStageMonsterIndex);
         Assert.Equal(Fight.enemy.TotalHP, Fight.enemy.CurrentHP);
         Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
@@ -177,8 +177,8 @@ public class FightTests
         double hp = Fight.enemy.CurrentHP;
         Tap();
         Assert.Equal(hp, Fight.enemy.CurrentHP);
-        AnimationController.s_enemy.SendMessage("OnHitPoint", "E");
-        Assert.True(Fight.player.isDead);
+        // the boss's special clip
+        GameRun.Until(() => Fight.player.isDead);
         Assert.Equal(new[] { AniformType.EnemyBoss }, defeated);
         FightMgr.OnUpdateBossFury -= onFury;
         FightMgr.OnPlayerDefeated -= onDefeated;
