@@ -1,12 +1,14 @@
 // The host: does the engine's part for the game. It points the engine stand-in at the game's data
 // folder and a persistent-data folder, creates the GameObject "GameCore" with GameCore, runs the
 // player loop at about 30 frames a second, and turns typed lines into input and events:
-//   wait <seconds> | tap [x y] | key <KeyCode> | pause | resume | quit   (end of input: quit)
+//   wait <seconds> | tap [x y] | key <KeyCode> | click <object> [method] | look | pause | resume | quit
+//   (end of input: quit)
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -92,6 +94,12 @@ public static class Program
                 case "key":
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                     break;
+                case "click":
+                    Click(words[1], words.Length > 2 ? words[2] : null);
+                    break;
+                case "look":
+                    Look();
+                    break;
                 case "pause":
                     Engine.Pause(true);
                     break;
@@ -110,6 +118,70 @@ public static class Program
             Console.Error.WriteLine("host: bad command: " + line + " (" + e.Message + ")");
         }
         return true;
+    }
+
+    /// <summary>
+    /// What NGUI does for a touch on the widget: OnClick to the active object found by name or path;
+    /// with a method, the method its button would call, on the object or the nearest parent that has it.
+    /// </summary>
+    static void Click(string name, string method)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            Console.Error.WriteLine("host: no active object " + name);
+            return;
+        }
+        if (method == null)
+        {
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return;
+        }
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            foreach (MonoBehaviour script in t.GetComponents<MonoBehaviour>())
+            {
+                for (Type type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                {
+                    if (type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+                    {
+                        t.gameObject.SendMessage(method);
+                        return;
+                    }
+                }
+            }
+        }
+        Console.Error.WriteLine("host: nothing on " + name + " or above takes " + method);
+    }
+
+    /// <summary>
+    /// The text of the labels on the shown screens (the active objects under each UI root).
+    /// </summary>
+    static void Look()
+    {
+        foreach (GameObject root in ScreenFactory.Instance.uiRoots)
+        {
+            for (int i = 0; i < root.transform.childCount; i++)
+            {
+                Transform screen = root.transform.GetChild(i);
+                if (!screen.gameObject.activeInHierarchy)
+                    continue;
+                Console.WriteLine("look: " + screen.name);
+                foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
+                {
+                    if (label.text.Length > 0)
+                        Console.WriteLine("  " + PathOf(label.transform, screen) + ": " + label.text);
+                }
+            }
+        }
+    }
+
+    static string PathOf(Transform t, Transform top)
+    {
+        string path = t.name;
+        for (Transform p = t.parent; p != null && p != top; p = p.parent)
+            path = p.name + "/" + path;
+        return path;
     }
 
     // The folder that holds Resources/ and StreamingAssets/: 001_LitJson, above the program's folder.

@@ -250,25 +250,6 @@ public class GameCore : MonoBehaviour
         listeners.AddComponent<NetworkClient>();
         listeners.AddComponent<DataToServer>();
 
-        // ---- the friend tab (its screen is a prefab, not written): the list and a row template ----
-        GameObject friendRow = NewObject("FriendItem", prefabs.transform);
-        UIFriendItem row = friendRow.AddComponent<UIFriendItem>();
-        row.friendName = NewObject("Name", friendRow.transform).AddComponent<UILabel>();
-        row.friendStage = NewObject("Stage", friendRow.transform).AddComponent<UILabel>();
-        row.friendState = NewObject("State", friendRow.transform).AddComponent<UILabel>();
-        row.icon = NewObject("Icon", friendRow.transform).AddComponent<UITexture>();
-        row.cover = NewObject("Cover", friendRow.transform);
-        row.background = NewObject("Background", friendRow.transform).AddComponent<UISprite>();
-        row.monsterIcon = NewObject("AniformIcon", friendRow.transform).AddComponent<UISprite>();
-
-        GameObject friendTab = NewInactive("FriendTab", root);
-        UIFriendTab friendList = friendTab.AddComponent<UIFriendTab>();
-        friendList.grid = NewObject("Grid", friendTab.transform).AddComponent<UIGrid>();
-        friendList.friendItem = friendRow;
-        UIFriendTrigger friendTrigger = friendTab.AddComponent<UIFriendTrigger>();
-        friendTrigger.friend = friendList;
-        friendTrigger.friendTab = friendTab;
-
         modules.SetActive(true);
         fight.SetActive(true);
         stageGo.SetActive(true);
@@ -285,7 +266,6 @@ public class GameCore : MonoBehaviour
         effects.AddComponent<FXEditorModule>().camera = stageCamera;
         effects.AddComponent<FXOuter>();
         effects.SetActive(true);
-        friendTab.SetActive(true);
 
         // ---- the evolve stage: the aniform evolves there while the fight is hidden ----
         GameObject evolveGo = NewInactive("EvolveStage", root);
@@ -308,15 +288,18 @@ public class GameCore : MonoBehaviour
     }
 
     /// <summary>
-    /// The UI shell: the screen stack (ScreenFactory awake before TUIScreenMgr, one config a screen;
-    /// the screen prefabs are not written, so each loads as not found), the dialog effects, the
+    /// The UI shell: the screen stack (ScreenFactory awake before TUIScreenMgr, one config a screen,
+    /// its view under Resources/UI), the dialog effects, the
     /// notification markers, and ControllerMgr with its controllers. The controller's B button is
     /// the back key (HotKeys on this object).
     /// </summary>
     void BuildUI(Transform root)
     {
         GameObject ui = NewInactive("UI", root);
-        ui.AddComponent<ScreenFactory>().uiRoots = new GameObject[] { NewObject("UI Root", ui.transform) };
+        // The screens go under the UI root, which carries the UI camera.
+        GameObject uiRoot = NewObject("UI Root", ui.transform);
+        uiRoot.AddComponent<Camera>();
+        ui.AddComponent<ScreenFactory>().uiRoots = new GameObject[] { uiRoot };
         ui.AddComponent<NibiruObject>();
         TUIScreenMgr screenMgr = ui.AddComponent<TUIScreenMgr>();
         List<UIObjects.UIScreenCfg> screens = new List<UIObjects.UIScreenCfg>();
@@ -516,10 +499,10 @@ public class GameCore : MonoBehaviour
         settings.Load("chaos", "common_params");
         string assetAddress = settings.GetString("AssetAddress") ?? string.Empty;
         ResourceUpdater updater = ResourceUpdater.Create();
-        GameObject updating = NewScreenUpdating(transform);
+        TUIScreenMgr.Instance.SwitchScreen(UIObjects.UIScreen.Initializing);
         bool updateFailed = false;
         yield return StartCoroutine(updater.DoResourceUpdate(assetAddress, string.Empty, true, () => updateFailed = true));
-        Destroy(updating);
+        TUIScreenMgr.Instance.SwitchScreen(UIObjects.UIScreen.ScreenLoading);
         if (updateFailed)
         {
             CLog.LogError("GameCore: the resource update failed");
@@ -587,8 +570,9 @@ public class GameCore : MonoBehaviour
             + m_fightStage.CurrentEnemy.monsterCfg.monsterId + " HP " + enemy.CurrentHP);
 
         TUIScreenMgr.ReturnToMainMenu();
-        // A game left in the lottery goes back to it (UILottery.isLotteryFirstLoad).
-        if (PlayerDataMgr.Instance.isLottering)
+        // A new player chooses the first aniform in the lottery (UILottery's welcome and free roll);
+        // a game left in the lottery goes back to it (UILottery.isLotteryFirstLoad).
+        if (PlayerDataMgr.Instance.firstPlayStage == 0 || PlayerDataMgr.Instance.isLottering)
         {
             UILottery.isLotteryFirstLoad = true;
             LotteryModule.Instance.lotteryMgr.OpenLotteryModule();
@@ -622,19 +606,6 @@ public class GameCore : MonoBehaviour
     static void LogStep(StartFightTask task)
     {
         CLog.Log("GameCore: " + task.Description);
-    }
-
-    /// <summary>
-    /// The update's progress (its screen is a prefab, not written): the message and the slider.
-    /// </summary>
-    static GameObject NewScreenUpdating(Transform parent)
-    {
-        GameObject go = NewInactive("ScreenUpdating", parent);
-        ScreenUpdating screen = go.AddComponent<ScreenUpdating>();
-        screen.labelMessage = NewObject("Message", go.transform).AddComponent<UILabel>();
-        screen.sliderProgress = NewObject("Progress", go.transform).AddComponent<UISlider>();
-        go.SetActive(true);
-        return go;
     }
 
     #endregion

@@ -78,10 +78,36 @@ public static class GameRun
         return done();
     }
 
-    /// <summary>Starts the game and returns once onGameStart fired; fails on any exception the game threw.</summary>
+    /// <summary>
+    /// Starts the game on the persistent-data folder (by default a returning player's, see
+    /// Returning) and returns once onGameStart fired; fails on any exception the game threw.
+    /// </summary>
     public static void Start(string persistentDataPath = null)
     {
-        Assert.True(StartIn(null, persistentDataPath), "onGameStart did not fire");
+        Assert.True(StartIn(null, persistentDataPath ?? Returning()), "onGameStart did not fire");
+    }
+
+    static string s_returning;
+
+    /// <summary>
+    /// A new persistent-data folder with the save of a player past the first run's lottery
+    /// (firstPlayStage 2), as a new game saved it: made once, copied for each call.
+    /// </summary>
+    public static string Returning()
+    {
+        if (s_returning == null)
+        {
+            string first = NewFolder();
+            Assert.True(StartIn(null, first));
+            PlayerDataMgr.Instance.firstPlayStage = 2;
+            PlayerDataMgr.Instance.isLottering = false;
+            LoadSaveModule.Instance.Save();
+            s_returning = first;
+        }
+        string folder = NewFolder();
+        foreach (string file in Directory.GetFiles(s_returning))
+            File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+        return folder;
     }
 
     /// <summary>
