@@ -21,11 +21,25 @@ public class LoadSaveMgr
     string m_filePath;
     string m_bakFilePath;
     int m_dataFormat;
-    byte[] m_encDatas;
     // Set once a downloaded save is written: later saves would overwrite it before the restart.
     bool m_isSavedDataUpdated = false;
 
-    public byte[] EncDatas { get { return m_encDatas; } }
+    /// <summary>
+    /// The game as it is now, as a save writes it (the cloud save uploads these bytes).
+    /// </summary>
+    public byte[] EncDatas
+    {
+        get
+        {
+            string json = JsonMapper.ToJson(saveImpl());
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(ms);
+            writer.Write(m_dataFormat);
+            writer.Write(Encoding.UTF8.GetBytes(json));
+            writer.Flush();
+            return EncDec.Encrypt(ms.ToArray(), m_encKey);
+        }
+    }
 
     public LoadSaveMgr(string encKey, string fileName, string bakFileName, int dataFormat)
     {
@@ -65,14 +79,7 @@ public class LoadSaveMgr
             return;
         }
 
-        string json = JsonMapper.ToJson(saveImpl());
-        MemoryStream ms = new MemoryStream();
-        BinaryWriter writer = new BinaryWriter(ms);
-        writer.Write(m_dataFormat);
-        writer.Write(Encoding.UTF8.GetBytes(json));
-        writer.Flush();
-
-        byte[] encDatas = EncDec.Encrypt(ms.ToArray(), m_encKey);
+        byte[] encDatas = EncDatas;
         WriteFiles(CRC32.Crc32.GetCRC32(encDatas), encDatas);
         CLog.Log("LoadSaveMgr: saved " + m_filePath);
     }
@@ -102,7 +109,6 @@ public class LoadSaveMgr
 
         File.WriteAllBytes(m_bakFilePath, bytes);
         File.WriteAllBytes(m_filePath, bytes);
-        m_encDatas = encDatas;
     }
 
     /// <summary>
@@ -145,7 +151,6 @@ public class LoadSaveMgr
             return null;
         }
 
-        m_encDatas = encDatas;
         CLog.Log("LoadSaveMgr: loaded " + path + " (format " + dataFormat + ")");
         return dict;
     }

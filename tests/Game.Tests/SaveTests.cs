@@ -125,7 +125,6 @@ public class SaveTests
         string persist = GameRun.NewFolder();
         GameRun.Start(persist);
         PlayerDataMgr.Instance.currentStage = 5;
-        LoadSaveModule.Instance.Save();
         byte[] download = LoadSaveModule.LSMgr.EncDatas;
         uint crc = CRC32.Crc32.GetCRC32(download);
         Assert.Equal(LoadSaveModule.Instance.dataFormat, BitConverter.ToInt32(EncDec.Decrypt(download, PlayerDataMgr.Instance.EncKey), 0));

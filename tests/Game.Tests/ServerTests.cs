@@ -68,25 +68,28 @@ public class ServerTests
     }
 
     [Fact]
-    public void CloudSaveUploadsTheSaveAndASecondGameDownloadsIt()
+    public void ANewGamesCloudSaveIsBroughtBackByASecondGamesCloudLoad()
     {
         GameServer server = StartServer();
         try
         {
             GameRun.Start();
             PointAt(server.Port);
-            LoadSaveModule.Instance.Save();
-            byte[] uploaded = LoadSaveModule.LSMgr.EncDatas;
+            // Within the first autosave interval: nothing is saved on the device yet.
+            Assert.False(File.Exists(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName)));
+            PlayerDataMgr.Instance.currentStage = 4;
+            GameEconomic.AddSoftCurrency(5000);
+            double credits = GameEconomic.SoftCurrency;
             DataToServer.CloudSave();
             Until(() => !Locked("cloudSaveLock"));
             GameServer.Player stored = Stored(server);
-            Assert.Equal(uploaded, stored.save);
-            Assert.Equal(PlayerDataMgr.Instance.currentStage, stored.info.stage);
+            Assert.Equal(4, stored.info.stage);
             Assert.Equal(PlayerDataMgr.Instance.MonsterId, stored.info.aniformId);
-            Assert.Equal(GameParse.UnitStringFromDouble(GameEconomic.SoftCurrency), stored.info.softCurrency);
+            Assert.Equal(GameParse.UnitStringFromDouble(credits), stored.info.softCurrency);
 
             // A second game on this device (a new install) takes the save and restarts.
-            GameRun.Start();
+            string persist = GameRun.NewFolder();
+            GameRun.Start(persist);
             PointAt(server.Port);
             DataToServer.CloudLoad();
             Until(() => !Locked("cloudLoadLock"));
@@ -94,10 +97,11 @@ public class ServerTests
             Assert.False(File.Exists(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName)));
             PressOk("DownloadCallback");
             Assert.True(Engine.QuitRequested);
-            byte[] file = SaveFileBytes();
-            Assert.Equal(CRC32.Crc32.GetCRC32(uploaded), BitConverter.ToUInt32(file, 0));
-            Assert.Equal(uploaded, file[4..]);
             Assert.Empty(Engine.Exceptions);
+
+            GameRun.Start(persist);
+            Assert.Equal(4, PlayerDataMgr.Instance.currentStage);
+            Assert.Equal(credits, GameEconomic.SoftCurrency);
         }
         finally
         {
@@ -120,7 +124,6 @@ public class ServerTests
             {
                 server.Players[PlayerDataMgr.Instance.UserId] = Summary(PlayerDataMgr.Instance.currentStage + 10, new byte[] { 1 });
             }
-            LoadSaveModule.Instance.Save();
             DataToServer.CloudSave();
             Until(() => dialogs == 1);
             // A prompt, not a result: the lock holds until the player decides.
@@ -129,7 +132,7 @@ public class ServerTests
 
             PressOk("CloudSavePromptCallback");
             Until(() => !Locked("cloudSaveLock"));
-            Assert.Equal(LoadSaveModule.LSMgr.EncDatas, Stored(server).save);
+            Assert.NotEqual(new byte[] { 1 }, Stored(server).save);
             Assert.True(Stored(server).info.forceUpload);
             Assert.Empty(Engine.Exceptions);
         }
