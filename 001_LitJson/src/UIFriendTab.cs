@@ -103,6 +103,7 @@ public class UIFriendTab : MonoBehaviour
 
         AllFriendCount = friends.Count;
         PlayerDataMgr.Instance.activeFriendCount = activeCount;
+        FightMgr.Instance.UpdatePlayerDamage();
         s_friendAniformId = assist == null ? null : assist.aniformId;
         if (assist == null)
         {
@@ -122,6 +123,7 @@ public class UIFriendTab : MonoBehaviour
     void HandleOnFriendIdle()
     {
         PlayerDataMgr.Instance.activeFriendCount--;
+        FightMgr.Instance.UpdatePlayerDamage();
         grid.Reposition();
     }
 

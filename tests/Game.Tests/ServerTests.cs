@@ -246,6 +246,45 @@ public class ServerTests
         return friend;
     }
 
+    // No friend for the next test's start.
+    static void NoFriends()
+    {
+        Message none = new Message();
+        none.body = new MessageBody();
+        none.body.friendRsp = new FriendRsp();
+        UIFriendTab.HandleFriendRsp(none);
+    }
+
+    [Fact]
+    public void AnActiveFriendRaisesTheTapDamageUntilIdle()
+    {
+        GameServer server = StartServer();
+        server.Friends.Add(Friend("active", 20, "110", 2));
+        int received = -1;
+        Action<int> onReceived = count => received = count;
+        UIFriendTab.OnFriendReceived += onReceived;
+        try
+        {
+            GameRun.Start();
+            PointAt(server.Port);
+            double alone = FightMgr.Instance.player.ActiveDamage;
+            Until(() => received >= 0);
+            Assert.Equal(alone * (1 + Formular.GetFriendBonus(1)), FightMgr.Instance.player.ActiveDamage, 9);
+
+            // The friend goes idle after its 2 s.
+            GameRun.Frames(70);
+            Assert.Equal(0, PlayerDataMgr.Instance.activeFriendCount);
+            Assert.Equal(alone, FightMgr.Instance.player.ActiveDamage);
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally
+        {
+            UIFriendTab.OnFriendReceived -= onReceived;
+            NoFriends();
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void FriendsArriveAndTheActiveOneAssistsInTheFight()
     {
@@ -290,11 +329,7 @@ public class ServerTests
         finally
         {
             UIFriendTab.OnFriendReceived -= onReceived;
-            // No friend for the next test's start.
-            Message none = new Message();
-            none.body = new MessageBody();
-            none.body.friendRsp = new FriendRsp();
-            UIFriendTab.HandleFriendRsp(none);
+            NoFriends();
             server.Stop();
         }
     }
