@@ -70,7 +70,8 @@ public class EffectMgr : MonoBehaviour
         }
     }
 
-    public static EffectMgr Instance { get; private set; }
+    static EffectMgr s_instance;
+    public static EffectMgr Instance { get { return s_instance; } }
 
     private long m_lastId;
     private List<EffectEvent> m_events = new List<EffectEvent>();
@@ -78,7 +79,7 @@ public class EffectMgr : MonoBehaviour
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
     }
 
     void Update()

@@ -7,13 +7,14 @@ public class EffectModule : GameModule
     const string SFX_CFG_ASSET_NAME = "aniform_sfx_cfg";
     const string BEHIT_SOUND_ASSET_NAME = "SFX/behit_sound_cfg";
 
-    public static EffectModule Instance { get; private set; }
+    static EffectModule s_instance;
+    public static EffectModule Instance { get { return s_instance; } }
 
     public FXDNS fxDNS;
 
     private void Awake()
     {
-        Instance = this;
+        s_instance = this;
         ModuleMgr.Instance.Register(this);
     }
 

@@ -27,13 +27,13 @@ public class EvloveModule : GameModule
         }
         EvloveMgr.AddItems(EvloveCfg);
 
-        EvloveStatus.Instance = new EvloveStatus();
+        EvloveStatus.Create();
     }
 
     public override void OnRelease()
     {
         EvloveCfg = null;
         EvloveMgr = null;
-        EvloveStatus.Instance = null;
+        EvloveStatus.Release();
     }
 }

@@ -14,7 +14,21 @@ public class EvloveStatus
         UnlockEvlove,
     }
 
-    public static EvloveStatus Instance { get; set; }
+    static EvloveStatus s_instance;
+    public static EvloveStatus Instance { get { return s_instance; } }
+
+    /// <summary>
+    /// EvloveModule makes a new one at each load (a prestige loads again) and drops it at its release.
+    /// </summary>
+    public static void Create()
+    {
+        s_instance = new EvloveStatus();
+    }
+
+    public static void Release()
+    {
+        s_instance = null;
+    }
 
     /// <summary>
     /// Fires when the evolve becomes due, so the button switches to it.

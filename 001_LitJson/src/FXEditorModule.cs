@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class FXEditorModule : GameModule
 {
-    public static FXEditorModule Instance { get; private set; }
+    static FXEditorModule s_instance;
+    public static FXEditorModule Instance { get { return s_instance; } }
 
     public Camera camera;
     public FXDNS fxDNS;
@@ -18,7 +19,7 @@ public class FXEditorModule : GameModule
 
     private void Awake()
     {
-        Instance = this;
+        s_instance = this;
         ModuleMgr.Instance.Register(this);
     }
 

@@ -15,7 +15,8 @@ public class GameCore : MonoBehaviour
         public static bool DebugControlLabel;
     }
 
-    public static GameCore Instance { get; private set; }
+    static GameCore s_instance;
+    public static GameCore Instance { get { return s_instance; } }
 
     public static string BuildName { get; private set; }
     public static string Version { get; private set; }
@@ -29,7 +30,7 @@ public class GameCore : MonoBehaviour
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
         BuildName = "Android";
         Version = "1.0.0";
 
@@ -514,7 +515,9 @@ public class GameCore : MonoBehaviour
         LogStep(task);
         CommonParamCfg settings = new CommonParamCfg();
         settings.Load("chaos", "common_params");
-        string assetAddress = settings.GetString("AssetAddress") ?? string.Empty;
+        string assetAddress = settings.GetString("AssetAddress");
+        if (assetAddress == null)
+            assetAddress = string.Empty;
         ResourceUpdater updater = ResourceUpdater.Create();
         GameObject updating = NewScreenUpdating(transform);
         bool updateFailed = false;
@@ -527,7 +530,7 @@ public class GameCore : MonoBehaviour
             yield break;
         }
         CLog.Log("GameCore: resources updated from " + (assetAddress.Length == 0 ? "StreamingAssets" : assetAddress)
-            + ", manifest " + (updater.CurrentVersion ?? "built in"));
+            + ", manifest " + (updater.CurrentVersion == null ? "built in" : updater.CurrentVersion));
         task.Next();
         yield return null;
 

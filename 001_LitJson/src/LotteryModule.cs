@@ -4,13 +4,14 @@
 /// </summary>
 public class LotteryModule : GameModule
 {
-    public static LotteryModule Instance { get; private set; }
+    static LotteryModule s_instance;
+    public static LotteryModule Instance { get { return s_instance; } }
 
     public LotteryMgr lotteryMgr;
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
         ModuleMgr.Instance.Register(this);
     }
 

@@ -8,7 +8,8 @@ using UnityEngine;
 /// </summary>
 public class ModuleMgr : MonoBehaviour
 {
-    public static ModuleMgr Instance { get; private set; }
+    static ModuleMgr s_instance;
+    public static ModuleMgr Instance { get { return s_instance; } }
 
     private List<GameModule> m_modules = new List<GameModule>();
 
@@ -16,7 +17,7 @@ public class ModuleMgr : MonoBehaviour
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
     }
 
     public void Register(GameModule module)
@@ -65,7 +66,7 @@ public class ModuleMgr : MonoBehaviour
     void OnDestroy()
     {
         ReleaseModules();
-        if (Instance == this)
-            Instance = null;
+        if (s_instance == this)
+            s_instance = null;
     }
 }

@@ -48,8 +48,8 @@ public class NetworkClient : MonoBehaviour
     }
 
     /// <summary>
-    /// retryTimes more tries follow a failed one, each given timeout seconds. cancelable lets the
-    /// busy indicator cancel the request; Mode.None shows no indicator.
+    /// retryTimes more tries follow a failed one, each given timeout seconds. busyMode and cancelable
+    /// are not used: every caller passes Mode.None and false, and no indicator is shown.
     /// </summary>
     public static void RequestServer(MessageId msgId, MessageBody body, BusyIndicator.Mode busyMode, int retryTimes, float timeout, bool cancelable)
     {
@@ -71,7 +71,7 @@ public class NetworkClient : MonoBehaviour
         // Before the tables load (a request during the resource update) no server is known yet.
         if (serverAddress == null && ChaosModule.commonParamCfg != null)
         {
-            serverAddress = ChaosModule.commonParamCfg.GetString("GameServerAddress") ?? string.Empty;
+            serverAddress = ChaosModule.commonParamCfg.GetString("GameServerAddress");
         }
         if (string.IsNullOrEmpty(serverAddress))
         {

@@ -4,13 +4,14 @@
 /// </summary>
 public class ShopModule : GameModule
 {
-    public static ShopModule Instance { get; private set; }
+    static ShopModule s_instance;
+    public static ShopModule Instance { get { return s_instance; } }
 
     public Shop Shop { get; private set; }
 
     void Awake()
     {
-        Instance = this;
+        s_instance = this;
         ModuleMgr.Instance.Register(Instance);
     }
 
