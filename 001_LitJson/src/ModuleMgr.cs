@@ -13,7 +13,8 @@ public class ModuleMgr : MonoBehaviour
 
     private List<GameModule> m_modules = new List<GameModule>();
 
-    public bool IsLoaded { get; private set; }
+    // Released only once loaded: ADModule.OnRelease walks the providers its OnLoad makes.
+    private bool m_isLoaded = false;
 
     void Awake()
     {
@@ -22,13 +23,10 @@ public class ModuleMgr : MonoBehaviour
 
     public void Register(GameModule module)
     {
-        if (module == null || m_modules.Contains(module))
-            return;
-
         m_modules.Add(module);
     }
 
-    public List<GameModule> GetLoadOrder()
+    List<GameModule> GetLoadOrder()
     {
         List<GameModule> ordered = new List<GameModule>(m_modules);
         // List.Sort is not stable: the registration index breaks ties.
@@ -47,12 +45,12 @@ public class ModuleMgr : MonoBehaviour
             CLog.Log("ModuleMgr: loading " + module.GetType().Name);
             module.OnLoad();
         }
-        IsLoaded = true;
+        m_isLoaded = true;
     }
 
     public void ReleaseModules()
     {
-        if (!IsLoaded)
+        if (!m_isLoaded)
             return;
 
         List<GameModule> ordered = GetLoadOrder();
@@ -60,7 +58,7 @@ public class ModuleMgr : MonoBehaviour
         {
             ordered[i].OnRelease();
         }
-        IsLoaded = false;
+        m_isLoaded = false;
     }
 
     void OnDestroy()

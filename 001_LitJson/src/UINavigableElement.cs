@@ -6,18 +6,10 @@ using UnityEngine;
 /// </summary>
 public class UINavigableElement : MonoBehaviour
 {
-    /// <summary>
-    /// Shown while the element has the focus.
-    /// </summary>
-    public GameObject focusMark;
-
     public UINavigableSection Section { get; set; }
 
     public virtual void SetFocus(bool focus, bool playSound)
     {
-        if (focusMark != null)
-            NGUITools.SetActive(focusMark, focus);
-
         if (focus && playSound && SoundEffectsSettingState.soundEffectsOn && ControllerMgr.Instance != null)
             NGUITools.PlaySound(ControllerMgr.Instance.moveButtonClip);
 

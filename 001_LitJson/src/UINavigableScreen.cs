@@ -8,11 +8,6 @@ public class UINavigableScreen : MonoBehaviour
 {
     public UINavigableSectionGroup[] groups;
 
-    /// <summary>
-    /// The group entered when the screen shows; -1 enters none.
-    /// </summary>
-    public int initGroupIndex = 0;
-
     private int m_currentGroupIndex = -1;
 
     public UINavigableSectionGroup currentGroup
@@ -27,22 +22,17 @@ public class UINavigableScreen : MonoBehaviour
 
     void Awake()
     {
-        if (groups == null)
-            return;
-
         foreach (UINavigableSectionGroup group in groups)
         {
-            if (group == null)
-                continue;
             group.NaviScreen = this;
             group.Init();
         }
     }
 
+    // The first group takes the focus when the screen shows.
     void OnEnable()
     {
-        if (IsValidGroupIndex(initGroupIndex))
-            EnterGroup(initGroupIndex);
+        EnterGroup(0);
     }
 
     void OnDisable()
