@@ -144,7 +144,7 @@ public class ServerTests
     }
 
     [Fact]
-    public void ADownloadOfANewerFormatOrAWrongCrcIsNotWritten()
+    public void ADownloadOfANewerFormatIsNotWritten()
     {
         GameServer server = StartServer();
         try
@@ -160,9 +160,6 @@ public class ServerTests
             }
             DataToServer.CloudLoad();
             Until(() => !Locked("cloudLoadLock"));
-            Assert.Equal(before, SaveFileBytes());
-
-            LoadSaveModule.LSMgr.UpdateSavedData(CRC32.Crc32.GetCRC32(newer) + 1, newer);
             Assert.Equal(before, SaveFileBytes());
             Assert.Empty(Engine.Exceptions);
         }

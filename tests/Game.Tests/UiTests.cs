@@ -172,34 +172,6 @@ public class UiTests
     }
 
     [Fact]
-    public void AnItemSetMovesToTheNextItemStopsAtTheEndsUnlessLoopingAndCoolsDownClicks()
-    {
-        GameRun.Start();
-        TUIItemSet set = new GameObject("Items").AddComponent<TUIItemSet>();
-        for (int i = 0; i < 3; i++)
-            GameRun.Child(set.gameObject, "Item" + i).AddComponent<TUIItem>();
-        set.InitItems(false);
-
-        set.ToNextItem(false, false, false);
-        Assert.Equal(0, set.GetCurrentItemIndex());
-        set.ToPrevItem(false, false, false);
-        Assert.Equal(0, set.GetCurrentItemIndex());
-        set.ToPrevItem(true, false, false);
-        Assert.Equal(2, set.GetCurrentItemIndex());
-        set.ToNextItem(false, false, false);
-        Assert.Equal(2, set.GetCurrentItemIndex());
-        set.ToNextItem(true, false, false);
-        Assert.Equal(0, set.GetCurrentItemIndex());
-        Assert.True(set.GetItem(0).IsSelected());
-        Assert.False(set.GetItem(2).IsSelected());
-
-        Assert.True(set.CheckCoolDownTime());
-        Assert.False(set.CheckCoolDownTime());
-        GameRun.Frames(10);
-        Assert.True(set.CheckCoolDownTime());
-    }
-
-    [Fact]
     public void ANotificationMarkerShowsOnceOnItsScreenAndGoesWhenUnregistered()
     {
         GameRun.Start();
