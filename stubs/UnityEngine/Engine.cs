@@ -94,6 +94,9 @@ namespace UnityEngine
                 go.Deliver("OnApplicationQuit", null);
         }
 
+        /// <summary>Called by Reset, for the plug-in stand-ins' own state.</summary>
+        public static event Action onReset;
+
         public static void Reset()
         {
             foreach (GameObject go in s_objects.ToArray())
@@ -112,6 +115,8 @@ namespace UnityEngine
             Resources.s_cache.Clear();
             Time.Reset();
             Input.Reset();
+            if (onReset != null)
+                onReset();
         }
 
         // ---- input the host sets ----

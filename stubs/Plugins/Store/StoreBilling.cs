@@ -1,5 +1,6 @@
 // Stand-in for the app store's in-app billing service: it knows the products and their prices, and
-// answers every purchase unpaid. Only a test's own call (PayNextPurchase) makes a purchase paid.
+// answers every purchase unpaid. Only a test's own call (PayNextPurchase) makes a purchase paid;
+// the engine's reset clears it.
 using System;
 using UnityEngine;
 
@@ -22,6 +23,12 @@ public static class StoreBilling
     };
 
     static bool s_payNext;
+
+    // A test that sets the flag and buys nothing leaves no paid purchase to the next.
+    static StoreBilling()
+    {
+        Engine.onReset += () => s_payNext = false;
+    }
 
     public static Product[] GetProducts()
     {
