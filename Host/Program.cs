@@ -1,7 +1,8 @@
 // The host: does the engine's part for the game. It points the engine stand-in at the game's data
 // folder and a persistent-data folder, creates the GameObject "GameCore" with GameCore, runs the
 // player loop at about 30 frames a second, and turns typed lines into input and events:
-//   wait <seconds> | tap [x y] | key <KeyCode> | click <object> [method] | look | pause | resume | quit
+//   wait <seconds> | tap [x y] | key <KeyCode> | click <object> [method] | type <object> <text> | look |
+//   pause | resume | quit
 //   (end of input: quit)
 using System;
 using System.Collections.Concurrent;
@@ -97,6 +98,10 @@ public static class Program
                 case "click":
                     Click(words[1], words.Length > 2 ? words[2] : null);
                     break;
+                case "type":
+                    string rest = line.TrimStart().Substring(words[0].Length).TrimStart();
+                    TypeText(words[1], rest.Substring(words[1].Length).Trim());
+                    break;
                 case "look":
                     Look();
                     break;
@@ -152,6 +157,21 @@ public static class Program
             }
         }
         Console.Error.WriteLine("host: nothing on " + name + " or above takes " + method);
+    }
+
+    /// <summary>
+    /// What the keyboard does for a selected input field: the text becomes the UIInput's value.
+    /// </summary>
+    static void TypeText(string name, string text)
+    {
+        GameObject go = GameObject.Find(name);
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null)
+        {
+            Console.Error.WriteLine("host: no active input " + name);
+            return;
+        }
+        input.value = text;
     }
 
     /// <summary>
