@@ -11,7 +11,7 @@ public class SaveTests
     [Fact]
     public void ARestartFindsTheSavedWalletStageAniformHeroesSkillsAndGoods()
     {
-        string persist = GameRun.NewFolder();
+        string persist = GameRun.Returning();
         GameRun.Start(persist);
 
         PlayerDataMgr player = PlayerDataMgr.Instance;
@@ -85,7 +85,7 @@ public class SaveTests
         GameRun.Start(persist);
         try
         {
-            new GameObject("GM").AddComponent<UIGMTools>().ClearData();
+            ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.Main).GetComponentsInChildren<UIGMTools>(true)[0].ClearData();
             Assert.False(File.Exists(MainFile(persist)) || File.Exists(BakFile(persist)));
             Engine.Quit();
             Assert.False(File.Exists(MainFile(persist)));
@@ -122,7 +122,7 @@ public class SaveTests
     [Fact]
     public void ADownloadedSaveIsWrittenOnlyWithItsCrcAndLoadsAtTheNextStart()
     {
-        string persist = GameRun.NewFolder();
+        string persist = GameRun.Returning();
         GameRun.Start(persist);
         PlayerDataMgr.Instance.currentStage = 5;
         LoadSaveModule.Instance.Save();

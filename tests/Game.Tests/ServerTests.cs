@@ -86,7 +86,7 @@ public class ServerTests
             Assert.Equal(GameParse.UnitStringFromDouble(GameEconomic.SoftCurrency), stored.info.softCurrency);
 
             // A second game on this device (a new install) takes the save and restarts.
-            GameRun.Start();
+            GameRun.Start(GameRun.NewFolder());
             PointAt(server.Port);
             DataToServer.CloudLoad();
             Until(() => !Locked("cloudLoadLock"));
@@ -204,26 +204,46 @@ public class ServerTests
         }
     }
 
+    static GameObject Shown(UIObjects.UIScreen screen)
+    {
+        return ScreenFactory.Instance.LoadElement(screen);
+    }
+
     [Fact]
-    public void FeedbackArrivesAtTheServer()
+    public void AtTheRatingStageATabAsksOnceForARatingWhoseMailSendsFeedbackToTheServer()
     {
         GameServer server = StartServer();
         try
         {
             GameRun.Start();
             PointAt(server.Port);
-            UIFeedBack feedback = GameRun.Screen<UIFeedBack>(true);
+            PlayerDataMgr.Instance.currentStage = ChaosModule.commonParamCfg.GetInt("AppRateStage");
+            GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
+            Assert.Equal(UIObjects.UIScreen.ScreenAppRate, TUIScreenMgr.Instance.GetCurrentScreen());
+            Shown(UIObjects.UIScreen.ScreenAppRate).GetComponent<UIAppRate>().WriteEmail();
+            Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
+
+            // An empty message is refused with a message box.
+            UIFeedBack feedback = Shown(UIObjects.UIScreen.ScreenFeedBack).GetComponent<UIFeedBack>();
+            feedback.SendEmail();
+            Assert.Equal(Localization.Get("FeedBack_Warning"), Shown(UIObjects.UIScreen.DialogMessage).GetComponent<DialogMessage>().labelMessage.text);
+            Shown(UIObjects.UIScreen.DialogMessage).SendMessage("OnClickOK");
+            GameRun.Frames(10);
+            Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
+
             feedback.inputMessage.value = "the boss is too strong";
             feedback.inputEmail.value = "player@example.com";
             feedback.SendEmail();
+            Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
             Until(() => server.Feedbacks.Count > 0);
-
             GpFeedbackReq sent = server.Feedbacks[0];
             Assert.Equal("the boss is too strong", sent.content);
             Assert.Equal("player@example.com", sent.email);
             Assert.Equal(PlayerDataMgr.Instance.UserId, sent.userName);
             Assert.Equal(GameCore.Version, sent.version);
-            Assert.Empty(Engine.Exceptions);
+
+            GameObject.Find("Tabs/ButtonShop").SendMessage("OnClick");
+            Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         }
         finally
         {

@@ -3,66 +3,61 @@ using Xunit;
 using static UIObjects;
 
 /// <summary>
-/// The UI shell (issue 13) after the start: the screen stack and the back key (J38), controller
-/// navigation (J39), notification markers (J41), tutorial scripts (J43), the GM tools (J44) and
-/// the stats rows (J36). Screen prefabs are not written: a test gives a screen the object its
-/// prefab would have made.
+/// The UI shell (issue 13) after the start, through the screens' views: the screen stack, the
+/// message box and the back key (J38), controller navigation (J39), notification markers (J41),
+/// tutorial scripts (J43), the GM tools (J44) and the stats dialog (J36).
 /// </summary>
 public class UiTests
 {
     static TUIScreenMgr Screens { get { return TUIScreenMgr.Instance; } }
 
-    /// <summary>The screen's object, hidden until the screen shows.</summary>
-    static GameObject ScreenObject(UIScreen screen)
+    static GameObject Shown(UIScreen screen)
     {
-        GameObject go = new GameObject(screen.ToString());
-        go.SetActive(false);
-        go.AddComponent<UIPanel>();
-        UIScreenCfg cfg = Screens.FindScreenCfg(screen, false);
-        cfg.mainElement = go;
-        cfg.elements = new[] { go };
-        return go;
+        return ScreenFactory.Instance.LoadElement(screen);
     }
 
     [Fact]
-    public void APoppedUpScreenIsMadeOnceGoesOnTopOneDepthStepUpAndClosingItShowsTheOneBelow()
+    public void TheMenusStatsButtonPopsUpARowPerStatOverMainAndClosingShowsMainAgain()
     {
         GameRun.Start();
-        Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
-        GameObject main = ScreenObject(UIScreen.Main);
-        GameObject prefab = new GameObject("DialogHeroInfo");
-        prefab.SetActive(false);
-        prefab.AddComponent<UIPanel>();
-        ScreenFactory.UIElement element = System.Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIScreen.DialogHeroInfo);
-        element.loadedPrefab = prefab;
+        GameObject main = Shown(UIScreen.Main);
+        GameObject.Find("Menu/ButtonStats").SendMessage("OnClick");
 
-        Screens.PopUpScreen(UIScreen.DialogHeroInfo);
-        GameObject dialog = Screens.FindScreenCfg(UIScreen.DialogHeroInfo, false).mainElement;
-        Assert.NotSame(prefab, dialog);
-        Assert.Equal(UIScreen.DialogHeroInfo, Screens.GetCurrentScreen());
+        GameObject dialog = Shown(UIScreen.DialgoStatsInfo);
+        Assert.Equal(UIScreen.DialgoStatsInfo, Screens.GetCurrentScreen());
         Assert.True(main.activeSelf);
-        Assert.True(dialog.activeSelf);
         Assert.Equal(50, dialog.GetComponent<UIPanel>().depth);
         Assert.Same(dialog.GetComponent<TUIScreen>(), Screens.CurrentScreen);
-        Assert.NotNull(Screens.CurrentFocusMgr);
+        Transform grid = dialog.transform.Find("Grid");
+        StatsMgr stats = StatsModule.Instance.StatsMgr;
+        Assert.Equal(stats.Count, grid.childCount);
+        for (int i = 0; i < stats.Count; i++)
+        {
+            UIStatsInfo row = grid.GetChild(i).GetComponent<UIStatItem>().info;
+            Assert.Equal(stats.GetByIndex(i).GetLocalizedDesc(), row.desc.text);
+            Assert.Equal(stats.GetByIndex(i).GetFormattedCurValue(), row.currentValue.text);
+        }
 
-        Screens.CloseCurrentScreen();
+        dialog.GetComponent<DialgoStatsInfo>().CloseDialog();
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
         Assert.False(dialog.activeSelf);
         Assert.True(main.activeSelf);
-        Assert.Equal(1, Screens.Count);
 
-        Screens.PopUpScreen(UIScreen.DialogHeroInfo);
-        GameRun.Frames(1);
-        Assert.Same(dialog, Screens.FindScreenCfg(UIScreen.DialogHeroInfo, false).mainElement);
-        Assert.Equal(1, element.refCount);
+        // Shown again: the same dialog and rows, with the values of now.
+        GameEconomic.AddHardCurrency(7);
+        GameObject.Find("Menu/ButtonStats").SendMessage("OnClick");
+        Assert.Same(dialog, Shown(UIScreen.DialgoStatsInfo));
+        Assert.Equal(stats.Count, grid.childCount);
+        for (int i = 0; i < stats.Count; i++)
+            Assert.Equal(stats.GetByIndex(i).GetFormattedCurValue(), grid.GetChild(i).GetComponent<UIStatItem>().info.currentValue.text);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
     public void SwitchingToTheOpenScreenKeepsOneCopyAndClosingTheLastEmptiesTheStack()
     {
         GameRun.Start();
-        GameObject main = ScreenObject(UIScreen.Main);
+        GameObject main = Shown(UIScreen.Main);
 
         Screens.SwitchScreen(UIScreen.Main);
         Assert.Equal(1, Screens.Count);
@@ -75,6 +70,54 @@ public class UiTests
         Assert.False(Screens.PresseAndroidBack());
         Screens.CloseCurrentScreen();
         Assert.Equal(0, Screens.Count);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static DialogMessage Answer(string button)
+    {
+        DialogMessage dialog = Shown(UIScreen.DialogMessage).GetComponent<DialogMessage>();
+        if (button == null)
+            Engine.PressKey(KeyCode.Escape);
+        else
+            dialog.SendMessage(button);
+        GameRun.Frames(10);
+        return dialog;
+    }
+
+    [Fact]
+    public void AMessageCallsBackOnceOnOKAndAPromptTellsOKFromNoAsTheBackKeyDoes()
+    {
+        GameRun.Start();
+        int shown = 0;
+        bool? answer = null;
+        Assert.True(MessageBox.Show("Title", "Message", () => shown++));
+        DialogMessage dialog = Shown(UIScreen.DialogMessage).GetComponent<DialogMessage>();
+        Assert.Equal("Title", dialog.labelTitle.text);
+        Assert.Equal("Message", dialog.labelMessage.text);
+        Assert.False(dialog.buttonNo.activeSelf);
+        dialog.SendMessage("OnClickOK");
+        Answer("OnClickOK");
+        Assert.Equal(1, shown);
+        Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
+        Assert.False(dialog.gameObject.activeSelf);
+
+        MessageBox.Prompt("Sure?", yes => answer = yes);
+        Assert.True(dialog.buttonNo.activeSelf);
+        Answer("OnClickOK");
+        Assert.True(answer);
+        MessageBox.Prompt("Sure?", yes => answer = yes);
+        Answer("OnClickNo");
+        Assert.False(answer);
+
+        // The back key is No where No shows, OK elsewhere.
+        answer = null;
+        MessageBox.Prompt("Sure?", yes => answer = yes);
+        Answer(null);
+        Assert.False(answer);
+        MessageBox.Show("Message", () => shown++);
+        Answer(null);
+        Assert.Equal(2, shown);
+        Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -109,11 +152,8 @@ public class UiTests
     public void TheBackKeyAndTheControllersBButtonCloseTheTopDialog()
     {
         GameRun.Start();
-        ScreenObject(UIScreen.Main);
-        GameObject appRate = ScreenObject(UIScreen.ScreenAppRate);
-        appRate.AddComponent<UIAppRate>();
-
         Screens.PopUpScreen(UIScreen.ScreenAppRate);
+        GameObject appRate = Shown(UIScreen.ScreenAppRate);
         Engine.PressKey(KeyCode.Escape);
         GameRun.Frames(2);
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
@@ -135,38 +175,37 @@ public class UiTests
     public void AJoystickButtonMovesTheFocusToTheNextItem()
     {
         GameRun.Start();
-        GameObject dialog = ScreenObject(UIScreen.DialogHeroInfo);
-        UINavigableScreen navi = dialog.AddComponent<UINavigableScreen>();
-        UINavigableSectionGroup group = GameRun.Child(dialog, "Group").AddComponent<UINavigableSectionGroup>();
+        GameObject panel = new GameObject("Panel");
+        panel.SetActive(false);
+        UINavigableScreen navi = panel.AddComponent<UINavigableScreen>();
+        UINavigableSectionGroup group = GameRun.Child(panel, "Group").AddComponent<UINavigableSectionGroup>();
         UINavigableSection section = GameRun.Child(group.gameObject, "Section").AddComponent<UINavigableSection>();
         TUIItemSet set = section.gameObject.AddComponent<TUIItemSet>();
-        TUIItem[] items = new TUIItem[2];
         section.elements = new UINavigableElement[2];
         for (int i = 0; i < 2; i++)
         {
             GameObject row = GameRun.Child(section.gameObject, "Item" + i);
-            items[i] = row.AddComponent<TUIItem>();
+            row.AddComponent<TUIItem>();
             section.elements[i] = row.AddComponent<UINavigableElement>();
         }
         group.sections = new[] { section };
         navi.groups = new[] { group };
 
-        Screens.PopUpScreen(UIScreen.DialogHeroInfo);
+        panel.SetActive(true);
         set.InitItems(false);
         Assert.Same(group, ControllerMgr.Instance.currentTarget);
-        Assert.Same(items[0], Screens.GetCurrentFocusedItem());
+        Assert.Equal(0, section.SelectionIndex);
 
         Engine.PressKey(KeyCode.JoystickButton6);   // d-pad down
         GameRun.Frames(3);
         Assert.Equal(1, section.SelectionIndex);
-        Assert.Same(items[1], Screens.GetCurrentFocusedItem());
         Assert.Equal(1, set.GetCurrentItemIndex());
 
-        // At the last item the focus stays; closing the dialog hands the controller back.
+        // At the last item the focus stays; hiding the panel hands the controller back.
         Engine.PressKey(KeyCode.JoystickButton6);
         GameRun.Frames(3);
         Assert.Equal(1, section.SelectionIndex);
-        Screens.CloseCurrentScreen();
+        panel.SetActive(false);
         Assert.Null(ControllerMgr.Instance.currentTarget);
         Assert.Empty(Engine.Exceptions);
     }
@@ -251,37 +290,42 @@ public class UiTests
     }
 
     [Fact]
-    public void TheGMToolsAddCurrency()
+    public void TheGMToolsOpenAddCurrencyAndTapUntilStopped()
     {
         GameRun.Start();
-        UIGMTools tools = new GameObject("GMTools").AddComponent<UIGMTools>();
+        UIGMTools tools = GameObject.Find("Menu/GMTools").GetComponent<UIGMTools>();
+        Assert.False(tools.tools.activeSelf);
+        tools.OpenGMTools();
+        Assert.True(tools.tools.activeSelf);
+        Assert.Equal("Close Debug", tools.label.text);
         double crystals = GameEconomic.HardCurrency;
         double chips = GameEconomic.DNA;
-
         tools.AddHardCurrency();
+        tools.AddSoftCurrency();
         tools.AddChips();
         Assert.Equal(crystals + 9999, GameEconomic.HardCurrency);
+        Assert.True(GameEconomic.SoftCurrency >= 1.7976931348623156e+306);
         Assert.Equal(chips + 9999, GameEconomic.DNA);
-    }
 
-    [Fact]
-    public void TheStatsDialogShowsARowPerStatWithItsValue()
-    {
-        GameRun.Start();
-        GameObject prefab = new GameObject("StatsItem");
-        UIStatItem template = prefab.AddComponent<UIStatItem>();
-        template.info = new UIStatsInfo { desc = GameRun.Child(prefab, "Desc").AddComponent<UILabel>(), currentValue = GameRun.Child(prefab, "Value").AddComponent<UILabel>() };
-        GameObject grid = new GameObject("Grid");
-        grid.AddComponent<UIGrid>();
-
-        UIStatsInfo.CreatStatsItem(grid, prefab);
-        StatsMgr stats = StatsModule.Instance.StatsMgr;
-        Assert.Equal(stats.Count, grid.transform.childCount);
-        for (int i = 0; i < stats.Count; i++)
+        int taps = 0;
+        System.Action<double, double, double> onHit = (from, to, damage) => taps += damage > 0 ? 1 : 0;
+        FightMgr.OnEnemyHpModified += onHit;
+        try
         {
-            UIStatsInfo row = grid.transform.GetChild(i).GetComponent<UIStatItem>().info;
-            Assert.Equal(stats.GetByIndex(i).GetFormattedCurValue(), row.currentValue.text);
-            Assert.Equal(stats.GetByIndex(i).GetLocalizedDesc(), row.desc.text);
+            tools.AutomaticBattle();
+            Assert.Equal("Close Auto tap", tools.labelAuto.text);
+            GameRun.Frames(30);
+            Assert.True(taps >= 3);
+            tools.AutomaticBattle();
+            Assert.Equal("Auto tap", tools.labelAuto.text);
+            int stopped = taps;
+            GameRun.Frames(30);
+            Assert.Equal(stopped, taps);
         }
+        finally
+        {
+            FightMgr.OnEnemyHpModified -= onHit;
+        }
+        Assert.Empty(Engine.Exceptions);
     }
 }

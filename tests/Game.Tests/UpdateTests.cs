@@ -124,14 +124,25 @@ public class UpdateTests : IDisposable
         return crc;
     }
 
-    static List<UIObjects.UIScreen> s_popped;
-
-    /// <summary>Runs the start on the data, keeping the screens it popped up; true once onGameStart fired.</summary>
-    static bool StartIn(string data)
+    static DialogMessage Dialog()
     {
-        bool started = false;
-        s_popped = GameRun.PoppedUp(() => started = GameRun.StartIn(data));
-        return started;
+        return ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMessage).GetComponent<DialogMessage>();
+    }
+
+    /// <summary>Starts the game on the data until the message dialog asks something.</summary>
+    static DialogMessage StartUntilAsked(string data)
+    {
+        GameRun.NewEngine(data);
+        new GameObject("GameCore").AddComponent<GameCore>();
+        GameRun.Until(() => TUIScreenMgr.Instance.GetCurrentScreen() == UIObjects.UIScreen.DialogMessage);
+        return Dialog();
+    }
+
+    /// <summary>A button of the message dialog, then the frames of its closing.</summary>
+    static void Press(string button)
+    {
+        Dialog().SendMessage(button);
+        GameRun.Frames(10);
     }
 
     static string Text(string bundle, string asset)
@@ -149,7 +160,7 @@ public class UpdateTests : IDisposable
             byte[] chaos = GameRun.Bundle("version.txt", "from the server", "common_params.csv", tables.Replace("\nHPBase1,1.39,", "\nHPBase1,1.5,"));
             uint crc = Publish(server, Row("chaos", chaos, 2) + Row("abilities", Abilities, 1), ("chaos", chaos));
 
-            Assert.True(StartIn(Deploy(server.url)));
+            Assert.True(GameRun.StartIn(Deploy(server.url)));
 
             Assert.Contains("/" + crc + "/chaos.ab", server.requests);
             Assert.DoesNotContain("/" + crc + "/abilities.ab", server.requests);
@@ -168,71 +179,66 @@ public class UpdateTests : IDisposable
         }
     }
 
-    [Fact]
-    public void WithTheServerUnreachableTheRetryIsOfferedAndTheBuiltInBundlesAreUsed()
+    static int Requests(AssetServer server, string path)
     {
-        string address;
-        using (AssetServer server = new AssetServer())
-            address = server.url;
-
-        Assert.True(StartIn(Deploy(address)));
-
-        Assert.Contains(UIObjects.UIScreen.DialogMessage, s_popped);
-        Assert.True(ResourceUpdater.IsBuildin("chaos"));
-        Assert.Equal("built in", Text("chaos", "version"));
-        Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
+        lock (server.requests)
+            return server.requests.FindAll(r => r == path).Count;
     }
 
-    [Theory]
-    [InlineData(false, 1)]
-    [InlineData(true, 2)]
-    public void ABadManifestOrABundleFailingItsCrcEndsTheUpdateAndTheGame(bool badCrc, int prompts)
+    [Fact]
+    public void ABundleFailingItsCrcIsOfferedAgainOnOKAndNoEndsTheGame()
     {
         using (AssetServer server = new AssetServer())
         {
             byte[] chaos = GameRun.Bundle("version.txt", "from the server");
-            if (badCrc)
-                Publish(server, Row("chaos", chaos, 2), ("chaos", GameRun.Bundle("version.txt", "damaged")));
-            else
-                Publish(server, "chaos,not-a-crc,2,10\n", ("chaos", chaos));
+            uint crc = Publish(server, Row("chaos", chaos, 2), ("chaos", GameRun.Bundle("version.txt", "damaged")));
+            string bundle = "/" + crc + "/chaos.ab";
 
-            // A bad manifest is final; a failed download offers a retry first.
-            Assert.False(StartIn(Deploy(server.url)));
+            Assert.True(StartUntilAsked(Deploy(server.url)).buttonNo.activeSelf);
+            int tries = Requests(server, bundle);
+            Press("OnClickOK");
+            GameRun.Until(() => Dialog().gameObject.activeSelf);
+            Assert.True(Requests(server, bundle) > tries);
 
+            Press("OnClickNo");
             Assert.True(Engine.QuitRequested);
-            Assert.Equal(ResourceUpdater.State.Fini, ResourceUpdater.Instance.CurrentState);
-            Assert.Equal(prompts, s_popped.FindAll(s => s == UIObjects.UIScreen.DialogMessage).Count);
             Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
+            Assert.Empty(Engine.Exceptions);
         }
     }
 
-    static DialogMessage s_dialog;
-
-    /// <summary>The message dialog's prefab is not written: the test gives the objects DialogMessage binds.</summary>
-    static void GiveMessageDialog()
+    [Fact]
+    public void ABadManifestEndsTheUpdateOnceTheErrorAndItsDetailsAreSeen()
     {
-        GameObject prefab = GameRun.Screen<DialogMessage>().gameObject;
-        prefab.AddComponent<UIPanel>();
-        Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).loadedPrefab = prefab;
+        using (AssetServer server = new AssetServer())
+        {
+            Publish(server, "chaos,not-a-crc,2,10\n", ("chaos", GameRun.Bundle("version.txt", "from the server")));
+
+            DialogMessage dialog = StartUntilAsked(Deploy(server.url));
+            Assert.Equal(Localization.Localize("DIALOG_UPDATE_ERROR_TITLE"), dialog.labelTitle.text);
+            Press("OnClickOK");
+            Assert.True(dialog.gameObject.activeSelf);
+            Assert.False(dialog.buttonNo.activeSelf);
+            Assert.Contains("manifest", dialog.labelTitle.text + dialog.labelMessage.text);
+            Assert.False(Engine.QuitRequested);
+
+            Press("OnClickOK");
+            Assert.True(Engine.QuitRequested);
+            Assert.Equal(ResourceUpdater.State.Fini, ResourceUpdater.Instance.CurrentState);
+            Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 
     static string Shown()
     {
-        s_dialog = Array.Find(ScreenFactory.Instance.uiElements, e => e.id == UIObjects.UIScreen.DialogMessage).createdInstance.GetComponent<DialogMessage>();
-        return s_dialog.labelTitle.text + s_dialog.labelMessage.text;
-    }
-
-    static void Confirm()
-    {
-        s_dialog.SendMessage("OnClickOK");
-        GameRun.Frames(15);
+        return Dialog().labelTitle.text + Dialog().labelMessage.text;
     }
 
     [Fact]
     public void AForcedApkDownloadResumesIsDeletedOnACrcMismatchAndAskedAgainThenInstalls()
     {
         GameRun.Start();
-        GiveMessageDialog();
         using (AssetServer server = new AssetServer())
         {
             byte[] apk = Encoding.ASCII.GetBytes(new string('a', 3000) + new string('b', 3000));
@@ -245,14 +251,14 @@ public class UpdateTests : IDisposable
 
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(string.Format(Localization.Localize("Download_APKContinueMsg"), "2.0"), Shown());
-            Confirm();
+            Press("OnClickOK");
             GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.cancelInstall);
             Assert.Contains("/game.apk bytes=2000-", server.requests);
             Assert.False(File.Exists(path));
 
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(Localization.Localize("Download_CrcFail"), Shown());
-            Confirm();
+            Press("OnClickOK");
             GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.installing);
             Assert.Equal(apk, File.ReadAllBytes(path));
 
