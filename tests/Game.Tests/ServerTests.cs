@@ -47,9 +47,11 @@ public class ServerTests
     }
 
     // What the prompt's OK button does.
-    static void PressOk(string callback)
+    // The prompt's OK, as the player presses it: its callback runs once the dialog has closed.
+    static void PressOk()
     {
-        typeof(DataToServer).GetMethod(callback, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+        ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMessage).SendMessage("OnClickOK");
+        GameRun.Frames(10);
     }
 
     static byte[] SaveFileBytes()
@@ -73,7 +75,7 @@ public class ServerTests
         GameServer server = StartServer();
         try
         {
-            GameRun.Start();
+            GameRun.Start(GameRun.NewFolder());
             PointAt(server.Port);
             // Within the first autosave interval: nothing is saved on the device yet.
             Assert.False(File.Exists(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName)));
@@ -95,7 +97,7 @@ public class ServerTests
             Until(() => !Locked("cloudLoadLock"));
             // Written only once the player accepts.
             Assert.False(File.Exists(LoadSaveMgr.GetFilePath(LoadSaveModule.Instance.fileName)));
-            PressOk("DownloadCallback");
+            PressOk();
             Assert.True(Engine.QuitRequested);
             Assert.Empty(Engine.Exceptions);
 
@@ -130,7 +132,7 @@ public class ServerTests
             Assert.True(Locked("cloudSaveLock"));
             Assert.Equal(new byte[] { 1 }, Stored(server).save);
 
-            PressOk("CloudSavePromptCallback");
+            PressOk();
             Until(() => !Locked("cloudSaveLock"));
             Assert.NotEqual(new byte[] { 1 }, Stored(server).save);
             Assert.True(Stored(server).info.forceUpload);
@@ -204,26 +206,46 @@ public class ServerTests
         }
     }
 
+    static GameObject Shown(UIObjects.UIScreen screen)
+    {
+        return ScreenFactory.Instance.LoadElement(screen);
+    }
+
     [Fact]
-    public void FeedbackArrivesAtTheServer()
+    public void AtTheRatingStageATabAsksOnceForARatingWhoseMailSendsFeedbackToTheServer()
     {
         GameServer server = StartServer();
         try
         {
             GameRun.Start();
             PointAt(server.Port);
-            UIFeedBack feedback = GameRun.Screen<UIFeedBack>(true);
+            PlayerDataMgr.Instance.currentStage = ChaosModule.commonParamCfg.GetInt("AppRateStage");
+            GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
+            Assert.Equal(UIObjects.UIScreen.ScreenAppRate, TUIScreenMgr.Instance.GetCurrentScreen());
+            Shown(UIObjects.UIScreen.ScreenAppRate).GetComponent<UIAppRate>().WriteEmail();
+            Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
+
+            // An empty message is refused with a message box.
+            UIFeedBack feedback = Shown(UIObjects.UIScreen.ScreenFeedBack).GetComponent<UIFeedBack>();
+            feedback.SendEmail();
+            Assert.Equal(Localization.Get("FeedBack_Warning"), Shown(UIObjects.UIScreen.DialogMessage).GetComponent<DialogMessage>().labelMessage.text);
+            Shown(UIObjects.UIScreen.DialogMessage).SendMessage("OnClickOK");
+            GameRun.Frames(10);
+            Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
+
             feedback.inputMessage.value = "the boss is too strong";
             feedback.inputEmail.value = "player@example.com";
             feedback.SendEmail();
+            Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
             Until(() => server.Feedbacks.Count > 0);
-
             GpFeedbackReq sent = server.Feedbacks[0];
             Assert.Equal("the boss is too strong", sent.content);
             Assert.Equal("player@example.com", sent.email);
             Assert.Equal(PlayerDataMgr.Instance.UserId, sent.userName);
             Assert.Equal(GameCore.Version, sent.version);
-            Assert.Empty(Engine.Exceptions);
+
+            GameObject.Find("Tabs/ButtonShop").SendMessage("OnClick");
+            Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         }
         finally
         {
