@@ -4,26 +4,20 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The fight from the start. No animation clip plays here, so where the fight waits for a clip's
-/// event (the hit point, the death's end) the test sends it as the engine would.
+/// The fight from the start, on the Main screen's HUD that the start shows. The placeholder clips
+/// send the animation events (the hit points, the deaths' ends), so the tests only tap and wait.
 /// </summary>
 public class FightTests
 {
     static FightMgr Fight { get { return FightMgr.Instance; } }
 
+    static FightHpController Hud { get { return FightInfo.Instance.hpController; } }
+
+    /// <summary>The start, then the frame in which the Main screen's scripts start.</summary>
     static void Start()
     {
         GameRun.Start();
-        // The main screen that the start switches to, then the Starts of what the start showed.
-        GameRun.Screen<ScreenMainMgr>(true).gameObject.AddComponent<Camera>();
         GameRun.Frames(1);
-    }
-
-    /// <summary>Taps on the screen, as the host's tap, until the opponent's HP is gone.</summary>
-    static void TapToZero()
-    {
-        while (Fight.enemy.CurrentHP > 0)
-            Tap();
     }
 
     static void Tap()
@@ -40,17 +34,13 @@ public class FightTests
         Fight.UpdatePlayerDamage();
     }
 
-    // The events the clips call: the player's hit point, the end of the opponent's death.
-    static void HitPoint()
-    {
-        AnimationController.s_player.SendMessage("OnHitPoint", "E");
-    }
-
+    /// <summary>Taps until a hit point kills the opponent, then waits for the next one.</summary>
     static void Kill()
     {
-        TapToZero();
-        HitPoint();
-        AnimationController.s_enemy.SendMessage("OnDeathComplete");
+        FightRuntime enemy = Fight.enemy;
+        while (!enemy.isDead)
+            Tap();
+        GameRun.Until(() => Fight.enemy != enemy);
     }
 
     static void KillUntil(FightMgr.State state)
@@ -68,14 +58,6 @@ public class FightTests
             KillUntil(FightMgr.State.BossFight);
             Kill();
         }
-    }
-
-    static FightHpController Hud()
-    {
-        FightHpController hud = GameRun.Screen<FightHpController>(true);
-        hud.buttonKill.AddComponent<BoxCollider>();
-        hud.buttonKill.AddComponent<UISprite>();
-        return hud;
     }
 
     static Stats Stat(StatsType type)
@@ -128,69 +110,47 @@ public class FightTests
     {
         Start();
         FightRuntime first = Fight.enemy;
-        TapToZero();
-        // Taps alone take the HP below zero; the death waits for the clip's hit point.
+        Assert.StartsWith("1/10 ", Hud.opponentName.text);
         double drop = Formular.SoftCurrencyDrop(1, first.aniformType);
         var dead = new List<AniformType>();
         Action<AniformType> onDead = dead.Add;
         FightMgr.OnEnemyDead += onDead;
-        GameRun.Until(() => first.isDead);
+        // Taps alone take the HP below zero; the death waits for a tap clip's hit point.
+        while (!first.isDead)
+            Tap();
         FightMgr.OnEnemyDead -= onDead;
-        Assert.True(first.isDead);
         Assert.Equal(new[] { AniformType.EnemyCommon }, dead);
         Assert.Equal(0, GameEconomic.SoftCurrency);
 
-        // The credits fly to the counter after DropItemAppearTime.
+        // The credits fly to the HUD's counter after DropItemAppearTime.
         Collect();
         Assert.Equal(drop, GameEconomic.SoftCurrency, 6);
         Assert.Equal(drop, Stat(StatsType.NumberOfCreditsCollected).GetCurValue(), 6);
+        Assert.Equal(GameParse.UnitStringFromDouble(drop), FightInfo.Instance.softCurrency.text);
 
         // The next one comes at the end of the death's clip.
         GameRun.Until(() => Fight.enemy != first);
         Assert.Equal(1, PlayerDataMgr.Instance.currentStageMonsterIndex);
         Assert.Equal(Fight.enemy.TotalHP, Fight.enemy.CurrentHP);
         Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
+        Assert.StartsWith("2/10 ", Hud.opponentName.text);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void TheBossComesLastAndItsTimerRunningOutEndsInFinishMove()
+    public void TenOpponentsThenTheBossWhoseDeathMovesToTheNextStageWhichSubmitsItsScoreAndStartsTheDrones()
     {
         Start();
         Strong();
+        int killed = 0;
+        Action<AniformType> onDead = type => killed++;
+        FightMgr.OnEnemyDead += onDead;
         KillUntil(FightMgr.State.BossFight);
-        Assert.Equal(PlayerDataMgr.Instance.StageMonsterCount - 1, PlayerDataMgr.Instance.currentStageMonsterIndex);
+        FightMgr.OnEnemyDead -= onDead;
+        Assert.Equal(10, killed);
         Assert.Equal(AniformType.EnemyBoss, Fight.enemy.aniformType);
+        Assert.True(Hud.buttonYeid.activeSelf);
 
-        float fury = -1;
-        Action<float> onFury = f => fury = f;
-        FightMgr.OnUpdateBossFury += onFury;
-        var defeated = new List<AniformType>();
-        Action<AniformType> onDefeated = defeated.Add;
-        FightMgr.OnPlayerDefeated += onDefeated;
-        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2);
-        Assert.Equal(0.5f, fury, 1);
-        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2 + 1);
-        Assert.Equal(FightMgr.State.FinishMove, Fight.GetState());
-
-        // No tap damage in FinishMove; the boss's hit defeats the player.
-        double hp = Fight.enemy.CurrentHP;
-        Tap();
-        Assert.Equal(hp, Fight.enemy.CurrentHP);
-        // the boss's special clip
-        GameRun.Until(() => Fight.player.isDead);
-        Assert.Equal(new[] { AniformType.EnemyBoss }, defeated);
-        FightMgr.OnUpdateBossFury -= onFury;
-        FightMgr.OnPlayerDefeated -= onDefeated;
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void ABossKilledMovesToTheNextStageWhichSubmitsItsScoreAndStartsTheDrones()
-    {
-        Start();
-        Strong();
-        KillUntil(FightMgr.State.BossFight);
         var scores = new List<int>();
         Action<LeaderBoardInfo> onScore = info => scores.Add(info.GetData());
         LeaderBoardModule.onLeaderBoardDataUpdate += onScore;
@@ -199,6 +159,7 @@ public class FightTests
         Assert.Equal(2, PlayerDataMgr.Instance.currentStage);
         Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
         Assert.Equal(Formular.CalculateOpponentHp(2, AniformType.EnemyCommon), Fight.enemy.TotalHP);
+        Assert.Equal("2", FightInfo.Instance.fightArena.currentStage.text);
         // (one report per game started in this process: the modules never leave the static event)
         Assert.NotEmpty(scores);
         Assert.All(scores, score => Assert.Equal(2, score));
@@ -209,16 +170,55 @@ public class FightTests
     }
 
     [Fact]
+    public void TheBossTimerRunningOutEndsInFinishMoveWhoseDeathIsCoveredAndRevivedIntoFarming()
+    {
+        Start();
+        Strong();
+        KillUntil(FightMgr.State.BossFight);
+        float fury = -1;
+        Action<float> onFury = f => fury = f;
+        FightMgr.OnUpdateBossFury += onFury;
+        var defeated = new List<AniformType>();
+        Action<AniformType> onDefeated = defeated.Add;
+        FightMgr.OnPlayerDefeated += onDefeated;
+        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2);
+        Assert.Equal(0.5f, fury, 1);
+        Engine.Frame(PlayerDataMgr.Instance.BossFightTimeLimit / 2 + 1);
+        Assert.Equal(FightMgr.State.FinishMove, Fight.GetState());
+        Assert.False(Hud.buttonYeid.activeSelf);
+
+        // No tap damage in FinishMove; the hit of the boss's special clip defeats the player.
+        double hp = Fight.enemy.CurrentHP;
+        Tap();
+        Assert.Equal(hp, Fight.enemy.CurrentHP);
+        GameRun.Until(() => Fight.player.isDead);
+        Assert.Equal(new[] { AniformType.EnemyBoss }, defeated);
+
+        // The defeat clip starts the HUD's black cover; behind it the next farming opponent comes and
+        // the player revives.
+        GameObject cover = FightInfo.Instance.blackCoverEffect.backSprite.gameObject;
+        GameRun.Until(() => cover.activeSelf);
+        GameRun.Until(() => Fight.GetState() == FightMgr.State.Farming);
+        Assert.False(cover.activeSelf);
+        Assert.False(Fight.player.isDead);
+        Assert.Equal(AniformType.EnemyCommon, Fight.enemy.aniformType);
+        Assert.True(Hud.buttonBossFight.activeSelf);
+        FightMgr.OnUpdateBossFury -= onFury;
+        FightMgr.OnPlayerDefeated -= onDefeated;
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void LeavingTheBossFarmsWithTheChestFromItsStageUntilTheBossIsCalledBack()
     {
         Start();
         Strong();
         ToStage(3);
         KillUntil(FightMgr.State.BossFight);
-        FightHpController hud = Hud();
-        hud.LeaveBoss();
+        Hud.LeaveBoss();
         Assert.Equal(FightMgr.State.Farming, Fight.GetState());
         Assert.Equal(AniformType.EnemyCommon, Fight.enemy.aniformType);
+        Assert.True(Hud.buttonBossFight.activeSelf);
 
         // From HVTStartStage the chest comes by BaseHVTAppearChance + SkillTree_AddHighValueChance.
         BuffVars.SkillTree_AddHighValueChance = 100;
@@ -228,14 +228,15 @@ public class FightTests
         Assert.Equal(AniformType.EnemyChest, Fight.enemy.aniformType);
         Assert.Equal(Formular.CalculateOpponentHp(3, AniformType.EnemyChest), Fight.enemy.TotalHP);
 
-        hud.StartFightBoss();
+        Hud.StartFightBoss();
         Assert.Equal(FightMgr.State.BossFight, Fight.GetState());
         Assert.Equal(AniformType.EnemyBoss, Fight.enemy.aniformType);
+        Assert.False(Hud.buttonBossFight.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void AChampionBeatenWithinThreeSecondsCountsItsAchievement()
+    public void AChampionBeatenWithinThreeSecondsCountsItsAchievementAndTheArenaChangesAfterIt()
     {
         Start();
         Strong();
@@ -246,13 +247,26 @@ public class FightTests
         var progress = new List<AchievementInfo>();
         AchievementModule.onAchievementsProgressHandler onProgress = progress.Add;
         AchievementModule.onAchievementsProgress += onProgress;
-        TapToZero();
-        HitPoint();
+        FightRuntime champion = Fight.enemy;
+        while (!champion.isDead)
+            Tap();
         AchievementModule.onAchievementsProgress -= onProgress;
         // (as the leaderboard: one report per game started in this process)
         Assert.NotEmpty(progress);
         Assert.All(progress, a => Assert.Equal("ach_beat_champion", a.GetId));
         Assert.Equal(1, Stat(StatsType.NumberOfChampionsDefeated).GetCurValue());
+
+        // Stage 6 opens a new arena: the HUD's stage switch shows its name, then the fight goes on.
+        UIFightArena arena = FightInfo.Instance.fightArena;
+        GameRun.Until(() => arena.switchStage.gameObject.activeSelf);
+        Assert.Equal(ChaosModule.stageCfg.GetArenaNameByStage(6).Trim(), arena.stageName.text);
+        GameRun.Until(() => Fight.enemy != champion);
+        Assert.Equal(6, PlayerDataMgr.Instance.currentStage);
+        Assert.Equal(FightMgr.State.CommonFight, Fight.GetState());
+        GameRun.Until(() => !arena.switchStage.gameObject.activeSelf);
+        Assert.Equal("6", arena.currentStage.text);
+        Kill();
+        Assert.Equal(1, PlayerDataMgr.Instance.currentStageMonsterIndex);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -260,23 +274,75 @@ public class FightTests
     public void TheInstantKillOpensThePurchaseWithoutCrystalsElseKillsForThem()
     {
         Start();
-        FightHpController hud = Hud();
-        hud.OnOpponentLoaded(Fight.enemy.aniformType);
         // max(MinInstantKill, MaxInstantKill - MaxInstantKill*m1/(m2*stage+m1)) at stage 1: max(5, 50 - 45)
-        Assert.Equal("5", hud.killPrice.text);
+        Assert.Equal("5", Hud.killPrice.text);
 
-        hud.KillOpponent();
+        Hud.KillOpponent();
         Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.False(Fight.enemy.isDead);
 
         GameEconomic.AddHardCurrency(7);
-        hud.KillOpponent();
+        Hud.KillOpponent();
         Assert.Equal(2, GameEconomic.HardCurrency);
+        Assert.False(Hud.buttonKill.activeSelf);
+        Assert.NotEmpty(ScreenMainMgr.Instance.fluryKillButtonMessage.text);
         Engine.Frame(ChaosModule.commonParamCfg.GetFloat("FastKillVFXTime"));
         Assert.True(Fight.enemy.isDead);
         Assert.True(Fight.enemy.CurrentHP <= 0);
         Collect();
         Assert.Equal(Formular.SoftCurrencyDrop(1, AniformType.EnemyCommon), GameEconomic.SoftCurrency, 6);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AnUnlockedGMsHudItemFeedsTheAutoAttacksThatKillWithoutATap()
+    {
+        Start();
+        Hero hero = HeroModule.Instance.HeroMgr.GetByIndex(0);
+        Assert.Null(GameObject.Find("FightGeneticItem_00"));
+        GameEconomic.AddSoftCurrency(hero.Status.GetCost());
+        // What the hero row's button calls.
+        Assert.True(hero.LevelUpOrUnlockSkill());
+        Assert.NotNull(GameObject.Find("Heroes/Left/FightGeneticItem_00"));
+
+        // Before the first GM the opponent only teased; now the two sides attack in turn, and the
+        // player's hit points deal the pool that the GM's HUD item fills every cooldown.
+        int taps = 0;
+        Action<double, bool, bool> onTap = (damage, crit, special) => taps++;
+        FightMgr.OnEnemyTapDamaged += onTap;
+        GameRun.Until(() => PlayerDataMgr.Instance.currentStageMonsterIndex == 2);
+        FightMgr.OnEnemyTapDamaged -= onTap;
+        Assert.Equal(0, taps);
+        Assert.Equal(GameParse.UnitStringFromDouble(Fight.player.PassiveDamagePerSecond), FightInfo.Instance.labelTotalDPS.text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheSpecialsBarActivatesABurstThatHitsOnTheClipAndEndsWithIt()
+    {
+        Start();
+        AniformSpecial burst = AniformSpecialModule.Instance.SpecialMgr.GetByIndex(0);
+        Assert.Equal(AniformSpecial.EffectType.BurstDamage, burst.GetEffectType());
+        // The aniform button's level-ups up to the special's level, then its unlock.
+        GameEconomic.AddSoftCurrency(1e6);
+        while (!burst.IsUnlocked())
+            Assert.True(MonsterLevelUp.DoIt());
+
+        var completed = new List<bool>();
+        Action<bool> onComplete = completed.Add;
+        AnimationController.OnSpecialAnimComplete += onComplete;
+        FightRuntime enemy = Fight.enemy;
+        GameObject.Find("FightSpecialItem_00").SendMessage("OnClick");
+        Assert.Equal(AniformSpecial.State.Active, burst.GetState());
+        Assert.True(Fight.IsPlaySpecial);
+        // The clip's hit point deals the tap damage times the burst's value.
+        GameRun.Until(() => enemy.isDead);
+        Assert.True(enemy.CurrentHP <= 0);
+        GameRun.Until(() => completed.Count > 0);
+        AnimationController.OnSpecialAnimComplete -= onComplete;
+        Assert.Equal(new[] { true }, completed);
+        Assert.False(Fight.IsPlaySpecial);
+        GameRun.Until(() => Fight.player.IsIdle);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -305,28 +371,30 @@ public class FightTests
     }
 
     [Fact]
-    public void AMissionGoalReachedPaysItsCrystalsAndItsDamageBonus()
+    public void AMissionGoalReachedPaysItsCrystalsAndItsDamageBonusFromItsRow()
     {
         Start();
-        // RecordTaps, 100 taps for 1 crystal and 1% damage.
+        // The mission tab lists the missions; the third, RecordTaps: 100 taps for 1 crystal and 1% damage.
+        GameObject.Find("ButtonMission").SendMessage("OnClick");
+        MissionItem row = GameObject.Find("MissionTab/Grid/MissionItem_02").GetComponent<MissionItem>();
         Mission taps = MissionModule.Instance.MissionMgr.GetById(3);
-        MissionItem row = GameRun.Screen<MissionItem>(true);
-        row.missionInfo.icon = null;
-        row.Init(taps);
+        Assert.Equal(taps.GetCurFormatedLocalizedDesc(), row.missionInfo.desc.text);
+        Assert.False(row.acquireButton.activeSelf);
         row.AcquireCrystal();
         Assert.Equal(0, GameEconomic.HardCurrency);
 
         double damage = Fight.player.ActiveDamage;
         for (int i = 0; i < taps.GetCurGoal(); i++)
             Tap();
-        Assert.True(taps.HasAchievedCurGoal());
         Assert.True(row.acquireButton.activeSelf);
+        Assert.True(ScreenMainMgr.Instance.missionNewSprite.enabled);
 
         row.AcquireCrystal();
         Assert.Equal(1, GameEconomic.HardCurrency);
         Assert.Equal(1, taps.GetCurStage());
         Assert.Equal(damage * 1.01, Fight.player.ActiveDamage, 6);
         Assert.Equal(1, Stat(StatsType.NumberOfMissionsCompleted).GetCurValue());
+        Assert.False(row.acquireButton.activeSelf);
         row.AcquireCrystal();
         Assert.Equal(1, GameEconomic.HardCurrency);
         Assert.Empty(Engine.Exceptions);
