@@ -585,25 +585,6 @@ public class GameCore : MonoBehaviour
             onGameStart();
         }
 
-        // The fight's HUD is a screen prefab (not written): the log shows what the taps reach.
-        FightMgr.OnEnemyHpModified += LogEnemyHp;
-        GameEconomic.onEconomicUpdate += LogEconomic;
-    }
-
-    void OnDestroy()
-    {
-        FightMgr.OnEnemyHpModified -= LogEnemyHp;
-        GameEconomic.onEconomicUpdate -= LogEconomic;
-    }
-
-    static void LogEnemyHp(double from, double to, double damage)
-    {
-        CLog.Log("GameCore: opponent HP " + to + " (damage " + damage + ")");
-    }
-
-    static void LogEconomic(EconomicType type, double from, double to)
-    {
-        CLog.Log("GameCore: " + type + " " + to);
     }
 
     static void LogStep(StartFightTask task)
