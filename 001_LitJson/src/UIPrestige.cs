@@ -78,4 +78,10 @@ public class UIPrestige : MonoBehaviour
         }
         LotteryModule.Instance.lotteryMgr.OpenLotteryModule();
     }
+
+    // The window's close button: no prestige.
+    public void Close()
+    {
+        NGUITools.SetActive(gameObject, false);
+    }
 }
