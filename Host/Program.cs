@@ -155,7 +155,7 @@ public static class Program
     }
 
     /// <summary>
-    /// The text of the labels on the shown screens (the active objects under each UI root).
+    /// The text of the enabled labels on the shown screens (the active objects under each UI root).
     /// </summary>
     static void Look()
     {
@@ -169,7 +169,7 @@ public static class Program
                 Console.WriteLine("look: " + screen.name);
                 foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
                 {
-                    if (label.text.Length > 0)
+                    if (label.enabled && label.text.Length > 0)
                         Console.WriteLine("  " + PathOf(label.transform, screen) + ": " + label.text);
                 }
             }
