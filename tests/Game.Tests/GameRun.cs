@@ -49,11 +49,33 @@ public static class GameRun
     public static void NewEngine(string dataPath = null, string persistentDataPath = null)
     {
         Engine.Reset();
+        ForgetDestroyedListeners();
         typeof(PlayerDataMgr).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameEconomic.ClearAll();
         BuffVars.Reset();
         UILottery.isLotteryFirstLoad = false;
         Engine.Init(dataPath ?? DataPath, persistentDataPath ?? NewFolder());
+    }
+
+    /// <summary>
+    /// The game's static events drop the listeners that were objects of the last engine (destroyed
+    /// by its reset): in a new process no view of an earlier game listens.
+    /// </summary>
+    static void ForgetDestroyedListeners()
+    {
+        foreach (Type type in typeof(GameCore).Assembly.GetTypes())
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                Delegate listeners = typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly ? (Delegate)f.GetValue(null) : null;
+                if (listeners == null)
+                    continue;
+                foreach (Delegate listener in listeners.GetInvocationList())
+                    if (listener.Target is UnityEngine.Object && (UnityEngine.Object)listener.Target == null)
+                        listeners = Delegate.Remove(listeners, listener);
+                f.SetValue(null, listeners);
+            }
+        }
     }
 
     public static void Frames(int count)
