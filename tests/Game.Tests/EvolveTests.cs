@@ -4,16 +4,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The evolve (issue 6, J14): at the unlock level of the special that the evolve table names, the
-/// aniform's level-up button evolves it instead, through the evolve stage.
+/// The evolve (J14): at the unlock level of the special that the evolve table names, the aniform's
+/// level-up button on the hero tab evolves it instead, through the evolve stage and its screen.
 /// </summary>
 public class EvolveTests
 {
     /// <summary>
-    /// After the start of a new player: the specials before the evolve's unlocked, the aniform one
-    /// level below the evolve's, credits for the level-up and the evolve but the missing ones, then
-    /// the button's level-up to that level. Then the handlers that the button's OnEnable adds are
-    /// removed.
+    /// After the start: the specials before the evolve's unlocked, the aniform one level below the
+    /// evolve's, the hero tab opened by its button, credits for the level-up and the evolve but the
+    /// missing ones, then the aniform row's level-up to that level.
     /// </summary>
     static void AtTheEvolve(double missing, Action<ButtonAniformLevelUp, AniformSpecial> run)
     {
@@ -25,32 +24,14 @@ public class EvolveTests
         AniformSpecial special = specials.GetByIndex(row.specialIndex);
         PlayerDataMgr.Instance.monsterLevel = special.UnlockLevel - 1;
 
-        GameObject go = new GameObject("ButtonAniformLevelUp");
-        go.SetActive(false);
-        ButtonAniformLevelUp button = go.AddComponent<ButtonAniformLevelUp>();
-        button.bg = GameRun.Widget<UISprite>(go);
-        button.labelDPS = GameRun.Widget<UILabel>(go);
-        button.costSoftCurrency = GameRun.Widget<UILabel>(go);
-        button.function = GameRun.Widget<UILabel>(go);
-        button.labelUnlockNewSpecial = GameRun.Widget<UILabel>(go);
-        button.labelEvolve = GameRun.Widget<UILabel>(go);
-        go.SetActive(true);
-        try
-        {
-            MonsterLevelUp.Calcualte(HeroLevelUpType.Add_1);
-            GameEconomic.ResetSoftCurrency(0);
-            GameEconomic.AddSoftCurrency(MonsterLevelUp.GetCost() + Formular.Ceil(special.UnlockCost) - missing);
-            button.LevelUpMonster();
-            Assert.Equal(special.UnlockLevel, PlayerDataMgr.Instance.monsterLevel);
-            run(button, special);
-        }
-        finally
-        {
-            GameEconomic.onEconomicUpdate -= button.OnSoftCurrencyUpdate;
-            MonsterLevelUp.onSelectTypeChange -= button.OnLevelUpStepChanged;
-            MonsterLevelUp.onMonsterStatusChanged -= button.OnMonsterStatusChanged;
-            EvloveStatus.onEvloveStart -= button.OnEvloveStart;
-        }
+        GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
+        GameRun.Frames(1);
+        ButtonAniformLevelUp button = GameObject.Find("HeroTab/MonsterItem/ButtonAniformLevelUp").GetComponent<ButtonAniformLevelUp>();
+        GameEconomic.ResetSoftCurrency(0);
+        GameEconomic.AddSoftCurrency(MonsterLevelUp.GetCost() + Formular.Ceil(special.UnlockCost) - missing);
+        button.LevelUpMonster();
+        Assert.Equal(special.UnlockLevel, PlayerDataMgr.Instance.monsterLevel);
+        run(button, special);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -83,6 +64,8 @@ public class EvolveTests
                 button.LevelUpMonster();
                 Assert.True(EvolveStageMgr.isEvolveing);
                 Assert.Equal(0, GameEconomic.SoftCurrency);
+                GameRun.Frames(2);
+                Assert.Equal(UIObjects.UIScreen.ScreenEvolve, TUIScreenMgr.Instance.GetCurrentScreen());
                 PlayTheStage();
             }
             finally
@@ -101,6 +84,8 @@ public class EvolveTests
             Assert.Equal(EvloveStatus.State.DoNothing, status.GetState());
             Assert.Equal(MonsterLevelUp.State.LevelUpMonster, MonsterLevelUp.GetState());
             Assert.False(button.labelEvolve.enabled);
+            Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
+            Assert.Equal(PlayerDataMgr.Instance.PlayerMonster.monsterCfg.MonsterType, GameObject.Find("HeroTab/MonsterItem/monsterName").GetComponent<UILabel>().text);
 
             EvlovePrototype row = EvloveModule.Instance.EvloveCfg.GetByItemId(1);
             Assert.Equal(GameEffect.EffectType.Evolve_AllDPSDamage, boost.GetEffectType());

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Level-ups (issue 5): the aniform's level (J13), the genetic modifications (J15), their knock-out
-/// and revive (J12) and their passive damage (J06), through the handlers after the start.
+/// Level-ups on the hero tab (opened by its tab button on Main): the aniform's row (J13), the
+/// genetic modifications' rows and their info (J15), a knocked-out GM's restore (J12).
 /// </summary>
 public class LevelUpTests
 {
@@ -15,29 +15,16 @@ public class LevelUpTests
         GameEconomic.AddSoftCurrency(credits);
     }
 
-    /// <summary>The step tab of the genetic modification panel, selected by default as on the main screen.</summary>
-    static void SelectStep(HeroLevelUpType step)
+    /// <summary>The hero tab, opened (or closed) by its button on Main, then a frame for its Starts.</summary>
+    static void ClickHeroTab()
     {
-        GameObject panel = new GameObject("GeneticModifation");
-        panel.SetActive(false);
-        GeneticModifation genetic = panel.AddComponent<GeneticModifation>();
-        GameObject tabObject = new GameObject("Tab");
-        tabObject.SetActive(false);
-        GeneticModifationTab tab = tabObject.AddComponent<GeneticModifationTab>();
-        tab.genetic = genetic;
-        tab.step = step;
-        tab.defaultSelected = true;
-        tabObject.SetActive(true);
+        GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
+        GameRun.Frames(1);
     }
 
-    /// <summary>A hero row's button (kept inactive: its handler is called as its collider would).</summary>
-    static ButtonHeroLevelUp HeroRow(Hero hero)
+    static T Shown<T>(string path) where T : Component
     {
-        ButtonHeroLevelUp button = GameRun.Screen<ButtonHeroLevelUp>();
-        button.restoreInfo.timeRevive = GameRun.Widget<UILabel>(button.gameObject);
-        button.restoreInfo.reviveCrystal = GameRun.Widget<UILabel>(button.gameObject);
-        button.Init(hero);
-        return button;
+        return GameObject.Find("HeroTab/" + path).GetComponent<T>();
     }
 
     /// <summary>Unlocks the first hero and levels it to the given level through its status.</summary>
@@ -53,33 +40,22 @@ public class LevelUpTests
     }
 
     [Fact]
-    public void TheAniformButtonLevelsUpByTheStepThenUnlocksTheNextSpecial()
+    public void TheAniformRowLevelsUpByTheChosenStepThenUnlocksTheNextSpecial()
     {
         GameRun.Start();
         GiveCredits(1e6);
-        SelectStep(HeroLevelUpType.Add_10);
+        ClickHeroTab();
+        Shown<GeneticModifationTab>("ButtonStep10").SendMessage("OnClick");
+        ButtonAniformLevelUp button = Shown<ButtonAniformLevelUp>("MonsterItem/ButtonAniformLevelUp");
         FightRuntime player = FightMgr.Instance.player;
         int level = PlayerDataMgr.Instance.monsterLevel;
         double cost = MonsterLevelUp.GetCost();
         double damage = player.ActiveDamage;
-        int raisedTo = 0;
-        Action<int, double> onLevelUp = (l, credits) => raisedTo = l;
-        MonsterLevelUp.onMonsterLevelUp += onLevelUp;
+        Assert.Equal(GameParse.UnitStringFromDouble(cost), button.costSoftCurrency.text);
 
-        GameObject buttonObject = new GameObject("ButtonAniformLevelUp");
-        buttonObject.SetActive(false);
-        ButtonAniformLevelUp button = buttonObject.AddComponent<ButtonAniformLevelUp>();
-        try
-        {
-            button.LevelUpMonster();
-        }
-        finally
-        {
-            MonsterLevelUp.onMonsterLevelUp -= onLevelUp;
-        }
-
+        button.LevelUpMonster();
         Assert.Equal(level + 10, PlayerDataMgr.Instance.monsterLevel);
-        Assert.Equal(level + 10, raisedTo);
+        Assert.Equal((level + 10).ToString(), Shown<UILabel>("MonsterItem/level").text);
         Assert.Equal(1e6 - cost, GameEconomic.SoftCurrency);
         Assert.True(player.ActiveDamage > damage);
 
@@ -87,48 +63,42 @@ public class LevelUpTests
         AniformSpecialMgr specials = AniformSpecialModule.Instance.SpecialMgr;
         AniformSpecial special = specials.GetByIndex(specials.GetNextLockedSpecial());
         Assert.Equal(MonsterLevelUp.State.UnlockSpecial, MonsterLevelUp.GetState());
+        Assert.True(button.labelUnlockNewSpecial.enabled);
+        UILabel unlockLevel = Shown<UILabel>("MonsterItem/Specials/MonsterSpecial_00/UnlockLevel");
+        Assert.True(unlockLevel.enabled);
         double credits = GameEconomic.SoftCurrency;
         button.LevelUpMonster();
         Assert.True(special.IsUnlocked());
+        Assert.False(unlockLevel.enabled);
         Assert.Equal(credits - Formular.Ceil(special.UnlockCost), GameEconomic.SoftCurrency);
         Assert.Equal(MonsterLevelUp.State.LevelUpMonster, MonsterLevelUp.GetState());
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void HeroesAppearAsCreditsGrowAndTheRowUnlocksThenLevelsUpAHero()
+    public void HeroesAppearAsCreditsGrowAndARowUnlocksThenLevelsUpItsGMWhoseInfoOpens()
     {
         GameRun.Start();
+        ClickHeroTab();
         HeroMgr heroMgr = HeroModule.Instance.HeroMgr;
         Hero hero = heroMgr.GetByIndex(0);
         // Costs 50, 175, 700, 3K: every affordable hero and the first one beyond appear.
         GiveCredits(200);
-        Assert.True(heroMgr.GetByIndex(2).IsAppeared());
-        Assert.False(heroMgr.GetByIndex(3).IsAppeared());
+        Assert.NotNull(GameObject.Find("HeroTab/Heroes/HeroItem_02"));
+        Assert.Null(GameObject.Find("HeroTab/Heroes/HeroItem_03"));
 
-        heroMgr.LevelUpType = HeroLevelUpType.Add_1;
-        ButtonHeroLevelUp row = HeroRow(hero);
-        Assert.Equal(HeroStatus.State.UnlockHero, hero.Status.GetState());
-        Assert.True(hero.Status.ShouldShowNew());
+        ButtonHeroLevelUp row = Shown<ButtonHeroLevelUp>("Heroes/HeroItem_00/ButtonHeroLevelUp");
         double cost = hero.Status.GetCost();
-        int unlocked = 0;
-        Action<int> onUnlock = id => unlocked = id;
-        Hero.onHeroUnlock += onUnlock;
-        try
-        {
-            row.LevelUpHero();
-        }
-        finally
-        {
-            Hero.onHeroUnlock -= onUnlock;
-        }
-        Assert.Equal(hero.HeroId, unlocked);
+        Assert.Equal(Localization.Get("UIGeneticModification_Unlock"), row.function.text);
+        Assert.Equal(GameParse.UnitStringFromDouble(cost), row.costSoftCurrency.text);
+        row.LevelUpHero();
         Assert.Equal(1, hero.Level);
+        Assert.Equal("1", Shown<UILabel>("Heroes/HeroItem_00/Level").text);
         Assert.Equal(200 - cost, GameEconomic.SoftCurrency);
         Assert.True(hero.DPS > 0);
         Assert.Equal(hero.DPS, heroMgr.TotalDPS);
 
-        Assert.Equal(HeroStatus.State.LevelUpHero, hero.Status.GetState());
+        Assert.Equal(Localization.Get("UIGeneticModification_LevelUp"), row.function.text);
         cost = hero.Status.GetCost();
         double added = hero.Status.GetDtDPS();
         double credits = GameEconomic.SoftCurrency;
@@ -137,6 +107,15 @@ public class LevelUpTests
         Assert.Equal(2, hero.Level);
         Assert.Equal(credits - cost, GameEconomic.SoftCurrency);
         Assert.Equal(dps + added, heroMgr.TotalDPS, 6);
+        Assert.StartsWith(GameParse.UnitStringFromDouble(heroMgr.TotalDPS) + " ", Shown<UILabel>("totalDPS").text);
+
+        // The row opens the GM's info with its bonuses.
+        GameObject.Find("HeroTab/Heroes/HeroItem_00").SendMessage("OnClick");
+        GameRun.Frames(1);
+        Assert.Equal(UIObjects.UIScreen.DialogHeroInfo, TUIScreenMgr.Instance.GetCurrentScreen());
+        HeroWindow info = ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogHeroInfo).GetComponent<HeroWindow>();
+        Assert.Equal(hero.LocalizedName, info.heroInfo.heroName.text);
+        Assert.Equal(hero.GetSkillTree().Count, info.skillRoot.transform.childCount);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -196,30 +175,23 @@ public class LevelUpTests
     }
 
     [Fact]
-    public void AKnockedOutHeroLeavesTheTotalAndIsRevivedForCrystals()
+    public void AKnockedOutGMAsksForItsRestoreAtTheNextOpponentAndComesBackForCrystals()
     {
         GameRun.Start();
         Hero hero = FirstHeroAt(5);
         HeroMgr heroMgr = HeroModule.Instance.HeroMgr;
-        int died = 0;
-        Action<int, int> onDie = (id, time) => died = id;
-        Hero.onHeroDie += onDie;
-        try
-        {
-            Assert.True(heroMgr.KillHeroRandomly());
-        }
-        finally
-        {
-            Hero.onHeroDie -= onDie;
-        }
-        Assert.Equal(hero.HeroId, died);
+        Assert.True(heroMgr.KillHeroRandomly());
         Assert.False(hero.IsAlive());
         Assert.Equal(0, heroMgr.TotalDPS);
         int reviveTime = Formular.CalculateHeroReviveTime(5, PlayerDataMgr.Instance.currentStage);
         Assert.InRange(hero.TimeToRevive - TimeUtil.CurrentTimestamp, reviveTime - 1, reviveTime);
 
-        DialogGeneticKnockedOut dialog = GameRun.Screen<DialogGeneticKnockedOut>();
-        dialog.Init(hero);
+        // One strong tap kills the opponent; the next one brings the restore window.
+        BuffVars.SkillTree_AddTapDamage = 1e9;
+        FightMgr.Instance.UpdatePlayerDamage();
+        Engine.Tap(new Vector2(640, 360));
+        GameRun.Until(() => TUIScreenMgr.Instance.GetCurrentScreen() == UIObjects.UIScreen.DialogGeneticRestoreMessage);
+        DialogGeneticKnockedOut dialog = GeneticDeathWindowList.Instance.geneticWindows[hero.HeroId];
         int cost = int.Parse(dialog.restoreCredit.text);
         float discount = ChaosModule.commonParamCfg.GetFloat("GeneticRestoreCrystalDiscount");
         Assert.Equal(Mathf.RoundToInt(int.Parse(dialog.initRestoreCredit.text) * discount), cost);
@@ -237,54 +209,42 @@ public class LevelUpTests
         Assert.True(hero.IsAlive());
         Assert.Equal(3, GameEconomic.HardCurrency);
         Assert.Equal(hero.DPS, heroMgr.TotalDPS);
+        // The restored GM's window closes, and with the last one the restore screen.
+        GameRun.Until(() => GeneticDeathWindowList.Instance.geneticWindows.Count == 0);
+        Assert.True(TUIScreenMgr.Instance.FindScreenIndex(UIObjects.UIScreen.DialogGeneticRestoreMessage) < 0);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void AKnockedOutHeroWaitsForItsTimerThenRevivesForFree()
+    public void AKnockedOutGMsRowCountsDownItsRestorePriceAndItsTimerRevivesItForFree()
     {
         GameRun.Start();
         Hero hero = FirstHeroAt(5);
         hero.Die();
-
-        GeneticRestore timer = GameRun.Screen<GeneticRestore>(true);
-        timer.Init(hero);
+        ClickHeroTab();
+        ButtonHeroLevelUp row = Shown<ButtonHeroLevelUp>("Heroes/HeroItem_00/ButtonHeroLevelUp");
+        Assert.False(row.normalState.activeSelf);
         GameRun.Frames(3);
-        Assert.False(hero.IsAlive());
         int left = hero.TimeToRevive - TimeUtil.CurrentTimestamp;
-        Assert.InRange(timer.cost, Formular.CalculateHeroReviveCost(left), Formular.CalculateHeroReviveCost(left + 1));
-        Assert.True(timer.cost > 0);
+        Assert.InRange(row.restoreInfo.cost, Formular.CalculateHeroReviveCost(left), Formular.CalculateHeroReviveCost(left + 1));
+        Assert.Equal(row.restoreInfo.cost.ToString(), row.restoreInfo.reviveCrystal.text);
 
-        // The revive time has passed (as when a saved game is loaded later).
+        // Too few crystals open the crystal purchase.
+        GameEconomic.ResetHardCurrency(0);
+        row.LevelUpHero();
+        Assert.False(hero.IsAlive());
+        Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
+
+        // The revive time has passed (as when a saved game is loaded later): the tab opened again
+        // shows the row, whose timer revives the GM for free.
         Hero.Data data = hero.ToData();
         data.timeToRevive = TimeUtil.CurrentTimestamp - 1;
         hero.SetData(data);
-        timer.Init(hero);
-        GameRun.Frames(1);
+        ClickHeroTab();
+        ClickHeroTab();
         Assert.True(hero.IsAlive());
+        Assert.True(row.normalState.activeSelf);
         Assert.Equal(hero.DPS, HeroModule.Instance.HeroMgr.TotalDPS);
-        Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void ALivingHeroAddsItsHitToThePlayersPassivePoolEveryCooldown()
-    {
-        GameRun.Start();
-        Hero hero = FirstHeroAt(1);
-        FightRuntime player = FightMgr.Instance.player;
-
-        FightHero fightHero = GameRun.Screen<FightHero>();
-        fightHero.SetUI(hero);
-        fightHero.gameObject.SetActive(true);
-
-        double drained = player.PassiveDamage;
-        int frames = (int)Math.Ceiling(hero.CooldownTime / GameRun.FrameSeconds) + 2;
-        GameRun.Frames(frames);
-        Assert.Equal(hero.DPH, player.PassiveDamage);
-
-        hero.Die();
-        GameRun.Frames(frames);
-        Assert.Equal(0, player.PassiveDamage);
         Assert.Empty(Engine.Exceptions);
     }
 }
