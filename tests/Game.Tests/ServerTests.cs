@@ -244,7 +244,7 @@ public class ServerTests
     }
 
     [Fact]
-    public void FriendsArriveAndTheActiveOneAssistsInTheFight()
+    public void FriendsArriveOnTheFriendTabAndTheActiveOneAssistsInTheFight()
     {
         GameServer server = StartServer();
         server.Friends.Add(Friend("idle", 40, "120", 0));
@@ -257,41 +257,44 @@ public class ServerTests
         {
             GameRun.Start();
             PointAt(server.Port);
-            // UIFriendTrigger asks 3 s after the start.
+            // The friend tab's button shows from its stage; UIFriendTrigger asks 3 s after the tab shows.
+            GameRun.Frames(1);
+            Assert.Null(GameObject.Find("Tabs/ButtonFriend"));
+            PlayerDataMgr.Instance.currentStage = ChaosModule.commonParamCfg.GetInt("FriendTabHideStage");
+            FightMgr.OnStageChanged();
+            GameObject.Find("Tabs/ButtonFriend").SendMessage("OnClick");
             Until(() => received >= 0);
 
             Assert.Equal(3, received);
-            Assert.Equal(3, UIFriendTab.AllFriendCount);
             Assert.Equal(2, PlayerDataMgr.Instance.activeFriendCount);
             Assert.Equal("110", UIFriendTab.FriendAniformId);
             // Facebook never signs in.
             Assert.False(UIFriendTab.s_friendConnected);
-            UIGrid grid = GameObject.Find("GameCore/FriendTab/Grid").GetComponent<UIGrid>();
-            Assert.NotNull(grid.transform.Find("A_9980_fb-active"));
-            Assert.NotNull(grid.transform.Find("I_9960_fb-idle"));
+            Assert.Equal("active", GameObject.Find("FriendTab/Grid/A_9980_fb-active/friendName").GetComponent<UILabel>().text);
+            Assert.Equal("Idle", GameObject.Find("FriendTab/Grid/I_9960_fb-idle/friendState").GetComponent<UILabel>().text);
             Assert.Equal("110", FightStageModule.Instance.friendStageMgr.friend.name);
 
-            GameRun.Screen<UIFriendBtn>(true).SendMessage("FriendAssist");
+            GameObject.Find("ButtonFriendAssist").SendMessage("FriendAssist");
             Assert.True(FightMgr.IsFriendAssisting());
             // The assist uses up the friend kept on this device, not the one in play.
             Assert.False(PlayerPrefs.HasKey(UIFriendTab.KEY_LOCAL_FRIEND_ASSIST_ID));
             Assert.Equal("110", UIFriendTab.FriendAniformId);
 
-            // The jump-out clips' events end the assist.
-            FightMgr.Instance.SendMessage("HandleOnJumpOutComplete", false);
-            FightMgr.Instance.SendMessage("HandleOnJumpOutComplete", true);
-            GameRun.Frames(40);
-            Assert.False(FightMgr.IsFriendAssisting());
+            // The jump clips' events end the assist.
+            GameRun.Until(() => !FightMgr.IsFriendAssisting());
             Assert.Empty(Engine.Exceptions);
         }
         finally
         {
             UIFriendTab.OnFriendReceived -= onReceived;
             // No friend for the next test's start.
-            Message none = new Message();
-            none.body = new MessageBody();
-            none.body.friendRsp = new FriendRsp();
-            UIFriendTab.HandleFriendRsp(none);
+            if (received >= 0)
+            {
+                Message none = new Message();
+                none.body = new MessageBody();
+                none.body.friendRsp = new FriendRsp();
+                UIFriendTab.HandleFriendRsp(none);
+            }
             server.Stop();
         }
     }

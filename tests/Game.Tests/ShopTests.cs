@@ -4,29 +4,23 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shop (issue 9) after the start: goods listed and bought through their rows (J25), remove
-/// ads kept over a restart (J22), the Facebook share paid on coming back (J24) and crystal packs
-/// bought from the store stand-in (J23). The screens are prefabs, not written: a test makes the
-/// objects a row or the crystal dialog binds.
+/// The shop after the start: goods listed on the shop tab and bought through their rows (J25),
+/// remove ads kept over a restart (J22), the crystal dialog's packs from the store stand-in (J23)
+/// and its Facebook share paid on coming back (J24).
 /// </summary>
 public class ShopTests
 {
-    static Goods Find(Goods.EffectType effectType)
+    /// <summary>The shop tab's row of the goods; the tab opens by its button, as the player taps it.</summary>
+    static StoreGoodsItem Row(int goodsId)
     {
-        Shop shop = ShopModule.Instance.Shop;
-        for (int i = 0; i < shop.Count; i++)
-        {
-            if (shop.GetByIndex(i).GetEffectType() == effectType)
-                return shop.GetByIndex(i);
-        }
-        return null;
+        if (GameObject.Find("Tabs/ShopTab") == null)
+            GameObject.Find("Tabs/ButtonShop").SendMessage("OnClick");
+        return GameObject.Find("ShopTab/Goods/GoodItem_" + goodsId.ToString("000")).GetComponent<StoreGoodsItem>();
     }
 
-    static StoreGoodsItem Row(Goods goods)
+    static Goods Good(int goodsId)
     {
-        StoreGoodsItem row = GameRun.Screen<StoreGoodsItem>(true);
-        row.InitUI(goods);
-        return row;
+        return ShopModule.Instance.Shop.GetByIndex(goodsId - 1);
     }
 
     /// <summary>The window (use or cooldown) ends now, as the save would set it; then the shop ticks.</summary>
@@ -49,28 +43,21 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheShopListsItsGoodsAndARowBuysOneWithCredits()
+    public void TheShopTabListsItsGoodsAndARowBuysOneWithCredits()
     {
         GameRun.Start();
-        Shop shop = ShopModule.Instance.Shop;
-        GameObject root = new GameObject("Goods");
-        root.AddComponent<UITable>();
-
-        UIStoreGoodInfo.CreatGoodsItem(root, GameRun.Screen<StoreGoodsItem>().gameObject);
-        Assert.Equal(7, shop.Count);
-        Assert.Equal(shop.Count, root.transform.childCount);
-        StoreGoodsItem row = root.transform.FindChild("GoodItem_007").GetComponent<StoreGoodsItem>();
+        StoreGoodsItem row = Row(7);
+        Assert.Equal(ShopModule.Instance.Shop.Count, GameObject.Find("ShopTab/Goods").transform.childCount);
         Assert.Equal("Tap gold", row.goodInfo.goodName.text);
         Assert.Equal("500", row.goodInfo.cost.text);
 
-        Goods tapGold = shop.GetByIndex(6);
         double tapGoldBuff = BuffVars.Shop_TapGold;
         GameEconomic.ResetSoftCurrency(800);
         row.Buy();
         Assert.Equal(300, GameEconomic.SoftCurrency);
         Assert.Equal(tapGoldBuff + 300, BuffVars.Shop_TapGold);
         Assert.True(GameEffect.isTapGolding);
-        Assert.Same(tapGold, shop.FindUsingGoods(Goods.EffectType.ShopTapGold));
+        Assert.Same(Good(7), ShopModule.Instance.Shop.FindUsingGoods(Goods.EffectType.ShopTapGold));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -78,8 +65,8 @@ public class ShopTests
     public void ALastingEffectBlocksASecondBuyAndEndsWithItsWindow()
     {
         GameRun.Start();
-        Goods bonusDps = Find(Goods.EffectType.BonusDPS);
-        StoreGoodsItem row = Row(bonusDps);
+        Goods bonusDps = Good(5);
+        StoreGoodsItem row = Row(5);
         double dps = BuffVars.Shop_BonusDPS;
         List<Goods.EffectType> ended = new List<Goods.EffectType>();
         Action<int, Goods.EffectType> onEnd = (id, type) => ended.Add(type);
@@ -109,8 +96,8 @@ public class ShopTests
     public void InstantCreditsSendDronesAndCoolDownBeforeTheNextBuy()
     {
         GameRun.Start();
-        Goods credits = Find(Goods.EffectType.InstantBaseCredits);
-        StoreGoodsItem row = Row(credits);
+        Goods credits = Good(1);
+        StoreGoodsItem row = Row(1);
         // The stage's drop controller starts on the frame after the start.
         GameRun.Frames(1);
         GameObject drones = GameObject.Find("DroneWithoutAdRoot");
@@ -133,16 +120,9 @@ public class ShopTests
     }
 
     [Fact]
-    public void ShortOfCurrencyOrPricedInRealMoneyNothingIsBought()
+    public void GoodsPricedInRealMoneyAreNeverBought()
     {
         GameRun.Start();
-        Goods bonusDps = Find(Goods.EffectType.BonusDPS);
-        GameEconomic.ResetHardCurrency(49);
-        Row(bonusDps).Buy();
-        Assert.Equal(49, GameEconomic.HardCurrency);
-        Assert.False(bonusDps.IsUsing());
-        Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
-
         GoodsEntry entry = new GoodsEntry();
         entry.goodsId = 99;
         entry.localizationKey = "BonusDPS";
@@ -161,10 +141,10 @@ public class ShopTests
     [Fact]
     public void RemoveAdsClosesTheAdsSellsOutAndStaysAfterARestart()
     {
-        string persist = GameRun.NewFolder();
+        string persist = GameRun.Returning();
         GameRun.Start(persist);
-        Goods removeAds = Find(Goods.EffectType.RemoveAds);
-        StoreGoodsItem row = Row(removeAds);
+        Goods removeAds = Good(4);
+        StoreGoodsItem row = Row(4);
         Assert.True(ADModule.Instance.BannerADMgr.enable);
 
         GameEconomic.ResetHardCurrency(250);
@@ -179,55 +159,55 @@ public class ShopTests
         GameRun.Start(persist);
         Assert.False(ADModule.Instance.BannerADMgr.enable);
         Assert.False(ADModule.Instance.InterstitialADMgr.enable);
-        Assert.True(Find(Goods.EffectType.RemoveAds).IsSoldOut());
+        Assert.True(Good(4).IsSoldOut());
         Assert.Equal(150, GameEconomic.HardCurrency);
+        // A sold-out good has no row.
+        GameObject.Find("Tabs/ButtonShop").SendMessage("OnClick");
+        Assert.Null(GameObject.Find("ShopTab/Goods/GoodItem_004"));
     }
 
-    /// <summary>The crystal dialog with its rows, as its prefab would make it.</summary>
-    static DialogCrystalPurchase CrystalDialog()
+    static CrystalPurchaseItem Pack(string name)
     {
-        DialogCrystalPurchase dialog = GameRun.Screen<DialogCrystalPurchase>();
-        dialog.root.AddComponent<UITable>();
-        dialog.itemPrefab = GameRun.Screen<CrystalPurchaseItem>().gameObject;
-        dialog.gameObject.SetActive(true);
-        return dialog;
-    }
-
-    static CrystalPurchaseItem Pack(DialogCrystalPurchase dialog, string name)
-    {
-        return dialog.root.transform.FindChild(name).GetComponent<CrystalPurchaseItem>();
+        return GameObject.Find("DialogCrystalPurchase/Packs/" + name).GetComponent<CrystalPurchaseItem>();
     }
 
     [Fact]
-    public void ACrystalPackFromTheStoreAddsItsCrystalsOnlyWhenPaid()
+    public void ShortOfCrystalsAGoodOpensTheCrystalPacksAndAPackAddsItsCrystalsOnlyWhenPaid()
     {
         GameRun.Start();
-        DialogCrystalPurchase dialog = CrystalDialog();
-        CrystalPurchaseItem pack = Pack(dialog, "PurchaseItem_003");
+        GameEconomic.ResetHardCurrency(49);
+        Row(5).Buy();
+        Assert.Equal(49, GameEconomic.HardCurrency);
+        Assert.False(Good(5).IsUsing());
+        Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
+        CrystalPurchaseItem pack = Pack("PurchaseItem_003");
         Assert.Equal("$9.99", pack.itemInfo.price.text);
         Assert.Equal("1200 crystals", pack.itemInfo.crystalCount.text);
 
-        List<bool> spinner = new List<bool>();
-        Action onState = () => spinner.Add(dialog.updateObj.activeSelf);
+        GameObject spinner = DialogCrystalPurchase.Instance.updateObj;
+        List<bool> spinning = new List<bool>();
+        Action onState = () => spinning.Add(spinner.activeSelf);
         IAPMgr.onIapPurchaseStateChanged += onState;
         try
         {
-            GameEconomic.ResetHardCurrency(0);
             pack.Purchase();
-            Assert.Equal(0, GameEconomic.HardCurrency);
+            Assert.Equal(49, GameEconomic.HardCurrency);
             Assert.True(ADModule.Instance.BannerADMgr.enable);
-            Assert.Equal(new[] { true, false }, spinner);
+            Assert.Equal(new[] { true, false }, spinning);
 
             StoreBilling.PayNextPurchase();
             pack.Purchase();
-            Assert.Equal(1200, GameEconomic.HardCurrency);
+            Assert.Equal(1249, GameEconomic.HardCurrency);
+            Assert.Equal(GameEconomic.ModifyHardCurrency(), GameObject.Find("DialogCrystalPurchase/Crystals").GetComponent<UILabel>().text);
             Assert.False(ADModule.Instance.BannerADMgr.enable);
-            Assert.False(IAPMgr.purchasing);
         }
         finally
         {
             IAPMgr.onIapPurchaseStateChanged -= onState;
         }
+        DialogCrystalPurchase.Instance.CloseDialog();
+        GameRun.Frames(30);
+        Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -235,8 +215,9 @@ public class ShopTests
     public void TheFacebookSharePaysWhenThePlayerComesBackAtMostPurchaseTimesTimes()
     {
         GameRun.Start();
-        DialogCrystalPurchase dialog = CrystalDialog();
-        CrystalPurchaseItem share = Pack(dialog, "PurchaseItem_004");
+        // As a button that shows the dialog opens it.
+        TUIScreenMgr.Instance.PopUpScreen(UIObjects.UIScreen.DialogCrystalPurchase, true);
+        CrystalPurchaseItem share = Pack("PurchaseItem_004");
         int shares = PlayerDataMgr.Instance.GetShareFacebookTimes();
         GameEconomic.ResetHardCurrency(0);
 
@@ -252,7 +233,7 @@ public class ShopTests
         Engine.Pause(false);
         Assert.Equal(20, GameEconomic.HardCurrency);
         GameRun.Frames(15);
-        Assert.Null(dialog.root.transform.FindChild("PurchaseItem_004"));
+        Assert.Null(GameObject.Find("DialogCrystalPurchase/Packs/PurchaseItem_004"));
         Assert.Empty(Engine.Exceptions);
     }
 }

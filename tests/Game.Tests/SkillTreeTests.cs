@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,91 +9,66 @@ public class SkillTreeTests
         return SkillTreeModule.Instance.SkillTreeMgr.GetSkillTree(category);
     }
 
-    /// <summary>
-    /// The skill tree screen is a prefab (not written): the widgets its scripts bind, with one node
-    /// widget a node of the Progression tree. Left inactive, as the closed screen is.
-    /// </summary>
-    static SkillTreeModifation MakeScreen()
+    static T Shown<T>(string path) where T : Component
     {
-        SkillTreeModifation screen = GameRun.Screen<SkillTreeModifation>();
-        screen.skillObj = new GameObject[4];
-        screen.uiNodeSet = new UISkillNodeSet[4];
-        for (int i = 0; i < 4; i++)
-        {
-            UISkillNodeSet set = GameRun.Screen<UISkillNodeSet>(true);
-            set.gameObj.AddComponent<BoxCollider>();
-            set.gameObj.AddComponent<UISprite>();
-            screen.skillObj[i] = set.gameObject;
-            screen.uiNodeSet[i] = set;
-        }
-        UISkillNodeSet progression = screen.uiNodeSet[0];
-        for (int i = 0; i < Tree(Skill.Category.Progression).Count; i++)
-        {
-            UISkillNode node = GameRun.Screen<UISkillNode>(true);
-            node.nodeParents = new SkillNodeParent[0];
-            progression.uiNodes.Add(node);
-        }
-        return screen;
+        return GameObject.Find(path).GetComponent<T>();
     }
 
-    // Taps the tab of the tree, as the player picks it.
-    static void ClickTab(SkillTreeModifation screen, Skill.Category step)
+    /// <summary>
+    /// The aniform levels up (as its level-up button does) to the level that shows the skill tab, then
+    /// the player taps the tab's button: the Progression tree shows with node 1 selected.
+    /// </summary>
+    static SkillTreeModifation OpenSkillTab()
     {
-        GameObject go = new GameObject("Tab");
-        go.SetActive(false);
-        SkillTreeModifationTab tab = go.AddComponent<SkillTreeModifationTab>();
-        tab.genetic = screen;
-        tab.step = step;
-        go.SetActive(true);
-        go.SendMessage("OnClick");
+        GameRun.Frames(1);
+        Assert.Null(GameObject.Find("Tabs/ButtonSkill"));
+        GameEconomic.AddSoftCurrency(1e9);
+        MonsterLevelUp.Calcualte(HeroLevelUpType.Add_1);
+        while (PlayerDataMgr.Instance.monsterLevel < ChaosModule.commonParamCfg.GetInt(CommonParamKeys.SkillTreeTabAppearAniformLevel))
+            Assert.True(MonsterLevelUp.DoIt());
+        GameObject.Find("Tabs/ButtonSkill").SendMessage("OnClick");
+        return SkillTreeModifation.Instance;
     }
 
     [Fact]
-    public void ChipsLevelANodeOnTheScreenTheTapDamageGrowsAndAResetRefundsThem()
+    public void ChipsUpgradeTheSelectedNodeOnTheSkillTabAndAResetRefundsThem()
     {
         GameRun.Start();
-        SkillTreeModifation screen = MakeScreen();
-        ClickTab(screen, Skill.Category.Progression);
+        SkillTreeModifation tab = OpenSkillTab();
+        Assert.Equal("Heavy Hands", Shown<UILabel>("SkillTab/Progression/uiSkillName").text);
         Skill node = Tree(Skill.Category.Progression).GetById(1);
-        Assert.True(node.IsUnlocked());
-
         double damage = FightMgr.Instance.player.ActiveDamage;
         GameEconomic.AddDNA(9999);
-        double cost = node.GetLevelUpCost();
-        var events = new List<string>();
-        System.Action<Skill.Category, int, int, int> onLevelUp = (c, id, from, to) => events.Add(c + " " + id + " " + from + "->" + to);
-        Skill.onSkillLevelUp += onLevelUp;
-        try
-        {
-            screen.EquipSkillNode();
-        }
-        finally
-        {
-            Skill.onSkillLevelUp -= onLevelUp;
-        }
 
-        Assert.Equal(new[] { "Progression 1 0->1" }, events);
-        Assert.Equal(1, cost);
-        Assert.Equal(9999 - cost, GameEconomic.DNA);
+        tab.EquipSkillNode();
+        Assert.Equal(9998, GameEconomic.DNA);
         Assert.Equal(1, node.Level);
-        Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
         Assert.Equal(damage * 1.1, FightMgr.Instance.player.ActiveDamage, 6);
-        Assert.Equal(GameParse.UnitStringFromDouble(9998), screen.DNA.text);
+        Assert.Equal("1", Shown<UILabel>("SkillTab/Progression/Node1/skillLevel").text);
+        Assert.Equal(GameParse.UnitStringFromDouble(9998), Shown<UILabel>("SkillTab/DNA").text);
 
-        // A second level costs 2 chips and adds 10% more.
-        screen.EquipSkillNode();
-        Assert.Equal(9999 - 3, GameEconomic.DNA);
-        Assert.Equal(20, BuffVars.SkillTree_AddTapDamage);
+        // A tap on node 2 (unlocked by node 1) selects it; its level costs 2 chips.
+        GameObject.Find("SkillTab/Progression/Node2").SendMessage("OnClick");
+        Assert.Equal("Stamina", Shown<UILabel>("SkillTab/Progression/uiSkillName").text);
+        tab.EquipSkillNode();
+        Assert.Equal(9996, GameEconomic.DNA);
+        Assert.Equal(1, Tree(Skill.Category.Progression).GetById(2).Level);
 
-        // The reset prompt's OK: crystals paid, chips back, node and damage as before.
+        // The reset prompt's OK: crystals paid, chips back, nodes and damage as before.
         GameEconomic.AddHardCurrency(100);
-        typeof(SkillTreeModifation).GetMethod("ResetCallBack", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { true });
+        tab.ResetSkills();
+        GameObject.Find("DialogMessage").SendMessage("OnClickOK");
+        GameRun.Frames(30);
         Assert.Equal(0, GameEconomic.HardCurrency);
         Assert.Equal(9999, GameEconomic.DNA);
         Assert.Equal(0, node.Level);
-        Assert.True(node.IsUnlocked());
-        Assert.Equal(0, BuffVars.SkillTree_AddTapDamage);
         Assert.Equal(damage, FightMgr.Instance.player.ActiveDamage, 6);
+        Assert.Equal("0", Shown<UILabel>("SkillTab/Progression/Node1/skillLevel").text);
+
+        // Each tab button shows its own tree.
+        GameObject.Find("SkillTab/ButtonGenetics").SendMessage("OnClick");
+        Assert.Null(GameObject.Find("SkillTab/Progression"));
+        Assert.Equal("Symbiosis", Shown<UILabel>("SkillTab/Genetics/uiSkillName").text);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -138,33 +112,17 @@ public class SkillTreeTests
     }
 
     [Fact]
-    public void WithoutChipsTheScreenSaysNoAndWithoutCrystalsAResetOpensThePurchase()
+    public void WithoutChipsTheTabSaysNoAndWithoutCrystalsAResetOpensThePurchase()
     {
         GameRun.Start();
-        SkillTreeModifation screen = MakeScreen();
-        ClickTab(screen, Skill.Category.Progression);
-        var popped = new List<UIObjects.UIScreen>();
-        System.Action<UIObjects.UIScreen> onPopUp = s => popped.Add(s);
-        TUIScreenMgr.onPopUpScreen += onPopUp;
-        try
-        {
-            screen.EquipSkillNode();
-            Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, popped);
-            Assert.Equal(0, Tree(Skill.Category.Progression).GetById(1).Level);
+        SkillTreeModifation tab = OpenSkillTab();
+        Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, GameRun.PoppedUp(tab.EquipSkillNode));
+        Assert.Equal("This node cannot be upgraded yet.", Shown<UILabel>("DialogMessage/Message").text);
+        Assert.Equal(0, Tree(Skill.Category.Progression).GetById(1).Level);
 
-            GameEconomic.AddDNA(1);
-            screen.EquipSkillNode();
-            GameEconomic.ResetHardCurrency(0);
-            screen.ResetSkills();
-            Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, popped[popped.Count - 1]);
-        }
-        finally
-        {
-            TUIScreenMgr.onPopUpScreen -= onPopUp;
-        }
-        Assert.Equal(1, Tree(Skill.Category.Progression).GetById(1).Level);
-        Assert.Equal(0, GameEconomic.DNA);
-        Assert.Equal(10, BuffVars.SkillTree_AddTapDamage);
+        GameEconomic.ResetHardCurrency(99);
+        Assert.Equal(new[] { UIObjects.UIScreen.DialogCrystalPurchase }, GameRun.PoppedUp(tab.ResetSkills));
+        Assert.Equal(99, GameEconomic.HardCurrency);
     }
 
     [Fact]
