@@ -85,6 +85,9 @@ public class EvolveTests
             Assert.Equal(MonsterLevelUp.State.LevelUpMonster, MonsterLevelUp.GetState());
             Assert.False(button.labelEvolve.enabled);
             Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
+            // The evolve's end closes the tab; opened again, the row shows the evolved aniform.
+            Assert.Null(TabRoot.Instance.SelectedItem);
+            GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
             Assert.Equal(PlayerDataMgr.Instance.PlayerMonster.monsterCfg.MonsterType, GameObject.Find("HeroTab/MonsterItem/monsterName").GetComponent<UILabel>().text);
 
             EvlovePrototype row = EvloveModule.Instance.EvloveCfg.GetByItemId(1);
