@@ -13,8 +13,7 @@ using Xunit;
 /// <summary>
 /// Starts the game as the host does, as a new process: the game's static state new, the engine
 /// stand-in pointed at the game's data folder and at a persistent-data folder, the GameObject
-/// "GameCore" with GameCore, then frames until GameCore.onGameStart. Also the blank widgets the
-/// screens' prefabs (not written) would have made.
+/// "GameCore" with GameCore, then frames until GameCore.onGameStart.
 /// </summary>
 public static class GameRun
 {
@@ -188,55 +187,5 @@ public static class GameRun
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
         return go;
-    }
-
-    public static T Widget<T>(GameObject parent) where T : Component
-    {
-        return (T)Widget(Child(parent, typeof(T).Name), typeof(T));
-    }
-
-    // The component on go; a sprite with an atlas.
-    static Component Widget(GameObject go, Type type)
-    {
-        Component widget = go.AddComponent(type);
-        if (widget is UISprite)
-            ((UISprite)widget).atlas = go.AddComponent<UIAtlas>();
-        return widget;
-    }
-
-    /// <summary>
-    /// A screen's script with blank widgets for every GameObject, component and serializable part it
-    /// binds; left inactive, as a closed screen is, unless shown.
-    /// </summary>
-    public static T Screen<T>(bool shown = false) where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T screen = go.AddComponent<T>();
-        Bind(screen, go);
-        go.SetActive(shown);
-        return screen;
-    }
-
-    static void Bind(object target, GameObject parent)
-    {
-        foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(target) != null)
-                continue;
-            GameObject child = Child(parent, f.Name);
-            if (f.FieldType == typeof(GameObject))
-                f.SetValue(target, child);
-            else if (f.FieldType == typeof(Transform))
-                f.SetValue(target, child.transform);
-            else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                f.SetValue(target, Widget(child, f.FieldType));
-            else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false))
-            {
-                object value = Activator.CreateInstance(f.FieldType);
-                Bind(value, child);
-                f.SetValue(target, value);
-            }
-        }
     }
 }

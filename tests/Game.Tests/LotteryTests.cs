@@ -71,8 +71,8 @@ public class LotteryTests
 
         // The hero tab, then its prestige button (ModelHeros.ClickPrestige shows the window).
         GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
-        GameObject window = GameObject.Find("Tabs/HeroTab").transform.Find("Prestige").gameObject;
-        NGUITools.SetActive(window, true);
+        GameObject.Find("Tabs/HeroTab").GetComponent<ModelHeros>().ClickPrestige();
+        GameObject window = GameObject.Find("HeroTab/Prestige");
         UIPrestige prestige = window.GetComponent<UIPrestige>();
         Assert.Equal("10 chips from champions", prestige.championChips.text);
         Assert.Equal("5 chips from drones", prestige.droneChips.text);
