@@ -217,7 +217,8 @@ public class FightTests
         KillUntil(FightMgr.State.BossFight);
         Hud.LeaveBoss();
         Assert.Equal(FightMgr.State.Farming, Fight.GetState());
-        Assert.Equal(AniformType.EnemyCommon, Fight.enemy.aniformType);
+        // (a common opponent, or the chest by its base chance)
+        Assert.NotEqual(AniformType.EnemyBoss, Fight.enemy.aniformType);
         Assert.True(Hud.buttonBossFight.activeSelf);
 
         // From HVTStartStage the chest comes by BaseHVTAppearChance + SkillTree_AddHighValueChance.
