@@ -203,8 +203,39 @@ public class FightTests
         Assert.False(Fight.player.isDead);
         Assert.Equal(AniformType.EnemyCommon, Fight.enemy.aniformType);
         Assert.True(Hud.buttonBossFight.activeSelf);
+        // The first defeat by a boss explains itself once.
+        Assert.Equal(Localization.Get("FirstDefeatedByBossHint"), Message().labelMessage.text);
         FightMgr.OnUpdateBossFury -= onFury;
         FightMgr.OnPlayerDefeated -= onDefeated;
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    static DialogMessage Message()
+    {
+        Assert.Equal(UIObjects.UIScreen.DialogMessage, TUIScreenMgr.Instance.GetCurrentScreen());
+        return ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMessage).GetComponent<DialogMessage>();
+    }
+
+    [Fact]
+    public void TheLastStagesBossKilledShowsTheMaxStageHintWhoseOKStartsFarming()
+    {
+        Start();
+        Strong();
+        KillUntil(FightMgr.State.BossFight);
+        int maxStage = ChaosModule.commonParamCfg.GetInt("MaxStage");
+        PlayerDataMgr.Instance.currentStage = maxStage;
+        FightRuntime boss = Fight.enemy;
+        while (!boss.isDead)
+            Tap();
+        // At the end of its death clip.
+        GameRun.Until(() => TUIScreenMgr.Instance.GetCurrentScreen() == UIObjects.UIScreen.DialogMessage);
+        DialogMessage hint = Message();
+        Assert.Equal(Localization.Get("HintMaxStage"), hint.labelMessage.text);
+        Assert.Equal(FightMgr.State.BossFight, Fight.GetState());
+
+        hint.SendMessage("OnClickOK");
+        GameRun.Until(() => Fight.GetState() == FightMgr.State.Farming);
+        Assert.Equal(maxStage, PlayerDataMgr.Instance.currentStage);
         Assert.Empty(Engine.Exceptions);
     }
 
