@@ -1,7 +1,7 @@
 // The host: does the engine's part for the game. It points the engine stand-in at the game's data
 // folder and a persistent-data folder, creates the GameObject "GameCore" with GameCore, runs the
 // player loop at about 30 frames a second, and turns typed lines into input and events:
-//   wait <seconds> | tap [x y] | key <KeyCode> | click <object> [method] | type <object> <text> | look |
+//   wait <seconds> | tap [x y] | key <KeyCode> | click <object> | type <object> <text> | look |
 //   pause | resume | quit
 //   (end of input: quit)
 using System;
@@ -9,7 +9,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -96,7 +95,7 @@ public static class Program
                     Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                     break;
                 case "click":
-                    Click(words[1], words.Length > 2 ? words[2] : null);
+                    Click(words[1]);
                     break;
                 case "type":
                     string rest = line.TrimStart().Substring(words[0].Length).TrimStart();
@@ -126,10 +125,9 @@ public static class Program
     }
 
     /// <summary>
-    /// What NGUI does for a touch on the widget: OnClick to the active object found by name or path;
-    /// with a method, the method its button would call, on the object or the nearest parent that has it.
+    /// What NGUI does for a touch on the widget: OnClick to the active object found by name or path.
     /// </summary>
-    static void Click(string name, string method)
+    static void Click(string name)
     {
         GameObject go = GameObject.Find(name);
         if (go == null)
@@ -137,26 +135,7 @@ public static class Program
             Console.Error.WriteLine("host: no active object " + name);
             return;
         }
-        if (method == null)
-        {
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            return;
-        }
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            foreach (MonoBehaviour script in t.GetComponents<MonoBehaviour>())
-            {
-                for (Type type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-                {
-                    if (type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
-                    {
-                        t.gameObject.SendMessage(method);
-                        return;
-                    }
-                }
-            }
-        }
-        Console.Error.WriteLine("host: nothing on " + name + " or above takes " + method);
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>

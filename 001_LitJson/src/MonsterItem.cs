@@ -95,7 +95,9 @@ public class MonsterItem : MonoBehaviour {
     public void OnClick()
     {
         PlaySound.PlaySFX_ButtonClick();
-       
+        // The dialog shows the aniform in play as the collection's aniform info shows one.
+        AniformCfg.AniformPrototype aniform = PlayerDataMgr.Instance.PlayerMonster.monsterCfg;
+        ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMonsterInfo, true).GetComponent<CollectionAniformInfo>().Init(aniform, new List<AniformCfg.AniformPrototype> { aniform });
         TUIScreenMgr.Instance.PopUpScreen(UIObjects.UIScreen.DialogMonsterInfo, true);
     }
 

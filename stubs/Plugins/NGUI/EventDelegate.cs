@@ -1,9 +1,11 @@
-// Stand-in for NGUI: EventDelegate, a callback given as a delegate or as a target and method name.
+// Stand-in for NGUI: EventDelegate, a callback given as a delegate or as a target and method name
+// (the target and method name are what a prefab serializes).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -14,6 +16,8 @@ public class EventDelegate
     private MonoBehaviour m_target;
     private string m_methodName;
     private MethodInfo m_method;
+
+    public EventDelegate() { }
 
     public EventDelegate(Callback call)
     {
