@@ -29,7 +29,7 @@ public class EvolveTests
         ButtonAniformLevelUp button = GameObject.Find("HeroTab/MonsterItem/ButtonAniformLevelUp").GetComponent<ButtonAniformLevelUp>();
         GameEconomic.ResetSoftCurrency(0);
         GameEconomic.AddSoftCurrency(MonsterLevelUp.GetCost() + Formular.Ceil(special.UnlockCost) - missing);
-        button.LevelUpMonster();
+        GameRun.Press(button);
         Assert.Equal(special.UnlockLevel, PlayerDataMgr.Instance.monsterLevel);
         run(button, special);
         Assert.Empty(Engine.Exceptions);
@@ -61,7 +61,7 @@ public class EvolveTests
             GameEffect.onEffectBegin += onBoost;
             try
             {
-                button.LevelUpMonster();
+                GameRun.Press(button);
                 Assert.True(EvolveStageMgr.isEvolveing);
                 Assert.Equal(0, GameEconomic.SoftCurrency);
                 GameRun.Frames(2);
@@ -106,7 +106,7 @@ public class EvolveTests
             string id = PlayerDataMgr.Instance.MonsterId;
             double credits = GameEconomic.SoftCurrency;
             Assert.False(EvloveStatus.Instance.HasEnoughMoney());
-            button.LevelUpMonster();
+            GameRun.Press(button);
             Assert.False(EvolveStageMgr.isEvolveing);
             Assert.Equal(credits, GameEconomic.SoftCurrency);
             Assert.Equal(id, PlayerDataMgr.Instance.MonsterId);
@@ -120,7 +120,7 @@ public class EvolveTests
             Assert.Equal(MonsterLevelUp.State.UnlockSpecial, MonsterLevelUp.GetState());
             Assert.False(button.labelEvolve.enabled);
             GameEconomic.AddSoftCurrency(1);
-            button.LevelUpMonster();
+            GameRun.Press(button);
             Assert.True(special.IsUnlocked());
             Assert.Equal(0, GameEconomic.SoftCurrency);
             Assert.Equal(id, PlayerDataMgr.Instance.MonsterId);
@@ -133,7 +133,7 @@ public class EvolveTests
         AtTheEvolve(0, (button, special) =>
         {
             EvloveModule.Instance.EvloveCfg.GetByItemId(1).effectTime = 1;
-            button.LevelUpMonster();
+            GameRun.Press(button);
             PlayTheStage();
             Assert.True(BuffVars.Evolve_AllDPSDamage > 0);
             double damage = FightMgr.Instance.player.ActiveDamage;

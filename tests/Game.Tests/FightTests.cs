@@ -233,7 +233,7 @@ public class FightTests
         Assert.Equal(Localization.Get("HintMaxStage"), hint.labelMessage.text);
         Assert.Equal(FightMgr.State.BossFight, Fight.GetState());
 
-        hint.SendMessage("OnClickOK");
+        GameRun.Press(hint, "Buttons/ButtonOK");
         GameRun.Until(() => Fight.GetState() == FightMgr.State.Farming);
         Assert.Equal(maxStage, PlayerDataMgr.Instance.currentStage);
         Assert.Empty(Engine.Exceptions);
@@ -246,7 +246,7 @@ public class FightTests
         Strong();
         ToStage(3);
         KillUntil(FightMgr.State.BossFight);
-        Hud.LeaveBoss();
+        GameRun.Press(Hud.buttonYeid.transform);
         Assert.Equal(FightMgr.State.Farming, Fight.GetState());
         // (a common opponent, or the chest by its base chance)
         Assert.NotEqual(AniformType.EnemyBoss, Fight.enemy.aniformType);
@@ -260,7 +260,7 @@ public class FightTests
         Assert.Equal(AniformType.EnemyChest, Fight.enemy.aniformType);
         Assert.Equal(Formular.CalculateOpponentHp(3, AniformType.EnemyChest), Fight.enemy.TotalHP);
 
-        Hud.StartFightBoss();
+        GameRun.Press(Hud.buttonBossFight.transform);
         Assert.Equal(FightMgr.State.BossFight, Fight.GetState());
         Assert.Equal(AniformType.EnemyBoss, Fight.enemy.aniformType);
         Assert.False(Hud.buttonBossFight.activeSelf);
@@ -309,12 +309,12 @@ public class FightTests
         // max(MinInstantKill, MaxInstantKill - MaxInstantKill*m1/(m2*stage+m1)) at stage 1: max(5, 50 - 45)
         Assert.Equal("5", Hud.killPrice.text);
 
-        Hud.KillOpponent();
+        GameRun.Press(Hud.buttonKill.transform);
         Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.False(Fight.enemy.isDead);
 
         GameEconomic.AddHardCurrency(7);
-        Hud.KillOpponent();
+        GameRun.Press(Hud.buttonKill.transform);
         Assert.Equal(2, GameEconomic.HardCurrency);
         Assert.False(Hud.buttonKill.activeSelf);
         Assert.NotEmpty(ScreenMainMgr.Instance.fluryKillButtonMessage.text);
@@ -391,7 +391,7 @@ public class FightTests
         GameRun.Frames(2);
         DroneClick drone = FightDropController.Instance.dropEventRoot.GetComponentInChildren<DroneClick>();
         Assert.NotNull(drone);
-        drone.OnClick();
+        GameRun.Press(drone);
         FightDropController.onDronBoom -= onBoom;
         Assert.Equal(1, booms);
         Assert.Equal(1, Stat(StatsType.NumberOfDronesExploded).GetCurValue());
@@ -407,13 +407,11 @@ public class FightTests
     {
         Start();
         // The mission tab lists the missions; the third, RecordTaps: 100 taps for 1 crystal and 1% damage.
-        GameObject.Find("ButtonMission").SendMessage("OnClick");
+        GameRun.Press("ButtonMission");
         MissionItem row = GameObject.Find("MissionTab/Grid/MissionItem_02").GetComponent<MissionItem>();
         Mission taps = MissionModule.Instance.MissionMgr.GetById(3);
         Assert.Equal(taps.GetCurFormatedLocalizedDesc(), row.missionInfo.desc.text);
         Assert.False(row.acquireButton.activeSelf);
-        row.AcquireCrystal();
-        Assert.Equal(0, GameEconomic.HardCurrency);
 
         double damage = Fight.player.ActiveDamage;
         for (int i = 0; i < taps.GetCurGoal(); i++)
@@ -421,14 +419,12 @@ public class FightTests
         Assert.True(row.acquireButton.activeSelf);
         Assert.True(ScreenMainMgr.Instance.missionNewSprite.enabled);
 
-        row.AcquireCrystal();
+        GameRun.Press(row, "ButtonClaim");
         Assert.Equal(1, GameEconomic.HardCurrency);
         Assert.Equal(1, taps.GetCurStage());
         Assert.Equal(damage * 1.01, Fight.player.ActiveDamage, 6);
         Assert.Equal(1, Stat(StatsType.NumberOfMissionsCompleted).GetCurValue());
         Assert.False(row.acquireButton.activeSelf);
-        row.AcquireCrystal();
-        Assert.Equal(1, GameEconomic.HardCurrency);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -154,6 +154,22 @@ public static class GameRun
         return started;
     }
 
+    /// <summary>A touch on a widget, as NGUI sends it: OnClick to the active object found by name or path.</summary>
+    public static void Press(string name)
+    {
+        GameObject widget = GameObject.Find(name);
+        Assert.True(widget != null, "no active " + name);
+        widget.SendMessage("OnClick");
+    }
+
+    /// <summary>A touch on the widget, or on its child at that path.</summary>
+    public static void Press(Component widget, string child = "")
+    {
+        Transform t = child.Length == 0 ? widget.transform : widget.transform.Find(child);
+        Assert.True(t != null && t.gameObject.activeInHierarchy, "no active " + widget.name + "/" + child);
+        t.SendMessage("OnClick");
+    }
+
     /// <summary>The screens popped up while the action ran.</summary>
     public static List<UIObjects.UIScreen> PoppedUp(Action action)
     {

@@ -53,7 +53,7 @@ public class LevelUpTests
         double damage = player.ActiveDamage;
         Assert.Equal(GameParse.UnitStringFromDouble(cost), button.costSoftCurrency.text);
 
-        button.LevelUpMonster();
+        GameRun.Press(button);
         Assert.Equal(level + 10, PlayerDataMgr.Instance.monsterLevel);
         Assert.Equal((level + 10).ToString(), Shown<UILabel>("MonsterItem/level").text);
         Assert.Equal(1e6 - cost, GameEconomic.SoftCurrency);
@@ -67,11 +67,32 @@ public class LevelUpTests
         UILabel unlockLevel = Shown<UILabel>("MonsterItem/Specials/MonsterSpecial_00/UnlockLevel");
         Assert.True(unlockLevel.enabled);
         double credits = GameEconomic.SoftCurrency;
-        button.LevelUpMonster();
+        GameRun.Press(button);
         Assert.True(special.IsUnlocked());
         Assert.False(unlockLevel.enabled);
         Assert.Equal(credits - Formular.Ceil(special.UnlockCost), GameEconomic.SoftCurrency);
         Assert.Equal(MonsterLevelUp.State.LevelUpMonster, MonsterLevelUp.GetState());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheAniformRowOpensTheInfoOfTheAniformInPlayAndTheBackKeyClosesIt()
+    {
+        GameRun.Start();
+        PlayerDataMgr.Instance.EvolveMonster();
+        ClickHeroTab();
+        GameRun.Press("HeroTab/MonsterItem");
+        GameRun.Frames(10);
+        Assert.Equal(UIObjects.UIScreen.DialogMonsterInfo, TUIScreenMgr.Instance.GetCurrentScreen());
+        CollectionAniformInfo info = ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMonsterInfo).GetComponent<CollectionAniformInfo>();
+        AniformCfg.AniformPrototype aniform = PlayerDataMgr.Instance.PlayerMonster.monsterCfg;
+        Assert.Equal(aniform.MonsterType, info.aniformType.text);
+        Assert.Equal(aniform.Rarity, info.rarity.text);
+        Assert.Equal("2", info.evolveLevel.text);
+
+        Engine.PressKey(KeyCode.Escape);
+        GameRun.Frames(30);
+        Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -91,7 +112,7 @@ public class LevelUpTests
         double cost = hero.Status.GetCost();
         Assert.Equal(Localization.Get("UIGeneticModification_Unlock"), row.function.text);
         Assert.Equal(GameParse.UnitStringFromDouble(cost), row.costSoftCurrency.text);
-        row.LevelUpHero();
+        GameRun.Press(row);
         Assert.Equal(1, hero.Level);
         Assert.Equal("1", Shown<UILabel>("Heroes/HeroItem_00/Level").text);
         Assert.Equal(200 - cost, GameEconomic.SoftCurrency);
@@ -103,7 +124,7 @@ public class LevelUpTests
         double added = hero.Status.GetDtDPS();
         double credits = GameEconomic.SoftCurrency;
         double dps = heroMgr.TotalDPS;
-        row.LevelUpHero();
+        GameRun.Press(row);
         Assert.Equal(2, hero.Level);
         Assert.Equal(credits - cost, GameEconomic.SoftCurrency);
         Assert.Equal(dps + added, heroMgr.TotalDPS, 6);
@@ -199,13 +220,13 @@ public class LevelUpTests
 
         // Too few crystals open the crystal purchase and the hero stays knocked out.
         GameEconomic.ResetHardCurrency(cost - 1);
-        dialog.RestoreHero();
+        GameRun.Press(dialog, "ButtonRestore");
         Assert.False(hero.IsAlive());
         Assert.Equal(cost - 1, GameEconomic.HardCurrency);
         Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
 
         GameEconomic.ResetHardCurrency(cost + 3);
-        dialog.RestoreHero();
+        GameRun.Press(dialog, "ButtonRestore");
         Assert.True(hero.IsAlive());
         Assert.Equal(3, GameEconomic.HardCurrency);
         Assert.Equal(hero.DPS, heroMgr.TotalDPS);
@@ -231,7 +252,7 @@ public class LevelUpTests
 
         // Too few crystals open the crystal purchase.
         GameEconomic.ResetHardCurrency(0);
-        row.LevelUpHero();
+        GameRun.Press(row);
         Assert.False(hero.IsAlive());
         Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
 

@@ -32,15 +32,15 @@ public class LotteryTests
         Assert.True(lottery.gameObject.activeInHierarchy);
         Assert.False(lottery.buttonFreeLottery.activeSelf);
 
-        welcome.SendMessage("OnClickOK");
+        GameRun.Press(welcome.transform, "Buttons/ButtonOK");
         GameRun.Until(() => lottery.buttonFreeLottery.activeSelf);
-        lottery.ClickFreeLottery();
+        GameRun.Press("ButtonFreeLottery");
         Assert.Equal(1, pdm.firstPlayStage);
         RollEnds(lottery);
         Assert.Equal("Enter the arena", lottery.choosAniformLabel.text);
         Assert.False(lottery.buttonNomal.activeSelf || lottery.genesisAttemptsRemaining.activeSelf);
 
-        lottery.ClickChooseAniform();
+        GameRun.Press("ButtonChooseAniform");
         GameRun.Frames(5);
         Assert.Equal(2, pdm.firstPlayStage);
         Assert.Equal(UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
@@ -69,15 +69,17 @@ public class LotteryTests
         pdm.droneDropChips = 5;
         GameEconomic.AddSoftCurrency(1000);
 
-        // The hero tab, then its prestige button (ModelHeros.ClickPrestige shows the window).
-        GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
-        GameObject.Find("Tabs/HeroTab").GetComponent<ModelHeros>().ClickPrestige();
+        // The hero tab, then its prestige button (shown from PrestigeLevel), which shows the window.
+        pdm.monsterLevel = ChaosModule.commonParamCfg.GetInt("PrestigeLevel");
+        GameRun.Press("Tabs/ButtonHero");
+        GameRun.Frames(1);
+        GameRun.Press("HeroTab/ButtonPrestige");
         GameObject window = GameObject.Find("HeroTab/Prestige");
         UIPrestige prestige = window.GetComponent<UIPrestige>();
         Assert.Equal("10 chips from champions", prestige.championChips.text);
         Assert.Equal("5 chips from drones", prestige.droneChips.text);
 
-        prestige.Prestige();
+        GameRun.Press(prestige, "ButtonPrestige");
         Assert.False(window.activeSelf);
         Assert.Equal(chips + 15, GameEconomic.DNA);
         Assert.Equal(0, pdm.championDropChips + pdm.droneDropChips);
@@ -88,11 +90,11 @@ public class LotteryTests
         // The credits go; the free roll, then the choice behind the loading tag.
         UILottery lottery = UILottery.Instance;
         Assert.Equal(0, GameEconomic.SoftCurrency);
-        lottery.ClickFreeLottery();
+        GameRun.Press("ButtonFreeLottery");
         Assert.Equal(0, GameEconomic.HardCurrency);
         RollEnds(lottery);
         Assert.Equal("Choose your aniform", lottery.choosAniformLabel.text);
-        lottery.ClickChooseAniform();
+        GameRun.Press("ButtonChooseAniform");
         Assert.True(lottery.loadingObjTag.activeSelf);
         GameRun.Frames(30);
         Assert.Equal(UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
@@ -113,15 +115,15 @@ public class LotteryTests
         PlayerDataMgr pdm = PlayerDataMgr.Instance;
         Stage.OpenLotteryModule();
         UILottery lottery = UILottery.Instance;
-        lottery.ClickFreeLottery();
+        GameRun.Press("ButtonFreeLottery");
         RollEnds(lottery);
         Assert.True(lottery.buttonNomal.activeSelf && lottery.buttonBetter.activeSelf);
 
         // Without crystals both paid rolls open the crystal purchase instead.
         List<UIScreen> popped = GameRun.PoppedUp(() =>
         {
-            lottery.ClickNomalCost();
-            lottery.ClickBetterCost();
+            GameRun.Press("ButtonNomal");
+            GameRun.Press("ButtonBetter");
         });
         Assert.Equal(new[] { UIScreen.DialogCrystalPurchase, UIScreen.DialogCrystalPurchase }, popped);
         Assert.Equal(1, pdm.lotteryCount);
@@ -131,11 +133,11 @@ public class LotteryTests
         GameEconomic.AddHardCurrency(100);
         foreach (string id in new[] { "110", "210", "310" })
             pdm.AddPrestigeMonserID(id);
-        lottery.ClickNomalCost();
+        GameRun.Press("ButtonNomal");
         Assert.Equal(100 - costs.commonGroupCost, GameEconomic.HardCurrency);
         Assert.Equal(ChaosModule.playerMonsterSelectCfg.ReturnSoftCurrency(pdm.MonsterId), GameEconomic.SoftCurrency);
         RollEnds(lottery);
-        lottery.ClickBetterCost();
+        GameRun.Press("ButtonBetter");
         Assert.Equal(100 - costs.commonGroupCost - costs.betterGroupCost, GameEconomic.HardCurrency);
         RollEnds(lottery);
         int max = ChaosModule.commonParamCfg.GetInt("MaxLotteryNumber");
@@ -176,11 +178,11 @@ public class LotteryTests
         Assert.Equal("120", andy.getCurrentAniformID);
         Assert.Equal(0, andy.black.alpha);
         Assert.Equal(1, bruno.black.alpha);
-        bruno.OnClick();
+        GameRun.Press(bruno);
         Assert.Equal(UIScreen.DialogAniformCollection, TUIScreenMgr.Instance.GetCurrentScreen());
 
         // Andy's info: its best variant, its two tags, and the model on the preview stage.
-        andy.OnClick();
+        GameRun.Press(andy);
         GameRun.Frames(10);
         Assert.Equal(UIScreen.DialogCollectionAniformInfo, TUIScreenMgr.Instance.GetCurrentScreen());
         CollectionAniformInfo info = GameObject.Find("DialogCollectionAniformInfo").GetComponent<CollectionAniformInfo>();
@@ -191,7 +193,7 @@ public class LotteryTests
         Assert.Equal(2, info.root.transform.childCount);
         Assert.Equal("Andy_02_00", preview.stage.GetChild(0).name);
 
-        info.NextAniform();
+        GameRun.Press(info, "ButtonNext");
         Assert.Equal("1", info.evolveLevel.text);
         Assert.False(info.tapDamageLabel.gameObject.activeSelf);
         Assert.Equal("Andy_01_00", preview.stage.GetChild(0).name);
@@ -203,11 +205,11 @@ public class LotteryTests
         slide.SendMessage("OnDrag", new Vector2(-20, 0));
         Assert.Equal("2", info.evolveLevel.text);
 
-        info.CloseDialog();
+        GameRun.Press(info, "ButtonClose");
         GameRun.Frames(30);
         Assert.Equal(UIScreen.DialogAniformCollection, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.False(preview.gameObject.activeSelf);
-        collection.CloseDialog();
+        GameRun.Press(collection, "ButtonClose");
         GameRun.Frames(30);
         Assert.Equal(UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.Empty(Engine.Exceptions);

@@ -65,9 +65,10 @@ public class SaveTests
     [Fact]
     public void TheIntervalPauseAndQuitSaveButNotAfterClearData()
     {
-        string persist = GameRun.NewFolder();
+        string persist = GameRun.Returning();
         GameRun.Start(persist);
-        Assert.False(File.Exists(MainFile(persist)));
+        File.Delete(MainFile(persist));
+        File.Delete(BakFile(persist));
 
         Engine.Frame(ChaosModule.commonParamCfg.GetFloat("AutoSaveInterval"));
         GameRun.Frames(1);
@@ -85,7 +86,8 @@ public class SaveTests
         GameRun.Start(persist);
         try
         {
-            ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.Main).GetComponentsInChildren<UIGMTools>(true)[0].ClearData();
+            GameRun.Press("ButtonOpenGMTools");
+            GameRun.Press("ButtonClearData");
             Assert.False(File.Exists(MainFile(persist)) || File.Exists(BakFile(persist)));
             Engine.Quit();
             Assert.False(File.Exists(MainFile(persist)));

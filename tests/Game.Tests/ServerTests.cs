@@ -46,11 +46,10 @@ public class ServerTests
         return (bool)typeof(DataToServer).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
     }
 
-    // What the prompt's OK button does.
     // The prompt's OK, as the player presses it: its callback runs once the dialog has closed.
     static void PressOk()
     {
-        ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMessage).SendMessage("OnClickOK");
+        GameRun.Press(ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.DialogMessage).transform, "Buttons/ButtonOK");
         GameRun.Frames(10);
     }
 
@@ -222,20 +221,19 @@ public class ServerTests
             PlayerDataMgr.Instance.currentStage = ChaosModule.commonParamCfg.GetInt("AppRateStage");
             GameObject.Find("Tabs/ButtonHero").SendMessage("OnClick");
             Assert.Equal(UIObjects.UIScreen.ScreenAppRate, TUIScreenMgr.Instance.GetCurrentScreen());
-            Shown(UIObjects.UIScreen.ScreenAppRate).GetComponent<UIAppRate>().WriteEmail();
+            GameRun.Press("ScreenAppRate/ButtonWriteEmail");
             Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
 
             // An empty message is refused with a message box.
             UIFeedBack feedback = Shown(UIObjects.UIScreen.ScreenFeedBack).GetComponent<UIFeedBack>();
-            feedback.SendEmail();
+            GameRun.Press(feedback, "ButtonSend");
             Assert.Equal(Localization.Get("FeedBack_Warning"), Shown(UIObjects.UIScreen.DialogMessage).GetComponent<DialogMessage>().labelMessage.text);
-            Shown(UIObjects.UIScreen.DialogMessage).SendMessage("OnClickOK");
-            GameRun.Frames(10);
+            PressOk();
             Assert.Equal(UIObjects.UIScreen.ScreenFeedBack, TUIScreenMgr.Instance.GetCurrentScreen());
 
             feedback.inputMessage.value = "the boss is too strong";
             feedback.inputEmail.value = "player@example.com";
-            feedback.SendEmail();
+            GameRun.Press(feedback, "ButtonSend");
             Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
             Until(() => server.Feedbacks.Count > 0);
             GpFeedbackReq sent = server.Feedbacks[0];
@@ -342,7 +340,7 @@ public class ServerTests
             Assert.Equal("Idle", GameObject.Find("FriendTab/Grid/I_9960_fb-idle/friendState").GetComponent<UILabel>().text);
             Assert.Equal("110", FightStageModule.Instance.friendStageMgr.friend.name);
 
-            GameObject.Find("ButtonFriendAssist").SendMessage("FriendAssist");
+            GameRun.Press("ButtonFriendAssist");
             Assert.True(FightMgr.IsFriendAssisting());
             // The assist uses up the friend kept on this device, not the one in play.
             Assert.False(PlayerPrefs.HasKey(UIFriendTab.KEY_LOCAL_FRIEND_ASSIST_ID));

@@ -53,7 +53,7 @@ public class ShopTests
 
         double tapGoldBuff = BuffVars.Shop_TapGold;
         GameEconomic.ResetSoftCurrency(800);
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.Equal(300, GameEconomic.SoftCurrency);
         Assert.Equal(tapGoldBuff + 300, BuffVars.Shop_TapGold);
         Assert.True(GameEffect.isTapGolding);
@@ -74,8 +74,8 @@ public class ShopTests
         try
         {
             GameEconomic.ResetHardCurrency(120);
-            row.Buy();
-            row.Buy();
+            GameRun.Press(row, "ButtonBuy");
+            GameRun.Press(row, "ButtonBuy");
             Assert.Equal(70, GameEconomic.HardCurrency);
             Assert.Equal(dps + 200, BuffVars.Shop_BonusDPS);
             Assert.Equal(3600, bonusDps.EndUseTime - bonusDps.BeginUseTime);
@@ -104,17 +104,17 @@ public class ShopTests
         int before = drones.transform.childCount;
 
         GameEconomic.ResetHardCurrency(30);
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.Equal(20, GameEconomic.HardCurrency);
         Assert.Equal(before + 5, drones.transform.childCount);
         Assert.True(credits.IsCooldowning());
 
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.Equal(20, GameEconomic.HardCurrency);
 
         EndWindow(credits);
         Assert.False(credits.IsCooldowning());
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.Equal(10, GameEconomic.HardCurrency);
         Assert.Empty(Engine.Exceptions);
     }
@@ -148,11 +148,11 @@ public class ShopTests
         Assert.True(ADModule.Instance.BannerADMgr.enable);
 
         GameEconomic.ResetHardCurrency(250);
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.False(ADModule.Instance.BannerADMgr.enable);
         Assert.False(ADModule.Instance.InterstitialADMgr.enable);
         Assert.True(removeAds.IsSoldOut());
-        row.Buy();
+        GameRun.Press(row, "ButtonBuy");
         Assert.Equal(150, GameEconomic.HardCurrency);
 
         Engine.Quit();
@@ -176,7 +176,7 @@ public class ShopTests
     {
         GameRun.Start();
         GameEconomic.ResetHardCurrency(49);
-        Row(5).Buy();
+        GameRun.Press(Row(5), "ButtonBuy");
         Assert.Equal(49, GameEconomic.HardCurrency);
         Assert.False(Good(5).IsUsing());
         Assert.Equal(UIObjects.UIScreen.DialogCrystalPurchase, TUIScreenMgr.Instance.GetCurrentScreen());
@@ -190,13 +190,13 @@ public class ShopTests
         IAPMgr.onIapPurchaseStateChanged += onState;
         try
         {
-            pack.Purchase();
+            GameRun.Press(pack, "ButtonPurchase");
             Assert.Equal(49, GameEconomic.HardCurrency);
             Assert.True(ADModule.Instance.BannerADMgr.enable);
             Assert.Equal(new[] { true, false }, spinning);
 
             StoreBilling.PayNextPurchase();
-            pack.Purchase();
+            GameRun.Press(pack, "ButtonPurchase");
             Assert.Equal(1249, GameEconomic.HardCurrency);
             Assert.Equal(GameEconomic.ModifyHardCurrency(), GameObject.Find("DialogCrystalPurchase/Crystals").GetComponent<UILabel>().text);
             Assert.False(ADModule.Instance.BannerADMgr.enable);
@@ -205,7 +205,7 @@ public class ShopTests
         {
             IAPMgr.onIapPurchaseStateChanged -= onState;
         }
-        DialogCrystalPurchase.Instance.CloseDialog();
+        GameRun.Press(DialogCrystalPurchase.Instance, "ButtonClose");
         GameRun.Frames(30);
         Assert.Equal(UIObjects.UIScreen.Main, TUIScreenMgr.Instance.GetCurrentScreen());
         Assert.Empty(Engine.Exceptions);
@@ -221,7 +221,7 @@ public class ShopTests
         int shares = PlayerDataMgr.Instance.GetShareFacebookTimes();
         GameEconomic.ResetHardCurrency(0);
 
-        share.Purchase();
+        GameRun.Press(share, "ButtonPurchase");
         Assert.Equal(0, GameEconomic.HardCurrency);
         Engine.Pause(true);
         Engine.Pause(false);

@@ -40,7 +40,7 @@ public class SkillTreeTests
         double damage = FightMgr.Instance.player.ActiveDamage;
         GameEconomic.AddDNA(9999);
 
-        tab.EquipSkillNode();
+        GameRun.Press("SkillTab/Progression/ButtonUpgrade");
         Assert.Equal(9998, GameEconomic.DNA);
         Assert.Equal(1, node.Level);
         Assert.Equal(damage * 1.1, FightMgr.Instance.player.ActiveDamage, 6);
@@ -50,14 +50,14 @@ public class SkillTreeTests
         // A tap on node 2 (unlocked by node 1) selects it; its level costs 2 chips.
         GameObject.Find("SkillTab/Progression/Node2").SendMessage("OnClick");
         Assert.Equal("Stamina", Shown<UILabel>("SkillTab/Progression/uiSkillName").text);
-        tab.EquipSkillNode();
+        GameRun.Press("SkillTab/Progression/ButtonUpgrade");
         Assert.Equal(9996, GameEconomic.DNA);
         Assert.Equal(1, Tree(Skill.Category.Progression).GetById(2).Level);
 
         // The reset prompt's OK: crystals paid, chips back, nodes and damage as before.
         GameEconomic.AddHardCurrency(100);
-        tab.ResetSkills();
-        GameObject.Find("DialogMessage").SendMessage("OnClickOK");
+        GameRun.Press("SkillTab/ButtonReset");
+        GameRun.Press("DialogMessage/Buttons/ButtonOK");
         GameRun.Frames(30);
         Assert.Equal(0, GameEconomic.HardCurrency);
         Assert.Equal(9999, GameEconomic.DNA);
@@ -115,13 +115,13 @@ public class SkillTreeTests
     public void WithoutChipsTheTabSaysNoAndWithoutCrystalsAResetOpensThePurchase()
     {
         GameRun.Start();
-        SkillTreeModifation tab = OpenSkillTab();
-        Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, GameRun.PoppedUp(tab.EquipSkillNode));
+        OpenSkillTab();
+        Assert.Equal(new[] { UIObjects.UIScreen.DialogMessage }, GameRun.PoppedUp(() => GameRun.Press("SkillTab/Progression/ButtonUpgrade")));
         Assert.Equal("This node cannot be upgraded yet.", Shown<UILabel>("DialogMessage/Message").text);
         Assert.Equal(0, Tree(Skill.Category.Progression).GetById(1).Level);
 
         GameEconomic.ResetHardCurrency(99);
-        Assert.Equal(new[] { UIObjects.UIScreen.DialogCrystalPurchase }, GameRun.PoppedUp(tab.ResetSkills));
+        Assert.Equal(new[] { UIObjects.UIScreen.DialogCrystalPurchase }, GameRun.PoppedUp(() => GameRun.Press("SkillTab/ButtonReset")));
         Assert.Equal(99, GameEconomic.HardCurrency);
     }
 

@@ -38,7 +38,7 @@ public class UiTests
             Assert.Equal(stats.GetByIndex(i).GetFormattedCurValue(), row.currentValue.text);
         }
 
-        dialog.GetComponent<DialgoStatsInfo>().CloseDialog();
+        GameRun.Press(dialog.transform, "ButtonClose");
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
         Assert.False(dialog.activeSelf);
         Assert.True(main.activeSelf);
@@ -79,7 +79,7 @@ public class UiTests
         if (button == null)
             Engine.PressKey(KeyCode.Escape);
         else
-            dialog.SendMessage(button);
+            GameRun.Press(dialog, "Buttons/" + button);
         GameRun.Frames(10);
         return dialog;
     }
@@ -95,18 +95,18 @@ public class UiTests
         Assert.Equal("Title", dialog.labelTitle.text);
         Assert.Equal("Message", dialog.labelMessage.text);
         Assert.False(dialog.buttonNo.activeSelf);
-        dialog.SendMessage("OnClickOK");
-        Answer("OnClickOK");
+        GameRun.Press(dialog, "Buttons/ButtonOK");
+        Answer("ButtonOK");
         Assert.Equal(1, shown);
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
         Assert.False(dialog.gameObject.activeSelf);
 
         MessageBox.Prompt("Sure?", yes => answer = yes);
         Assert.True(dialog.buttonNo.activeSelf);
-        Answer("OnClickOK");
+        Answer("ButtonOK");
         Assert.True(answer);
         MessageBox.Prompt("Sure?", yes => answer = yes);
-        Answer("OnClickNo");
+        Answer("ButtonNo");
         Assert.False(answer);
 
         // The back key is No where No shows, OK elsewhere.
@@ -267,14 +267,14 @@ public class UiTests
         GameRun.Start();
         UIGMTools tools = GameObject.Find("Menu/GMTools").GetComponent<UIGMTools>();
         Assert.False(tools.tools.activeSelf);
-        tools.OpenGMTools();
+        GameRun.Press("ButtonOpenGMTools");
         Assert.True(tools.tools.activeSelf);
         Assert.Equal("Close Debug", tools.label.text);
         double crystals = GameEconomic.HardCurrency;
         double chips = GameEconomic.DNA;
-        tools.AddHardCurrency();
-        tools.AddSoftCurrency();
-        tools.AddChips();
+        GameRun.Press("ButtonAddHardCurrency");
+        GameRun.Press("ButtonAddSoftCurrency");
+        GameRun.Press("ButtonAddChips");
         Assert.Equal(crystals + 9999, GameEconomic.HardCurrency);
         Assert.True(GameEconomic.SoftCurrency >= 1.7976931348623156e+306);
         Assert.Equal(chips + 9999, GameEconomic.DNA);
@@ -284,11 +284,11 @@ public class UiTests
         FightMgr.OnEnemyHpModified += onHit;
         try
         {
-            tools.AutomaticBattle();
+            GameRun.Press("ButtonAutomaticBattle");
             Assert.Equal("Close Auto tap", tools.labelAuto.text);
             GameRun.Frames(30);
             Assert.True(taps >= 3);
-            tools.AutomaticBattle();
+            GameRun.Press("ButtonAutomaticBattle");
             Assert.Equal("Auto tap", tools.labelAuto.text);
             int stopped = taps;
             GameRun.Frames(30);

@@ -141,7 +141,7 @@ public class UpdateTests : IDisposable
     /// <summary>A button of the message dialog, then the frames of its closing.</summary>
     static void Press(string button)
     {
-        Dialog().SendMessage(button);
+        GameRun.Press(Dialog(), "Buttons/" + button);
         GameRun.Frames(10);
     }
 
@@ -196,11 +196,11 @@ public class UpdateTests : IDisposable
 
             Assert.True(StartUntilAsked(Deploy(server.url)).buttonNo.activeSelf);
             int tries = Requests(server, bundle);
-            Press("OnClickOK");
+            Press("ButtonOK");
             GameRun.Until(() => Dialog().gameObject.activeSelf);
             Assert.True(Requests(server, bundle) > tries);
 
-            Press("OnClickNo");
+            Press("ButtonNo");
             Assert.True(Engine.QuitRequested);
             Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
             Assert.Empty(Engine.Exceptions);
@@ -216,13 +216,13 @@ public class UpdateTests : IDisposable
 
             DialogMessage dialog = StartUntilAsked(Deploy(server.url));
             Assert.Equal(Localization.Localize("DIALOG_UPDATE_ERROR_TITLE"), dialog.labelTitle.text);
-            Press("OnClickOK");
+            Press("ButtonOK");
             Assert.True(dialog.gameObject.activeSelf);
             Assert.False(dialog.buttonNo.activeSelf);
             Assert.Contains("manifest", dialog.labelTitle.text + dialog.labelMessage.text);
             Assert.False(Engine.QuitRequested);
 
-            Press("OnClickOK");
+            Press("ButtonOK");
             Assert.True(Engine.QuitRequested);
             Assert.Equal(ResourceUpdater.State.Fini, ResourceUpdater.Instance.CurrentState);
             Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
@@ -251,14 +251,14 @@ public class UpdateTests : IDisposable
 
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(string.Format(Localization.Localize("Download_APKContinueMsg"), "2.0"), Shown());
-            Press("OnClickOK");
+            Press("ButtonOK");
             GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.cancelInstall);
             Assert.Contains("/game.apk bytes=2000-", server.requests);
             Assert.False(File.Exists(path));
 
             ApkDownloader.DownloadRequeset(server.url + "game.apk", "2.0", true, null, crc);
             Assert.Contains(Localization.Localize("Download_CrcFail"), Shown());
-            Press("OnClickOK");
+            Press("ButtonOK");
             GameRun.Until(() => ApkDownloader.updateApkState == ApkDownloader.state.installing);
             Assert.Equal(apk, File.ReadAllBytes(path));
 
