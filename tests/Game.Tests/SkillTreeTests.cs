@@ -18,7 +18,7 @@ public class SkillTreeTests
     /// The aniform levels up (as its level-up button does) to the level that shows the skill tab, then
     /// the player taps the tab's button: the Progression tree shows with node 1 selected.
     /// </summary>
-    static SkillTreeModifation OpenSkillTab()
+    static void OpenSkillTab()
     {
         GameRun.Frames(1);
         Assert.Null(GameObject.Find("Tabs/ButtonSkill"));
@@ -27,14 +27,13 @@ public class SkillTreeTests
         while (PlayerDataMgr.Instance.monsterLevel < ChaosModule.commonParamCfg.GetInt(CommonParamKeys.SkillTreeTabAppearAniformLevel))
             Assert.True(MonsterLevelUp.DoIt());
         GameObject.Find("Tabs/ButtonSkill").SendMessage("OnClick");
-        return SkillTreeModifation.Instance;
     }
 
     [Fact]
     public void ChipsUpgradeTheSelectedNodeOnTheSkillTabAndAResetRefundsThem()
     {
         GameRun.Start();
-        SkillTreeModifation tab = OpenSkillTab();
+        OpenSkillTab();
         Assert.Equal("Heavy Hands", Shown<UILabel>("SkillTab/Progression/uiSkillName").text);
         Skill node = Tree(Skill.Category.Progression).GetById(1);
         double damage = FightMgr.Instance.player.ActiveDamage;
