@@ -15,8 +15,8 @@ public class AchievementEventTrigger : MonoBehaviour {
         // OnEvolve and OnEvlove both subscribe to onEvlove, so one evolve counts and checks
         // EvolveAniform, then checks ReachMaximumEvolution.
         PlayerDataMgr.onEvlove += OnEvolve;
-        // Nothing is unsubscribed, so the static events keep this component referenced after it is
-        // destroyed.
+        // Every handler is unsubscribed in OnDestroy, so the static events release this component when
+        // it is destroyed.
         UIPrestige.onMoveOutFightScene += OnPrestigeBegin;
         FightMgr.OnEnemyDead += OnEnemyDead;
         Hero.onHeroUnlock += OnHeroUnlock;
@@ -25,6 +25,20 @@ public class AchievementEventTrigger : MonoBehaviour {
         UIFriendTab.OnFriendReceived += OnFriendReceived;
         PlayerDataMgr.onAddPrestigeMonserID += OnAddPrestigeMonserID;        
         PlayerDataMgr.onEvlove += OnEvlove;
+    }
+
+    private void OnDestroy()
+    {
+        AniformSpecial.onSpecialActiveBegin -= OnSpecialActiveBegin;
+        PlayerDataMgr.onEvlove -= OnEvolve;
+        UIPrestige.onMoveOutFightScene -= OnPrestigeBegin;
+        FightMgr.OnEnemyDead -= OnEnemyDead;
+        Hero.onHeroUnlock -= OnHeroUnlock;
+        Hero.onHeroSkillUnlockBegin -= OnHeroSkillUnlock;
+        Skill.onSkillLevelUp -= OnSkillLevelUp;
+        UIFriendTab.OnFriendReceived -= OnFriendReceived;
+        PlayerDataMgr.onAddPrestigeMonserID -= OnAddPrestigeMonserID;
+        PlayerDataMgr.onEvlove -= OnEvlove;
     }
 
     private void OnSpecialActiveBegin(int specialId, double activeBeginTime, double activeEndTime)
