@@ -182,6 +182,10 @@ public class AniformCfg : IAsset
 	public int GetEvolveLevelById (string monsterId)
 	{
 		AniformPrototype p = GetMonsterCfg (monsterId);
+		if (p == null) {
+			CLog.Log ("not find aniform Id = " + monsterId);
+			return 0;
+		}
 		return p.evolveLevel;
 	}
 
