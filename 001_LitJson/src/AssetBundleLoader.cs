@@ -220,7 +220,10 @@ public class AssetBundleLoader : MonoBehaviour
     static bool UpdateCache(AssetBundle ab, string path, int version)
     {
         if (s_cacheSize == 0)
+        {
+            s_assetBundles.Remove(GetAssetBundleKey(path, version));
             return false;
+        }
 
         string key = GetAssetBundleKey(path, version);
 
