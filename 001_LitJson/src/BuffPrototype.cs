@@ -105,9 +105,8 @@ public class BuffPrototype : ScriptableObject {
         public int value;
 
         public override string ToString() {
-            // Writes chance in the fourth field but not value, while FromString reads that field
-            // into value, so a round trip puts chance into value.
-            return type + ";" + damageType + ";" + method + ";" + chance;
+            // The fourth field is value, as FromString reads it.
+            return type + ";" + damageType + ";" + method + ";" + value;
         }
 
         /// <summary>
