@@ -36,6 +36,12 @@ public class ButtonHeroLevelUp : MonoBehaviour
 	public void OnDisbale() 
 	{
 		GameEconomic.onEconomicUpdate -= OnSoftCurrencyUpdate;
+		GeneticModifation.onTabSelectedChanged -= OnLevelUpStepChanged;
+	}
+
+	private void OnDisable()
+	{
+		OnDisbale();
 	}
 
 	public void Init(Hero hero)
