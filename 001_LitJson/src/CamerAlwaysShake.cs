@@ -27,7 +27,8 @@ public class CamerAlwaysShake : MonoBehaviour
 	}
 	void Update ()
 	{
-		initialPosition = transform.localPosition ;
+		if(!HOTween.IsTweening(transform))
+		initialPosition = transform.position ;
 		if(!isShake)
 		Complete ();
 	}
@@ -57,9 +58,11 @@ public class CamerAlwaysShake : MonoBehaviour
 
 	public static void StopAlwaysShake(GameObject obj,float time)
 	{
-		CamerAlwaysShake ta = obj.AddComponent<CamerAlwaysShake>();
+		CamerAlwaysShake ta = obj.GetComponent<CamerAlwaysShake>();
+		if(ta == null) return;
 		ta.isShake = false ;
 		ta.time = time ;
+		ta.startTime = Time.time ;
 	}
 
 	void Complete()

@@ -1,4 +1,4 @@
-// Stand-in for HOTween (Holoville): To() tweens a Vector3 property of an object (the code's: a transform's position) over a duration, run by one hidden component.
+// Stand-in for HOTween (Holoville): To() tweens a Vector3 property of an object (the code's: a transform's position) over a duration, run by one hidden component; IsTweening() tells whether one of an object runs.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -24,6 +24,14 @@ namespace Holoville.HOTween
             s_runner.tweens.RemoveAll(t => t.Target == target && t.Property == propertyName);
             s_runner.tweens.Add(tweener);
             return tweener;
+        }
+
+        /// <summary>
+        /// True while a tween of the target runs.
+        /// </summary>
+        public static bool IsTweening(object target)
+        {
+            return s_runner != null && s_runner.tweens.Exists(t => t.Target == target);
         }
     }
 
