@@ -84,7 +84,9 @@ public class CameraShake : MonoBehaviour
 
 		
 		//shake下去
-		TweenPosition.Begin (gameObject, frequency /2, initialPosition + pos);
+		TweenPosition shakeTween = TweenPosition.Begin (gameObject, frequency /2, initialPosition + pos);
+		shakeTween.eventReceiver = gameObject;
+		shakeTween.callWhenFinished = "BackToinitialPos";
 
 		// Swaps side every tick so the camera swings back and forth.
 		middleNumber  *= -1 ;
@@ -93,7 +95,9 @@ public class CameraShake : MonoBehaviour
 
 	void BackToinitialPos(UITweener tween) {
 		//返回原始位置
-		TweenPosition.Begin (tween.gameObject, tween.duration, initialPosition);
+		TweenPosition backTween = TweenPosition.Begin (tween.gameObject, tween.duration, initialPosition);
+		backTween.eventReceiver = gameObject;
+		backTween.callWhenFinished = "OnBackFinished";
 	}
 	
 	
