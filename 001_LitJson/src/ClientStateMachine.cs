@@ -93,8 +93,8 @@ public class ClientStateMachine
 		                                .Permit(Trigger.BuyItemErr, State.Idle)
 										.Permit(Trigger.BuyItemRsp, State.Idle);
 		
-		m_sm.Configure(State.SellingItem).Permit(Trigger.SellItemErr, State.Idle)
-		                                 .Permit(Trigger.SellItemReq, State.Idle)
+		m_sm.Configure(State.SellingItem).Permit(Trigger.MessageError, State.Idle)
+		                                 .Permit(Trigger.SellItemErr, State.Idle)
 		                                 .Permit(Trigger.SellItemRsp, State.Idle);
 		
 		m_sm.Configure(State.ListingOpponents).Permit(Trigger.MessageError, State.Idle)
