@@ -62,7 +62,7 @@ public class ControllerConfiguration : ScriptableObject {
     public string getIconName(ControllerButtonType key)
     {
         ButtonsCfgEntry buttonCfg = GetButton(key);
-        string iconName = buttonCfg.getIconName();
+        string iconName = buttonCfg != null ? buttonCfg.getIconName() : null;
         
         return iconName;
     }
