@@ -81,4 +81,9 @@ public class CrystalPurchaseItem : MonoBehaviour
         Destroy (gameObject);
         transform.parent.GetComponent<UITable> ().Reposition ();
     }
+
+    private void OnDestroy ()
+    {
+        ISocial.OnShareSuccess -= HandleOnShareToFacebook;
+    }
 }
