@@ -199,7 +199,7 @@ public class EnemyStageMgr : MonoBehaviour
 
 	public void Disappear(string AniformId)
 	{
-		Transform root = GetEnemyRoot(AniformId);
+		Transform root = AniformId == m_HVTAniformId ? (HVTRoot2.gameObject.activeSelf ? HVTRoot2 : HVTRoot) : GetEnemyRoot(AniformId);
 		if(!root.gameObject.activeSelf)
 		{	
 			return;
