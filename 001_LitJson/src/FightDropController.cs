@@ -38,6 +38,7 @@ public class FightDropController : MonoBehaviour {
         FightMgr.OnSoftCurrencyDroped -= OnOpponentDroped;
         FightMgr.OnDNADropped -= OnDNADropped;
         TouchNotifier.OnFingerTouched -= OnSreenClicked;
+        FightMgr.OnStageChanged -= HandleOnStageChanged;
     }
 
     void OnDisable()
