@@ -29,6 +29,7 @@ public class FightHero : MonoBehaviour {
     {
         Hero.onHeroDie -= OnHeroKnockOut;
         Hero.onHeroRevive -= OnHerostored;
+        Hero.onHeroLevelUp -= onHeroLevelUp;
     }
 
 
