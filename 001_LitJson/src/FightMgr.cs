@@ -1367,8 +1367,11 @@ public class FightMgr : MonoBehaviour {
     {
         // Dealing TotalHP as non-tap damage empties the bar before DoEnemyDie, and pending
         // automatic attacks are cancelled afterwards.
-        ModifyEnemyHp(enemy.TotalHP, false);
-        DoEnemyDie(AttackDirection.E, true);
+        if (!enemy.isDead)
+        {
+            ModifyEnemyHp(enemy.TotalHP, false);
+            DoEnemyDie(AttackDirection.E, true);
+        }
         if (OnFastKilled != null) {
             OnFastKilled();
         }

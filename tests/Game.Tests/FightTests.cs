@@ -327,6 +327,32 @@ public class FightTests
     }
 
     [Fact]
+    public void AnOpponentTappedToDeathBeforeTheInstantKillFiresDiesOnce()
+    {
+        Start();
+        int deaths = 0;
+        Action<AniformType> onDead = type => deaths++;
+        FightMgr.OnEnemyDead += onDead;
+        try
+        {
+            GameEconomic.AddHardCurrency(5);
+            GameRun.Press(Hud.buttonKill.transform);
+            Strong();
+            while (!Fight.enemy.isDead)
+                Tap();
+            Engine.Frame(ChaosModule.commonParamCfg.GetFloat("FastKillVFXTime"));
+            Collect();
+        }
+        finally
+        {
+            FightMgr.OnEnemyDead -= onDead;
+        }
+        Assert.Equal(1, deaths);
+        Assert.Equal(Formular.SoftCurrencyDrop(1, AniformType.EnemyCommon), GameEconomic.SoftCurrency, 6);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void AnUnlockedGMsHudItemFeedsTheAutoAttacksThatKillWithoutATap()
     {
         Start();
