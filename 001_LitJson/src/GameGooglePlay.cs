@@ -105,7 +105,10 @@ public class GameGooglePlay : MonoBehaviour
     {
         //synchronize all achievements which have grabbed when app run. 
         PlayerDataMgr.onUserDataLoaded -= HandleonUserDataLoaded;
-        StartListenEvents();
+        if (!m_hasSyncAllAchievements)
+        {
+            StartListenEvents();
+        }
         SyncAllAchievements();
     }
 
@@ -292,6 +295,7 @@ public class GameGooglePlay : MonoBehaviour
             {
                 CLog.Log(string.Format("Sync ok! Update incremental achievement {0} -> {1}: totalSteps={2}, newSteps={3}, dtSteps={4}", localId, platformId, platformTotalSteps, localNewSteps, dtSteps));
                 PlayGameServices.incrementAchievement(platformId, dtSteps);
+                platformData.completedSteps = localNewSteps;
                 return true;
             }
         }
