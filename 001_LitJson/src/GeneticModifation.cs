@@ -83,6 +83,11 @@ public class GeneticModifation : MonoBehaviour
 		InitUI();
 	}
 
+	private void OnDisable()
+	{
+		OnDisbale();
+	}
+
 	public void OnDisbale()
 	{
 		GameEconomic.onEconomicUpdate -= OnSoftCurrencyUpdate;
