@@ -36,6 +36,15 @@ public class HeroItem : MonoBehaviour
         Hero.onHeroEvolve -= OnHeroEvolve;
     }
 
+    private void OnDestroy()
+    {
+        Hero.onHeroAppear -= OnHeroAppear;
+        Hero.onHeroLevelUp -= OnHeroLevelUp;
+        Hero.onHeroSkillUnlock -= OnHeroSkillUnlock;
+        Hero.onHeroStatusChanged -= OnHeroStatusChanged;
+        GameEconomic.onEconomicUpdate -= OnEconomicUpdate;
+    }
+
     public void InitUI(Hero hero)
     {
         // Removing before adding keeps exactly one subscription when InitUI is called again for a
