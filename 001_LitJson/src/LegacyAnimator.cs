@@ -92,8 +92,8 @@ public class LegacyAnimator {
         m_prevAnimState = null;
         m_nextStepTime = 0;
         m_currentAnimationOriginalSpeed = 0;
-        m_curAnimStateSnapshot = null;
-        m_prevAnimStateSnapshot = null;
+        m_curAnimStateSnapshot.Reset();
+        m_prevAnimStateSnapshot.Reset();
         m_recordedNextStepDuration = 0;
         m_parts = null;
     }
