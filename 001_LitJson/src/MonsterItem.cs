@@ -31,6 +31,11 @@ public class MonsterItem : MonoBehaviour {
         GeneticModifation.onTabSelectedChanged += OnLevelUpStepChanged;
     }
 
+    private void OnDisable()
+    {
+        OnDisbale();
+    }
+
     public void OnDisbale()
     {
         MonsterLevelUp.onMonsterLevelUp -= OnMonsterLevelUp;
