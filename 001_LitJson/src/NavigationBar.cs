@@ -99,15 +99,15 @@ public class NavigationBar : MonoBehaviour {
             //与TransitionEvent互斥
             if (DateTime.Now >= coolTime)
             {
-                // The cooldown restarts every frame once it has expired, even when no key is held,
-                // so a press can wait up to 1.5 seconds.
-                coolTime = DateTime.Now.AddSeconds(depth);
+                // The cooldown restarts only when a left or right key is held.
                 if (ControllerMgr.GetButton(ControllerCommand.Right))
                 {
+                    coolTime = DateTime.Now.AddSeconds(depth);
                     OnNext();
                 }
                 if (ControllerMgr.GetButton(ControllerCommand.Left))
                 {
+                    coolTime = DateTime.Now.AddSeconds(depth);
                     OnPrev();
                 }
             }
