@@ -170,9 +170,9 @@ public class PlayerDataMgr
     {
         get
         {
-            // Only a null id triggers selection from playerGroup. Load stores an empty string when
+            // A null or empty id triggers selection from playerGroup. Load stores an empty string when
             // the key is absent.
-            if (m_monsterId == null)
+            if (string.IsNullOrEmpty(m_monsterId))
             {
                 ChangeMonsters();
             }

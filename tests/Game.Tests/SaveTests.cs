@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,22 @@ public class SaveTests
         Assert.True(ShopModule.Instance.Shop.GetByIndex(3).IsSoldOut());
         Assert.False(ADModule.Instance.BannerADMgr.enable);
         Assert.False(ADModule.Instance.InterstitialADMgr.enable);
+    }
+
+    [Fact]
+    public void ASaveWithoutItsAniformStartsWithOneOfItsGroup()
+    {
+        string persist = GameRun.Returning();
+        GameRun.Start(persist);
+        Dictionary<string, object> saved = PlayerDataMgr.Instance.Save();
+        saved.Remove("monsterId");
+        PlayerDataMgr.Instance.Load(saved);
+        Engine.Quit();
+
+        GameRun.Start(persist);
+        PlayerDataMgr player = PlayerDataMgr.Instance;
+        Assert.Contains(ChaosModule.playerMonsterSelectCfg.Cfgs, row => row.playerGroup == player.playerGroup && row.monsterId == player.MonsterId);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
