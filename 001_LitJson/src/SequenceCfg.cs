@@ -67,8 +67,8 @@ public class SequenceCfg : IAsset
         }
 
         Sequence selectSeq = null;
-        // Rerolls until the pick differs from the previous entrance. If only one entrance exists,
-        // this never ends.
+        // Rerolls until the pick differs from the previous entrance, as long as a different
+        // entrance with a non-zero chance exists.
         do
         {
             int hitNumber = RandomUtil.GetRandomInt(0, totalChance);
@@ -92,7 +92,8 @@ public class SequenceCfg : IAsset
                 break;
             }
         }
-        while (lastSequenceKey == selectSeq.animationEntrance);
+        while (lastSequenceKey == selectSeq.animationEntrance
+               && sequences.Exists(s => s.chance > 0 && s.animationEntrance != lastSequenceKey));
 
         lastSequenceKey = selectSeq.animationEntrance;
         return selectSeq;
