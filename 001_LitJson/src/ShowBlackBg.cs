@@ -24,8 +24,8 @@ public class ShowBlackBg : MonoBehaviour
             Invoke ("HideBlack", 0.005f);
         }
 
-        // These handlers are never removed in this class, so the events keep a reference to this
-        // object.
+        // These handlers are removed in OnDestroy, so the events stop referencing this object once
+        // it is destroyed.
         EvolveStageMgr.onEvloveFinish += HandleonEvloveFinish;
         LotteryMgr.onShowLotteryBlack += HandleonMoveIntoFightScene;
     }
@@ -38,6 +38,12 @@ public class ShowBlackBg : MonoBehaviour
     void HideBlack ()
     {
         flashSprite.gameObject.SetActive (false);
+    }
+
+    void OnDestroy ()
+    {
+        EvolveStageMgr.onEvloveFinish -= HandleonEvloveFinish;
+        LotteryMgr.onShowLotteryBlack -= HandleonMoveIntoFightScene;
     }
 
     void CloseflashSprite ()
