@@ -198,9 +198,8 @@ public class StageCfg : IAsset
 
             if(!chestAppeared)
             {
-                // If every listed opponent is in the queue, this loops forever. It needs at least
-                // three distinct ids.
-                while (opponentQueue.Contains(opponent))
+                // If every listed opponent is in the queue, a repeat is allowed.
+                while (opponentQueue.Contains(opponent) && matchedOpponents.Exists(o => !opponentQueue.Contains(o)))
                 {
                     opponent = RandomOpponent(matchedOpponents);
                 }
