@@ -41,6 +41,11 @@ public class UIFightArena : MonoBehaviour
 		FightMgr.OnStageChanged += HandleOnStageChanged;
 	}
 
+	private void OnDestroy()
+	{
+		FightMgr.OnStageChanged -= HandleOnStageChanged;
+	}
+
 	private void HandleOnStageChanged()
 	{
 		var stageNumber = PlayerDataMgr.Instance.currentStage;
