@@ -418,8 +418,8 @@ public class UINavigableSectionGroup : MonoBehaviour, INavigable
 	}
 
 	/// <summary>
-	/// With focus false, SetFocusIndex skips both focus calls, so unfocusing only stores
-	/// elementIndex and fires no OnFocused.
+	/// With focus false, SetFocusIndex skips both focus calls, so the section is unfocused
+	/// separately afterwards.
 	/// </summary>
 	private void SetElementFocus(int sectionIndex, int elementIndex, bool focus)
 	{
@@ -429,6 +429,10 @@ public class UINavigableSectionGroup : MonoBehaviour, INavigable
 		}
 
 		SetFocusIndex(sectionIndex, elementIndex, focus);
+		if (!focus)
+		{
+			SetFocus(sectionIndex, false);
+		}
 	}
 
 	#region 实现特别的接口
