@@ -114,10 +114,11 @@ public class UnityADProvider : ADProvider
                 CLog.Log("UnityAds Skipped");
                 NotifyOnVideoADPlayFinished();
                 break;
-            // A failed show raises no finish notification, so the pause from PlayNormalVideoAD and
-            // PlayIncentivizedVideoAD is not lifted here.
+            // A failed show raises the finish notification, so the pause from PlayNormalVideoAD and
+            // PlayIncentivizedVideoAD is lifted here.
             case ShowResult.Failed:
                 CLog.Log("UnityAds Failed");
+                NotifyOnVideoADPlayFinished();
                 break;
         }
     }
