@@ -36,6 +36,14 @@ public class ButtonAniformLevelUp : MonoBehaviour
 		MonsterLevelUp.onMonsterStatusChanged += OnMonsterStatusChanged;
 		EvloveStatus.onEvloveStart += OnEvloveStart;
 	}
+
+	public void OnDisable()
+	{
+		GameEconomic.onEconomicUpdate -= OnSoftCurrencyUpdate;
+		MonsterLevelUp.onSelectTypeChange -= OnLevelUpStepChanged;
+		MonsterLevelUp.onMonsterStatusChanged -= OnMonsterStatusChanged;
+		EvloveStatus.onEvloveStart -= OnEvloveStart;
+	}
 	
 	public void Init(AniformInfo monsterInfo)
 	{
