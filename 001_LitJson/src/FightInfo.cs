@@ -48,6 +48,7 @@ public class FightInfo : MonoBehaviour {
 		GameEconomic.onEconomicUpdate -= OnSuftCurrencyChanged;
 		FightMgr.OnEnemyChanged -= OnEnemyChanged;
 		FightMgr.OnEnemyTapDamaged -= OnEnemyTapDamaged;
+        FightMgr.OnEnterFinishMove -= OnEnterFinishMove;
         DPSCalculator.OnTotalDpsChanged -= OnTotalDpsChanged;
 	}
 
