@@ -78,6 +78,9 @@ public class GameGooglePlay : MonoBehaviour
         GPGManager.reloadDataForKeySucceededEvent -= reloadDataForKeySucceededEvent;
         GPGManager.reloadDataForKeyFailedEvent -= reloadDataForKeyFailedEvent;
 
+        GPGManager.authenticationSucceededEvent -= AuthenticationSucceededEvent;
+        GPGManager.authenticationFailedEvent -= AuthenticationFailedEvent;
+
         GPGManager.unlockAchievementFailedEvent -= unlockAchievementFailedEvent;
         GPGManager.incrementAchievementFailedEvent -= incrementAchievementFailedEvent;
 
