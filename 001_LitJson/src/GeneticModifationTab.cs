@@ -20,6 +20,11 @@ public class GeneticModifationTab : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		GeneticModifation.onTabSelectedChanged -= OnTabSelectedChanged;
+	}
+
 	void OnTabSelectedChanged(GeneticModifationTab from, GeneticModifationTab to)
 	{
 		if (from == this)
