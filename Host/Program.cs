@@ -29,7 +29,7 @@ public static class Program
         persistentPath = persistentPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameHost");
         if (dataPath == null)
         {
-            Console.Error.WriteLine("host: the data folder 001_LitJson was not found; pass --data <folder>");
+            Console.Error.WriteLine("host: the data folder Assets was not found; pass --data <folder>");
             return 2;
         }
 
@@ -183,14 +183,14 @@ public static class Program
         return path;
     }
 
-    // The folder that holds Resources/ and StreamingAssets/: 001_LitJson, above the program's folder.
+    // The folder that holds Resources/ and StreamingAssets/: Assets, above the program's folder.
     static string FindDataPath()
     {
         foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
         {
             for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
             {
-                string candidate = Path.Combine(dir.FullName, "001_LitJson");
+                string candidate = Path.Combine(dir.FullName, "Assets");
                 if (Directory.Exists(Path.Combine(candidate, "Resources")))
                     return candidate;
             }

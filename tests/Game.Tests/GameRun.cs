@@ -25,11 +25,11 @@ public static class GameRun
         {
             for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
-                string candidate = Path.Combine(dir.FullName, "001_LitJson");
+                string candidate = Path.Combine(dir.FullName, "Assets");
                 if (Directory.Exists(candidate))
                     return candidate;
             }
-            throw new DirectoryNotFoundException("001_LitJson");
+            throw new DirectoryNotFoundException("Assets");
         }
     }
 
