@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The evolve (J14): at the unlock level of the special that the evolve table names, the aniform's
+/// The evolve: at the unlock level of the special that the evolve table names, the aniform's
 /// level-up button on the hero tab evolves it instead, through the evolve stage and its screen.
 /// </summary>
 public class EvolveTests

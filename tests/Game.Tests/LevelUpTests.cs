@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Level-ups on the hero tab (opened by its tab button on Main): the aniform's row (J13), the
-/// genetic modifications' rows and their info (J15), a knocked-out GM's restore (J12).
+/// Level-ups on the hero tab (opened by its tab button on Main): the aniform's row, the
+/// genetic modifications' rows and their info, a knocked-out GM's restore.
 /// </summary>
 public class LevelUpTests
 {

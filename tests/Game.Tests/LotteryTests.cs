@@ -4,7 +4,7 @@ using Xunit;
 using static UIObjects;
 
 /// <summary>
-/// Prestige and the lottery (J18) and the collection with an aniform's info (J19), through their
+/// Prestige and the lottery and the collection with an aniform's info, through their
 /// views: the hero tab's prestige window, ScreenLottery, DialogAniformCollection and
 /// DialogCollectionAniformInfo with the AniformPreviewStage prefab.
 /// </summary>

@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The shop after the start: goods listed on the shop tab and bought through their rows (J25),
-/// remove ads kept over a restart (J22), the crystal dialog's packs from the store stand-in (J23)
-/// and its Facebook share paid on coming back (J24).
+/// The shop after the start: goods listed on the shop tab and bought through their rows,
+/// remove ads kept over a restart, the crystal dialog's packs from the store stand-in
+/// and its Facebook share paid on coming back.
 /// </summary>
 public class ShopTests
 {

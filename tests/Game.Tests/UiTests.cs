@@ -3,9 +3,9 @@ using Xunit;
 using static UIObjects;
 
 /// <summary>
-/// The UI shell (issue 13) after the start, through the screens' views: the screen stack, the
-/// message box and the back key (J38), controller navigation (J39), notification markers (J41),
-/// tutorial scripts (J43), the GM tools (J44) and the stats dialog (J36).
+/// The UI shell after the start, through the screens' views: the screen stack, the
+/// message box and the back key, controller navigation, notification markers,
+/// tutorial scripts, the GM tools and the stats dialog.
 /// </summary>
 public class UiTests
 {

@@ -11,8 +11,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The resource update of the start (J02) against an asset server that the test serves on
-/// 127.0.0.1, and the forced APK download (J03). The game here ships no bundle: a test deploys
+/// The resource update of the start against an asset server that the test serves on
+/// 127.0.0.1, and the forced APK download. The game here ships no bundle: a test deploys
 /// the game's data with two built-in bundles, chaos and abilities, both preloaded.
 /// </summary>
 public class UpdateTests : IDisposable
