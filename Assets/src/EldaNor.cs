@@ -21,31 +21,31 @@ public sealed class EldaNor : TypeModel
     com.belnera.proto.ErrorCode valueLocal = value;
     if (valueLocal == com.belnera.proto.ErrorCode.SocialPeeding)
     {
-      ProtoWriter.WriteInt32((int) 0, writer);
+      ProtoWriter.WriteInt32(0, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.NoError)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.Invalidrequest)
     {
-      ProtoWriter.WriteInt32((int) 2, writer);
+      ProtoWriter.WriteInt32(2, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.PermissionDenied)
     {
-      ProtoWriter.WriteInt32((int) 3, writer);
+      ProtoWriter.WriteInt32(3, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.UserNotExist)
     {
-      ProtoWriter.WriteInt32((int) 4, writer);
+      ProtoWriter.WriteInt32(4, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.UnknownError)
     {
-      ProtoWriter.WriteInt32((int) 20, writer);
+      ProtoWriter.WriteInt32(20, writer);
     }
     else if (valueLocal == com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat)
     {
-      ProtoWriter.WriteInt32((int) 5, writer);
+      ProtoWriter.WriteInt32(5, writer);
     }
     else {
       ProtoWriter.ThrowEnumException(writer, value);
@@ -86,13 +86,13 @@ public sealed class EldaNor : TypeModel
   private static void Write(com.belnera.proto.FriendInfo value, ProtoWriter writer)
   {
     if(value.GetType() != typeof(com.belnera.proto.FriendInfo)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.FriendInfo), value.GetType());
-    string valueLocal = (string)value.name;
+    string valueLocal = value.name;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    valueLocal = (string)value.socialId;
+    valueLocal = value.socialId;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
@@ -100,24 +100,24 @@ public sealed class EldaNor : TypeModel
     }
     // socialType has no Specified flag, so field 3 is always written. Any member but Facebook
     // (wire 1) throws. That includes the enum's default value if it is not Facebook.
-    com.belnera.proto.SocialType socialTypeLocal = (com.belnera.proto.SocialType)value.socialType;
+    com.belnera.proto.SocialType socialTypeLocal = value.socialType;
     ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     if (socialTypeLocal == com.belnera.proto.SocialType.Facebook)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else { ProtoWriter.ThrowEnumException(writer, socialTypeLocal); }
     // The Specified flags decide presence. A zero stage is still sent when stageSpecified is true,
     // and a nonzero one is skipped when it is false.
     if(value.stageSpecified) 
     {
-      int intTypeLocal4 = (int)value.stage;
+      int intTypeLocal4 = value.stage;
       ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal4, writer);
     }
     if(value.leftActiveTimeSpecified) 
     {
-      int intTypeLocal5 = (int)value.leftActiveTime;
+      int intTypeLocal5 = value.leftActiveTime;
       ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal5, writer);
     }
@@ -125,7 +125,7 @@ public sealed class EldaNor : TypeModel
     // omitted, so after a round trip aniformIdSpecified comes back false.
     if(value.aniformIdSpecified) 
     {
-      valueLocal = (string)value.aniformId;
+      valueLocal = value.aniformId;
       if(valueLocal != null) 
       {
         ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
@@ -270,7 +270,7 @@ public sealed class EldaNor : TypeModel
         com.belnera.proto.FriendInfo elemTemp = listValueLocal2[iterLocal];
         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
         SubItemToken token = ProtoWriter.StartSubItem(elemTemp, writer);
-        Write((com.belnera.proto.FriendInfo)elemTemp, writer);
+        Write(elemTemp, writer);
         ProtoWriter.EndSubItem(token, writer);
       }
     }
@@ -347,7 +347,7 @@ public sealed class EldaNor : TypeModel
         com.belnera.proto.FriendInfo elemTemp = listValueLocal2[iterLocal];
         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
         SubItemToken token = ProtoWriter.StartSubItem(elemTemp, writer);
-        Write((com.belnera.proto.FriendInfo)elemTemp, writer);
+        Write(elemTemp, writer);
         ProtoWriter.EndSubItem(token, writer);
       }
     }
@@ -413,31 +413,31 @@ public sealed class EldaNor : TypeModel
   private static void Write(com.belnera.proto.GpFeedbackReq value, ProtoWriter writer)
   {
     if(value.GetType() != typeof(com.belnera.proto.GpFeedbackReq)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.GpFeedbackReq), value.GetType());
-    string valueLocal = (string)value.userName;
+    string valueLocal = value.userName;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    valueLocal = (string)value.deviceModel;
+    valueLocal = value.deviceModel;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    valueLocal = (string)value.subject;
+    valueLocal = value.subject;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    valueLocal = (string)value.content;
+    valueLocal = value.content;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    valueLocal = (string)value.version;
+    valueLocal = value.version;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
@@ -445,7 +445,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.emailSpecified) 
     {
-      valueLocal = (string)value.email;
+      valueLocal = value.email;
       if(valueLocal != null) 
       {
         ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
@@ -568,20 +568,20 @@ public sealed class EldaNor : TypeModel
   {
     if(value.GetType() != typeof(com.belnera.proto.Message)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.Message), value.GetType());
     SubItemToken token;
-    com.belnera.proto.MessageHead messageHeadLocal = (com.belnera.proto.MessageHead)value.head;
+    com.belnera.proto.MessageHead messageHeadLocal = value.head;
     if(messageHeadLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
       token = ProtoWriter.StartSubItem(messageHeadLocal, writer);
-      Write((com.belnera.proto.MessageHead)messageHeadLocal, writer);
+      Write(messageHeadLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
-    com.belnera.proto.MessageBody messageBodyLocal = (com.belnera.proto.MessageBody)value.body;
+    com.belnera.proto.MessageBody messageBodyLocal = value.body;
     if(messageBodyLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
       token = ProtoWriter.StartSubItem(messageBodyLocal, writer);
-      Write((com.belnera.proto.MessageBody)messageBodyLocal, writer);
+      Write(messageBodyLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
     ProtoWriter.AppendExtensionData(value, writer);
@@ -604,7 +604,7 @@ public sealed class EldaNor : TypeModel
           // replacing it. The null check below keeps an existing head when the nested read returns
           // null.
           SubItemToken tokenLocal6 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.MessageHead valueLocal6 = (com.belnera.proto.MessageHead)value.head;
+          com.belnera.proto.MessageHead valueLocal6 = value.head;
           com.belnera.proto.MessageHead messageHeadTemp = Read(valueLocal6, reader);
           ProtoReader.EndSubItem(tokenLocal6, reader);
           if(messageHeadTemp != null) value.head = messageHeadTemp;
@@ -617,7 +617,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal7 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.MessageBody valueLocal7 = (com.belnera.proto.MessageBody)value.body;
+          com.belnera.proto.MessageBody valueLocal7 = value.body;
           com.belnera.proto.MessageBody messageBodyTemp = Read(valueLocal7, reader);
           ProtoReader.EndSubItem(tokenLocal7, reader);
           if(messageBodyTemp != null) value.body = messageBodyTemp;
@@ -650,7 +650,7 @@ public sealed class EldaNor : TypeModel
     if(value.GetType() != typeof(com.belnera.proto.MessageBody)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.MessageBody), value.GetType());
     if(value.encryptedDataSpecified) 
     {
-      byte[] buffValueLocal1 = (byte[])value.encryptedData;
+      byte[] buffValueLocal1 = value.encryptedData;
       if(buffValueLocal1 != null) 
       {
         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
@@ -658,44 +658,44 @@ public sealed class EldaNor : TypeModel
       }
     }
     SubItemToken token;
-    com.belnera.proto.MsgPlayerInfo msgPlayerInfoLocal = (com.belnera.proto.MsgPlayerInfo)value.playerInfo;
+    com.belnera.proto.MsgPlayerInfo msgPlayerInfoLocal = value.playerInfo;
     if(msgPlayerInfoLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
       token = ProtoWriter.StartSubItem(msgPlayerInfoLocal, writer);
-      Write((com.belnera.proto.MsgPlayerInfo)msgPlayerInfoLocal, writer);
+      Write(msgPlayerInfoLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
-    com.belnera.proto.GpFeedbackReq gpFeedbackReqLocal = (com.belnera.proto.GpFeedbackReq)value.gpFeedbackReq;
+    com.belnera.proto.GpFeedbackReq gpFeedbackReqLocal = value.gpFeedbackReq;
     if(gpFeedbackReqLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
       token = ProtoWriter.StartSubItem(gpFeedbackReqLocal, writer);
-      Write((com.belnera.proto.GpFeedbackReq)gpFeedbackReqLocal, writer);
+      Write(gpFeedbackReqLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
-    com.belnera.proto.SocialBindReq socialBindReqLocal = (com.belnera.proto.SocialBindReq)value.socialBindReq;
+    com.belnera.proto.SocialBindReq socialBindReqLocal = value.socialBindReq;
     if(socialBindReqLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(101, WireType.String, writer);
       token = ProtoWriter.StartSubItem(socialBindReqLocal, writer);
-      Write((com.belnera.proto.SocialBindReq)socialBindReqLocal, writer);
+      Write(socialBindReqLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
-    com.belnera.proto.FriendReq friendReqLocal = (com.belnera.proto.FriendReq)value.friendReq;
+    com.belnera.proto.FriendReq friendReqLocal = value.friendReq;
     if(friendReqLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(103, WireType.String, writer);
       token = ProtoWriter.StartSubItem(friendReqLocal, writer);
-      Write((com.belnera.proto.FriendReq)friendReqLocal, writer);
+      Write(friendReqLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
-    com.belnera.proto.FriendRsp friendRspLocal = (com.belnera.proto.FriendRsp)value.friendRsp;
+    com.belnera.proto.FriendRsp friendRspLocal = value.friendRsp;
     if(friendRspLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(104, WireType.String, writer);
       token = ProtoWriter.StartSubItem(friendRspLocal, writer);
-      Write((com.belnera.proto.FriendRsp)friendRspLocal, writer);
+      Write(friendRspLocal, writer);
       ProtoWriter.EndSubItem(token, writer);
     }
     ProtoWriter.AppendExtensionData(value, writer);
@@ -731,7 +731,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal9 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.MsgPlayerInfo valueLocal9 = (com.belnera.proto.MsgPlayerInfo)value.playerInfo;
+          com.belnera.proto.MsgPlayerInfo valueLocal9 = value.playerInfo;
           com.belnera.proto.MsgPlayerInfo msgPlayerInfoTemp = Read(valueLocal9, reader);
           ProtoReader.EndSubItem(tokenLocal9, reader);
           if(msgPlayerInfoTemp != null) value.playerInfo = msgPlayerInfoTemp;
@@ -744,7 +744,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal10 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.GpFeedbackReq valueLocal10 = (com.belnera.proto.GpFeedbackReq)value.gpFeedbackReq;
+          com.belnera.proto.GpFeedbackReq valueLocal10 = value.gpFeedbackReq;
           com.belnera.proto.GpFeedbackReq gpFeedbackReqTemp = Read(valueLocal10, reader);
           ProtoReader.EndSubItem(tokenLocal10, reader);
           if(gpFeedbackReqTemp != null) value.gpFeedbackReq = gpFeedbackReqTemp;
@@ -757,7 +757,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal11 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.SocialBindReq valueLocal11 = (com.belnera.proto.SocialBindReq)value.socialBindReq;
+          com.belnera.proto.SocialBindReq valueLocal11 = value.socialBindReq;
           com.belnera.proto.SocialBindReq socialBindReqTemp = Read(valueLocal11, reader);
           ProtoReader.EndSubItem(tokenLocal11, reader);
           if(socialBindReqTemp != null) value.socialBindReq = socialBindReqTemp;
@@ -770,7 +770,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal12 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.FriendReq valueLocal12 = (com.belnera.proto.FriendReq)value.friendReq;
+          com.belnera.proto.FriendReq valueLocal12 = value.friendReq;
           com.belnera.proto.FriendReq friendReqTemp = Read(valueLocal12, reader);
           ProtoReader.EndSubItem(tokenLocal12, reader);
           if(friendReqTemp != null) value.friendReq = friendReqTemp;
@@ -783,7 +783,7 @@ public sealed class EldaNor : TypeModel
             value = instanceLocal;
           }
           SubItemToken tokenLocal13 = ProtoReader.StartSubItem(reader);
-          com.belnera.proto.FriendRsp valueLocal13 = (com.belnera.proto.FriendRsp)value.friendRsp;
+          com.belnera.proto.FriendRsp valueLocal13 = value.friendRsp;
           com.belnera.proto.FriendRsp friendRspTemp = Read(valueLocal13, reader);
           ProtoReader.EndSubItem(tokenLocal13, reader);
           if(friendRspTemp != null) value.friendRsp = friendRspTemp;
@@ -815,66 +815,66 @@ public sealed class EldaNor : TypeModel
   private static void Write(com.belnera.proto.MessageHead value, ProtoWriter writer)
   {
     if(value.GetType() != typeof(com.belnera.proto.MessageHead)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.MessageHead), value.GetType());
-    com.belnera.proto.MessageId messageIdLocal = (com.belnera.proto.MessageId)value.messageId;
+    com.belnera.proto.MessageId messageIdLocal = value.messageId;
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     if (messageIdLocal == com.belnera.proto.MessageId.LOGIN_REQ)
     {
-      ProtoWriter.WriteInt32((int) 0, writer);
+      ProtoWriter.WriteInt32(0, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.LOGIN_RSP)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.LOGOUT_REQ)
     {
-      ProtoWriter.WriteInt32((int) 2, writer);
+      ProtoWriter.WriteInt32(2, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.LOGOUT_RSP)
     {
-      ProtoWriter.WriteInt32((int) 3, writer);
+      ProtoWriter.WriteInt32(3, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.SAVE_REQ)
     {
-      ProtoWriter.WriteInt32((int) 4, writer);
+      ProtoWriter.WriteInt32(4, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.SAVE_RSP)
     {
-      ProtoWriter.WriteInt32((int) 5, writer);
+      ProtoWriter.WriteInt32(5, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.FEEDBACK_RSP)
     {
-      ProtoWriter.WriteInt32((int) 6, writer);
+      ProtoWriter.WriteInt32(6, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.MSG_FEEDBACK_REQ)
     {
-      ProtoWriter.WriteInt32((int) 7, writer);
+      ProtoWriter.WriteInt32(7, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.Req_PlayerInfo_Download)
     {
-      ProtoWriter.WriteInt32((int) 8, writer);
+      ProtoWriter.WriteInt32(8, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.SOCIAL_BIND_REQ)
     {
-      ProtoWriter.WriteInt32((int) 101, writer);
+      ProtoWriter.WriteInt32(101, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.SOCIAL_BIND_RSP)
     {
-      ProtoWriter.WriteInt32((int) 102, writer);
+      ProtoWriter.WriteInt32(102, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.FRIEND_MESSAGE_REQ)
     {
-      ProtoWriter.WriteInt32((int) 103, writer);
+      ProtoWriter.WriteInt32(103, writer);
     }
     else if (messageIdLocal == com.belnera.proto.MessageId.FRIEND_MESSAGE_RSP)
     {
-      ProtoWriter.WriteInt32((int) 104, writer);
+      ProtoWriter.WriteInt32(104, writer);
     }
     else {
       ProtoWriter.ThrowEnumException(writer, messageIdLocal);
     }
     if(value.userIdSpecified) 
     {
-      string valueLocal2 = (string)value.userId;
+      string valueLocal2 = value.userId;
       if(valueLocal2 != null) 
       {
         ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
@@ -885,35 +885,35 @@ public sealed class EldaNor : TypeModel
     // when codes change.
     if(value.errorCodeSpecified) 
     {
-      com.belnera.proto.ErrorCode errorCodeLocal3 = (com.belnera.proto.ErrorCode)value.errorCode;
+      com.belnera.proto.ErrorCode errorCodeLocal3 = value.errorCode;
       ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
       if (errorCodeLocal3 == com.belnera.proto.ErrorCode.SocialPeeding)
       {
-        ProtoWriter.WriteInt32((int) 0, writer);
+        ProtoWriter.WriteInt32(0, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.NoError)
       {
-        ProtoWriter.WriteInt32((int) 1, writer);
+        ProtoWriter.WriteInt32(1, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.Invalidrequest)
       {
-        ProtoWriter.WriteInt32((int) 2, writer);
+        ProtoWriter.WriteInt32(2, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.PermissionDenied)
       {
-        ProtoWriter.WriteInt32((int) 3, writer);
+        ProtoWriter.WriteInt32(3, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.UserNotExist)
       {
-        ProtoWriter.WriteInt32((int) 4, writer);
+        ProtoWriter.WriteInt32(4, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.UnknownError)
       {
-        ProtoWriter.WriteInt32((int) 20, writer);
+        ProtoWriter.WriteInt32(20, writer);
       }
       else if (errorCodeLocal3 == com.belnera.proto.ErrorCode.Failure_PlayerInfo_Upload_Cheat)
       {
-        ProtoWriter.WriteInt32((int) 5, writer);
+        ProtoWriter.WriteInt32(5, writer);
       }
       else {
         ProtoWriter.ThrowEnumException(writer, errorCodeLocal3);
@@ -921,7 +921,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.encryptionSpecified) 
     {
-      int intTypeLocal5 = (int)value.encryption;
+      int intTypeLocal5 = value.encryption;
       ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal5, writer);
     }
@@ -1063,55 +1063,55 @@ public sealed class EldaNor : TypeModel
     com.belnera.proto.MessageId valueLocal = value;
     if (valueLocal == com.belnera.proto.MessageId.LOGIN_REQ)
     {
-      ProtoWriter.WriteInt32((int) 0, writer);
+      ProtoWriter.WriteInt32(0, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.LOGIN_RSP)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.LOGOUT_REQ)
     {
-      ProtoWriter.WriteInt32((int) 2, writer);
+      ProtoWriter.WriteInt32(2, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.LOGOUT_RSP)
     {
-      ProtoWriter.WriteInt32((int) 3, writer);
+      ProtoWriter.WriteInt32(3, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.SAVE_REQ)
     {
-      ProtoWriter.WriteInt32((int) 4, writer);
+      ProtoWriter.WriteInt32(4, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.SAVE_RSP)
     {
-      ProtoWriter.WriteInt32((int) 5, writer);
+      ProtoWriter.WriteInt32(5, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.FEEDBACK_RSP)
     {
-      ProtoWriter.WriteInt32((int) 6, writer);
+      ProtoWriter.WriteInt32(6, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.MSG_FEEDBACK_REQ)
     {
-      ProtoWriter.WriteInt32((int) 7, writer);
+      ProtoWriter.WriteInt32(7, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.Req_PlayerInfo_Download)
     {
-      ProtoWriter.WriteInt32((int) 8, writer);
+      ProtoWriter.WriteInt32(8, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.SOCIAL_BIND_REQ)
     {
-      ProtoWriter.WriteInt32((int) 101, writer);
+      ProtoWriter.WriteInt32(101, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.SOCIAL_BIND_RSP)
     {
-      ProtoWriter.WriteInt32((int) 102, writer);
+      ProtoWriter.WriteInt32(102, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.FRIEND_MESSAGE_REQ)
     {
-      ProtoWriter.WriteInt32((int) 103, writer);
+      ProtoWriter.WriteInt32(103, writer);
     }
     else if (valueLocal == com.belnera.proto.MessageId.FRIEND_MESSAGE_RSP)
     {
-      ProtoWriter.WriteInt32((int) 104, writer);
+      ProtoWriter.WriteInt32(104, writer);
     }
     else {
       ProtoWriter.ThrowEnumException(writer, valueLocal);
@@ -1168,7 +1168,7 @@ public sealed class EldaNor : TypeModel
         com.belnera.proto.Message elemTemp = listValueLocal3[iterLocal];
         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
         SubItemToken token = ProtoWriter.StartSubItem(elemTemp, writer);
-        Write((com.belnera.proto.Message)elemTemp, writer);
+        Write(elemTemp, writer);
         ProtoWriter.EndSubItem(token, writer);
       }
     }
@@ -1234,13 +1234,13 @@ public sealed class EldaNor : TypeModel
     if(value.GetType() != typeof(com.belnera.proto.MsgPlayerInfo)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.MsgPlayerInfo), value.GetType());
     if(value.stageSpecified) 
     {
-      int intTypeLocal1 = (int)value.stage;
+      int intTypeLocal1 = value.stage;
       ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
       ProtoWriter.WriteInt32(intTypeLocal1, writer);
     }
     if(value.aniformIdSpecified) 
     {
-      string valueLocal2 = (string)value.aniformId;
+      string valueLocal2 = value.aniformId;
       if(valueLocal2 != null) 
       {
         ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
@@ -1249,7 +1249,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.softCurrencySpecified) 
     {
-      string valueLocal3 = (string)value.softCurrency;
+      string valueLocal3 = value.softCurrency;
       if(valueLocal3 != null) 
       {
         ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
@@ -1258,7 +1258,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.hardCurrencySpecified) 
     {
-      string valueLocal4 = (string)value.hardCurrency;
+      string valueLocal4 = value.hardCurrency;
       if(valueLocal4 != null) 
       {
         ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
@@ -1267,7 +1267,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.chipSpecified) 
     {
-      string valueLocal5 = (string)value.chip;
+      string valueLocal5 = value.chip;
       if(valueLocal5 != null) 
       {
         ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
@@ -1276,7 +1276,7 @@ public sealed class EldaNor : TypeModel
     }
     if(value.saveTimeSpecified) 
     {
-      string valueLocal6 = (string)value.saveTime;
+      string valueLocal6 = value.saveTime;
       if(valueLocal6 != null) 
       {
         ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
@@ -1287,7 +1287,7 @@ public sealed class EldaNor : TypeModel
     // are separate on the wire.
     if(value.forceUploadSpecified) 
     {
-      bool boolTypeLocal7 = (bool)value.forceUpload;
+      bool boolTypeLocal7 = value.forceUpload;
       ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
       ProtoWriter.WriteBoolean(boolTypeLocal7, writer);
     }
@@ -1419,31 +1419,31 @@ public sealed class EldaNor : TypeModel
   private static void Write(com.belnera.proto.SocialBindReq value, ProtoWriter writer)
   {
     if(value.GetType() != typeof(com.belnera.proto.SocialBindReq)) TypeModel.ThrowUnexpectedSubtype(typeof(com.belnera.proto.SocialBindReq), value.GetType());
-    string valueLocal = (string)value.socialId;
+    string valueLocal = value.socialId;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    com.belnera.proto.SocialType socialTypeLocal = (com.belnera.proto.SocialType)value.socialType;
+    com.belnera.proto.SocialType socialTypeLocal = value.socialType;
     ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     if (socialTypeLocal == com.belnera.proto.SocialType.Facebook)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else { ProtoWriter.ThrowEnumException(writer, socialTypeLocal); }
-    valueLocal = (string)value.socialName;
+    valueLocal = value.socialName;
     if(valueLocal != null) 
     {
       ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
       ProtoWriter.WriteString(valueLocal, writer);
     }
-    int intTypeLocal3 = (int)value.stage;
+    int intTypeLocal3 = value.stage;
     ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
     ProtoWriter.WriteInt32(intTypeLocal3, writer);
     if(value.aniformIdSpecified) 
     {
-      valueLocal = (string)value.aniformId;
+      valueLocal = value.aniformId;
       if(valueLocal != null) 
       {
         ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
@@ -1557,7 +1557,7 @@ public sealed class EldaNor : TypeModel
     com.belnera.proto.SocialType valueLocal = value;
     if (valueLocal == com.belnera.proto.SocialType.Facebook)
     {
-      ProtoWriter.WriteInt32((int) 1, writer);
+      ProtoWriter.WriteInt32(1, writer);
     }
     else {
       ProtoWriter.ThrowEnumException(writer, valueLocal);
