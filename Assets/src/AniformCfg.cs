@@ -196,7 +196,7 @@ public class AniformCfg : IAsset
 	public AniformPrototype Find (string monsterName, int evolveLevel, int skin)
 	{
 		foreach (KeyValuePair<string, AniformPrototype> pair in aniformIDDic) {
-			AniformPrototype p = pair.Value as AniformPrototype;
+			AniformPrototype p = pair.Value;
 			if (p.evolveLevel == evolveLevel && p.skin == skin && p.monsterName.Equals (monsterName))
 				return p;
 		}

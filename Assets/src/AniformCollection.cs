@@ -178,7 +178,7 @@ public class AniformCollection : MonoBehaviour
 		
 		aniformTypeObject.name = objName;
 		
-		AniformTypeItem item = (AniformTypeItem)aniformTypeObject.GetComponent<AniformTypeItem>();
+		AniformTypeItem item = aniformTypeObject.GetComponent<AniformTypeItem>();
 		item.InitUI(prototypes);
 		
 		NGUITools.SetActive(aniformTypeObject, true);

@@ -99,7 +99,7 @@ public class AniformTypeItem : MonoBehaviour
 		}
 		aniformObject.name = objName;
 
-		var item = (CollectionAniformItem)aniformObject.GetComponent<CollectionAniformItem>();
+		var item = aniformObject.GetComponent<CollectionAniformItem>();
 		item.InitUI(prototypes, index, isFirst);
 		NGUITools.SetActive(aniformObject, true);
 		

@@ -294,7 +294,7 @@ public class ApkDownloader : MonoBehaviour
 		{
 			fileStream.Write(buffer, 0, r);
 			readCount += r;
-			m_downloadProgress = (float)readCount / (float)(totalByte + startPoint);
+			m_downloadProgress = readCount / (float)(totalByte + startPoint);
 			crcVerify.Update(buffer, 0, r);
 		}
 
@@ -402,7 +402,7 @@ public class ApkDownloader : MonoBehaviour
 		{
 			crc.Update(readBuff, 0, n);
 			bytesReadCount += n;
-			m_downloadProgress = (float)bytesReadCount / (float)totalSize;
+			m_downloadProgress = bytesReadCount / (float)totalSize;
 		}
 
 		stream.Position = 0;

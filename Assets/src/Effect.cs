@@ -193,7 +193,7 @@ public abstract class Effect
             CLog.LogError(string.Format("EffectData {0}'s prefab is null.", m_data.name));
             return;
         }
-        GameObject effectObj = GameObject.Instantiate(srcObj) as GameObject; 
+        GameObject effectObj = GameObject.Instantiate(srcObj); 
 
 		// 挂到根节点下
 		Attach(effectObj.transform, m_rootTrans, m_data);

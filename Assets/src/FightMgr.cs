@@ -607,7 +607,7 @@ public class FightMgr : MonoBehaviour {
                 int dnaDropped = Formular.CalculateChampionDroppedDNA();
                 if (OnDNADropped != null)
                 {
-                    OnDNADropped((double)dnaDropped);
+                    OnDNADropped(dnaDropped);
                 }
             }
         }

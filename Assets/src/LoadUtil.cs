@@ -20,7 +20,7 @@ public static class LoadUtil
             return null;
         }
 
-        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(prefab);
         go.transform.parent = parent;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;

@@ -108,7 +108,7 @@ public class NotificationMgr : MonoBehaviour {
 				return;
 
 			//instantiate effect & set parent
-			GameObject effect = Instantiate(item.effectSource) as GameObject;
+			GameObject effect = Instantiate(item.effectSource);
 
 			if(effect ==null)
 				return;

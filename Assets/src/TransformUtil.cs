@@ -25,7 +25,7 @@ public static class TransformUtil
     /// </summary>
     public static GameObject CopyTo(GameObject parent, GameObject template)
     {
-        GameObject copy = Object.Instantiate(template) as GameObject;
+        GameObject copy = Object.Instantiate(template);
         Transform t = copy.transform;
         t.parent = parent.transform;
         t.localPosition = template.transform.localPosition;
