@@ -70,7 +70,7 @@ public class AniformSpecialModule : GameModule
         if( type == LoadType.ByGame )
         {
             // Saved skill data is applied only when the player is loaded by the game itself. Other
-            // load types start every skill fresh.
+            // load types (the evolve) keep the running skills.
             CreateSpecialMgr(monsterIndex, true);
         }
     }
