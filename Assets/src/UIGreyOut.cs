@@ -38,12 +38,12 @@ public class UIGreyOut : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// arg2 is the screen being entered; the overlay hides only when it is the target and hiding
+	/// toScreen is the screen being entered; the overlay hides only when it is the target and hiding
 	/// was asked for.
 	/// </summary>
-	void HandleOnScreenChanged (UIObjects.UIScreen arg1, UIObjects.UIScreen arg2)
+	void HandleOnScreenChanged (UIObjects.UIScreen fromScreen, UIObjects.UIScreen toScreen)
 	{
-		if (m_hideWhenSwitchScreen && arg2 == m_targetScreen)
+		if (m_hideWhenSwitchScreen && toScreen == m_targetScreen)
 		{
 			Hide();
 		}
