@@ -206,12 +206,12 @@ public class UIFriendBtn : MonoBehaviour
     CheckBtnState();
   }
 
-  void HandleonSpecialActiveEnd(int obj)
+  void HandleonSpecialActiveEnd(int specialId)
   {
     HandleonBurstDamageEnd();
   }
 
-  void HandleonSpecialActiveBegin(int arg1, double arg2, double arg3)
+  void HandleonSpecialActiveBegin(int specialId, double activeBeginTime, double activeEndTime)
   {
     HandleonBurstDamageBegin();
   }
