@@ -64,9 +64,9 @@ public class UISkillNode : MonoBehaviour
         Skill node = treeMgr.GetSkillTree(Skill.Category.Progression).GetById(m_node.NodeId);
         List<int> parentNodes = node.Requirement.preRequisiteNodeIds;
         SkillTree currentTree = m_manager.SkillTree;
-        foreach (int pr in parentNodes)
+        foreach (int parentNodeId in parentNodes)
         {
-            Skill parentNode = currentTree.GetById(pr);
+            Skill parentNode = currentTree.GetById(parentNodeId);
 
             if (parentNode.IsLocked() || parentNode.IsUnlocked())
             {
@@ -214,11 +214,11 @@ public class UISkillNode : MonoBehaviour
         } 
         else
         {
-            foreach (SkillNodeParent node in nodeParents )
+            foreach (SkillNodeParent parent in nodeParents )
             {
-                if (node.parentNode.Node.NodeId == nodeId)
+                if (parent.parentNode.Node.NodeId == nodeId)
                 {
-                    link = node.linksprite;
+                    link = parent.linksprite;
                     break;
                 }
             }
