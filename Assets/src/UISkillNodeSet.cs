@@ -131,9 +131,9 @@ public class UISkillNodeSet : MonoBehaviour
   public void SetButtonEnabel(Skill skill)
   {
     
-    double canUseDNANum = skill.GetLevelUpCost();
+    double levelUpCost = skill.GetLevelUpCost();
     // Equal cost counts as affordable, e.g. a cost of 500 with 500 DNA enables the buy look.
-    bool isbuyEnable = canUseDNANum <= GameEconomic.DNA ;
+    bool isbuyEnable = levelUpCost <= GameEconomic.DNA ;
     UIUtil.SetSprite(equipButtonBg, isbuyEnable? "general_bottun_03" :"general_bottun_06", "general_bottun_03");
     UIButtonImprove btn = gameObj.GetComponent<UIButtonImprove>();
     if(btn!= null){
