@@ -471,7 +471,7 @@ public class UIStatsInfo
         StatsMgr statsMgr = StatsModule.Instance.StatsMgr;
         for (int id = 0; id < statsMgr.Count; id++)
         {
-            Stats mission = statsMgr.GetByIndex(id);
+            Stats stats = statsMgr.GetByIndex(id);
 			string go_name = "StatsItem_" + id.ToString("000");
 			Transform item_node = root.transform.FindChild(go_name);
 			GameObject item_go;
@@ -488,7 +488,7 @@ public class UIStatsInfo
 			UIStatItem statItem = item_go.GetComponent<UIStatItem>();
 			if (statItem != null)
 			{
-				statItem.Init( mission );
+				statItem.Init( stats );
 			}
         }
 		root.GetComponent<UIGrid>().repositionNow = true;
