@@ -55,10 +55,10 @@ public class TUICenterOnChild : MonoBehaviour
 		Bounds contentBounds = NGUIMath.CalculateRelativeWidgetBounds(itemsTransform, itemsTransform);
 		float itemsLeft = contentBounds.min.x;
 		float itemsRight = contentBounds.max.x;
-		float itemsHeight = contentBounds.max.y; //Inverse panel.
+		float itemsTop = contentBounds.max.y; //Inverse panel.
 		float itemsBottom = contentBounds.min.y;  //Inverse panel.
 		float itemsWidth = itemsRight - itemsLeft;
-		float itemsHeightS = itemsHeight - itemsBottom;
+		float itemsHeight = itemsTop - itemsBottom;
 		
 		//Calculate delta in panel space.
 		Vector3 temp_pLeftTop = TransformUtil.TransformPoint(thisTransform, panelLeftTop, itemsTransform);
@@ -68,8 +68,8 @@ public class TUICenterOnChild : MonoBehaviour
 
 		//Calculate Child NewPos.
 		Transform cTransform = elements[index].transform;
-		float cCenterX = CalPlayerX(cTransform);
-		float cCenterY = CalPlayerY(cTransform);
+		float cCenterX = GetLocalX(cTransform);
+		float cCenterY = GetLocalY(cTransform);
 
 		//中间对齐时
 		float cTargetLeftX = cCenterX - deltaX * 0.5f;
@@ -90,18 +90,18 @@ public class TUICenterOnChild : MonoBehaviour
 		}
 
 		// If the view is taller than the content, it pins to the top (max y); otherwise it is
-		// clamped to itemsBottom..itemsHeight.
-		if (deltaY >= itemsHeightS)
+		// clamped to itemsBottom..itemsTop.
+		if (deltaY >= itemsHeight)
 		{
-			cTargetLeftY = itemsHeight - deltaY;
+			cTargetLeftY = itemsTop - deltaY;
 		}
 		else if (cTargetLeftY < itemsBottom)
 		{
 			cTargetLeftY = itemsBottom;
 		}
-		else if (cTargetLeftY + deltaY > itemsHeight)
+		else if (cTargetLeftY + deltaY > itemsTop)
 		{
-			cTargetLeftY = itemsHeight - deltaY;
+			cTargetLeftY = itemsTop - deltaY;
 		}
 
 		//Do Move.
@@ -132,14 +132,14 @@ public class TUICenterOnChild : MonoBehaviour
 	{
 	}
 	
-	private float CalPlayerX(Transform t)
+	private float GetLocalX(Transform t)
 	{
 		float left = t.localPosition.x;
 		return left;
 	}
 
 
-	private float CalPlayerY(Transform t)
+	private float GetLocalY(Transform t)
 	{
 		float top = t.localPosition.y;
 		return top;
