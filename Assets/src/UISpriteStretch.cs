@@ -24,10 +24,10 @@ public class UISpriteStretch : MonoBehaviour
         UIRoot root = NGUITools.FindInParents<UIRoot>(this.gameObject);
         // Half the root's virtual height per screen pixel, so the rect below is the screen in UI
         // units centred on zero.
-        float half_height = root != null ? ((float)root.activeHeight / Screen.height * 0.5f) : 0.5f;
+        float halfUnitsPerPixel = root != null ? ((float)root.activeHeight / Screen.height * 0.5f) : 0.5f;
 
-        m_screenSize.xMin = -Screen.width * half_height;
-        m_screenSize.yMin = -Screen.height * half_height;
+        m_screenSize.xMin = -Screen.width * halfUnitsPerPixel;
+        m_screenSize.yMin = -Screen.height * halfUnitsPerPixel;
         m_screenSize.xMax = -m_screenSize.xMin;
         m_screenSize.yMax = -m_screenSize.yMin;
 

@@ -18,9 +18,9 @@ public class UIWidthSetter : MonoBehaviour {
 
         UIRoot root = NGUITools.FindInParents<UIRoot>(this.gameObject);
         // Converts the screen width into UIRoot units, as in UISpriteStretch.
-        float half_height = root != null ? ((float)root.activeHeight / Screen.height * 0.5f) : 0.5f;
+        float halfUnitsPerPixel = root != null ? ((float)root.activeHeight / Screen.height * 0.5f) : 0.5f;
 
-        bg_rect.xMin = -Screen.width * half_height;
+        bg_rect.xMin = -Screen.width * halfUnitsPerPixel;
         bg_rect.xMax = -bg_rect.xMin;
 
         UIGrid gd = transform.GetComponent<UIGrid>();
