@@ -128,8 +128,7 @@ public class TouchNotifier : MonoBehaviour {
         {
             if (cam.gameObject.name == "CameraForUI(Back)")
             {
-                Vector3 worldPos2 = GetWorldPostion( cam, screenPos );
-                return worldPos2;
+                return GetWorldPostion( cam, screenPos );
             }
         }
 
