@@ -157,26 +157,26 @@ public class TouchNotifier : MonoBehaviour {
 
         // Offsets around the last tap are kept at least 10 units away from zero, so the point is
         // never directly on the finger.
-        float m = RandomUtil.GetRandomFloat( 100, -50 );
-        float n = RandomUtil.GetRandomFloat( 100, -50 );
-        if( m > 0 )
+        float offsetX = RandomUtil.GetRandomFloat( 100, -50 );
+        float offsetY = RandomUtil.GetRandomFloat( 100, -50 );
+        if( offsetX > 0 )
         {
-            m += 10;
+            offsetX += 10;
         }
         else
         {
-            m -= 10;
+            offsetX -= 10;
         }
 
-        if( n > 0 )
+        if( offsetY > 0 )
         {
-            n += 10;
+            offsetY += 10;
         }
         else
         {
-            n -= 10;
+            offsetY -= 10;
         }
 
-        return new Vector2( m_FingerDownEvent.Finger.Position.x + m, m_FingerDownEvent.Finger.Position.y + n );
+        return new Vector2( m_FingerDownEvent.Finger.Position.x + offsetX, m_FingerDownEvent.Finger.Position.y + offsetY );
     }
 }
