@@ -130,12 +130,12 @@ public class UILottery : MonoBehaviour {
 	{
 		// Labels always show the current player creature, and both costs come from the lottery row
 		// for the player's group.
-		AniformCfg.AniformPrototype anfromPProto = PlayerDataMgr.Instance.PlayerMonster.monsterCfg;
-		typeLabel.text = anfromPProto.MonsterType;
-		speciesLabel.text = anfromPProto.MonsterSpecial;
-		rarityLabel.text = anfromPProto.Rarity;
-		elementalIcon.spriteName = anfromPProto.ElemetIcon;
-		elementalLabel.text = anfromPProto.ElemetDesc;
+		AniformCfg.AniformPrototype playerProto = PlayerDataMgr.Instance.PlayerMonster.monsterCfg;
+		typeLabel.text = playerProto.MonsterType;
+		speciesLabel.text = playerProto.MonsterSpecial;
+		rarityLabel.text = playerProto.Rarity;
+		elementalIcon.spriteName = playerProto.ElemetIcon;
+		elementalLabel.text = playerProto.ElemetDesc;
 		
 		int playerGroup = PlayerDataMgr.Instance.playerGroup;
 		LotteryPrototype lotteryConfig = ChaosModule.lotterCfg.GetByGroupId(playerGroup);
