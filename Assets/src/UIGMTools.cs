@@ -66,13 +66,13 @@ public class UIGMTools : MonoBehaviour
         GameEconomic.ClearAll();
         PlayerPrefs.DeleteAll();
         
-        string filePath = LoadSaveMgr.GetFilePath("cyrerio_tc.dat");
+        string saveFilePath = LoadSaveMgr.GetFilePath("cyrerio_tc.dat");
         // File.Delete does nothing when the file is absent, so a missing save is not an error
         // here.
-        System.IO.File.Delete(filePath);
+        System.IO.File.Delete(saveFilePath);
         
-        string filePath2 = LoadSaveMgr.GetFilePath("cyrerio_tc_bak.dat");
-        System.IO.File.Delete(filePath2);
+        string backupFilePath = LoadSaveMgr.GetFilePath("cyrerio_tc_bak.dat");
+        System.IO.File.Delete(backupFilePath);
 
         // Both the main and backup save are gone by this point; in the Unity editor
         // Application.Quit has no effect.
