@@ -70,18 +70,18 @@ public class UIEvolve: MonoBehaviour
 		flashSprite.alpha = 0;
 		TweenAlpha t = TweenAlpha.Begin(flashSprite.gameObject, m_showSpeed, m_showAlpha);
 		t.delay = 0f;
-		EventDelegate updateEvent = new EventDelegate(this, "Hide");
-		updateEvent.oneShot = true;
-		t.AddOnFinished(updateEvent);
+		EventDelegate onFinished = new EventDelegate(this, "Hide");
+		onFinished.oneShot = true;
+		t.AddOnFinished(onFinished);
 	}
 	
 	private void Hide()
 	{
 		TweenAlpha t = TweenAlpha.Begin(flashSprite.gameObject, m_hideSpeed, 0f);
 		t.delay = 0f;
-		EventDelegate updateEvent = new EventDelegate(this, "Reset");
-		updateEvent.oneShot = true;
-		t.AddOnFinished(updateEvent);
+		EventDelegate onFinished = new EventDelegate(this, "Reset");
+		onFinished.oneShot = true;
+		t.AddOnFinished(onFinished);
 	}
 
 	private void UpdateSpriteAlpha(float val)
