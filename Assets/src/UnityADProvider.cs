@@ -27,9 +27,7 @@ public class UnityADProvider : ADProvider
 
     public override void Init()
     {
-        string appId = null;
-        CommonParamCfg cfg = ChaosModule.commonParamCfg;
-        appId = cfg.GetString("UnityAds_Android_AppId");
+        string appId = ChaosModule.commonParamCfg.GetString("UnityAds_Android_AppId");
         
         Advertisement.Initialize(appId);
     }
