@@ -17,8 +17,8 @@ public class CameraShake : MonoBehaviour
 	private float frequency;//震动频率
 	private float delay; //延时事件
 	public Hashtable args;
-	bool OnEnable = false;
-	private float middleNumber = 1f;
+	bool isFirstPlay = false;
+	private float swingSign = 1f;
 
 	void Start()
 	{
@@ -29,14 +29,14 @@ public class CameraShake : MonoBehaviour
 	void Play()
 	{
 		// Only the first Play captures the rest position and sends the start message.
-		if(OnEnable)//初始化
+		if(isFirstPlay)//初始化
 		{
 			initialPosition = transform.position;
 			
 			((UnityEngine.GameObject)args["onstarttarget"]).SendMessage((string)args["onstart"]);
 			
 		}
-		OnEnable = false ;
+		isFirstPlay = false ;
 
 		// runningTime grows by one period per tick; with frequency 10 and time 1, that gives about
 		// 10 ticks.
@@ -50,17 +50,17 @@ public class CameraShake : MonoBehaviour
 	
 	public static void StartShake(GameObject obj,Hashtable args)
 	{
-		CameraShake ta = obj.AddComponent<CameraShake>();
-		ta.args = args;
+		CameraShake shake = obj.AddComponent<CameraShake>();
+		shake.args = args;
 		// The config gives shakes per second and this stores the period, so 10 becomes 0.1 s; 0
 		// would yield infinity.
-		ta.frequency = 1 / (float)args["frequency"] ;
+		shake.frequency = 1 / (float)args["frequency"] ;
 
 		
-		ta.shakeRange = new Vector3((float)args["x"],(float)args["y"],(float)args["z"]);
-		ta.time = (float)args["time"] ;
-		ta.delay = (float)args["delay"] ;
-		ta.OnEnable = true ;
+		shake.shakeRange = new Vector3((float)args["x"],(float)args["y"],(float)args["z"]);
+		shake.time = (float)args["time"] ;
+		shake.delay = (float)args["delay"] ;
+		shake.isFirstPlay = true ;
 	}
 
 	void TweenUpdate() {
@@ -76,11 +76,11 @@ public class CameraShake : MonoBehaviour
 		Vector3 pos ;
 
 		// A 0.9 to 1 jitter keeps successive swings from being identical.
-		float aMiddleNumber = Random.Range(0.9f,1f) ;
+		float jitter = Random.Range(0.9f,1f) ;
 
-		pos.x = shakeRange.x * value * middleNumber * aMiddleNumber;
-		pos.y = shakeRange.y * value * middleNumber * aMiddleNumber;
-		pos.z = shakeRange.z * value * middleNumber * aMiddleNumber;
+		pos.x = shakeRange.x * value * swingSign * jitter;
+		pos.y = shakeRange.y * value * swingSign * jitter;
+		pos.z = shakeRange.z * value * swingSign * jitter;
 
 		
 		//shake下去
@@ -89,7 +89,7 @@ public class CameraShake : MonoBehaviour
 		shakeTween.callWhenFinished = "BackToinitialPos";
 
 		// Swaps side every tick so the camera swings back and forth.
-		middleNumber  *= -1 ;
+		swingSign  *= -1 ;
 	
 	}
 
