@@ -14,7 +14,7 @@ public class CamerAlwaysShake : MonoBehaviour
 
 	private float percentage;
 	private float time;
-	private float middleNumber = 1f;
+	private float swingSign = 1f;
 	private float startTime ;
 
 	void Start()
@@ -35,10 +35,10 @@ public class CamerAlwaysShake : MonoBehaviour
 
 	public static void StartAlwaysShake(GameObject obj,Vector3 direction,float shakeFrequency)
 	{
-		CamerAlwaysShake ta = obj.AddComponent<CamerAlwaysShake>();
-		ta.frequency = shakeFrequency;
-		ta.shakeRange = direction ;
-		ta.isShake = true ;
+		CamerAlwaysShake shake = obj.AddComponent<CamerAlwaysShake>();
+		shake.frequency = shakeFrequency;
+		shake.shakeRange = direction ;
+		shake.isShake = true ;
 	}
 
 	void ApplyShakePositionTargets()
@@ -46,23 +46,23 @@ public class CamerAlwaysShake : MonoBehaviour
 		// Amplitude fades linearly as percentage grows from 0 toward 1 once a stop time is set.
 		float value = 1f -percentage ;
 		Vector3 pos ;
-		pos.x = Random.Range(-shakeRange.x,shakeRange.x) * middleNumber * value;
-		pos.y = Random.Range(-shakeRange.y,shakeRange.y) * middleNumber * value;
-		pos.z = Random.Range(-shakeRange.z,shakeRange.z) * middleNumber * value;
+		pos.x = Random.Range(-shakeRange.x,shakeRange.x) * swingSign * value;
+		pos.y = Random.Range(-shakeRange.y,shakeRange.y) * swingSign * value;
+		pos.z = Random.Range(-shakeRange.z,shakeRange.z) * swingSign * value;
 		HOTween.To(gameObject.transform, frequency /2, "position", initialPosition +  pos);
 		Invoke("BackToInitialPosA",frequency /2);
 		// Flipping the sign each tick alternates the offset direction, e.g. +0.3 then -0.2, so the
 		// motion swings across the rest position.
-		middleNumber  *= -1 ;
+		swingSign  *= -1 ;
 	}
 
 	public static void StopAlwaysShake(GameObject obj,float time)
 	{
-		CamerAlwaysShake ta = obj.GetComponent<CamerAlwaysShake>();
-		if(ta == null) return;
-		ta.isShake = false ;
-		ta.time = time ;
-		ta.startTime = Time.time ;
+		CamerAlwaysShake shake = obj.GetComponent<CamerAlwaysShake>();
+		if(shake == null) return;
+		shake.isShake = false ;
+		shake.time = time ;
+		shake.startTime = Time.time ;
 	}
 
 	void Complete()
