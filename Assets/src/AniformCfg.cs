@@ -244,11 +244,11 @@ public class AniformCfg : IAsset
 					dic [prototype.monsterIndex].Add (prototype.skin, protos);
 				}
 			} else {
-				Dictionary <int, List<AniformPrototype>> dedic = new Dictionary <int, List<AniformPrototype>> ();
+				Dictionary <int, List<AniformPrototype>> skinDic = new Dictionary <int, List<AniformPrototype>> ();
 				List<AniformPrototype> protos = new  List<AniformPrototype> ();
 				protos.Add (prototype);
-				dedic.Add (prototype.skin, protos);
-				dic.Add (prototype.monsterIndex, dedic);
+				skinDic.Add (prototype.skin, protos);
+				dic.Add (prototype.monsterIndex, skinDic);
 			}
 
 		}
