@@ -81,14 +81,14 @@ public class AchievementModule : GameModule
         achievementInfoDic = new Dictionary<AchievementTrigger,AchievementInfo>();
         foreach (AchievementPrototype prototype in protoTypes)
         {
-            AchievementInfo m_info = new AchievementInfo(prototype, m_achievementData);
+            AchievementInfo info = new AchievementInfo(prototype, m_achievementData);
 
             // Only the first row per trigger is kept, so each trigger maps to one achievement.
-            if (achievementInfoDic.ContainsKey(m_info.trigger))
+            if (achievementInfoDic.ContainsKey(info.trigger))
             {
                 continue;
             }
-            achievementInfoDic.Add(m_info.trigger, m_info);
+            achievementInfoDic.Add(info.trigger, info);
         }
     }
 
@@ -121,12 +121,12 @@ public class AchievementModule : GameModule
             return null;
         }
 
-        List<AchievementInfo> completedLList = new List<AchievementInfo>();
+        List<AchievementInfo> allList = new List<AchievementInfo>();
         foreach (KeyValuePair<AchievementTrigger, AchievementInfo> pair in achievementInfoDic)
         {
-            completedLList.Add(pair.Value);            
+            allList.Add(pair.Value);            
         }
-        return completedLList;
+        return allList;
     }
 
     public void ShowAchievement()
