@@ -391,8 +391,8 @@ public class AniformSpecial
         // A locked skill keeps its default state and never enters the state machine.
         if( !m_isUnlocked ){ return; }
 
-        State unlatchedState = StateFlagToState(m_stateFlag);
-        switch(unlatchedState)
+        State savedState = StateFlagToState(m_stateFlag);
+        switch(savedState)
         {
         case State.Idle:
             Idle();
@@ -429,7 +429,7 @@ public class AniformSpecial
 
     #region Effect
 
-    private double m_tmpEffectValue;
+    private double m_appliedEffectValue;
     private bool m_isFromAppPause;
 
     public void AddEffect()
@@ -437,8 +437,8 @@ public class AniformSpecial
         EffectType effectType = GetEffectType();
         // The applied amount is cached so that RemoveEffect subtracts exactly what was added, even
         // if buffs change while the skill runs.
-        m_tmpEffectValue = EffectValue;
-        double amount = m_tmpEffectValue;
+        m_appliedEffectValue = EffectValue;
+        double amount = m_appliedEffectValue;
         switch(effectType)
         {
         case EffectType.BurstDamage:
@@ -475,7 +475,7 @@ public class AniformSpecial
     public void RemoveEffect()
     {
         EffectType effectType = GetEffectType();
-        double amount = m_tmpEffectValue; // 不要再去读配置表计算了, 防止buff变动
+        double amount = m_appliedEffectValue; // 不要再去读配置表计算了, 防止buff变动
         switch(effectType)
         {
         case EffectType.BurstDamage:
