@@ -20,8 +20,8 @@ public class AniformTypeItem : MonoBehaviour
 		// Needs at least one prototype; the row name is taken from the first.
 		aniformName.text = prototypes[0].MonsterType;
 		
-		var tempRarityDic = new Dictionary<int, List<AniformPrototype>>();
-		var tempSkinDic = new Dictionary<int, List<int>>();
+		var prototypesBySkin = new Dictionary<int, List<AniformPrototype>>();
+		var skinsByRarity = new Dictionary<int, List<int>>();
 		
 		for (int i = 0; i < prototypes.Count; i++)
 		{
@@ -30,30 +30,30 @@ public class AniformTypeItem : MonoBehaviour
 			
 			// A rarity records a skin only the first time that skin appears, so each skin group is
 			// created once; a skin takes the rarity of its first prototype.
-			if(tempRarityDic.ContainsKey(skin))
+			if(prototypesBySkin.ContainsKey(skin))
 			{
-				tempRarityDic[skin].Add(prototype);
+				prototypesBySkin[skin].Add(prototype);
 			}
 			else
 			{
 				List<AniformPrototype> tempList = new List<AniformPrototype>();
 				tempList.Add(prototype);
-				tempRarityDic.Add(skin, tempList);
+				prototypesBySkin.Add(skin, tempList);
 				
-				if(!tempSkinDic.ContainsKey(prototype.rarity))
+				if(!skinsByRarity.ContainsKey(prototype.rarity))
 				{
 					List<int> skinList = new List<int>();
 					skinList.Add(skin);
-					tempSkinDic.Add(prototype.rarity, skinList);
+					skinsByRarity.Add(prototype.rarity, skinList);
 				}
 				else
 				{
-					tempSkinDic[prototype.rarity].Add(skin);
+					skinsByRarity[prototype.rarity].Add(skin);
 				}
 			}
 		}
 		
-		List<int> rarityList = new List<int>(tempSkinDic.Keys);
+		List<int> rarityList = new List<int>(skinsByRarity.Keys);
 		rarityList.Sort();
 		
 		bool isFirst = true;
@@ -62,21 +62,21 @@ public class AniformTypeItem : MonoBehaviour
 		{
 			int rarity = rarityList[rarityIndex];
 			
-			if(!tempSkinDic.ContainsKey(rarity))
+			if(!skinsByRarity.ContainsKey(rarity))
 				continue;
 			
-			List<int> skinList = tempSkinDic[rarity];
+			List<int> skinList = skinsByRarity[rarity];
 			
 			for(int skinIndex = 0;skinIndex < skinList.Count;skinIndex ++)
 			{
 				int skin = skinList[skinIndex];
 				
-				if(!tempRarityDic.ContainsKey(skin))
+				if(!prototypesBySkin.ContainsKey(skin))
 					continue;
 				
 				// j counts items across all rarities, so names run on as Aniform_000, Aniform_001;
 				// only the first item shows the class name.
-				var item = CreatGameobjet(j, tempRarityDic[skin], isFirst);
+				var item = CreatGameobjet(j, prototypesBySkin[skin], isFirst);
 				j++;
 				if(isFirst) isFirst = false;
 			}
