@@ -131,15 +131,15 @@ public class ApkDownloader : MonoBehaviour
 
 	static bool Check(string serverVersion)
 	{
-		bool isFinished = File.Exists(getFullPath);
-		if (m_downloadComplete && isFinished && m_forceUpdate)
+		bool fileExists = File.Exists(getFullPath);
+		if (m_downloadComplete && fileExists && m_forceUpdate)
 		{
 			m_updateApkState = state.loadingFinished;
 			string content = string.Format(Localization.Localize("Download_APKInstallMsg"), serverVersion);
 			MessageBox.Show(content, string.Empty, new System.Action(MessageBoxCallBack));
 			return false;
 		}
-		else if (m_downloadComplete && isFinished && !m_forceUpdate)
+		else if (m_downloadComplete && fileExists && !m_forceUpdate)
 		{
 			m_updateApkState = state.loadingFinished;
 			string content = string.Format(Localization.Localize("Download_APKInstallPrompt"), serverVersion);
@@ -148,7 +148,7 @@ public class ApkDownloader : MonoBehaviour
 
 		//如果没有下载完成 那么查询是否有下载到SD文件 有的话继续下载没有返回true
 		long totalByte = 0;
-		if (isFinished)
+		if (fileExists)
 		{
 			//获取已经下载文件的大小
 			FileInfo fileInfo = new FileInfo(getFullPath);
