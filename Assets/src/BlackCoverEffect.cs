@@ -27,11 +27,11 @@ public class BlackCoverEffect : MonoBehaviour {
     }
     public void OnBackAppearFinished()
     {
-        TweenAlpha backAppear = TweenAlpha.Begin(backSprite.gameObject, duration, 0);
+        TweenAlpha backDisappear = TweenAlpha.Begin(backSprite.gameObject, duration, 0);
 
-        EventDelegate backAppearDele = new EventDelegate(this, "OnBackDisappearFinished");
-        backAppearDele.oneShot = true;
-        backAppear.AddOnFinished(backAppearDele);
+        EventDelegate backDisappearDele = new EventDelegate(this, "OnBackDisappearFinished");
+        backDisappearDele.oneShot = true;
+        backDisappear.AddOnFinished(backDisappearDele);
     }
     public void OnBackDisappearFinished()
     {
