@@ -10,7 +10,7 @@ using static AniformCfg;
 public class CollectionAniformItem : MonoBehaviour
 {
 	private const string NOT_OWN_ICON = "mainscreen_top_button_friend_bottom";
-	private const string EVOLVE_TWO = "collection_iconback_01";
+	private const string DEFAULT_RING_ICON = "collection_iconback_01";
 	
 	public UISprite icon;
 	public UISprite black;
@@ -29,11 +29,11 @@ public class CollectionAniformItem : MonoBehaviour
 	{
 		m_currentId = string.Empty;
 	    List<int> listID = new List<int>();
-		List<string> currentMonsterID = UIPrestige.GetPresiegeMonsterId();
+		List<string> ownedMonsterIds = UIPrestige.GetPresiegeMonsterId();
 	    m_ownPrototypes.Clear();
 	    foreach (var child in prototypes)
 	    {
-	        if (currentMonsterID.IndexOf(child.monsterId) != -1)
+	        if (ownedMonsterIds.IndexOf(child.monsterId) != -1)
 	            m_ownPrototypes.Add(child);
 	      
 	        // Monster ids must parse as integers, otherwise int.Parse throws here.
@@ -44,7 +44,7 @@ public class CollectionAniformItem : MonoBehaviour
 	    // Scans ids from the highest down, so the most evolved owned variant is the one shown.
 	    for (int i = listID.Count - 1; i >= 0; i--)
 	    {
-	        if (currentMonsterID.IndexOf(listID[i].ToString()) != -1 )
+	        if (ownedMonsterIds.IndexOf(listID[i].ToString()) != -1 )
 	        {
 	            m_currentId = listID[i].ToString();
 	            break;
@@ -81,9 +81,9 @@ public class CollectionAniformItem : MonoBehaviour
 		transform.localScale = Vector3.one * itemScale;
 		
 		// Ring sprites are numbered rarity+1, so rarity 0 uses "collection_iconback_01".
-		int evolveLevel = prototypes[0].rarity+1;
+		int ringIndex = prototypes[0].rarity+1;
 		aniformType.text = isFirst ? prototypes[0].MonsterType : string.Empty;
-		UIUtil.SetSprite(iconRing, "collection_iconback_" + evolveLevel.ToString("00"), EVOLVE_TWO);
+		UIUtil.SetSprite(iconRing, "collection_iconback_" + ringIndex.ToString("00"), DEFAULT_RING_ICON);
 
         if (m_currentId == string.Empty && mAchievement)
             m_currentId = prototypes[0].monsterId;//检测项修改方便测试
@@ -93,9 +93,9 @@ public class CollectionAniformItem : MonoBehaviour
 	{
         if (mAchievement)
         {
-            var prototypes = ChaosModule.monstersCfg.GetMonsterCfg(m_currentId);
+            var prototype = ChaosModule.monstersCfg.GetMonsterCfg(m_currentId);
             PlayerDataMgr.Instance.AddPrestigeMonserID(m_currentId);
-            MessageBox.DialogCollectionAniformInfo(prototypes, m_ownPrototypes);
+            MessageBox.DialogCollectionAniformInfo(prototype, m_ownPrototypes);
         }
         var currentProto = GetAniformPrototype();
         	
