@@ -17,7 +17,7 @@ public class ControllerMgr : MonoBehaviour
     /// Minimum gap in seconds between two element moves in left/right-section mode, so a held
     /// up/down key steps at most once per 0.3 s.
     /// </summary>
-    private const double depth = 0.3;
+    private const double MOVE_COOLDOWN_SECONDS = 0.3;
     //左右移鍵音效
     public AudioClip moveButtonClip;
     //外部控制器配置，通過"主控制面板"給單例賦值
@@ -341,8 +341,8 @@ public class ControllerMgr : MonoBehaviour
     /// </summary>
     private float GetModifier(AbstractController controller, int button)
     {
-        float ax = controller.GetAxis(0);
-        float ay = controller.GetAxis(1);
+        float ax = controller.GetAxis(AbstractController.AXIS_ANALOG_LEFT_X);
+        float ay = controller.GetAxis(AbstractController.AXIS_ANALOG_LEFT_Y);
         float modifier = 0.0f;
 
         switch (button)
@@ -678,7 +678,7 @@ public class ControllerMgr : MonoBehaviour
                 // move still blocks the next try for 0.3 s.
                 if (DateTime.Now >= coolTime)
                 {
-                    coolTime = DateTime.Now.AddSeconds(depth);
+                    coolTime = DateTime.Now.AddSeconds(MOVE_COOLDOWN_SECONDS);
                     bool moved = target.PreviousElement();
                     // When moveClipOn is false, a successful move still happens, but the keys are
                     // not cleared and bMove stays false, so later handlers also get the same
@@ -700,7 +700,7 @@ public class ControllerMgr : MonoBehaviour
             {//右移Element
                 if (DateTime.Now >= coolTime)
                 {
-                    coolTime = DateTime.Now.AddSeconds(depth);
+                    coolTime = DateTime.Now.AddSeconds(MOVE_COOLDOWN_SECONDS);
                     bool moved = target.NextElement();
                     if (moved && moveClipOn)
                     {
