@@ -75,9 +75,8 @@ public class AFCfg : IAsset
 
     public AFPrototype GetByAnimationName(string animationName)
     {
-		string key = animationName;
         // A missing key returns null; a null name throws in the dictionary.
-        if (m_prototypeDict.ContainsKey(key) == false)
+        if (m_prototypeDict.ContainsKey(animationName) == false)
         {
             return null;
         }

@@ -46,10 +46,9 @@ public class AniformOwnedSpecialCfg : IAsset
 
     public AniformOwnedSpecialPrototype GetByMonsterIndex(int monsterIndex)
     {
-        int key = monsterIndex;
         // A missing index returns null, and callers must check for it.
-        if( !m_ownedSpecialDict.ContainsKey(key) ){ return null; }
-        return m_ownedSpecialDict[key];
+        if( !m_ownedSpecialDict.ContainsKey(monsterIndex) ){ return null; }
+        return m_ownedSpecialDict[monsterIndex];
     }
 
     #endregion

@@ -49,10 +49,9 @@ public class AniformSpecialCfg : IAsset
   
     public AniformSpecialPrototype GetBySpecialId(int specialId)
     {
-        int key = specialId;
         // An unknown id returns null.
-        if( !m_specialDict.ContainsKey(key) ){ return null; }
-        return m_specialDict[key];
+        if( !m_specialDict.ContainsKey(specialId) ){ return null; }
+        return m_specialDict[specialId];
     }
 
     #endregion

@@ -54,8 +54,7 @@ public class ASCfg : IAsset {
 	}
 	
 	public ASPrototype GetByAnimationName(string animationName) {
-		string key = animationName;
-		if(!m_prototypeDict.ContainsKey(key))
+		if(!m_prototypeDict.ContainsKey(animationName))
 			return null;
 		return m_prototypeDict[animationName];
 	}
