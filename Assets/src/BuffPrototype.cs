@@ -243,11 +243,11 @@ public class BuffPrototype : ScriptableObject {
         }
 
         List<string> fileNames = new List<string>();
-        foreach (var ba in prototypes) {
-            if (ba == null) {
+        foreach (var prototype in prototypes) {
+            if (prototype == null) {
                 continue;
             }
-            fileNames.Add(ba.name);
+            fileNames.Add(prototype.name);
         }
 
         string[] fileNameArr = fileNames.ToArray();
