@@ -85,7 +85,7 @@ public class Skill
     private int m_level;
     private bool m_isUnlocked;
     private double m_totalCost;
-    private double m_tmpEffectValue;
+    private double m_appliedEffectValue;
 
     public Skill(SkillPrototype prototype, SkillRequirementPrototype requirement)
     {
@@ -200,13 +200,13 @@ public class Skill
     public void AddEffect()
     {
         double value = GetEffectValue(m_level);
-        m_tmpEffectValue = ApplyEffect(value) ? value : 0;
+        m_appliedEffectValue = ApplyEffect(value) ? value : 0;
     }
 
     private void RemoveEffect()
     {
-        ApplyEffect(-m_tmpEffectValue);
-        m_tmpEffectValue = 0;
+        ApplyEffect(-m_appliedEffectValue);
+        m_appliedEffectValue = 0;
     }
 
     private bool ApplyEffect(double value)
