@@ -17,18 +17,18 @@ public class GameChildKiller : MonoBehaviour
         for (int i = count - 1; i >= 0; i--)
         {
             Transform child = this.transform.GetChild(i);
-            bool isWhite = true;
+            bool shouldDestroy = true;
 
             foreach (var item in whiteList)
             {
                 if (item == child.name)
                 {
-                    isWhite = false;
+                    shouldDestroy = false;
                     break;
                 }
             }
 
-            if (isWhite)
+            if (shouldDestroy)
             {
                 DestroyImmediate(child.gameObject);
             }
