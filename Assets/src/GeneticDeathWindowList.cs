@@ -116,12 +116,12 @@ public class GeneticDeathWindowList : MonoBehaviour
 		}
 		// Closes one dialog per back press. Which one is picked follows the dictionary's value
 		// order.
-		List<DialogGeneticKnockedOut> desgin = new List<DialogGeneticKnockedOut>(geneticWindows.Values);
-		if (desgin.Count == 0)
+		List<DialogGeneticKnockedOut> windows = new List<DialogGeneticKnockedOut>(geneticWindows.Values);
+		if (windows.Count == 0)
 		{
 			return;
 		}
-		DialogGeneticKnockedOut knockWindow = desgin[desgin.Count - 1];
+		DialogGeneticKnockedOut knockWindow = windows[windows.Count - 1];
 		knockWindow.CloseThisWindow();
 	}
 }
