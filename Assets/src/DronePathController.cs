@@ -188,28 +188,28 @@ public class DronePathController : MonoBehaviour {
 		GameObject effect = NGUITools.AddChild(trans.parent.gameObject, droneBoomEffect);
 		Transform t = effect.transform;
         t.position = trans.position;
-        t.localScale = Vector3.one * boomEffectScale; // EJ-8719: changed drone effect size
+        t.localScale = Vector3.one * boomEffectScale;
 		NGUITools.SetActive(effect,true);
 		
 		NGUITools.SetActive(trans.gameObject,false);
 	}
 	
-	public void ScatterDropItems (DropPrototype dropSoft, double total, int objCount, GameObject root, DroneDropType type) {
+	public void ScatterDropItems (DropPrototype dropPrototype, double total, int objCount, GameObject root, DroneDropType type) {
 		GameObject dropObject = null;
-		float scatterDistance = 1f;
+		float itemScale = 1f;
 		
 		switch (type) {
 			case DroneDropType.SoftCurrency:
 				dropObject = creditPrefab;
-				scatterDistance = 5f;
+				itemScale = GameConst.CREDIT_SCALE;
 				break;
 			case DroneDropType.HardCurrency:
 				dropObject = crystalPrefab;
-				scatterDistance = 8f;
+				itemScale = GameConst.CRYSTAL_SCALE;
 				break;
 			case DroneDropType.DNA:
 				dropObject = dnaPrefab;
-				scatterDistance = 5f;
+				itemScale = 5f;
 				break;
 		}
 		
@@ -220,8 +220,8 @@ public class DronePathController : MonoBehaviour {
             objCount = Mathf.RoundToInt((float)total);
         }
 		
-        double num = total / objCount;
-        num = num < 1 ? 1 : num;
+        double valuePerItem = total / objCount;
+        valuePerItem = valuePerItem < 1 ? 1 : valuePerItem;
 		
         for (int i = 0; i < objCount; i++) 
         {
@@ -229,13 +229,13 @@ public class DronePathController : MonoBehaviour {
             go.name = creditNmaPre + i.ToString();
             Transform t = go.transform;
             t.localPosition = new Vector3 (Random.Range (-0.15f, 0.15f), 0, Random.Range (-0.15f, 0.15f));
-            t.localScale = Vector3.one * scatterDistance;
+            t.localScale = Vector3.one * itemScale;
             
             FightDropSoft dropsoft = go.GetComponent<FightDropSoft>();
-            dropsoft.economicData = num;
+            dropsoft.economicData = valuePerItem;
 		    dropsoft.dropType = type;
 		    dropsoft.from = DropFrom.Dron;
-			dropsoft.dropPrototype = dropSoft;
+			dropsoft.dropPrototype = dropPrototype;
 			
 			go.SetActive(true);
         }
@@ -248,7 +248,7 @@ public class DronePathController : MonoBehaviour {
 	public void CreatMoreDrone(double soft){
 		int count = 5;
 		List<iTweenPath> paths = new List<iTweenPath>(droneWihoutAdPaths);
-		double param = soft / count;
+		double softPerDrone = soft / count;
 		do{
 			count--;
 			if(paths.Count==0)
@@ -263,7 +263,7 @@ public class DronePathController : MonoBehaviour {
 			NGUITools.SetActive(go,true);
 			
 			DroneWithoutAd dro = go.GetComponent<DroneWithoutAd>();
-			dro.Init (param, EconomicType.SoftCurrency, this);
+			dro.Init (softPerDrone, EconomicType.SoftCurrency, this);
 			
 			iTweenEvent te = go.GetComponent<iTweenEvent>();
             te.Values["oncompletetarget"] = go;
