@@ -10,7 +10,7 @@ public class FightDropSoft : MonoBehaviour
     /// </summary>
     static float appearTime=-1;
     public double economicData;
-    static double creditDoubleParameter = 1;
+    static double pathNameCounter = 1;
     public iTweenEvent tweenEvent;
 
 
@@ -85,15 +85,15 @@ public class FightDropSoft : MonoBehaviour
             iTweenPath path = pathObj.GetComponent<iTweenPath>();
             // A static counter gives each flight path a distinct name so concurrent flights do not
             // share an iTween path.
-            path.pathName = creditDoubleParameter.ToString();
-            path.name = creditDoubleParameter.ToString();
+            path.pathName = pathNameCounter.ToString();
+            path.name = pathNameCounter.ToString();
             path.nodes[0] = transform.position;
             // The middle node is the midpoint with a random x offset of up to one unit, so drops
             // fly along varied arcs.
             path.nodes[1] = new Vector3((transform.position.x + nextPos.x) / 2 + UnityEngine.Random.Range(-1f,1f), (transform.position.y + nextPos.y) / 2, (transform.position.z + nextPos.z) / 2);
             path.nodes[path.nodes.Count - 1] = nextPos;
             NGUITools.SetActive(pathObj, true);
-            creditDoubleParameter++;
+            pathNameCounter++;
 
             // Physics is turned off so the tween alone moves the item and it cannot be collected a
             // second time by collision.
