@@ -159,24 +159,24 @@ public class FightHero : MonoBehaviour {
             return;
 
         damgeIsAdded = true;
-        damageAddParameter = 1;
+        pulseSign = 1;
         // The pulse alternates between two configs every interval until cancelled.
         InvokeRepeating("DamageAddEffect", 0, damageAddedSpriteCfg.time);
 
     }
 
-    int damageAddParameter = 1;
+    int pulseSign = 1;
     void DamageAddEffect()
     {
 
-        CommonEffectCfg effectCfgUsed = damageAddParameter > 0 ? damageAddedSpriteCfg : damageAddedSpriteCfg2;
+        CommonEffectCfg effectCfgUsed = pulseSign > 0 ? damageAddedSpriteCfg : damageAddedSpriteCfg2;
         releaseSprite.transform.localScale = Vector3.one * effectCfgUsed.param2;
-        releaseSprite.alpha = damageAddParameter > 0 ? 0 : 1;
+        releaseSprite.alpha = pulseSign > 0 ? 0 : 1;
 		UIEffectUtil.DoScaleTo(releaseSprite.gameObject,effectCfgUsed);
-        TweenAlpha tweenAlpha = TweenAlpha.Begin(releaseSprite.gameObject, damageAddedSpriteCfg.time, damageAddParameter > 0 ? 1 : 0);
+        TweenAlpha tweenAlpha = TweenAlpha.Begin(releaseSprite.gameObject, damageAddedSpriteCfg.time, pulseSign > 0 ? 1 : 0);
 
         // Flipping the sign swaps between fade in and fade out on each call.
-        damageAddParameter *= -1;
+        pulseSign *= -1;
 
     }
 
