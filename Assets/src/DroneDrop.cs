@@ -11,12 +11,12 @@ public class DroneDrop : MonoBehaviour {
 	/// <summary>
 	/// Shared across instances, so successive drops alternate their x direction: left, right, left.
 	/// </summary>
-	static int parameter = 1;
+	static int nextXSign = 1;
 	
 	public void Start(){
-		int p = useParameter ? parameter : 1;
+		int p = useParameter ? nextXSign : 1;
 		if (useParameter) {
-			parameter *= -1;
+			nextXSign *= -1;
 		}
 
 		Vector3 force = new Vector3( Random.Range(minForce.x, maxForce.x) * p, 
