@@ -573,12 +573,12 @@ public class FightMgr : MonoBehaviour {
 	}
 
     /// <summary>
-    /// usKill selects the fast-kill animation; the order sets death, notifies, then marks isDead
+    /// fastKill selects the fast-kill animation; the order sets death, notifies, then marks isDead
     /// before drops, so listeners of OnEnemyDead still see the enemy as alive.
     /// </summary>
-    void DoEnemyDie(AttackDirection direction, bool usKill = false)
+    void DoEnemyDie(AttackDirection direction, bool fastKill = false)
     {
-        if (usKill)
+        if (fastKill)
         {
             enemy.TriggerFastKilled(direction);
         }
@@ -949,11 +949,11 @@ public class FightMgr : MonoBehaviour {
 			// time left is recomputed every frame rather than counted down.
 			m_bossTimeLeft = enemy.BossTime - Time.time;
 			float bossTime = PlayerDataMgr.Instance.BossFightTimeLimit;
-			// Fury rises from 0 to 1 as time runs out; with a 30 s limit and 12 s left, temp is
+			// Fury rises from 0 to 1 as time runs out; with a 30 s limit and 12 s left, timeLeftRatio is
 			// 0.4 and the fury sent is 0.6.
-			float temp = m_bossTimeLeft / bossTime;
+			float timeLeftRatio = m_bossTimeLeft / bossTime;
 			if (OnUpdateBossFury != null) {
-				OnUpdateBossFury (1f - temp);
+				OnUpdateBossFury (1f - timeLeftRatio);
 			}
 			// Boss Time Out
 			if (m_bossTimeLeft <= 0) {
@@ -1092,10 +1092,10 @@ public class FightMgr : MonoBehaviour {
 
     void HandleonSpecialActiveEnd(int specialId)
     {
-        AniformSpecial prototype = AniformSpecialModule.Instance.SpecialMgr.GetById(specialId);
+        AniformSpecial special = AniformSpecialModule.Instance.SpecialMgr.GetById(specialId);
 
-		if (prototype.Prototype.effectType == AniformSpecial.EffectType.BurstDamage) {
-        } else if (prototype.Prototype.effectType == AniformSpecial.EffectType.ConstantDamage) {
+		if (special.Prototype.effectType == AniformSpecial.EffectType.BurstDamage) {
+        } else if (special.Prototype.effectType == AniformSpecial.EffectType.ConstantDamage) {
             TouchMachine.Stop();
         }
 
@@ -1115,14 +1115,14 @@ public class FightMgr : MonoBehaviour {
     /// </summary>
     void HandleonSpecialActiveBegin(int specialId, double activeBeginTime, double activeEndTime)
     {
-        AniformSpecial prototype = AniformSpecialModule.Instance.SpecialMgr.GetById(specialId);
-        if (prototype.Prototype.effectType == AniformSpecial.EffectType.BurstDamage)
+        AniformSpecial special = AniformSpecialModule.Instance.SpecialMgr.GetById(specialId);
+        if (special.Prototype.effectType == AniformSpecial.EffectType.BurstDamage)
         {
             player.TapSpeedRecover();
             player.TriggerSpecial();
 			m_playerSpecialPA = true;
 		} 
-		else if (prototype.Prototype.effectType == AniformSpecial.EffectType.ConstantDamage)
+		else if (special.Prototype.effectType == AniformSpecial.EffectType.ConstantDamage)
 		{
 			double cd = 1 / BuffVars.Special_ConstantDamage;
 			TouchMachine.Work ((float)cd, TouchMachine.TriggerType.Special);
@@ -1418,9 +1418,9 @@ public class FightMgr : MonoBehaviour {
         }
     }
 
-    void HandleOnGamePause(bool obj)
+    void HandleOnGamePause(bool paused)
     {
-        if (!obj)//从后台返回
+        if (!paused)//从后台返回
         {
             // 两次暂停时间在一分钟以内 每防止进入必杀模式
             if ((Time.realtimeSinceStartup - m_lastGamePauseTime) <= 60) {
