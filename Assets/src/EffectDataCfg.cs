@@ -18,20 +18,20 @@ public class EffectDataCfg : MonoBehaviour
 	/// </summary>
 	public void Prepare()
 	{
-		Dictionary<string, EffectData> m_dataDict = new Dictionary<string, EffectData>();
+		Dictionary<string, EffectData> dataDict = new Dictionary<string, EffectData>();
 		foreach (var data in m_datas)
 		{
 			string key = data.name;
-			if (m_dataDict.ContainsKey(key))
+			if (dataDict.ContainsKey(key))
 			{
 				CLog.LogError(string.Format("EffectData {0} has the same key! effectData = {1}", this.gameObject.name, key));
 				continue;
 			}
 
-			m_dataDict.Add(key, data);
+			dataDict.Add(key, data);
 		}
 
-		this.m_dataDict = m_dataDict;
+		this.m_dataDict = dataDict;
 	}
 
 	/// <summary>
