@@ -128,18 +128,18 @@ public class Devices
             // 判断是否是纯尼比鲁设备
             try
             {
-                string androidVer;
+                string deviceState;
 
                 AndroidJavaClass jc = new AndroidJavaClass("com.belnera.NibiruToolActivity");
                 
                 if (jc != null)
                 {
-                    androidVer = jc.CallStatic<string>("deviceState", new object[] { });
-                    if (androidVer == "NIBIRU")
+                    deviceState = jc.CallStatic<string>("deviceState", new object[] { });
+                    if (deviceState == "NIBIRU")
                     {
                         return ControllerTypes.Nibiru;
                     }
-                    else if (androidVer == "HID")
+                    else if (deviceState == "HID")
                     {
                         return ControllerTypes.Hid;
                     }
