@@ -33,32 +33,32 @@ public static class GameParse {
 		string uStr = d.ToString();
 		int unit = 0;
 
-		int startIndex = 0;
+		int integerDigitCount = 0;
 		bool exponent = false;
 		if (uStr.Contains("E+")) {
 			string pow = uStr.Substring(uStr.IndexOf("+") + 1);
 			// For "1.5E+20" the digit count is 21.
-			startIndex = int.Parse(pow) + 1;
+			integerDigitCount = int.Parse(pow) + 1;
 			exponent = true;
 		} else if (uStr.Contains(".")) {
 			string str = uStr.Substring(0, uStr.IndexOf("."));
-			startIndex = str.Length;
+			integerDigitCount = str.Length;
 		} else {
-			startIndex = uStr.Length;
+			integerDigitCount = uStr.Length;
 		}
 
         // Each unit covers three digits: 4 to 6 digits give unit 1 ("K"), 7 to 9 give "M".
-        unit = (startIndex - 1) / 3;
+        unit = (integerDigitCount - 1) / 3;
 
         string unitString = string.Empty;
 		if (unit > 0 && unit <= softCurrencyUnit.Count) {
 			unitString = softCurrencyUnit [unit - 1];
 		}
 
-		bool angle = (unitString == string.Empty);
+		bool noUnit = (unitString == string.Empty);
 		string valStr;
 		double number;
-		if (angle) {
+		if (noUnit) {
 			valStr = uStr.Substring(0, 4);
 			if( valStr.Contains("E") ){
 				number = d;
@@ -69,7 +69,7 @@ public static class GameParse {
 		} else {
 			// splitIndex counts the digits before the decimal point minus one. 1234567 gives
 			// splitIndex 0, so it takes "123" / 100 = 1.23 and shows "1.23M".
-			int splitIndex = (startIndex - 1) % 3;
+			int splitIndex = (integerDigitCount - 1) % 3;
 			if (exponent) {
 				int len = splitIndex + 4;
 				valStr = uStr.Substring(0, ( len > uStr.Length ? uStr.Length : len ));
