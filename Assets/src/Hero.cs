@@ -290,11 +290,11 @@ public class Hero
     public int ClampLevel(int level)
     {
         // The cap depends on the current evolve level.
-        var levelClamped = CalculateMaxLevelOfEvolve(m_evolveLevel);
+        var maxLevel = CalculateMaxLevelOfEvolve(m_evolveLevel);
 
-        if (level > levelClamped)
+        if (level > maxLevel)
         {
-            level = levelClamped;
+            level = maxLevel;
         }
 
         return level;
@@ -438,17 +438,17 @@ public class Hero
     {
         var levelMax = CalculateMaxLevelOfEvolve(m_evolveLevel);
 
-        double s0 = 0;
-        double s1 = 0;
+        double levelCost = 0;
+        double totalCost = 0;
 
         int level = levelMax;
 
         for (var i = Level + 1; i <= levelMax; i++)
         {
-            s0 = CalculateLevelUpCost(i - 1, i);
-            s1 = s1 + s0;
+            levelCost = CalculateLevelUpCost(i - 1, i);
+            totalCost = totalCost + levelCost;
 
-            if (s1 > money)
+            if (totalCost > money)
             {
                 level = i - 1;
                 break;
