@@ -280,15 +280,15 @@ public class GameGooglePlay : MonoBehaviour
 
         if (platformData.type == 1)
         {
-            int oldValue = 0;
+            int currentValue = 0;
             int maxValue = 1;
-            achievement.CompletionRatio(out oldValue, out maxValue);
+            achievement.CompletionRatio(out currentValue, out maxValue);
 
             int platformTotalSteps = platformData.numberOfSteps;    
             // Maps local progress onto platform steps with truncation. For example, 7 of 20
             // locally against 50 steps gives 7*50/20 = 17. Multiplying first keeps precision, but
             // the product must fit an int, and a maxValue of 0 throws DivideByZeroException.
-            int localNewSteps = oldValue * platformData.numberOfSteps / maxValue;
+            int localNewSteps = currentValue * platformData.numberOfSteps / maxValue;
 
             // incrementAchievement adds to the platform total, so only the positive difference is
             // sent. Lower local progress never reduces the platform value.
