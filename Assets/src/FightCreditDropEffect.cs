@@ -45,14 +45,14 @@ public class FightCreditDropEffect : MonoBehaviour
             break;
         }
         // Each item carries an equal share, never below 1, e.g. 50 over 5 items gives 10 each.
-        double sortSoftCount = dropSoft / cutCount;
+        double valuePerItem = dropSoft / cutCount;
         // Any drop type other than soft currency or DNA leaves the count at zero, so the share
         // divides by zero and no items are spawned.
-        sortSoftCount = sortSoftCount < 1 ? 1 : sortSoftCount;
+        valuePerItem = valuePerItem < 1 ? 1 : valuePerItem;
         transform.position = targetPosition + Vector3.up * 1.5f;
         // The cap is applied before spawning so that room is made for the whole new batch.
         LimitCreditCount(cutCount);
-        DropPreCredit(sortSoftCount, cutCount, dropType);
+        DropPreCredit(valuePerItem, cutCount, dropType);
 	
     }
 
@@ -73,24 +73,24 @@ public class FightCreditDropEffect : MonoBehaviour
 
         for (int i = 0; i < creditCount; i++)
         {
-            GameObject attackTargetObj = NGUITools.AddChild(gameObject, toDropObj);
-            Transform tempTargetTransform = attackTargetObj.transform;
+            GameObject dropObj = NGUITools.AddChild(gameObject, toDropObj);
+            Transform dropTransform = dropObj.transform;
             float xrandom = UnityEngine.Random.Range(-0.3f, 0.3f);
             float zrandom = UnityEngine.Random.Range(-0.3f, 0.3f);
             float yrandom = UnityEngine.Random.Range(-0.3f, 0.3f);
             float rotaion = UnityEngine.Random.Range(-180.0f, 180.0f);
-            tempTargetTransform.localPosition = new Vector3(xrandom, yrandom, zrandom);
+            dropTransform.localPosition = new Vector3(xrandom, yrandom, zrandom);
 
-            tempTargetTransform.localScale = Vector3.one * 5;
-            Quaternion rot = tempTargetTransform.localRotation;
+            dropTransform.localScale = Vector3.one * 5;
+            Quaternion rot = dropTransform.localRotation;
             rot.eulerAngles = new Vector3(rotaion, rotaion, rotaion);
-            tempTargetTransform.localRotation = rot;
+            dropTransform.localRotation = rot;
 
-            FightDropSoft dropSoft = attackTargetObj.GetComponent<FightDropSoft>();
+            FightDropSoft dropSoft = dropObj.GetComponent<FightDropSoft>();
             dropSoft.economicData = creditNumber;
             dropSoft.dropType = dropType;
             dropSoft.from = DropFrom.Aniform;
-            NGUITools.SetActive(attackTargetObj, true);
+            NGUITools.SetActive(dropObj, true);
 
             float ran_x = 0;
             float ran_y = UnityEngine.Random.Range(yrandomRange.x, yrandomRange.y);
@@ -109,7 +109,7 @@ public class FightCreditDropEffect : MonoBehaviour
             }
             Vector3 force = new Vector3(ran_x, ran_y, ran_z);
 
-            Rigidbody rigit = attackTargetObj.GetComponent<Rigidbody>();
+            Rigidbody rigit = dropObj.GetComponent<Rigidbody>();
             rigit.useGravity = true;
 
 
