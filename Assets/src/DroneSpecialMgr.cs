@@ -45,12 +45,12 @@ public class DroneSpecialMgr {
 	public DroneSpecial GetByPosition(int aniformSpecialIndex)
 	{
 		AniformSpecialMgr specialMgr = AniformSpecialModule.Instance.SpecialMgr;
-		AniformSpecial byIndex = specialMgr.GetByIndex(aniformSpecialIndex);
-		if (byIndex == null)
+		AniformSpecial special = specialMgr.GetByIndex(aniformSpecialIndex);
+		if (special == null)
 		{
 			return null;
 		}
-		int specialId = byIndex.SpecialId;
+		int specialId = special.SpecialId;
 		DroneSpecial byId = this.GetById(specialId);
 		return byId;
 	}
@@ -58,18 +58,18 @@ public class DroneSpecialMgr {
 	public DroneSpecial Spawn(int aniformSpecialIndex, int activeTimePercent)
 	{
 		AniformSpecialMgr specialMgr = AniformSpecialModule.Instance.SpecialMgr;
-		AniformSpecial byIndex = specialMgr.GetByIndex(aniformSpecialIndex);
-		if (byIndex == null)
+		AniformSpecial special = specialMgr.GetByIndex(aniformSpecialIndex);
+		if (special == null)
 		{
 			return null;
 		}
-		DroneSpecial droneSpecial = new DroneSpecial(byIndex);
+		DroneSpecial droneSpecial = new DroneSpecial(special);
 		// The scaled length is turned into seconds and rounded by Formular, which returns
 		// milliseconds. The run length is the base duration scaled by the percent.
-		double num = byIndex.ActiveDuration * Formular.IntPercentToFloat(activeTimePercent);
-		num /= 1000.0;
-		num = Formular.RoundSecondsToMilliSeconds(num);
-		droneSpecial.ActiveDuration = num;
+		double activeDuration = special.ActiveDuration * Formular.IntPercentToFloat(activeTimePercent);
+		activeDuration /= 1000.0;
+		activeDuration = Formular.RoundSecondsToMilliSeconds(activeDuration);
+		droneSpecial.ActiveDuration = activeDuration;
 		// The special is registered but not started; the caller must call Active().
 		this.Add(droneSpecial);
 		return droneSpecial;
