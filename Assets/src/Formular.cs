@@ -169,20 +169,20 @@ public class Formular
     
     public static double CalculateBaseHp(int stage)
 	{
-        float c1 = ChaosModule.commonParamCfg.GetFloat("HPBase1");
-        float c2 = ChaosModule.commonParamCfg.GetFloat("AniformHPLevelOff");
-        float c3 = ChaosModule.commonParamCfg.GetFloat("HPBase2");
+        float hpBase1 = ChaosModule.commonParamCfg.GetFloat("HPBase1");
+        float hpLevelOff = ChaosModule.commonParamCfg.GetFloat("AniformHPLevelOff");
+        float hpBase2 = ChaosModule.commonParamCfg.GetFloat("HPBase2");
         float multiplier = ChaosModule.commonParamCfg.GetFloat("AniformHPMultiplier");
         // Two-slope exponential: stages up to AniformHPLevelOff grow by HPBase1 and later stages
         // by HPBase2. With an offset of 100, stage 120 is HPBase1^100 * HPBase2^20.
-        double result = Power(c1, Mathf.Min(stage, c2)) * Power(c3, Mathf.Max(stage - c2, 0)) * multiplier;
+        double result = Power(hpBase1, Mathf.Min(stage, hpLevelOff)) * Power(hpBase2, Mathf.Max(stage - hpLevelOff, 0)) * multiplier;
 		return result;
 	}
 	
 	// stage, AniformType and AniformCfg are all known.
 	public static double CalculateOpponentHp(int stage, AniformType monsterType)
 	{
-        float bossMuti = ChaosModule.commonParamCfg.GetFloat("HPMultiplier4");
+        float chestHpMultiplier = ChaosModule.commonParamCfg.GetFloat("HPMultiplier4");
 		double baseHp = CalculateBaseHp(stage);
 		
 		double result = 0;
@@ -190,7 +190,7 @@ public class Formular
 		// from the per-stage HP table.
 		if(monsterType == AniformType.EnemyChest)
 		{
-            result = bossMuti * baseHp;
+            result = chestHpMultiplier * baseHp;
 		}
 		else
 		{
@@ -284,15 +284,15 @@ public class Formular
     /// </summary>
     public static double AniformLevelUpPrice(int level)
 	{
-        float c1 = ChaosModule.commonParamCfg.GetFloat("TapCostSlowDownLevel");
+        float tapCostSlowDownLevel = ChaosModule.commonParamCfg.GetFloat("TapCostSlowDownLevel");
         float tapPriceMultiplier = ChaosModule.commonParamCfg.GetFloat("PlayerUpgradeBase");
-        float heroPriceMultiplier = ChaosModule.commonParamCfg.GetFloat("PlayerCostOffset");
+        float levelOffset = ChaosModule.commonParamCfg.GetFloat("PlayerCostOffset");
         // Always zero here, so the (1 + skillTreeFactor) term leaves the price unchanged.
         double skillTreeFactor = 0;
 		
         // The linear part grows with level until it reaches TapCostSlowDownLevel, after which only
         // the exponential part keeps growing.
-        double price = Min(c1, heroPriceMultiplier + level) * Power(tapPriceMultiplier, level) * (1 + skillTreeFactor);
+        double price = Min(tapCostSlowDownLevel, levelOffset + level) * Power(tapPriceMultiplier, level) * (1 + skillTreeFactor);
         price = ClampWithMax(price);
 		return price;
 	}
@@ -300,10 +300,10 @@ public class Formular
     // determine the drop of soft currency 
     public static double SoftCurrencyDrop(int stage, AniformType monsterType)
     {
-        float c1 = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier1");
-        float c2 = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier2");
-        float c3 = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier3");
-        float c4 = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier4");
+        float regularMultiplier = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier1");
+        float bossMultiplier = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier2");
+        float championMultiplier = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier3");
+        float chestMultiplier = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier4");
         double baseSoftCurrency = CalculateStageBaseSoftCurrency(stage);
 
         double result = 0;
@@ -322,24 +322,24 @@ public class Formular
             case AniformType.EnemyCommon:
                 heroBonusRegular = (1 + DoublePercentToDouble(BuffVars.Genetic_RegularCreditDrop));
                 heroBonusHighvalue = (1 + DoublePercentToDouble(BuffVars.SkillTree_AddOpponentCredits));
-                result = baseSoftCurrency * c1 * regularOppnentDropMultiplier * heroBonusRegular * heroBonusHighvalue;
+                result = baseSoftCurrency * regularMultiplier * regularOppnentDropMultiplier * heroBonusRegular * heroBonusHighvalue;
                 break;
             // Bosses and champions share the skill tree boss-credit bonus but use different base
             // multipliers.
             case AniformType.EnemyBoss:
                 heroBonusRegular = (1 + DoublePercentToDouble(BuffVars.SkillTree_AddBossCredits));
-                result = baseSoftCurrency * c2 * heroBonusRegular;
+                result = baseSoftCurrency * bossMultiplier * heroBonusRegular;
                 break;
             case AniformType.EnemyChampion:
                 heroBonusRegular = (1 + DoublePercentToDouble(BuffVars.SkillTree_AddBossCredits));
-                result = baseSoftCurrency * c3 * heroBonusRegular;
+                result = baseSoftCurrency * championMultiplier * heroBonusRegular;
                 break;
             // Chests use the monster's high-value drop percent together with the chest and
             // high-value bonuses.
             case AniformType.EnemyChest:
                 heroBonusRegular = (1 + DoublePercentToDouble(BuffVars.Genetic_ChestCreditDrop));
                 heroBonusHighvalue = (1 + DoublePercentToDouble(BuffVars.SkillTree_AddHighValueCredits));
-                result = baseSoftCurrency * c4 * highValueOppnentDropMultiplier * heroBonusRegular * heroBonusHighvalue;
+                result = baseSoftCurrency * chestMultiplier * highValueOppnentDropMultiplier * heroBonusRegular * heroBonusHighvalue;
                 break;
         }
         return Ceil(result);
@@ -352,9 +352,9 @@ public class Formular
     {
         double result = 0;
         double baseSoftCurrency = CalculateStageBaseSoftCurrency(stage);
-        float c1 = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier1");
+        float regularMultiplier = ChaosModule.commonParamCfg.GetFloat("BaseSoftCurrencyMultiplier1");
 
-        result = baseSoftCurrency * c1;
+        result = baseSoftCurrency * regularMultiplier;
 
         return Ceil(result);
     }
@@ -362,10 +362,10 @@ public class Formular
     public static double CalculateStageBaseSoftCurrency(int stage)
     {
         float base0 = ChaosModule.commonParamCfg.GetFloat("SoftCurrencyMultiplier");
-        float sftCurrLevelOff = ChaosModule.commonParamCfg.GetFloat("SoftCurrencySlope");
+        float softCurrencySlope = ChaosModule.commonParamCfg.GetFloat("SoftCurrencySlope");
         double baseHp = CalculateBaseHp(stage);
 		// The slope stops growing at stage 150; stage 200 gives baseHp * (base0 + slope * 150).
-		double baseSoftCurrency = baseHp * (base0 + sftCurrLevelOff * Min(stage, 150));
+		double baseSoftCurrency = baseHp * (base0 + softCurrencySlope * Min(stage, 150));
         baseSoftCurrency = ClampWithMax(baseSoftCurrency);
 		return baseSoftCurrency;
 	}
@@ -622,14 +622,14 @@ public class Formular
 
         // Drops grow as a power of how far the current stage is past the baseline, in steps of the
         // divider; stages before the baseline count as 0.
-        float exponent = (PlayerDataMgr.Instance.currentStage - baselineStage) / (float)divider;
-        float baseFromStage = Mathf.Max(0, exponent);
+        float stageSteps = (PlayerDataMgr.Instance.currentStage - baselineStage) / (float)divider;
+        float baseFromStage = Mathf.Max(0, stageSteps);
         double dnaBaseFromStage = Power(baseFromStage, dividerPower);
 
         // The same curve is evaluated five stages earlier, and the drop is the truncated
         // difference of the two values.
-        float exponent1 = (PlayerDataMgr.Instance.currentStage - 5 - baselineStage) / (float)divider;
-        float baseFromStage1 = Mathf.Max(0, exponent1);
+        float stageSteps1 = (PlayerDataMgr.Instance.currentStage - 5 - baselineStage) / (float)divider;
+        float baseFromStage1 = Mathf.Max(0, stageSteps1);
         double dnaBaseFromStage1 = Power(baseFromStage1, dividerPower);
 
         // The drop is never below 1 before the skill tree chip bonus is added.
