@@ -38,9 +38,6 @@ public class GameEffect {
     /// </summary>
     private int m_endTime;
 
-    /// <summary>
-    /// Not read by any shown code.
-    /// </summary>
     public static bool isTapGolding = false;
 
     public GameEffect(EffectType effectType, double effectValue, int effectTime) {
