@@ -13,10 +13,10 @@ public class LockedSkill : MonoBehaviour {
 	public bool SetUI (Hero hero,bool hide) {
         HeroSkill skill = skillItem.GetSkill();
 
-        bool unlock = !skill.IsUnlocked();
+        bool isLocked = !skill.IsUnlocked();
         var info = skillItem.skillInfo;
-        info.unlockedLevel.enabled = unlock;
-        if(unlock)
+        info.unlockedLevel.enabled = isLocked;
+        if(isLocked)
         {
             UIUtil.SetSprite(info.icon, "mainscreen_special_iconbottom", info.icon.spriteName);
             info.unlockedLevel.text = "  LV.\n"+skill.UnlockLevel;
@@ -31,6 +31,6 @@ public class LockedSkill : MonoBehaviour {
         {
             NGUITools.SetActive(this.gameObject, false);
         }
-        return unlock;
+        return isLocked;
     }
 }

@@ -17,11 +17,11 @@ public class LockedSpecialItem : MonoBehaviour {
 
         mSpecial = special;
 
-        bool unlock = !special.IsUnlocked();
+        bool isLocked = !special.IsUnlocked();
         var info = specialItem.specialInfo;
         
-        info.unlockedLevel.enabled = unlock;
-        if(unlock)
+        info.unlockedLevel.enabled = isLocked;
+        if(isLocked)
         {
             UIUtil.SetSprite(info.icon, "mainscreen_special_iconbottom", special.Icon);
             info.unlockedLevel.text = "[b] LV.\n"+special.UnlockLevel;
@@ -37,7 +37,7 @@ public class LockedSpecialItem : MonoBehaviour {
             NGUITools.SetActive(this.gameObject, false);
         }
 
-        return unlock;
+        return isLocked;
     }
 
     public AniformSpecial GetSpecialInfo()
