@@ -44,11 +44,10 @@ public class HeroSkillTree
 
     public HeroSkill GetById(int skillId)
     {
-        var id = skillId;
-        if (!m_skillDict.ContainsKey(id))
+        if (!m_skillDict.ContainsKey(skillId))
             return null;
 
-        return m_skillDict[id];
+        return m_skillDict[skillId];
     }
 
     public HeroSkill GetByIndex(int index)
@@ -74,9 +73,9 @@ public class HeroSkillTree
 
         for (int i = 0; i < Count; i++)
         {
-            var hero = m_skillList[i];
+            var skill = m_skillList[i];
 
-            if (!hero.IsUnlocked())
+            if (!skill.IsUnlocked())
             {
                 index = i;
 
@@ -93,9 +92,9 @@ public class HeroSkillTree
 
         for (int i = 0; i < Count; i++)
         {
-            var hero = m_skillList[i];
+            var skill = m_skillList[i];
 
-            if (hero.IsUnlocked())
+            if (skill.IsUnlocked())
                 count++;
         }
 
