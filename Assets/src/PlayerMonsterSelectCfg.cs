@@ -28,8 +28,8 @@ public class PlayerMonsterSelectCfg : IAsset {
         if (txtAsset == null)
             return false;
 
-        FileHelperEngine sk = new FileHelperEngine(typeof(PlayerMonsterSelect));
-        m_cfgs = sk.ReadString(txtAsset.text) as PlayerMonsterSelect[];
+        FileHelperEngine engine = new FileHelperEngine(typeof(PlayerMonsterSelect));
+        m_cfgs = engine.ReadString(txtAsset.text) as PlayerMonsterSelect[];
         return true;
     }
 
@@ -53,17 +53,17 @@ public class PlayerMonsterSelectCfg : IAsset {
     public string SelectMonsters(int playerGroup) {
         List<PlayerMonsterSelect> items = new List<PlayerMonsterSelect>();
 
-        int seed = 0;
+        int totalChance = 0;
         foreach (PlayerMonsterSelect cfg in m_cfgs) {
             if (cfg.playerGroup == playerGroup) {
                 items.Add(cfg);
-                seed += cfg.chance;
+                totalChance += cfg.chance;
             }
         }
 
-        // Assumes GetRandomInt excludes its upper bound. With no rows in the group, seed is 0 and
+        // Assumes GetRandomInt excludes its upper bound. With no rows in the group, totalChance is 0 and
         // no item can match.
-        int r = RandomUtil.GetRandomInt(0, seed);
+        int r = RandomUtil.GetRandomInt(0, totalChance);
         int chance = 0;
         foreach (PlayerMonsterSelect item in items) {
             chance += item.chance;
