@@ -30,12 +30,12 @@ public class ScreenUpdating : MonoBehaviour
 
 	private void UpdateDownloadApkProress()
 	{
-		float text = ApkDownloader.downloadProgress;
-		sliderProgress.sliderValue = text;
+		float progress = ApkDownloader.downloadProgress;
+		sliderProgress.sliderValue = progress;
 		// The percentage label is refreshed every frame while the state is loading, for example
 		// 0.42 becomes 42.
 		if (currentLoadState == ApkDownloader.state.loading) {
-            labelMessage.text = string.Format(Localization.Localize("Download_APKDownloading"), (text*100));
+            labelMessage.text = string.Format(Localization.Localize("Download_APKDownloading"), (progress*100));
 		}
 
 		// The state key is looked up only when the state changes.
