@@ -81,8 +81,8 @@ public class SkillTreeMgr
         int count = data.skillTreeDatas.Count;
         for (int i = 0; i < count; i++)
         {
-            var dataList = data.skillTreeDatas[i];
-            var category = dataList.skillCategory;
+            var skillTreeData = data.skillTreeDatas[i];
+            var category = skillTreeData.skillCategory;
 
             var tree = GetSkillTree(category);
             if (tree == null)
@@ -91,7 +91,7 @@ public class SkillTreeMgr
                 continue;
             }
 
-            tree.SetData(dataList);
+            tree.SetData(skillTreeData);
         }
     }
 
