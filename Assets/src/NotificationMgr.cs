@@ -164,14 +164,14 @@ public class NotificationMgr : MonoBehaviour {
 			string value = PlayerPrefs.GetString(NOTES_KEY);
 
 			// The trailing ':' leaves an empty last token, which is skipped below.
-			string[] lists = value.Split(new char[]{':'});
+			string[] noteNames = value.Split(new char[]{':'});
 
-			foreach(string list in lists){
+			foreach(string noteName in noteNames){
 				//empty or null
-				if(list==null || list==string.Empty)
+				if(noteName==null || noteName==string.Empty)
 					continue;
 
-				notes.Add(list);
+				notes.Add(noteName);
 			}
 		}
 	}
