@@ -6,7 +6,7 @@ public class NavigationBar : MonoBehaviour {
     /// <summary>
     /// Seconds between repeated left or right steps while a key is held.
     /// </summary>
-    private const double depth = 1.5;
+    private const double STEP_COOLDOWN_SECONDS = 1.5;
 
     public NavigationMenuMgr m_uiMenuMgr;
 	public Type m_type;
@@ -102,12 +102,12 @@ public class NavigationBar : MonoBehaviour {
                 // The cooldown restarts only when a left or right key is held.
                 if (ControllerMgr.GetButton(ControllerCommand.Right))
                 {
-                    coolTime = DateTime.Now.AddSeconds(depth);
+                    coolTime = DateTime.Now.AddSeconds(STEP_COOLDOWN_SECONDS);
                     OnNext();
                 }
                 if (ControllerMgr.GetButton(ControllerCommand.Left))
                 {
-                    coolTime = DateTime.Now.AddSeconds(depth);
+                    coolTime = DateTime.Now.AddSeconds(STEP_COOLDOWN_SECONDS);
                     OnPrev();
                 }
             }
