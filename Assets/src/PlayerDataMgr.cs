@@ -232,10 +232,10 @@ public class PlayerDataMgr
         get
         {
             double baseTimeLimit = (float)ChaosModule.commonParamCfg.GetFloat("BossFightTimeLimit");
-            double red = Formular.DoublePercentToDouble(BuffVars.SkillTree_AddBossTime);
+            double addedTimeRatio = Formular.DoublePercentToDouble(BuffVars.SkillTree_AddBossTime);
 
-            // For example, a base of 30 with red at 0.2 gives 36.
-            double timeLimit = baseTimeLimit * (1 + red);
+            // For example, a base of 30 with addedTimeRatio at 0.2 gives 36.
+            double timeLimit = baseTimeLimit * (1 + addedTimeRatio);
             return (float)timeLimit;
         }
     }
@@ -612,19 +612,19 @@ public class PlayerDataMgr
     {
         string aniformCodeStr = string.Empty;
         string stageStr = string.Empty;
-        foreach (KeyValuePair<int, int> key in aniformStageDic)
+        foreach (KeyValuePair<int, int> pair in aniformStageDic)
         {
             if (!string.IsNullOrEmpty(aniformCodeStr))
             {
                 aniformCodeStr += ",";
             }
-            aniformCodeStr += key.Key;
+            aniformCodeStr += pair.Key;
 
             if (!string.IsNullOrEmpty(stageStr))
             {
                 stageStr += ",";
             }
-            stageStr += key.Value;
+            stageStr += pair.Value;
         }
 
         // An empty dictionary produces ":". This splits into two empty lists, so loading it adds
