@@ -140,7 +140,7 @@ public class MessageBox {
 		comp.Init(hero);
 	}
 
-	public static void DialogGeneticRestoreMessage()
+	public static void DialogAniformCollection()
 	{
 		GameObject obj = ScreenFactory.Instance.LoadElement( UIObjects.UIScreen.DialogAniformCollection, true );
 		if( null == obj ){

@@ -168,7 +168,7 @@ public class LotteryTests
         foreach (string id in new[] { "110", "120", "310" })
             pdm.AddPrestigeMonserID(id);
 
-        MessageBox.DialogGeneticRestoreMessage();
+        MessageBox.DialogAniformCollection();
         GameRun.Frames(1);
         AniformCollection collection = AniformCollection.Instance;
         Assert.Equal(UIScreen.DialogAniformCollection, TUIScreenMgr.Instance.GetCurrentScreen());
