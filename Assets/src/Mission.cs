@@ -439,7 +439,7 @@ public class Mission
 		m_curValue = data.curValue;
 
 		// Gold totals are restored from the unit-string form rather than the plain double.
-		if (IsWeiredMission())
+		if (StoresValueAsUnitString())
 		{
 			m_curValue = GameParse.DoubleFromUnitString(data.sCurValue);
 		}
@@ -452,7 +452,7 @@ public class Mission
 		data.curStage = m_curStage;
 		data.curValue = m_curValue;
 
-		if (IsWeiredMission())
+		if (StoresValueAsUnitString())
 		{
 			data.sCurValue = GameParse.UnitStringFromDouble(m_curValue);
 		}
@@ -460,7 +460,7 @@ public class Mission
 		return data;
 	}
 
-	bool IsWeiredMission()
+	bool StoresValueAsUnitString()
 	{
 		bool result = false;
 
