@@ -41,18 +41,18 @@ public class NavigationMenuMgr : TUIItemSet
         TUIItem prevItem = m_tmpPrevItem;
         TUIItem curItem = m_tmpCurItem;
 
-        NavigationMenuItem pnmi = prevItem as NavigationMenuItem;
-        NavigationMenuItem cnmi = curItem as NavigationMenuItem;
+        NavigationMenuItem prevMenuItem = prevItem as NavigationMenuItem;
+        NavigationMenuItem curMenuItem = curItem as NavigationMenuItem;
 
-        if (pnmi == null || cnmi == null)
+        if (prevMenuItem == null || curMenuItem == null)
             return;
 
-        if (pnmi == cnmi)
+        if (prevMenuItem == curMenuItem)
             return;
 
         // Each tab must carry a NewSwitchScreen component, or the calls below throw.
-        NewSwitchScreen prevScreenTransition = pnmi.GetTransition();
-        NewSwitchScreen curScreenTransition = cnmi.GetTransition();
+        NewSwitchScreen prevScreenTransition = prevMenuItem.GetTransition();
+        NewSwitchScreen curScreenTransition = curMenuItem.GetTransition();
 
         // Does nothing if the target screen is already shown, so a repeat selection does not start
         // a second slide.
@@ -63,7 +63,7 @@ public class NavigationMenuMgr : TUIItemSet
 
         // A higher index slides both screens to the left, a lower one to the right; equal indexes
         // do nothing.
-        if (cnmi.Index > pnmi.Index)
+        if (curMenuItem.Index > prevMenuItem.Index)
         {
             if (OnTransitionStart != null)
             {
@@ -74,7 +74,7 @@ public class NavigationMenuMgr : TUIItemSet
 
             curScreenTransition.MoveInShow(NewSwitchScreen.Direction.ToLeft);
         }
-        else if (cnmi.Index < pnmi.Index)
+        else if (curMenuItem.Index < prevMenuItem.Index)
         {
             if (OnTransitionStart != null)
             {
