@@ -62,7 +62,7 @@ public class NavigationMenuItem : TUIItem
 
     protected override void DoWhenSelected()
     {
-        SetFocus2(true);
+        SetFocus(true);
 
         // A tab reached by left or right stays silent; only other selections play the click sound.
         if (ControllerMgr.GetButtonDown(ControllerCommand.Left) ||
@@ -73,10 +73,10 @@ public class NavigationMenuItem : TUIItem
 
     protected override void DoWhenUnselected()
     {
-        SetFocus2(false);
+        SetFocus(false);
     }
 
-    private void SetFocus2(bool focus)
+    private void SetFocus(bool focus)
     {
         // Icon scale is hard-coded here and does not follow bgFocusScale or bgBlearScale.
         iTween.ScaleTo(iconSprite.gameObject, iTween.Hash(
