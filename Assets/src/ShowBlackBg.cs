@@ -27,7 +27,7 @@ public class ShowBlackBg : MonoBehaviour
         // These handlers are removed in OnDestroy, so the events stop referencing this object once
         // it is destroyed.
         EvolveStageMgr.onEvloveFinish += HandleonEvloveFinish;
-        LotteryMgr.onShowLotteryBlack += HandleonMoveIntoFightScene;
+        LotteryMgr.onShowLotteryBlack += HandleonShowLotteryBlack;
     }
 
     void OnEnable ()
@@ -43,7 +43,7 @@ public class ShowBlackBg : MonoBehaviour
     void OnDestroy ()
     {
         EvolveStageMgr.onEvloveFinish -= HandleonEvloveFinish;
-        LotteryMgr.onShowLotteryBlack -= HandleonMoveIntoFightScene;
+        LotteryMgr.onShowLotteryBlack -= HandleonShowLotteryBlack;
     }
 
     void CloseflashSprite ()
@@ -58,7 +58,7 @@ public class ShowBlackBg : MonoBehaviour
         ShowBlack ();
     }
 
-    void HandleonMoveIntoFightScene ()
+    void HandleonShowLotteryBlack ()
     {
         flashSprite.gameObject.SetActive (true);
         m_isLotteryBlack = true;
@@ -74,9 +74,9 @@ public class ShowBlackBg : MonoBehaviour
 
         TweenAlpha t = TweenAlpha.Begin (flashSprite.gameObject, m_showSpeed, 0f);
         t.delay = m_showDelay;
-        EventDelegate updateEvent = new EventDelegate (this, "Reset");
-        updateEvent.oneShot = true;
-        t.AddOnFinished (updateEvent);
+        EventDelegate onFadeFinished = new EventDelegate (this, "Reset");
+        onFadeFinished.oneShot = true;
+        t.AddOnFinished (onFadeFinished);
     }
 
 
