@@ -17,7 +17,7 @@ public class HeroSkill
 
     private HeroSkillTree m_skillTree;
     private HeroSkillPrototype m_prototype;
-    private double m_tmpEffectValue;
+    private double m_appliedEffectValue;
 
     private bool m_isUnlocked;
 
@@ -105,8 +105,8 @@ public class HeroSkill
     {
         var effectType = GetEffectType();
 
-        m_tmpEffectValue = this.EffectValue;
-        var effectValue = m_tmpEffectValue;
+        m_appliedEffectValue = this.EffectValue;
+        var effectValue = m_appliedEffectValue;
 
         switch (effectType)
         {
@@ -171,7 +171,7 @@ public class HeroSkill
     {
         var effectType = GetEffectType();
 
-        var effectValue = m_tmpEffectValue;
+        var effectValue = m_appliedEffectValue;
 
         switch (effectType)
         {
