@@ -843,15 +843,15 @@ public class ResourceUpdater : MonoBehaviour
         return url;
     }
 
-    string GetFullURL(string urlPrefix, string obj, string versionDir = null)
+    string GetFullURL(string urlPrefix, string fileName, string versionDir = null)
     {
         if (urlPrefix == null)
         {
             urlPrefix = string.Empty;
         }
-        if (obj == null)
+        if (fileName == null)
         {
-            obj = string.Empty;
+            fileName = string.Empty;
         }
         if (versionDir == null)
         {
@@ -870,18 +870,18 @@ public class ResourceUpdater : MonoBehaviour
 
         if (!string.IsNullOrEmpty(versionDir))
         {
-            result = urlPrefix + versionDir + "/" + obj;
+            result = urlPrefix + versionDir + "/" + fileName;
         }
         else
         {
-            result = urlPrefix + obj + "?v=" + m_urlVersion;
+            result = urlPrefix + fileName + "?v=" + m_urlVersion;
         }
         return result;
     }
 
-    string GetFullLocalPath(string obj)
+    string GetFullLocalPath(string fileName)
     {
-        string result = Path.Combine(Application.streamingAssetsPath, obj);
+        string result = Path.Combine(Application.streamingAssetsPath, fileName);
         if (!result.Contains("://"))
         {
             result = "file://" + result;
@@ -1012,9 +1012,9 @@ public class ResourceUpdater : MonoBehaviour
 
     #endregion
 
-    public IEnumerator DoResourceUpdate(string assetAddress, string m_assetFormat, bool initializeForTheFirstTime, Action errorHandler)
+    public IEnumerator DoResourceUpdate(string assetAddress, string assetFormat, bool initializeForTheFirstTime, Action errorHandler)
     {
-        BeginUpdate(assetAddress, m_assetFormat);
+        BeginUpdate(assetAddress, assetFormat);
         while (IsUpdating)
         {
             yield return new WaitForSeconds(0.1f);
