@@ -191,7 +191,7 @@ public class HeroItem : MonoBehaviour
     void OnHeroStatusChanged(int heroID)
     {
         // An id of -1 is a broadcast that refreshes every entry.
-        if (heroID != mhero.HeroId && heroID != -1)
+        if (heroID != mhero.HeroId && heroID != HeroMgr.ALL_HEROS)
             return;
         buttonLevelUp.SetUI();
         heroInfo.UpdateDPS();
