@@ -45,30 +45,30 @@ public class IOSController : AbstractController
     private void UpdateButtons()
     {
 
-        OnButtonChanged(0, Input.GetKey(KeyCode.JoystickButton14));
+        OnButtonChanged(BUTTON_A, Input.GetKey(KeyCode.JoystickButton14));
 
 
-        OnButtonChanged(1, Input.GetKey(KeyCode.JoystickButton13));
+        OnButtonChanged(BUTTON_B, Input.GetKey(KeyCode.JoystickButton13));
 
-        OnButtonChanged(2, Input.GetKey(KeyCode.JoystickButton12));
+        OnButtonChanged(BUTTON_Y, Input.GetKey(KeyCode.JoystickButton12));
 
-        OnButtonChanged(3, Input.GetKey(KeyCode.JoystickButton15));
+        OnButtonChanged(BUTTON_X, Input.GetKey(KeyCode.JoystickButton15));
 
-        OnButtonChanged(5, Input.GetKey(KeyCode.JoystickButton4));
+        OnButtonChanged(BUTTON_UP, Input.GetKey(KeyCode.JoystickButton4));
 
-        OnButtonChanged(7, Input.GetKey(KeyCode.JoystickButton5));
+        OnButtonChanged(BUTTON_RIGHT, Input.GetKey(KeyCode.JoystickButton5));
 
-        OnButtonChanged(4, Input.GetKey(KeyCode.JoystickButton6));
+        OnButtonChanged(BUTTON_DOWN, Input.GetKey(KeyCode.JoystickButton6));
 
-        OnButtonChanged(6, Input.GetKey(KeyCode.JoystickButton7));
+        OnButtonChanged(BUTTON_LEFT, Input.GetKey(KeyCode.JoystickButton7));
 
-        OnButtonChanged(9, Input.GetKey(KeyCode.JoystickButton8));
+        OnButtonChanged(BUTTON_L1, Input.GetKey(KeyCode.JoystickButton8));
 
-        OnButtonChanged(12, Input.GetKey(KeyCode.JoystickButton9));
+        OnButtonChanged(BUTTON_R1, Input.GetKey(KeyCode.JoystickButton9));
 
-        OnButtonChanged(10, Input.GetKey(KeyCode.JoystickButton10));
+        OnButtonChanged(BUTTON_L2, Input.GetKey(KeyCode.JoystickButton10));
 
-        OnButtonChanged(13, Input.GetKey(KeyCode.JoystickButton11));
+        OnButtonChanged(BUTTON_R2, Input.GetKey(KeyCode.JoystickButton11));
 
         OnButtonChanged(UIButtons.BUTTON_START, Input.GetKey(KeyCode.JoystickButton0));
 
@@ -82,10 +82,10 @@ public class IOSController : AbstractController
 
         OnButtonChanged(UIButtons.DIRECTION_DOWN, GetAxis("HIDAnalogLeftY", true));
 
-        OnButtonChanged(21, GetAxis("HIDAnalogRightX", false));
-        OnButtonChanged(19, GetAxis("HIDAnalogRightY", false));
-        OnButtonChanged(22, GetAxis("HIDAnalogRightX", true));
-        OnButtonChanged(20, GetAxis("HIDAnalogRightY", true));
+        OnButtonChanged(BUTTON_ANALOG_RIGHT_LEFT, GetAxis("HIDAnalogRightX", false));
+        OnButtonChanged(BUTTON_ANALOG_RIGHT_UP, GetAxis("HIDAnalogRightY", false));
+        OnButtonChanged(BUTTON_ANALOG_RIGHT_RIGHT, GetAxis("HIDAnalogRightX", true));
+        OnButtonChanged(BUTTON_ANALOG_RIGHT_DOWN, GetAxis("HIDAnalogRightY", true));
     }
 
     public override bool GetButton(string buttonName)
@@ -99,13 +99,13 @@ public class IOSController : AbstractController
         {
             case GameButtons.CAMERA_ROTATE_CLOCKWISE:
                 {
-                    return ControllerMgr.GetDirectionButton(GameButtons.DIRECTION_E, GetAxis(2), GetAxis(3), axisButtonSensitivity);
+                    return ControllerMgr.GetDirectionButton(GameButtons.DIRECTION_E, GetAxis(AXIS_ANALOG_RIGHT_X), GetAxis(AXIS_ANALOG_RIGHT_Y), axisButtonSensitivity);
                 }
 
             case GameButtons.CAMERA_ROTATE_ANTICLOCKWISE:
                 {
 
-                    return ControllerMgr.GetDirectionButton(GameButtons.DIRECTION_W, GetAxis(2), GetAxis(3), axisButtonSensitivity);
+                    return ControllerMgr.GetDirectionButton(GameButtons.DIRECTION_W, GetAxis(AXIS_ANALOG_RIGHT_X), GetAxis(AXIS_ANALOG_RIGHT_Y), axisButtonSensitivity);
                 }
 
             default:
@@ -129,18 +129,18 @@ public class IOSController : AbstractController
         // axisId 为 2 和 3 为右摇杆
         switch (axisId)
         {
-            case 0:
+            case AXIS_ANALOG_LEFT_X:
                 return Input.GetAxis("HIDAnalogLeftX");
 
-            case 1:
+            case AXIS_ANALOG_LEFT_Y:
                 // Y is negated so the reported axis is positive when pushed up, matching the
                 // up/down rule in UpdateButtons.
                 return -Input.GetAxis("HIDAnalogLeftY");
 
-            case 2:
+            case AXIS_ANALOG_RIGHT_X:
                 return Input.GetAxis("HIDAnalogRightX");
 
-            case 3:
+            case AXIS_ANALOG_RIGHT_Y:
                 return -Input.GetAxis("HIDAnalogRightY");
 
         }
