@@ -51,11 +51,10 @@ public class MissionCfg : IAsset
 	}
 	
 	public MissionPrototype GetById(int missionId){
-		int key = missionId;
-		if (m_missionDict.ContainsKey(key) == false){
+		if (m_missionDict.ContainsKey(missionId) == false){
 			return null;
 		}
-		return m_missionDict[key];
+		return m_missionDict[missionId];
 	}
 
 	public MissionPrototype GetByIndex(int index){
