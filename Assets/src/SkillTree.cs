@@ -47,10 +47,9 @@ public class SkillTree
     /// </summary>
     public Skill GetById(int nodeId)
     {
-        int id = nodeId;
-        if (!m_skillDict.ContainsKey(id))
+        if (!m_skillDict.ContainsKey(nodeId))
             return null;
-        return m_skillDict[id];
+        return m_skillDict[nodeId];
     }
 
     public Skill GetByIndex(int index)
