@@ -704,12 +704,14 @@ public class ResourceUpdater : MonoBehaviour
     IEnumerator InitializingProcess()
     {
         CLog.Log("Begin initializing process.");
+        m_error = null;
 
         List<string> bundles = LoadUtil.ReadLinesFromTxtFile(initAssetsFile);
 
         if (bundles == null)
         {
             CLog.LogWarning("Init assets config file not found: " + initAssetsFile);
+            m_sm.Fire(Trigger.DoneInitializing);
             yield break;
         }
 
@@ -738,12 +740,14 @@ public class ResourceUpdater : MonoBehaviour
     IEnumerator PreloadingProcess()
     {
         CLog.Log("Begin preloading process.");
+        m_error = null;
 
         List<string> bundles = LoadUtil.ReadLinesFromTxtFile(preloadAssetsFile);
 
         if (bundles == null)
         {
             CLog.LogWarning("Preload assets config file not found: " + preloadAssetsFile);
+            m_sm.Fire(Trigger.DonePreloading);
             yield break;
         }
 
