@@ -66,18 +66,19 @@ public class ScreenUpdating : MonoBehaviour
 	}
 
 	private float m_progress;
+	private ResourceUpdater.State m_state;
 	private void UpdateLoadingProgress()
 	{
 		ResourceUpdater resUpdater = ResourceUpdater.Instance;
 		if(resUpdater==null)return;
 		float curProgress = resUpdater.Progress;
-		// Skips the label update when the progress is unchanged, so a state change at the same
-		// progress is not shown.
-		if(m_progress == curProgress)
+		// Skips the label update while both the progress and the state are unchanged.
+		if(m_progress == curProgress && m_state == resUpdater.CurrentState)
 		{
 			return;
 		}
 		m_progress = curProgress;
+		m_state = resUpdater.CurrentState;
 		sliderProgress.sliderValue = curProgress;
 		string key;
 		switch(resUpdater.CurrentState)

@@ -221,6 +221,9 @@ public class UpdateTests : IDisposable
             Assert.False(dialog.buttonNo.activeSelf);
             Assert.Contains("manifest", dialog.labelTitle.text + dialog.labelMessage.text);
             Assert.False(Engine.QuitRequested);
+            // Behind the dialogs, at the progress it had, the loading screen says so.
+            ScreenUpdating loading = ScreenFactory.Instance.LoadElement(UIObjects.UIScreen.Initializing).GetComponent<ScreenUpdating>();
+            Assert.Equal(string.Format(Localization.Localize("UPDATE_ERROR"), 0), loading.labelMessage.text);
 
             Press("ButtonOK");
             Assert.True(Engine.QuitRequested);
@@ -228,6 +231,17 @@ public class UpdateTests : IDisposable
             Assert.Equal("", PlayerPrefs.GetString("ManifestCRC"));
             Assert.Empty(Engine.Exceptions);
         }
+    }
+
+    [Fact]
+    public void WithoutItsBundleListsTheStartLoadsNoBundleAndGoesOn()
+    {
+        string data = Deploy("");
+        File.Delete(Path.Combine(data, "Resources", "init_assets.txt"));
+        File.Delete(Path.Combine(data, "Resources", "preload_assets.txt"));
+
+        Assert.True(GameRun.StartIn(data));
+        Assert.Equal(ResourceUpdater.State.AllDone, ResourceUpdater.Instance.CurrentState);
     }
 
     static string Shown()
