@@ -71,8 +71,7 @@ public class HotKeys : MonoBehaviour
             SendMessage(messageL1);
         }
 
-        // This block checks R1 but uses messageL2.
-        if (ControllerMgr.GetButtonDown(UIButtons.BUTTON_R1))
+        if (ControllerMgr.GetButtonDown(UIButtons.BUTTON_L2))
         {
             if (string.IsNullOrEmpty(messageL2))
             {

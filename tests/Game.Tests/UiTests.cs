@@ -164,6 +164,13 @@ public class UiTests
         GameRun.Frames(3);
         Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
 
+        // A message set for L2 is sent by L2.
+        GameObject.Find("GameCore").GetComponent<HotKeys>().messageL2 = "OnAndroidBack";
+        Screens.PopUpScreen(UIScreen.ScreenAppRate);
+        Engine.PressKey(KeyCode.JoystickButton10);
+        GameRun.Frames(3);
+        Assert.Equal(UIScreen.Main, Screens.GetCurrentScreen());
+
         // With only the main screen shown, back leaves it open.
         Engine.PressKey(KeyCode.Escape);
         GameRun.Frames(2);
