@@ -84,16 +84,16 @@ public class CharacterTouchRotater2 : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Returning true reports the touch as over NGUI, the case left to the interface.
+	/// Returning false drops a touch over NGUI, the case left to the interface.
 	/// </summary>
 	bool FingerGesturesGlobalFilter( int fingerIndex, Vector3 position ) {
 		
 		bool hitUI = UICamera.Raycast( position );
 		if(hitUI) {
-			return true;
+			return false;
 		}
 		
-		return false;
+		return true;
 	}
 	
 }
