@@ -99,12 +99,12 @@ public class ControllerMgr : MonoBehaviour
     /// </summary>
     private static AttackDirection[] INPUT_DIRECTIONS = new AttackDirection[]
     {
-        AttackDirection.E,
         AttackDirection.W,
+        AttackDirection.E,
         AttackDirection.N,
         AttackDirection.S,
-        AttackDirection.E,
         AttackDirection.W,
+        AttackDirection.E,
         AttackDirection.N,
         AttackDirection.S,
     };
