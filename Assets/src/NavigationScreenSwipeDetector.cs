@@ -50,14 +50,15 @@ public class NavigationScreenSwipeDetector : MonoBehaviour {
             if (bar == null)
                 return;
 
-            // A left swipe goes to the previous tab and a right swipe to the next one.
+            // A left swipe goes to the next tab and a right swipe to the previous one, so the
+            // screens slide with the finger.
             if (gesture.Direction == FingerGestures.SwipeDirection.Left)
             {
-                bar.OnPrev();
+                bar.OnNext();
             }
             else if (gesture.Direction == FingerGestures.SwipeDirection.Right)
             {
-                bar.OnNext();
+                bar.OnPrev();
             }
         }
 
