@@ -6,16 +6,16 @@ public class UIFightBackground : MonoBehaviour {
     public static System.Action OnSceneLoaded;
     public AsyncOperation UpdateArena(bool forceUpdate)
 	{
+		int stage = PlayerDataMgr.Instance.currentStage;
+		// Returns null, keeping the current background, when the arena is unchanged and not
+		// forced, so callers must handle null.
+		if(!forceUpdate && m_currentBgName == ChaosModule.GetArenaName(stage))
+			return null;
+
 		if(transform.childCount > 0)
 		{	
 			NGUITools.DestroyChildren(transform);
 		}
-
-		int stage = PlayerDataMgr.Instance.currentStage;
-		// Old children are already destroyed by this point. Returns null when the arena is
-		// unchanged and not forced, so callers must handle null.
-		if(!forceUpdate && m_currentBgName == ChaosModule.GetArenaName(stage))
-			return null;
 
 		m_currentBgName = ChaosModule.GetArenaName(stage);
         var ret = Application.LoadLevelAsync(m_currentBgName);
