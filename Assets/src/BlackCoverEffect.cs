@@ -7,8 +7,8 @@ public class BlackCoverEffect : MonoBehaviour {
     System.Action mCallBack;
 
     /// <summary>
-    /// Fades the cover in, then out, and runs the callback only after it is fully hidden again, so
-    /// the action happens behind a dark screen before it clears.
+    /// Fades the cover in, then out, and runs the callback only after the cover is hidden again;
+    /// what must change unseen the caller times to the dark screen (FightMgr's HideCurrentEnemy).
     /// </summary>
     public void StartEffect(System.Action callBack)
     {
